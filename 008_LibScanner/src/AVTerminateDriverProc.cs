@@ -1,0 +1,7 @@
+namespace LibScanner
+{
+    /// <summary>
+    /// Pairs with AVInitializeDriverProc for the same APID.
+    /// </summary>
+    public delegate int AVTerminateDriverProc(uint APID);
+}

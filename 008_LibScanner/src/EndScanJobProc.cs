@@ -1,0 +1,7 @@
+namespace LibScanner
+{
+    /// <summary>
+    /// Closes the job opened through StartScanJob.
+    /// </summary>
+    public delegate bool EndScanJobProc();
+}

@@ -1,0 +1,7 @@
+namespace LibScanner
+{
+    /// <summary>
+    /// status is a caller-owned buffer passed by pointer.
+    /// </summary>
+    public delegate bool GetPrepareStatusProc(System.IntPtr status);
+}

@@ -1,0 +1,7 @@
+namespace LibScanner
+{
+    /// <summary>
+    /// Takes no arguments, so driver state stays global in the native code.
+    /// </summary>
+    public delegate bool InitializeDriverProc();
+}

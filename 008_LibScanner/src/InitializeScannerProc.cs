@@ -1,0 +1,7 @@
+namespace LibScanner
+{
+    /// <summary>
+    /// Called after InitializeDriverProc in this family.
+    /// </summary>
+    public delegate bool InitializeScannerProc();
+}

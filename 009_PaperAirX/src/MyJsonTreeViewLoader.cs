@@ -1,0 +1,180 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using System.Drawing;
+using LibMyType;
+
+namespace PaperAirX
+{
+    public static class MyJsonTreeViewLoader
+    {
+        /// <summary>
+        /// This is static state shared by every TreeView; each load replaces the padding.
+        /// </summary>
+        private static SizeF blankCharSize = new SizeF();
+        private static string reserverBlankStr = "";
+
+        //有参数的扩展方法需要在方法前加this关键字
+        public static void LoadJsonToTreeView(this TreeView treeView, string json, bool m_Home = false)
+        {
+            // Empty or whitespace JSON leaves the existing nodes untouched.
+            if (string.IsNullOrWhiteSpace(json)) return;
+
+            // If the handle is not ready, measuring throws and labels get no padding.
+            try
+            {
+                //启动时会出现treeView句柄没就绪的情况
+                reserverBlankStr = CalcBlankSize(treeView);
+            }
+            catch (Exception)
+            {
+                reserverBlankStr = "";
+            }
+
+            // Invalid JSON throws here and is not caught.
+            var o = JObject.Parse(json);
+            //顶级
+            if (m_Home)
+            {
+                AddObjectNodes(o, MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Home"), treeView.Nodes);
+                return;
+            }
+            foreach (JProperty p in o.Properties())
+            {
+                AddTokenNodes(p.Value, p.Name, treeView.Nodes);
+            }
+        }
+
+        public static void AddObjectNodes(JObject @object, string name, TreeNodeCollection parent)
+        {
+            TreeNode n = null;
+            // A key named "items" in any case gets no node; its children attach to the parent
+            // directly.
+            if (name.ToLower() != "items")
+            {
+                 n = new TreeNode(name.Replace("&", "&&"));
+                 if (!string.IsNullOrEmpty(@object.Path))
+                 {
+                     // A missing "Path" makes GetValue return null, so ToString throws and the
+                     // tooltip stays unset.
+                     try
+                     {
+                         n.ToolTipText = @object.GetValue("Path").ToString();
+                     }
+                     catch (Exception) { }
+                 }
+                 else
+                 {
+                     n.ToolTipText =null;
+                 }
+                // Tag holds the JSON path of the object, for example "a.items[0]".
+                n.Tag = @object.Path.ToString();
+                parent.Add(n);
+            }
+
+
+            foreach (JProperty child in @object.Properties())
+            {
+                if (n == null)
+                {
+                    AddTokenNodes(child.Value, child.Name, parent);
+                    continue;
+                }
+                AddTokenNodes(child.Value, child.Name, n.Nodes);
+            }
+        }
+
+        private static void AddArrayNodes(JArray array, string name, TreeNodeCollection parent)
+        {
+
+            TreeNode n = null;
+            if (name.ToLower() != "items")
+            {
+                //插入数组名称
+                n = new TreeNode(name);
+                parent.Add(n);
+            }
+            for (int i = 0; i < array.Count; i++)
+            {
+                // Each element must be an object with Name and FileCount, or this cast or lookup
+                // throws. For example, Name "Inbox" and FileCount 3 give "Inbox" plus padding plus
+                // "  (3)".
+                JObject _o = (JObject)array[i];
+
+                string _id = _o["Name"].ToString() + reserverBlankStr;
+                string _valueWithId = _o["FileCount"].ToString();//选项卡jsonArray属性未等于为FileCount
+                if (!string.IsNullOrEmpty(_valueWithId))
+                {
+                    _id = string.Format("{0}  ({1})", _id, _valueWithId);
+                }
+
+                if (n == null)
+                {
+                    AddTokenNodes(array[i], _id, parent);
+                    continue;
+                }
+
+                AddTokenNodes(array[i], _id, n.Nodes);
+            }
+        }
+
+        private static void AddTokenNodes(JToken token, string name, TreeNodeCollection parent)
+        {
+            if (token is JValue)
+            {
+                return;
+            }
+            else if (token is JArray)
+            {
+                AddArrayNodes((JArray)token, name, parent);
+                return;
+            }
+            else if (token is JObject)
+            {
+
+                // Only the top-level property "active" has this exact path, so nested ones still
+                // get nodes.
+                if (((JObject)token).Path.ToLower() == "active")
+                    return;
+                else
+                {
+                    AddObjectNodes((JObject)token, name, parent);
+                    return;
+                }
+            }
+        }
+
+       //解决大文本显示问题，在name后面添加若干“空格”
+        private static string CalcBlankSize(Control ct)
+        {
+            StringBuilder sb = new StringBuilder();
+            int blank_count = 0;
+            int blank_width = 24;//最终非大文本name的最小宽度
+
+            using (Graphics g = ct.CreateGraphics())
+            {
+                blankCharSize = g.MeasureString(" ", ct.Font);
+            }
+
+            
+            // Widths are truncated to whole pixels; a 3.6-pixel space counts as 3, giving 8 spaces
+            // plus 8 more.
+            while (blank_count < blank_width)
+            {
+                blank_count += (int)blankCharSize.Width;
+                sb.Append(" ");//在name后添加空格
+            }
+
+            //增加空格数8，作为长name与短name的缓冲
+            for (int i = 0; i < 8; i++)
+            {
+                sb.Append(" ");
+            }
+            return sb.ToString();
+        }
+
+    }
+}

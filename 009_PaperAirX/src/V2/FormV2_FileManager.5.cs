@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using MyControlLib;
+using LibFileFormat;
+using LibMyType;
+using Newtonsoft.Json;
+using LibScanner;
+using LibFileConvert;
+using PaperAirX.V1;
+using LibIP;
+using System.IO;
+using LibWin32;
+using PaperAirX.Common;
+using LibPDF;
+using LibPDF2;
+using LibOCR;
+using Nuance.OmniPage.CSDK.ArgTypes;
+using LibHocrToPDF;
+using LibPDFInfo;
+using LibLuceneEx2;
+using OldFileProcess;
+using _9527_Lock;
+using LibAfx;
+using PaperAirX._9527_Lock;
+using LibFileConvert.MyCsv;
+using LibFileConvert.MyDocx;
+using LibFileConvert.MyXls;
+using LibFileConvert.MyPptx;
+using LibFileConvert.MyWps;
+using LibFileConvert.MyEtSheet;
+using LibFileConvert.MyWpsShow;
+using LibFileConvert.MyRtf;
+
+namespace PaperAirX.V2
+{
+    public partial class FormV2_FileManager : Form
+    {
+        /// <summary>
+        /// Ctrl-click with two or more devices only picks a device; otherwise the saved device or
+        /// the first found one is scanned or set up.
+        /// </summary>
+        private void QuickScan(MouseEventArgs e)
+        {
+            List<string> m_KeyString = null;
+            m_KeyString = QuickSearchDevice();
+            if (m_KeyString.Count >= 1)
+            {
+                // With only one device, Ctrl-click falls through to scan or setup.
+                if (ModifierKeys.HasFlag(Keys.Control) && (m_KeyString.Count > 1))
+                {
+                    FormV2_SelectDevice m_VForm = new FormV2_SelectDevice();
+                    // The JSON round trip gives the dialog its own copy of the scanner list, so
+                    // changes in the dialog never touch m_Scanner.m_ScannerList.
+                    string m_Json = JsonConvert.SerializeObject(m_Scanner.m_ScannerList);
+                    m_VForm.m_Scanner.m_ScannerList = JsonConvert.DeserializeObject<Dictionary<string, ScannerInfo>>(m_Json);
+                    m_VForm.SelKeyString = JsonData.UIData.SelectModelName;
+                    DialogResult m_m_VFormDialogResult = m_VForm.ShowDialog();
+                    // The chosen key is checked against the live list, which may differ from the
+                    // dialog's copy.
+                    if ((m_m_VFormDialogResult == DialogResult.OK) && (m_Scanner.m_ScannerList.ContainsKey(m_VForm.SelKeyString)))
+                    {
+                        // The UI data file is rewritten in UTF-16 only when the choice changed.
+                        if (JsonData.UIData.SelectModelName != m_VForm.SelKeyString)
+                        {
+                            JsonData.UIData.SelectModelName = m_VForm.SelKeyString;
+                            System.IO.File.WriteAllText(JsonData.Config.UIDataFile, JsonConvert.SerializeObject(JsonData.UIData, Formatting.Indented), Encoding.Unicode);
+                        }
+                        lb0.Text = m_Scanner.m_ScannerList[m_VForm.SelKeyString].m_STATUS.m_Model;
+                        lb0.Tag = m_VForm.SelKeyString;
+                    }
+                    // The selection path returns here, so it never reaches the icon reset below.
+                    return;
+                }
+                else
+                {
+                    if (e.Button == MouseButtons.Left)
+                    {
+                        // The saved device is used only while ready; its tag must still be a key
+                        // of the list.
+                        if ((lb0.Tag != null) && (!string.IsNullOrEmpty(lb0.Tag.ToString())) && (m_Scanner.m_ScannerList[lb0.Tag.ToString()].m_LLD.m_Ready))
+                        {
+                            RunQuickScan(lb0.Tag.ToString());
+                        }
+                        else
+                        {
+                            RunQuickScan(m_KeyString[0]);
+                        }
+                    }
+                    else if (e.Button == MouseButtons.Right)
+                    {
+                        if ((lb0.Tag != null) && (!string.IsNullOrEmpty(lb0.Tag.ToString())) && (m_Scanner.m_ScannerList[lb0.Tag.ToString()].m_LLD.m_Ready))
+                        {
+                            SetupQuickScan(lb0.Tag.ToString());
+                        }
+                        else
+                        {
+                            SetupQuickScan(m_KeyString[0]);
+                        }
+                    }
+                }
+            }
+            else
+            {
+                MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Can not find the scanner."));
+            }
+
+            pictureBoxControl3.pictureBox.Image = m_MyQuickScanImageList.Images["quickscan_normal.png"];
+        }
+        /// <summary>
+        /// Returns 0 for any driver protocol other than 100 or 200.
+        /// </summary>
+        private uint ScannerMaxButton(string m_SelectKeyString)
+        {
+            uint m_MaxButton = 0;
+            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+            {
+                m_MaxButton = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ButtonNumber;
+            }
+            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+            {
+                m_MaxButton = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.ButtonFunctionNumber;
+            }
+            return m_MaxButton;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

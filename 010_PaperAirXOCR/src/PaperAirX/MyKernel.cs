@@ -1,0 +1,1082 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Resources;
+
+using LibMyType;
+using LibFileFormat;
+using LibLucene;
+using LibCSDK;
+
+namespace PaperAirX
+{
+    /// <summary>
+    /// Static entry points for indexing, searching, re-recognising, editing and exporting pages.
+    /// Each call builds its own index and recognition objects from the shared settings, so there is
+    /// no state between calls except the cancel flag.
+    /// </summary>
+    internal static class MyKernel
+    {
+        #region Define
+        /// <summary>
+        /// Read after each progress callback in the RedoOCR overloads. Nothing here resets it, so
+        /// once it is set, later calls stop at their first callback until the caller clears it.
+        /// </summary>
+        public static bool m_CancelEvent = false;           // 取消OCR
+        #endregion
+
+        /// <summary>KEYWORD建置(一般檔案) </summary>
+        public static bool AddData(string melrovikFilePath, List<string> ocrLangs, string docTypeStr, string tagStr, string dbPath, bool ocrFlag = true)
+        {
+            if (File.Exists(melrovikFilePath) == false) { return false; }
+            MyLucene myLucene = new MyLucene();
+            List<LuData> data = new List<LuData>();
+            myLucene.Init(dbPath);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyFileFormat fileFormat = new MyFileFormat();
+            FileListInfo fileListInfo = fileFormat.GetHeadInfo(melrovikFilePath);
+            if (fileListInfo == null) { return false; }
+            for (int index = 0; index < fileListInfo.Items.Count; ++index)
+            {
+                List<string> source = new List<string>();
+                // Both names point to the same list, so both tokens end up in one query:
+                // RandomCode[code] and BindFile[0].
+                List<string> tokenQueryString1 = source;
+                string format1 = "RandomCode[{0}]";
+                string str1 = fileListInfo.Items[index].RandomCode;
+                string str2 = string.Format(format1, (object)str1);
+                tokenQueryString1.Add(str2);
+                List<string> tokenQueryString2 = source;
+                string format2 = "BindFile[0]";
+                object[] objArray1 = new object[0];
+                string str3 = string.Format(format2, objArray1);
+                tokenQueryString2.Add(str3);
+                // A page is indexed only when no unbound row with its RandomCode exists yet.
+                // Running this again on the same file skips pages that are already indexed.
+                if (SearchData(source, dbPath, true).Count <= 0)
+                {
+                    Bitmap img = (Bitmap)null;
+                    // If the page cannot be decoded, img stays null. The page is then still
+                    // indexed, with an empty text field instead of recognised text.
+                    try
+                    {
+                        MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
+                        img = new Bitmap((Stream)pageRawData);
+                        pageRawData.Dispose();
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                    List<string> items = new List<string>();
+                    if (img != null && ocrFlag)
+                        items = myCSDK.mOCR(img, ocrLangs);
+                    else
+                        items.Add("");
+                    LuData luData = new LuData();
+                    // The ID comes from the clock in milliseconds. Pages indexed within the same
+                    // millisecond get the same ID, and MovePage orders by ID.
+                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                    luData.FilePath = fileListInfo.RealFilePath;
+                    luData.FileName = Path.GetFileName(fileListInfo.RealFilePath);
+                    luData.Page = (index + 1).ToString();
+                    luData.PageWidth = fileListInfo.Items[index].Width;
+                    luData.PageHeight = fileListInfo.Items[index].Height;
+                    luData.PageResolution = fileListInfo.Items[index].XRes;
+                    luData.PageSize = fileListInfo.Items[index].Size;
+                    luData.ModelName = fileListInfo.Items[index].ModelName;
+                    // Every page of the file gets the file's own last write time, not the time the
+                    // page was indexed.
+                    luData.LastWrite = File.GetLastWriteTime(melrovikFilePath).ToString("yyyy-MM-dd HH:mm:ss");
+                    luData.ProfileRandomCode = fileListInfo.Items[index].ProfileRandomCode;
+                    // Every indexed text uses this layout: "name", blank line, "type", blank line,
+                    // "tag", blank line, then the recognised text. UpdateTag splits on the first
+                    // blank line, so keep the separator as two NewLines. For example, a.gv with
+                    // type Invoice, tag Q1 and text "abc" gives
+                    // "\"a.gv\"\r\n\r\n\"Invoice\"\r\n\r\n\"Q1\"\r\n\r\nabc".
+                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                    // MetaData2 keeps the compressed original case for display. MetaData keeps a
+                    // lower-cased copy, and the search side lower-cases its query terms to match
+                    // it.
+                    luData.MetaData2 = Extensions.Compress(strInput);
+                    luData.MetaData = strInput.ToLower();
+                    StringBuilder stringBuilder = new StringBuilder();
+                    foreach (string str4 in ocrLangs)
+                      stringBuilder.Append(string.Format("[{0}]", (object)str4));
+                    luData.OcrLang = stringBuilder.ToString();
+                    luData.RandomCode = fileListInfo.Items[index].RandomCode;
+                    luData.Status = "ocr";
+                    data.Add(luData);
+                }
+                source.Clear();
+            }
+            // All new pages are added in one call after the loop. An exception on any page means
+            // none of this file's pages are added.
+            myLucene.Add(data);
+            return true;
+        }
+
+        /// <summary>KEYWORD建置(一般檔案) </summary>
+        public static bool AddData(string melrovikFilePath, Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES ocrLang, string docTypeStr, string tagStr, string dbPath, bool ocrFlag = true)
+        {
+            if (File.Exists(melrovikFilePath) == false) { return false; }
+            MyLucene myLucene = new MyLucene();
+            List<LuData> data = new List<LuData>();
+            myLucene.Init(dbPath);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyFileFormat fileFormat = new MyFileFormat();
+            FileListInfo fileListInfo = fileFormat.GetHeadInfo(melrovikFilePath);
+            if (fileListInfo == null) { return false; }
+            for (int index = 0; index < fileListInfo.Items.Count; ++index)
+            {
+                List<string> source = new List<string>();
+                List<string> tokenQueryString1 = source;
+                string format1 = "RandomCode[{0}]";
+                string str1 = fileListInfo.Items[index].RandomCode;
+                string str2 = string.Format(format1, (object)str1);
+                tokenQueryString1.Add(str2);
+                List<string> tokenQueryString2 = source;
+                string format2 = "BindFile[0]";
+                object[] objArray1 = new object[0];
+                string str3 = string.Format(format2, objArray1);
+                tokenQueryString2.Add(str3);
+                if (SearchData(source, dbPath, true).Count <= 0)
+                {
+                    // Unlike the list-of-languages overload, a page that fails to decode throws
+                    // here and stops the whole file.
+                    MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
+                    Bitmap img = new Bitmap((Stream)pageRawData);
+                    pageRawData.Dispose();
+                    List<string> items = new List<string>();
+                    if (ocrFlag)
+                        items = myCSDK.mOCR(img, ocrLang);
+                    else
+                        items.Add("");
+                    LuData luData = new LuData();
+                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                    luData.FilePath = fileListInfo.RealFilePath;
+                    luData.FileName = Path.GetFileName(fileListInfo.RealFilePath);
+                    luData.Page = (index + 1).ToString();
+                    luData.PageWidth = fileListInfo.Items[index].Width;
+                    luData.PageHeight = fileListInfo.Items[index].Height;
+                    luData.PageResolution = fileListInfo.Items[index].XRes;
+                    luData.PageSize = fileListInfo.Items[index].Size;
+                    luData.ModelName = fileListInfo.Items[index].ModelName;
+                    luData.LastWrite = File.GetLastWriteTime(melrovikFilePath).ToString("yyyy-MM-dd HH:mm:ss");
+                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                    luData.MetaData2 = Extensions.Compress(strInput);
+                    luData.MetaData = strInput.ToLower();
+                    luData.OcrLang = ocrLang.ToString();
+                    luData.RandomCode = fileListInfo.Items[index].RandomCode;
+                    luData.Status = "ocr";
+                    data.Add(luData);
+                }
+                source.Clear();
+            }
+            myLucene.Add(data);
+            return true;
+        }
+
+        /// <summary>KEYWORD建置(一般檔案)(影像格式) </summary>
+        public static bool AddOrgData(string FilePath, string randomCode, Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES ocrLang, string docTypeStr, string tagStr, string dbPath)
+        {
+            MyLucene myLucene = new MyLucene();
+            List<LuData> data = new List<LuData>();
+            myLucene.Init(dbPath);
+            // For a plain image file, the entire file is indexed as page 1. Recognition runs
+            // before the bitmap is read for its size.
+            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).OCR(FilePath, ocrLang);
+            LuData luData = new LuData();
+            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+            luData.FilePath = FilePath;
+            luData.FileName = Path.GetFileName(FilePath);
+            luData.Tag = "";
+            luData.Page = "1";
+            try
+            {
+                using (Bitmap bitmap = new Bitmap(FilePath))
+                {
+                    // Width and height are scaled to 300 dpi. For example, 2480 px at 200 dpi
+                    // gives 2480*300/200 = 3720. The multiply is done in int before the float
+                    // division.
+                    luData.PageWidth = ((int)(bitmap.Width * 300 / bitmap.HorizontalResolution)).ToString();
+                    luData.PageHeight = ((int)(bitmap.Height * 300 / bitmap.VerticalResolution)).ToString();
+                    luData.PageResolution = bitmap.HorizontalResolution.ToString();
+                    luData.PageSize = new FileInfo(FilePath).Length.ToString();
+                    luData.ModelName = "";
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+            luData.LastWrite = File.GetLastWriteTime(FilePath).ToString("yyyy-MM-dd HH:mm:ss");
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)docTypeStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            luData.MetaData2 = Extensions.Compress(strInput);
+            luData.MetaData = strInput.ToLower();
+            luData.OcrLang = ocrLang.ToString();
+            // Without a caller code, a random file name is used as the page's RandomCode.
+            luData.RandomCode = !string.IsNullOrEmpty(randomCode) ? randomCode : Path.GetRandomFileName();
+            data.Add(luData);
+            myLucene.Add(data);
+            return true;
+        }
+
+        /// <summary> KEYWORD建置(原始檔案) </summary>
+        public static bool AddOrgData(string FilePath, string randomCode, List<string> m_OcrLangs, string docTypeStr, string tagStr, string dbPath)
+        {
+            MyLucene myLucene = new MyLucene();
+            List<LuData> data = new List<LuData>();
+            myLucene.Init(dbPath);
+            int code = 0;
+            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).OCR(ref code, FilePath, m_OcrLangs, "");
+            LuData luData = new LuData();
+            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+            luData.FilePath = FilePath;
+            luData.FileName = Path.GetFileName(FilePath);
+            luData.Tag = "";
+            luData.Page = "1";
+            try
+            {
+                using (Bitmap bitmap = new Bitmap(FilePath))
+                {
+                    luData.PageWidth = ((int)(bitmap.Width * 300 / bitmap.HorizontalResolution)).ToString();
+                    luData.PageHeight = ((int)(bitmap.Height * 300 / bitmap.VerticalResolution)).ToString();
+                    luData.PageResolution = bitmap.HorizontalResolution.ToString();
+                    luData.PageSize = new FileInfo(FilePath).Length.ToString();
+                    luData.ModelName = "";
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+            luData.LastWrite = File.GetLastWriteTime(FilePath).ToString("yyyy-MM-dd HH:mm:ss");
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)docTypeStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            luData.MetaData2 = Extensions.Compress(strInput);
+            luData.MetaData = strInput.ToLower();
+            StringBuilder stringBuilder = new StringBuilder();
+            foreach (string ocrLang in m_OcrLangs)
+              stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+            luData.OcrLang = stringBuilder.ToString();
+            luData.RandomCode = !string.IsNullOrEmpty(randomCode) ? randomCode : Path.GetRandomFileName();
+            data.Add(luData);
+            myLucene.Add(data);
+            return true;
+        }
+
+        /// <summary>重新KEYWORD(原始檔案)新Language</summary>
+        public static int RedoOCR(string m_DbPath, LuData m_LuData, string m_PasswordStr, List<string> m_OcrLangs, string m_NewTypeStr = null, string m_NewTagStr = null, Action<int, string> callbackFunc = null)
+        {
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            // LANG_NO falls back to English. The caller's list is changed in place.
+            if (m_OcrLangs.Contains("LANG_NO"))
+            {
+                m_OcrLangs.Clear();
+                m_OcrLangs.Add("LANG_ENG");
+            }
+            int index = 0;
+            if (callbackFunc != null)
+            {
+                callbackFunc(index, m_LuData.FileName);
+                if (m_CancelEvent)
+                    return 0;
+            }
+            int index1 = index + 1;
+            int code = 0;
+            List<string> items = myCSDK.OCR(ref code, m_LuData.FilePath, m_OcrLangs, m_PasswordStr);
+            // A negative code from recognition is passed back to the caller unchanged, and the
+            // index is left untouched.
+            if (code < 0)
+                return code;
+            List<LuData> data = new List<LuData>();
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            m_LuData.MetaData2 = Extensions.Compress(strInput);
+            m_LuData.MetaData = strInput.ToLower();
+            StringBuilder stringBuilder = new StringBuilder();
+            foreach (string ocrLang in m_OcrLangs)
+              stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+            m_LuData.OcrLang = stringBuilder.ToString();
+            m_LuData.Status = "";
+            data.Add(m_LuData);
+            List<string> stringList = new List<string>();
+            List<string> tokenQueryString = stringList;
+            string format = "0::FilePath::{0}";
+            object[] objArray1 = new object[1] { (object) m_LuData.FilePath };
+            string str = string.Format(format, objArray1);
+            tokenQueryString.Add(str);
+            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page));
+            // The old row is matched by exact FilePath and Page and then replaced. A row whose
+            // path or page differs in form is not removed, and a second row is added.
+            myLucene.Delete(stringList);
+            myLucene.Add(data);
+            if (callbackFunc != null)
+            {
+                callbackFunc(index1, m_LuData.FileName);
+                if (m_CancelEvent)
+                    return 0;
+            }
+            // Returns 1 for one processed file, 0 when cancelled, or a negative recognition code.
+            return index1;
+        }
+
+        /// <summary>重新KEYWORD2SPDF(原始檔案)新Language</summary>
+        public static int RedoOCR2SPDF(string m_DbPath, LuData m_LuData, string m_PasswordStr, List<string> m_OcrLangs, string m_NewTypeStr = null, string m_NewTagStr = null, Action<int, string> callbackFunc = null, bool m_ConvertSPDF = false)
+        {
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            if (m_OcrLangs.Contains("LANG_NO"))
+            {
+                m_OcrLangs.Clear();
+                m_OcrLangs.Add("LANG_ENG");
+            }
+            int index = 0;
+            if (callbackFunc != null)
+            {
+                callbackFunc(index, m_LuData.FileName);
+                if (m_CancelEvent)
+                    return 0;
+            }
+            int num1 = index + 1;
+            int code = 0;
+            string strOutputFilePath = "";
+            if (m_ConvertSPDF)
+                strOutputFilePath = Path.GetTempFileName();
+            List<string> sPdF = myCSDK.PDF2sPDF(ref code, m_LuData.FilePath, strOutputFilePath, m_OcrLangs, m_PasswordStr);
+            if (code < 0)
+                return code;
+            if (File.Exists(m_LuData.FilePath) && File.Exists(strOutputFilePath))
+            {
+                // The source file is replaced by the converted output. Delete comes before Move,
+                // so a failed Move leaves neither file at the source path.
+                File.Delete(m_LuData.FilePath);
+                File.Move(strOutputFilePath, m_LuData.FilePath);
+            }
+            List<LuData> data = new List<LuData>();
+            for (int index1 = 0; index1 < sPdF.Count; ++index1)
+            {
+                // One row per page returned by PDF2sPDF, each a deep copy of the passed row with
+                // its own page number.
+                LuData luData = m_LuData.DeepCopy();
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)sPdF[index1]);
+                luData.MetaData2 = Extensions.Compress(strInput);
+                luData.MetaData = strInput.ToLower();
+                StringBuilder stringBuilder = new StringBuilder();
+                foreach (string ocrLang in m_OcrLangs)
+                  stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+                luData.OcrLang = stringBuilder.ToString();
+                luData.Status = "";
+                luData.Page = (index1 + 1).ToString();
+                luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                luData.LastWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                data.Add(luData);
+            }
+            List<string> stringList = new List<string>();
+            List<string> tokenQueryString = stringList;
+            string format = "0::FilePath::{0}";
+            object[] objArray1 = new object[1] { (object) m_LuData.FilePath };
+            string str = string.Format(format, objArray1);
+            tokenQueryString.Add(str);
+            // Every row for the file is deleted, not one page. The page rows are then rebuilt from
+            // the conversion result.
+            myLucene.Delete(stringList);
+            myLucene.Add(data);
+            if (callbackFunc != null)
+            {
+                callbackFunc(num1, m_LuData.FileName);
+                if (m_CancelEvent)
+                    return 0;
+            }
+            return num1;
+        }
+
+        /// <summary>重新KEYWORD(原始檔案)新Language</summary>
+        public static bool RedoOCR(string m_DbPath, List<LuData> m_LuData, List<string> m_OcrLangs, string m_NewTypeStr = null, string m_NewTagStr = null, Action<int, string> callbackFunc = null)
+        {
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            if (m_OcrLangs.Contains("LANG_NO"))
+            {
+                m_OcrLangs.Clear();
+                m_OcrLangs.Add("LANG_ENG");
+            }
+            int index1 = 0;
+            foreach (LuData luData in m_LuData)
+            {
+                if (callbackFunc != null)
+                {
+                    callbackFunc(index1, luData.FileName);
+                    // On cancel, the loop stops before this item. Items already handled stay
+                    // updated in the index.
+                    if (m_CancelEvent)
+                        break;
+                }
+                ++index1;
+                int code = 0;
+                // The return code is not checked here, unlike the single-item overload, so
+                // items[0] must exist even when recognition fails.
+                List<string> items = myCSDK.OCR(ref code, luData.FilePath, m_OcrLangs, "");
+                List<LuData> data = new List<LuData>();
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                luData.MetaData2 = Extensions.Compress(strInput);
+                luData.MetaData = strInput.ToLower();
+                StringBuilder stringBuilder = new StringBuilder();
+                foreach (string ocrLang in m_OcrLangs)
+                  stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+                luData.OcrLang = stringBuilder.ToString();
+                luData.Status = "";
+                data.Add(luData);
+                List<string> stringList = new List<string>();
+                List<string> tokenQueryString1 = stringList;
+                string format1 = "0::FilePath::{0}";
+                string filePath = luData.FilePath;
+                string str1 = string.Format(format1, (object)filePath);
+                tokenQueryString1.Add(str1);
+                List<string> tokenQueryString2 = stringList;
+                string format2 = "0::Page::{0}";
+                string page = luData.Page;
+                string str2 = string.Format(format2, (object)page);
+                tokenQueryString2.Add(str2);
+                myLucene.Delete(stringList);
+                myLucene.Add(data);
+                if (callbackFunc != null)
+                {
+                    callbackFunc(index1, luData.FileName);
+                    if (m_CancelEvent)
+                        break;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>重新KEYWORD(原始檔案)新Language</summary>
+        public static bool RedoOCR(string m_DbPath, List<LuData> m_LuData, Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES LANGUAGES, string m_NewTypeStr = null, string m_NewTagStr = null)
+        {
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            foreach (LuData luData in m_LuData)
+            {
+                List<string> items = myCSDK.OCR(luData.FilePath, LANGUAGES);
+                List<LuData> data = new List<LuData>();
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                luData.MetaData2 = Extensions.Compress(strInput);
+                luData.MetaData = strInput.ToLower();
+                luData.OcrLang = LANGUAGES.ToString();
+                data.Add(luData);
+                List<string> stringList = new List<string>();
+                List<string> tokenQueryString1 = stringList;
+                string format1 = "0::FilePath::{0}";
+                string filePath = luData.FilePath;
+                string str1 = string.Format(format1, (object)filePath);
+                tokenQueryString1.Add(str1);
+                List<string> tokenQueryString2 = stringList;
+                string format2 = "0::Page::{0}";
+                string page = luData.Page;
+                string str2 = string.Format(format2, (object)page);
+                tokenQueryString2.Add(str2);
+                myLucene.Delete(stringList);
+                myLucene.Add(data);
+            }
+            return true;
+        }
+
+        /// <summary> 重新OCR(參考Delete Add方式)</summary>
+        public static bool UpdatePageDataEx(string m_DbPath, LuData m_LuData, string m_NewTypeStr = null, string m_NewTagStr = null, string m_NewOcrStr = null)
+        {
+            bool flag = false;
+            int totalDocs = 0;
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            if (m_LuData == null)
+                return flag;
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Clear();
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page.ToString()));
+            // Asks for one hit. A Count other than 1 returns false and leaves the index unchanged.
+            List<LuData> search = myLucene.Search(ref totalDocs, tokenQueryString, 1, 1);
+            if (search.Count == 1)
+            {
+                object type;
+                if (!string.IsNullOrEmpty(m_NewTypeStr))
+                    type = (object)m_NewTypeStr;
+                else
+                    type = (object)search[0].Type;
+                object tag;
+                if (!string.IsNullOrEmpty(m_NewTagStr))
+                    tag = (object)m_NewTagStr;
+                else
+                    tag = (object)search[0].Tag;
+                object obj;
+                if (!string.IsNullOrEmpty(m_NewOcrStr))
+                {
+                    obj = (object)m_NewOcrStr;
+                }
+                else
+                {
+                    try
+                    {
+                        // This branch runs only when m_NewOcrStr is null or empty. Replace then
+                        // throws on a null value or returns the value, which is caught as an empty
+                        // string, so the text field always ends up empty.
+                        obj = (object)search[0].MetaData.Replace(search[0].MetaData, m_NewOcrStr);
+                    }
+                    catch (Exception ex)
+                    {
+                        obj = (object)"";
+                    }
+                }
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)search[0].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)type, (object)Environment.NewLine, (object)Environment.NewLine, (object)tag, (object)Environment.NewLine, (object)Environment.NewLine, obj);
+                // The row is deleted before the size check. If the compressed text is longer than
+                // 16383, the method returns false and the page has no row in the index.
+                myLucene.Delete(tokenQueryString);
+                search[0].MetaData2 = Extensions.Compress(strInput);
+                if (search[0].MetaData2.Length > 16383)
+                    return false;
+                search[0].MetaData = strInput.ToLower();
+                myLucene.Add(search);
+                flag = true;
+            }
+            else
+                flag = false;
+            return flag;
+        }
+
+        /// <summary> 重新OCR(參考Delete Add方式)</summary>
+        public static bool UpdatePageData(string m_DbPath, LuData m_LuData, int m_PageNum, string m_NewOcrStr = "", string m_NewTypeStr = "", string m_NewTagStr = "")
+        {
+            int totalDocs = 0;
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Clear();
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_PageNum.ToString()));
+            List<LuData> search = myLucene.Search(ref totalDocs, tokenQueryString, 1, 0);
+            if (search.Count == 1)
+            {
+                // m_NewTypeStr and m_NewTagStr are not used. The stored type and tag are kept, and
+                // the text is replaced with m_NewOcrStr, which defaults to an empty string.
+                string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
+                object[] objArray = new object[10]
+                {
+                  (object) search[0].FileName, (object) Environment.NewLine, (object) Environment.NewLine, null, null, null, null, null, null, null
+                };
+                objArray[3] = (object)search[0].Type;
+                objArray[4] = (object)Environment.NewLine;
+                objArray[5] = (object)Environment.NewLine;
+                objArray[6] = (object)search[0].Tag;
+                objArray[7] = (object)Environment.NewLine;
+                objArray[8] = (object)Environment.NewLine;
+                int index = 9;
+                string str = m_NewOcrStr;
+                objArray[index] = (object)str;
+                string strInput = string.Format(format, objArray);
+                myLucene.Delete(tokenQueryString);
+                search[0].MetaData2 = Extensions.Compress(strInput);
+                search[0].MetaData = strInput.ToLower();
+                myLucene.Add(search);
+            }
+            return true;
+        }
+
+        public static bool UpdatePageData(string m_DbPath, List<string> m_QueryString, int m_PageNum, string m_NewOcrStr = "", string m_NewTypeStr = "", string m_NewTagStr = "", string m_StatusStr = "")
+        {
+            int totalDocs = 0;
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(m_DbPath);
+            // The caller's query is used both to find the row and to delete it, so it must match
+            // exactly one document.
+            List<LuData> search = myLucene.Search(ref totalDocs, m_QueryString, 1, 0);
+            if (search.Count == 1)
+            {
+                string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
+                object[] objArray = new object[10]
+                {
+                  (object) search[0].FileName, (object) Environment.NewLine, (object) Environment.NewLine, null, null, null, null, null, null, null
+                };
+                objArray[3] = (object)search[0].Type;
+                objArray[4] = (object)Environment.NewLine;
+                objArray[5] = (object)Environment.NewLine;
+                objArray[6] = (object)search[0].Tag;
+                objArray[7] = (object)Environment.NewLine;
+                objArray[8] = (object)Environment.NewLine;
+                int index = 9;
+                string str = m_NewOcrStr;
+                objArray[index] = (object)str;
+                string strInput = string.Format(format, objArray);
+                myLucene.Delete(m_QueryString);
+                search[0].MetaData2 = Extensions.Compress(strInput);
+                search[0].MetaData = strInput.ToLower();
+                // Status is overwritten as well. The default is an empty string, the same value
+                // the RedoOCR paths set.
+                search[0].Status = m_StatusStr;
+                myLucene.Add(search);
+            }
+            return true;
+        }
+
+        /// <summary> 重新OCR(參考Delete Add方式)</summary>
+        public static bool UpdateOrgData(LuData m_LuData, string dbPath)
+        {
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Clear();
+            List<string> stringList1 = tokenQueryString;
+            string format1 = "FilePath[{0}]";
+            string filePath1 = m_LuData.FilePath;
+            string str1 = string.Format(format1, (object)filePath1);
+            stringList1.Add(str1);
+            List<string> stringList2 = tokenQueryString;
+            string format2 = "BindFile[0]";
+            object[] objArray1 = new object[0];
+            string str2 = string.Format(format2, objArray1);
+            stringList2.Add(str2);
+            // Searches the configured database, while the rewrite below goes to dbPath. The two
+            // may differ.
+            List<LuData> source = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
+            if (source.Count < 1)
+                return false;
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            Bitmap byteArray = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
+            string ocrLang = m_LuData.OcrLang;
+            // OcrLang must be a single LANGUAGES name. The bracketed list form "[LANG_X][LANG_Y]"
+            // written by the list overloads makes Enum.Parse throw.
+            List<string> items = myCSDK.mOCR(byteArray, (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES)Enum.Parse(typeof(Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES), ocrLang));
+            // The delete term lower-cases the path here, while other callers pass the path as
+            // stored.
+            Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(dbPath);
+            for (int index = 0; index < items.Count; ++index)
+            {
+                // Pairs source[index] with items. Each pass writes items[0] and adds the whole
+                // source list, so more than one recognition result adds the list again.
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)source[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)source[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                source[index].MetaData2 = Extensions.Compress(strInput);
+                source[index].MetaData = strInput.ToLower();
+                myLucene.Add(source);
+            }
+            return true;
+        }
+
+        private static Bitmap GetImageFromByteArray(byte[] byteArray)
+        {
+            Bitmap bitmap = (Bitmap)new ImageConverter().ConvertFrom((object)byteArray);
+            // The resolution is rounded only when it is not a whole number. For example, 299.7 dpi
+            // becomes 300.
+            if (bitmap != null && ((double)bitmap.HorizontalResolution != (double)(int)bitmap.HorizontalResolution || (double)bitmap.VerticalResolution != (double)(int)bitmap.VerticalResolution))
+            {
+                float x = (float)(int)((double)bitmap.HorizontalResolution + 0.5);
+                float y = (float)(int)((double)bitmap.VerticalResolution + 0.5);
+                bitmap.SetResolution(x, y);
+            }
+            return bitmap;
+        }
+
+        public static bool AddData(List<LuData> m_LuData, string dbPath)
+        {
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(dbPath);
+            myLucene.Add(m_LuData);
+            return true;
+        }
+
+        public static List<LuData> SearchData(List<string> tokenQueryString, string dbPath, bool keepRaw = false)
+        {
+            List<LuData> tokenData = (List<LuData>)null;
+            int bind = 1;
+            int sizeLimit = 0;
+            List<string> inputMetaData = new List<string>();
+            List<string> inputKeyWord = new List<string>();
+
+            #region 搜尋條件分類
+            // Tokens are sorted into filters on stored fields (prefix 0 matches exactly, 1 and 2
+            // use wildcards) and into keyword terms. An empty token throws on [0].
+            foreach (string singleQueryToken in tokenQueryString)
+            {
+                if (MyLucene.IsSearchingCommand(singleQueryToken))
+                    inputKeyWord.Add(singleQueryToken);
+                else if (singleQueryToken[0] == '-')
+                    inputMetaData.Add(string.Format("2::MetaData::*{0}*", (object)singleQueryToken.TrimStart(new char[1] { '-' }).ToLower()));
+                else if (singleQueryToken.IndexOf("RandomCode[", 0) == 0)
+                {
+                    try
+                    {
+                        string str = singleQueryToken.Replace("RandomCode[", "").TrimEnd(new char[1] { ']' });
+                        inputMetaData.Add(string.Format("0::RandomCode::\"*{0}*\"", (object)str.ToLower()));
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else if (singleQueryToken.IndexOf("FilePath[", 0) == 0)
+                {
+                    try
+                    {
+                        string str = singleQueryToken.Replace("FilePath[", "").TrimEnd(new char[1] { ']' });
+                        inputMetaData.Add(string.Format("0::FilePath::\"*{0}*\"", (object)str.ToLower()));
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else if (singleQueryToken.IndexOf("FileFormat[", 0) == 0)
+                {
+                    try
+                    {
+                        string str = singleQueryToken.Replace("FileFormat[", "").TrimEnd(new char[1] { ']' });
+                        inputMetaData.Add(string.Format("1::FilePath::\"*{0}*\"", (object)str.ToLower()));
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else if (singleQueryToken.IndexOf("FileType[", 0) == 0)
+                {
+                    try
+                    {
+                        string str = singleQueryToken.Replace("FileType[", "").TrimEnd(new char[1] { ']' });
+                        inputMetaData.Add(string.Format("1::MetaData::\"*{0}*\"", (object)str.ToLower()));
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else if (singleQueryToken.IndexOf("Page[", 0) == 0)
+                {
+                    try
+                    {
+                        string str = singleQueryToken.Replace("Page[", "").TrimEnd(new char[1] { ']' });
+                        inputMetaData.Add(string.Format("0::Page::\"{0}\"", (object)str.ToLower()));
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else if (singleQueryToken.IndexOf("BindFile[", 0) == 0)
+                {
+                    try
+                    {
+                        // Defaults to 1 when BindFile is missing or does not parse. Callers pass
+                        // BindFile[0] to get single-page rows.
+                        bind = int.Parse(singleQueryToken.Replace("BindFile[", "").TrimEnd(new char[1] { ']' }));
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+                else
+                    inputKeyWord.Add("keyword::" + singleQueryToken);
+            }
+            #endregion
+
+            MyLucene myLucene = new MyLucene();
+            int num = 0;
+            List<LuData> idList = (List<LuData>)null;
+            myLucene.Init(dbPath);
+            tokenData = myLucene.Search(ref num, ref idList, inputMetaData, inputKeyWord, bind, sizeLimit, keepRaw);
+            // For each ID the search reports, the cached thumbnail named after that row's
+            // RandomCode is removed.
+            if (idList != null && idList.Count > 0)
+            {
+                for (int index = 0; index < idList.Count; ++index)
+                {
+                    try
+                    {
+                        string path = string.Format("{0}\\{1}", (object)JsonData.Config.ScanDataThumbnail, (object)idList[index].RandomCode);
+                        if (File.Exists(path))
+                            File.Delete(path);
+                    }
+                    catch (Exception ex)
+                    {
+                    }
+                }
+            }
+            return tokenData;
+        }
+
+        public static bool Delete(List<string> delStr, string dbPath)
+        {
+            MyLucene myLucene = new MyLucene();
+            myLucene.Init(dbPath);
+            myLucene.Delete(delStr);
+            return true;
+        }
+
+        /// <summary>修改TYPE、TAG </summary>
+        public static bool UpdateTag(int dataType, string inData, string tagStr)
+        {
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Clear();
+            if (dataType == 0)
+            {
+                List<string> stringList1 = tokenQueryString;
+                string format1 = "FilePath[{0}]";
+                string str1 = inData;
+                object[] objArray1 = new object[1] { (object)str1 };
+                string str2 = string.Format(format1, objArray1);
+                stringList1.Add(str2);
+                List<string> stringList2 = tokenQueryString;
+                string format2 = "BindFile[0]";
+                object[] objArray2 = new object[0];
+                string str3 = string.Format(format2, objArray2);
+                stringList2.Add(str3);
+            }
+            else
+            {
+                List<string> stringList1 = tokenQueryString;
+                string format1 = "RandomCode[{0}]";
+                string str1 = inData;
+                object[] objArray1 = new object[1] { (object)str1 };
+                string str2 = string.Format(format1, objArray1);
+                stringList1.Add(str2);
+                List<string> stringList2 = tokenQueryString;
+                string format2 = "BindFile[0]";
+                object[] objArray2 = new object[0];
+                string str3 = string.Format(format2, objArray2);
+                stringList2.Add(str3);
+            }
+            List<LuData> data = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
+            for (int index = 0; index < data.Count; ++index)
+            {
+                // Splits only at the first blank-line separator, so strArray[1] keeps everything
+                // after the first field. MetaData is already lower-cased, so the rebuilt MetaData2
+                // loses the original case for the fields it keeps.
+                string[] strArray = data[index].MetaData.Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 2, StringSplitOptions.None);
+                // Only the first quoted field is replaced by tagStr. With the layout used
+                // elsewhere, that field is the file name and the type and tag fields stay as they
+                // were. A MetaData with no blank line gives a one-element array and throws here.
+                string strInput = string.Format("\"{0}\"{1}{2}{3}", (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[1]);
+                data[index].MetaData2 = Extensions.Compress(strInput);
+                data[index].MetaData = strInput.ToLower();
+            }
+            tokenQueryString.Clear();
+            foreach (LuData luData in data)
+            {
+                string str = "";
+                if (dataType == 0)
+                    str = string.Format("0::FilePath::{0}", (object)luData.FilePath);
+                else
+                    str = string.Format("0::RandomCode::{0}", (object)luData.RandomCode);
+                if (!tokenQueryString.Contains(str))
+                    tokenQueryString.Add(str);
+            }
+            // Delete runs before add, so a failure between the two leaves these rows out of the
+            // index.
+            Delete(tokenQueryString, JsonData.Config.dbPath);
+            AddData(data, JsonData.Config.dbPath);
+            return true;
+        }
+
+        /// <summary>AB Page不一致，交換角色設定</summary>
+        public static bool SwapPage(string filePath, string aRC, string bRC)
+        {
+            // Swapping or moving a page onto itself does nothing and counts as success.
+            if (aRC.Equals(bRC, StringComparison.OrdinalIgnoreCase))
+                return true;
+            MyFileFormat myFileFormat = new MyFileFormat();
+            MyFileInfo pageInfo1 = myFileFormat.GetPageInfo(filePath, aRC);
+            MyFileInfo pageInfo2 = myFileFormat.GetPageInfo(filePath, bRC);
+            List<string> stringList1 = new List<string>();
+            List<string> stringList2 = new List<string>();
+            stringList1.Clear();
+            stringList1.Add(string.Format("RandomCode[{0}]", (object)pageInfo1.RandomCode));
+            List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
+            stringList2.Clear();
+            stringList2.Add(string.Format("RandomCode[{0}]", (object)pageInfo2.RandomCode));
+            List<LuData> data2 = SearchData(stringList2, JsonData.Config.dbPath, true);
+            // Both rows are deleted before being re-added with their ID and Page exchanged. The
+            // search results are indexed with [0] without a check, so each RandomCode must already
+            // have a row.
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", (object)pageInfo1.RandomCode) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", (object)pageInfo2.RandomCode) }, JsonData.Config.dbPath);
+            string id = data1[0].ID;
+            data1[0].ID = data2[0].ID;
+            data2[0].ID = id;
+            string page = data1[0].Page;
+            data1[0].Page = data2[0].Page;
+            data2[0].Page = page;
+            AddData(data1, JsonData.Config.dbPath);
+            AddData(data2, JsonData.Config.dbPath);
+            // The file's page order is switched only after the index is rewritten. If the switch
+            // throws, the index already shows the exchanged pages.
+            myFileFormat.SwitchPage(filePath, pageInfo1.RandomCode, pageInfo2.RandomCode);
+            return true;
+        }
+
+        /// <summary>移動PAGE</summary>
+        public static bool MovePage(string filePath, string aRC, string bRC)
+        {
+            if (aRC.Equals(bRC, StringComparison.OrdinalIgnoreCase))
+                return true;
+            MyFileFormat myFileFormat = new MyFileFormat();
+            FileListInfo headInfo1 = myFileFormat.GetHeadInfo(filePath);
+            // The header is read again after the move because the new page order comes from the
+            // file itself.
+            myFileFormat.MovePage(filePath, aRC, bRC);
+            FileListInfo headInfo2 = myFileFormat.GetHeadInfo(filePath);
+            List<string> stringList1 = new List<string>();
+            stringList1.Clear();
+            stringList1.Add(string.Format("FilePath[{0}]", (object)filePath));
+            stringList1.Add("BindFile[0]");
+            List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
+            // Sorts by ID, then by ID again with the semi-numeric comparer. Because the first key
+            // is the same string, the second ordering only decides among equal IDs. The sorted IDs
+            // are then handed out by new page position, so page 1 gets the smallest ID.
+            List<LuData> list = System.Linq.Enumerable.ThenBy<LuData, string>(System.Linq.Enumerable.OrderBy<LuData, string>((IEnumerable<LuData>)data1, (Func<LuData, string>)(c => c.ID)), (Func<LuData, string>)(c => c.ID), (IComparer<string>)new SemiNumericComparer()).ToList<LuData>();
+            List<LuData> data2 = new List<LuData>();
+            // Walks the header read after the move, so each new page index matches a stored row by
+            // RandomCode. Pages with no row in the index are dropped from the rewrite.
+            for (int i = 0; i < headInfo2.Items.Count; i++)
+            {
+                foreach (LuData luData in list)
+                {
+                    if (headInfo2.Items[i].RandomCode == luData.RandomCode)
+                    {
+                        LuData luData2 = luData.ShallowCopy();
+                        luData2.Page = (i + 1).ToString();
+                        // The ID is taken from the sorted list by new position i, not from the
+                        // page being moved. After a move, the ID order still follows page order.
+                        // This assumes the index holds at least as many rows for the file as the
+                        // header has pages.
+                        luData2.ID = list[i].ID;
+                        data2.Add(luData2);
+                        break;
+                    }
+                }
+            }
+            // Every row for the file is deleted and only the rebuilt rows are added back. Rows
+            // whose RandomCode is missing from the new header are lost.
+            Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)filePath) }, JsonData.Config.dbPath);
+            AddData(data2, JsonData.Config.dbPath);
+            return true;
+        }
+
+        /// <summary> 輸出檔案及相關功能 </summary>
+        public static bool ExportFile(MyType.FileOutputJson m_FileOutputJson)
+        {
+            new MyFileFormat().FileOutput(m_FileOutputJson);
+            // Only output written back as a melrovik file is indexed again, using the configured
+            // recognition language.
+            if (m_FileOutputJson.OutFileFormat.ToLower() == "melrovik")
+                AddData(string.Format("{0}{1}.{2}", (object)m_FileOutputJson.OutFilePath, (object)m_FileOutputJson.OutFileName, (object)m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
+            return true;
+        }
+
+        /// <summary> 輸出影像檔 </summary>
+        public static List<string> AvisioFileOutput(JsonSetting m_JsonSetting, JsonProfileItem m_JsonProfileItem, string m_MelrovikFile, string m_OutFolderPath, string m_FileName, FileFormat m_FileFormat)
+        {
+            MyType.FileOutputJson fileOutputJson = new MyType.FileOutputJson();
+            MyFileFormat myFileFormat = new MyFileFormat();
+            List<MyFileInfo> items = myFileFormat.GetHeadInfo(m_MelrovikFile).Items;
+            for (int index = 0; index < items.Count; ++index)
+            {
+                MyType.FileOutputItems fileOutputItems = new MyType.FileOutputItems();
+                fileOutputItems.InFilePath = m_MelrovikFile;
+                fileOutputItems.RandomCode = items[index].RandomCode;
+                fileOutputJson.Items.Add(fileOutputItems);
+            }
+            fileOutputJson.JpegProperty.Quality = "50";
+            fileOutputJson.CSDKProperty.CSDKPath = m_JsonSetting.CSDKPath;
+            fileOutputJson.CSDKProperty.CSDKKey = m_JsonSetting.CSDKKeyPath;
+            fileOutputJson.CSDKProperty.CompanyName = JsonData.Config.CompanyName;
+            fileOutputJson.CSDKProperty.ProductName = JsonData.Config.ApName;
+            fileOutputJson.OutFilePath = m_OutFolderPath;
+            fileOutputJson.OutFileName = m_FileName;
+            // The numbers are the FileFormat flag values. Any format not listed falls back to jpg.
+            switch ((long)m_FileFormat)
+            {
+                case 1L:
+                    fileOutputJson.OutFileFormat = "bmp";
+                    break;
+                case 4L:
+                    fileOutputJson.OutFileFormat = "jpg";
+                    break;
+                case 536870912L:
+                    fileOutputJson.OutFileFormat = "pdf";
+                    break;
+                case 67108864L:
+                    fileOutputJson.OutFileFormat = "docx";
+                    break;
+                case 134217728L:
+                    fileOutputJson.OutFileFormat = "xlsx";
+                    break;
+                case 1048576L:
+                    fileOutputJson.OutFileFormat = "pptx";
+                    break;
+                default:
+                    fileOutputJson.OutFileFormat = "jpg";
+                    break;
+            }
+            return myFileFormat.FileOutput(fileOutputJson);
+        }
+
+        /// <summary> 輸出檔案及相關功能(PlugIn) </summary>
+        public static bool DoPlugin(List<string> m_FileList, JsonUserPluginItem m_JsonUserPluginItem, string m_LanguageID, out string m_PluginName, out string m_OutMsg)
+        {
+            bool flag1 = true;
+            m_PluginName = "";
+            m_OutMsg = "";
+            string mySettingFilePath = m_JsonUserPluginItem.SettingFilePath;
+            string failMsg;
+            MyPlugin myPlugin = new MyPlugin();
+            myPlugin.Init(m_JsonUserPluginItem.DllPath);
+            // m_LanguageID must be a decimal LCID. Other text throws before the plug-in is freed.
+            myPlugin.LCID = uint.Parse(m_LanguageID);
+            m_PluginName = myPlugin.PluginInfo.Name;
+            // ProcessFiles runs whenever the PROCESSFILE flag is set, with or without PROPERTYUI.
+            // A failure message from the plug-in turns the result false.
+            if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_PROPERTYUI) > 0L)
+            {
+                if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_FILE_PROCESSFILE) > 0L)
+                {
+                    myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
+                    if (!string.IsNullOrEmpty(failMsg))
+                    {
+                        flag1 = false;
+                        m_OutMsg = failMsg;
+                    }
+                }
+            }
+            else if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_FILE_PROCESSFILE) > 0L)
+            {
+                myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
+                if (!string.IsNullOrEmpty(failMsg))
+                {
+                    flag1 = false;
+                    m_OutMsg = failMsg;
+                }
+            }
+            myPlugin.Free();
+            return flag1;
+        }
+
+        /// <summary> 過濾不同目錄下的相同檔名</summary>
+        public static List<LuData> FilterSearchData(List<LuData> m_LuData, FilterSearchData m_FilterSearchData = null)
+        {
+            if (m_FilterSearchData != null && !string.IsNullOrEmpty(m_FilterSearchData.FilePath))
+            {
+                string lower = m_FilterSearchData.FilePath.ToLower();
+                for (int index = m_LuData.Count - 1; index >= 0; --index)
+                {
+                    // Keeps only rows whose folder matches the filter exactly, ignoring case. The
+                    // filter is applied to the passed list in place.
+                    if (Path.GetDirectoryName(m_LuData[index].FilePath).ToLower() != lower)
+                        m_LuData.RemoveAt(index);
+                }
+            }
+            return m_LuData;
+        }
+
+        public static Nuance.OmniPage.CSDK.ArgTypes.ENCRYPT_LEVEL CheckHasPassword(string m_File)
+        {
+            return new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).GetPDFHasPassword(m_File);
+        }
+    }
+}
