@@ -37,9 +37,8 @@ namespace LibOfficeFile
 
         private static string GetExeName()
         {
-            // GetEntryAssembly returns null when hosted from unmanaged code, which would make the
-            // static constructor throw.
-            return Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location);
+            // GetEntryAssembly returns null when hosted from unmanaged code or a test host.
+            return Path.GetFileNameWithoutExtension((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location);
         }
 
         static object x = new object(); //x锁
