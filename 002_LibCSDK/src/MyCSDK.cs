@@ -11,7 +11,7 @@ using Nuance.OmniPage.CSDK.ArgTypes;
 using Nuance.OmniPage.CSDK.Objects;
 
 using LibMyType;
-using LibMyType.MyType;
+using static LibMyType.MyType;
 
 namespace LibCSDK
 {

@@ -4,7 +4,7 @@ using System.Text;
 using System.Runtime.InteropServices;
 using System.IO;
 using Newtonsoft.Json;
-using LibMyType.MyType;
+using static LibMyType.MyType;
 using LibWin32;
 
 namespace LibMappingData

@@ -4,8 +4,6 @@ using System.Text;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using MyType;
-using MyResource;
 using System.IO;
 using Newtonsoft.Json;
 using System.Drawing;

@@ -1,4 +1,4 @@
-using LibMyType.MyType;
+using static LibMyType.MyType;
 
 using System.Collections.Generic;
 
