@@ -103,7 +103,9 @@ namespace LibFileFormat
                 ms.Position = 0;
                 using (System.IO.Compression.GZipStream zip = new System.IO.Compression.GZipStream(ms, System.IO.Compression.CompressionMode.Decompress))
                 {
-                    zip.Read(buffer, 0, buffer.Length);
+                    // One Read may return fewer bytes than asked for, so read until all are in.
+                    for (int read = 0, n = 1; read < buffer.Length && n > 0; read += n)
+                        n = zip.Read(buffer, read, buffer.Length - read);
                 }
 
                 return System.Text.Encoding.Unicode.GetString(buffer, 0, buffer.Length);

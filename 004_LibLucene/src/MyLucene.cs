@@ -5,8 +5,7 @@ using Lucene.Net.Documents;
 using Lucene.Net.Index;
 using Lucene.Net.Search;
 using Lucene.Net.Store;
-using Lucene.Net.QueryParsers;
-using Version = Lucene.Net.Util.Version;
+using Version = Lucene.Net.Util.LuceneVersion;
 using Lucene.Net.Analysis.Standard;
 using System.Reflection;
 using System.Globalization;
@@ -23,7 +22,7 @@ namespace LibLucene
     {
         private Directory indexDirectory = null;
         private Analyzer analyzer = null;
-        private Version m_LuceneVersion = Version.LUCENE_30;
+        private Version m_LuceneVersion = Version.LUCENE_48;
 
         public const string SearchingCommandDelimiter = ":";
 
@@ -69,8 +68,8 @@ namespace LibLucene
 
         private string m_TokenStr = "::";
         /// <summary>
-        /// Values are cut to half of Lucene's 32766 term limit: 16383 characters. A longer value in
-        /// a NOT_ANALYZED field throws on AddDocument.
+        /// Values are cut to half of Lucene's 32766 term limit: 16383 characters, and then to 32766
+        /// UTF-8 bytes. A longer value in a NOT_ANALYZED field throws on AddDocument.
         /// </summary>
         private readonly int m_FieldMaxStringLength = 16383; //OverflowException : Document contains at least one immense term in field, default MAX_STRING_LENGTH is 32766
         private readonly int maxDataCount = 20000;
@@ -91,7 +90,7 @@ namespace LibLucene
             try
             {
                 if (analyzer != null)
-                    analyzer.Close();
+                    analyzer.Dispose();
                 if (indexDirectory != null)
                     indexDirectory.Dispose();
             }
@@ -110,7 +109,7 @@ namespace LibLucene
                 analyzer = new StandardAnalyzer(m_LuceneVersion);
                 // Init must run before any other method. Every operation uses indexDirectory and
                 // analyzer without checking them.
-                indexDirectory = FSDirectory.Open(new DirectoryInfo(indexPath));
+                indexDirectory = FSDirectory.Open(new System.IO.DirectoryInfo(indexPath));
 
             }
             catch (Exception ew)
@@ -134,14 +133,14 @@ namespace LibLucene
                 try
                 {
                     // add data to lucene search index.
-                    bool indexFileExists = IndexReader.IndexExists(indexDirectory);
+                    bool indexFileExists = DirectoryReader.IndexExists(indexDirectory);
                     try
                     {
                         // A new index is created only when none exists yet; otherwise documents
                         // are appended. If the writer cannot be opened, for example while another
                         // writer holds the index lock, the whole call is retried every 200 ms
                         // until it opens.
-                        writer = new IndexWriter(indexDirectory, analyzer, !indexFileExists, IndexWriter.MaxFieldLength.UNLIMITED);
+                        writer = new IndexWriter(indexDirectory, new IndexWriterConfig(m_LuceneVersion, analyzer) { OpenMode = indexFileExists ? OpenMode.APPEND : OpenMode.CREATE });
                     }
                     catch (System.Exception ewita)
                     {
@@ -163,10 +162,11 @@ namespace LibLucene
                         {
                             if (info.GetValue(luData, null) == null)
                                 info.SetValue(luData, "", null);
-                            if (info.GetValue(luData, null).ToString().Length > m_FieldMaxStringLength)
-                            {
-                                info.SetValue(luData, info.GetValue(luData, null).ToString().Substring(0, m_FieldMaxStringLength), null);
-                            }
+                            string v = info.GetValue(luData, null).ToString();
+                            if (v.Length > m_FieldMaxStringLength) v = v.Substring(0, m_FieldMaxStringLength);
+                            for (int over, n; (over = System.Text.Encoding.UTF8.GetByteCount(v) - 32766) > 0; v = v.Substring(0, char.IsLowSurrogate(v[n]) ? n - 1 : n))
+                                n = v.Length - (over + 2) / 3; // a char is at most 3 bytes, so this never cuts too much
+                            info.SetValue(luData, v, null);
 
                         }
 
@@ -186,8 +186,7 @@ namespace LibLucene
                         // field out. Such pages can never match a papersize filter.
                         try
                         {
-                            NumericField page_Width = new NumericField("PageWidth", Field.Store.YES, true);
-                            page_Width.SetIntValue(int.Parse(luData.PageWidth));
+                            Int32Field page_Width = new Int32Field("PageWidth", int.Parse(luData.PageWidth), Field.Store.YES);
                             doc.Add(page_Width);
                         }
                         catch (System.Exception)
@@ -196,8 +195,7 @@ namespace LibLucene
 
                         try
                         {
-                            NumericField page_Height = new NumericField("PageHeight", Field.Store.YES, true);
-                            page_Height.SetIntValue(int.Parse(luData.PageHeight));
+                            Int32Field page_Height = new Int32Field("PageHeight", int.Parse(luData.PageHeight), Field.Store.YES);
                             doc.Add(page_Height);
                         }
                         catch (System.Exception)
@@ -206,8 +204,7 @@ namespace LibLucene
 
                         try
                         {
-                            NumericField page_Resolution = new NumericField("PageResolution", Field.Store.YES, true);
-                            page_Resolution.SetIntValue(int.Parse(luData.PageResolution));
+                            Int32Field page_Resolution = new Int32Field("PageResolution", int.Parse(luData.PageResolution), Field.Store.YES);
                             doc.Add(page_Resolution);
                         }
                         catch (System.Exception)
@@ -216,8 +213,7 @@ namespace LibLucene
 
                         try
                         {
-                            NumericField page_Size = new NumericField("PageSize", Field.Store.YES, true);
-                            page_Size.SetIntValue(int.Parse(luData.PageSize));
+                            Int32Field page_Size = new Int32Field("PageSize", int.Parse(luData.PageSize), Field.Store.YES);
                             doc.Add(page_Size);
                         }
                         catch (System.Exception)
@@ -240,7 +236,6 @@ namespace LibLucene
                     // Commit makes the batch visible to new readers before the writer is disposed.
                     // Any failure in the batch is swallowed, so the caller gets no error.
                     writer.Commit();
-                    writer.Flush(true, true, true);
                 }
                 catch (Exception ew)
                 {
@@ -274,7 +269,7 @@ namespace LibLucene
                 List<LuData> returnLuDataList = new List<LuData>();
 
                 List<string> KeywordList = new List<string>();
-                if (!IndexReader.IndexExists(indexDirectory)) return returnLuDataList;
+                if (!DirectoryReader.IndexExists(indexDirectory)) return returnLuDataList;
                 IndexSearcher searcher = null;
                 BooleanQuery query = null;
                 TopDocs topDocCollector = null;
@@ -283,8 +278,7 @@ namespace LibLucene
                     try
                     {
                         // The searcher opens read-only, so it never competes for the write lock.
-                        searcher = new  IndexSearcher(indexDirectory, true);
-                        MultiReader reader = new MultiReader();
+                        searcher = new IndexSearcher(DirectoryReader.Open(indexDirectory));
                     }
                     catch
                     {
@@ -302,7 +296,7 @@ namespace LibLucene
                         // where 0 is MUST, 1 is SHOULD and 2 is MUST_NOT. An entry whose value is
                         // empty splits into 2 parts and is skipped.
                         Occur occur = (Occur)int.Parse(info[0]);
-                        query.Add(new WildcardQuery(new Term(info[1], info[2].Trim('"'))), occur);
+                        query.Add(new WildcardQuery(new Term(info[1], info[2].Trim('"').Replace("\\", "\\\\"))), occur);
 
                         // Only MetaData terms are collected. They are used to place the snippet.
                         if (info[1] == "MetaData")
@@ -313,7 +307,7 @@ namespace LibLucene
                     Sort sort = new Sort();
                     // Results are sorted by the LastWrite string in descending order, so the
                     // newest comes first when the stored format sorts as text.
-                    SortField sortField = new SortField("LastWrite", SortField.STRING, true);
+                    SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
                     sort.SetSort(sortField);
 
                     topDocCollector = searcher.Search(query, null, topHits, sort);
@@ -575,7 +569,7 @@ namespace LibLucene
                 finally
                 {
                     if (searcher != null)
-                        searcher.Dispose();
+                        searcher.IndexReader.Dispose();
 
                     // Each missing path is deleted in its own Delete call with a single MUST
                     // clause.
@@ -603,10 +597,10 @@ namespace LibLucene
                 try
                 {
                     // remove data to lucene search index.
-                    bool indexFileExists = IndexReader.IndexExists(indexDirectory);
+                    bool indexFileExists = DirectoryReader.IndexExists(indexDirectory);
                     try
                     {
-                        writer = new IndexWriter(indexDirectory, analyzer, !indexFileExists, IndexWriter.MaxFieldLength.UNLIMITED);
+                        writer = new IndexWriter(indexDirectory, new IndexWriterConfig(m_LuceneVersion, analyzer) { OpenMode = indexFileExists ? OpenMode.APPEND : OpenMode.CREATE });
                     }
                     catch (System.Exception ewit)
                     {
@@ -630,7 +624,7 @@ namespace LibLucene
                             Occur occur = (Occur)int.Parse(info[0]);
                             // The value is not stripped of quotes here, unlike in Search. Callers
                             // must pass the raw stored text or a wildcard.
-                            query.Add(new WildcardQuery(new Term(info[1], info[2])), occur);
+                            query.Add(new WildcardQuery(new Term(info[1], info[2].Replace("\\", "\\\\"))), occur);
                         }
                         catch
                         {
@@ -642,8 +636,7 @@ namespace LibLucene
                     writer.DeleteDocuments(query);
                     // Optimize merges segments after every delete. This can take long on a large
                     // index, and it runs while _DeleteLock is held.
-                    writer.Flush(true, true, true);
-                    writer.Optimize();
+                    writer.ForceMerge(1);
                 }
                 catch (Exception ew)
                 {
@@ -669,16 +662,16 @@ namespace LibLucene
                 try
                 {
                     // optimize data to lucene search index.
-                    bool indexFileExists = IndexReader.IndexExists(indexDirectory);
+                    bool indexFileExists = DirectoryReader.IndexExists(indexDirectory);
                     try
                     {
 
-                        writer = new IndexWriter(indexDirectory, analyzer, !indexFileExists, IndexWriter.MaxFieldLength.UNLIMITED);
+                        writer = new IndexWriter(indexDirectory, new IndexWriterConfig(m_LuceneVersion, analyzer) { OpenMode = indexFileExists ? OpenMode.APPEND : OpenMode.CREATE });
                     }
                     catch (System.Exception ewit) { Optimize(); return; }
 
                     // Opening an empty directory here creates an empty index before merging.
-                    writer.Optimize();
+                    writer.ForceMerge(1);
                 }
                 catch (Exception ew)
                 {
@@ -956,17 +949,17 @@ namespace LibLucene
                 // The bounds are strings in "yyyy-MM-dd HH:mm:ss" and are compared as text against
                 // the stored LastWrite term. The range and the descending sort only order
                 // correctly if LastWrite was indexed in this same format.
-                var rangeQuery = new TermRangeQuery(field, startDate.ToString(DateTimeYyyyMmDd_HhMmSs), endDate.ToString(DateTimeYyyyMmDd_HhMmSs), true, true);
+                var rangeQuery = TermRangeQuery.NewStringRange(field, startDate.ToString(DateTimeYyyyMmDd_HhMmSs), endDate.ToString(DateTimeYyyyMmDd_HhMmSs), true, true);
                 booleanQuery.Add(rangeQuery, Occur.MUST);
             }
             else if (startDate != DateTime.MinValue && endDate == DateTime.MinValue)
             {
-                var rangeQuery = new TermRangeQuery(field, startDate.ToString(DateTimeYyyyMmDd_HhMmSs), null, true, true);
+                var rangeQuery = TermRangeQuery.NewStringRange(field, startDate.ToString(DateTimeYyyyMmDd_HhMmSs), null, true, true);
                 booleanQuery.Add(rangeQuery, Occur.MUST);
             }
             else if (startDate == DateTime.MinValue && endDate != DateTime.MinValue)
             {
-                var rangeQuery = new TermRangeQuery(field, null, endDate.ToString(DateTimeYyyyMmDd_HhMmSs), true, true);
+                var rangeQuery = TermRangeQuery.NewStringRange(field, null, endDate.ToString(DateTimeYyyyMmDd_HhMmSs), true, true);
                 booleanQuery.Add(rangeQuery, Occur.MUST);
             }
         }
@@ -1022,11 +1015,11 @@ namespace LibLucene
                     // Each keyword must appear somewhere in one of the fields as a substring. The
                     // fields are not analysed and so are case-sensitive, which is why a lower-case
                     // form is added as an alternative.
-                    var wildcardQuery = new WildcardQuery(new Term(item, "*" + keyword + "*"));
+                    var wildcardQuery = new WildcardQuery(new Term(item, "*" + keyword.Replace("\\", "\\\\") + "*"));
                     fieldQuery.Add(wildcardQuery, Occur.SHOULD);
                     if (keyword != keyword.ToLower())
                     {
-                        wildcardQuery = new WildcardQuery(new Term(item, "*" + keyword.ToLower() + "*"));
+                        wildcardQuery = new WildcardQuery(new Term(item, "*" + keyword.ToLower().Replace("\\", "\\\\") + "*"));
                         fieldQuery.Add(wildcardQuery, Occur.SHOULD);
                     }
                 }
@@ -1043,16 +1036,16 @@ namespace LibLucene
             var horizontalQuery = new BooleanQuery(true);
             // Each side allows 75 units either way. Example: 1200×1800 matches widths 1125–1275
             // together with heights 1725–1875.
-            var wDownToUpQuery = NumericRangeQuery.NewIntRange(widthField, widthPixels - 75, widthPixels + 75, true, true);
-            var hDownToUpQuery = NumericRangeQuery.NewIntRange(heightField, heightPixels - 75, heightPixels + 75, true, true);
+            var wDownToUpQuery = NumericRangeQuery.NewInt32Range(widthField, widthPixels - 75, widthPixels + 75, true, true);
+            var hDownToUpQuery = NumericRangeQuery.NewInt32Range(heightField, heightPixels - 75, heightPixels + 75, true, true);
             horizontalQuery.Add(wDownToUpQuery, Occur.MUST);
             horizontalQuery.Add(hDownToUpQuery, Occur.MUST);
 
             var verticalQuery = new BooleanQuery(true);
             // The second pair swaps width and height, so a page scanned in landscape matches the
             // same size as one in portrait.
-            var wUpToDownQuery = NumericRangeQuery.NewIntRange(widthField, heightPixels - 75, heightPixels + 75, true, true);
-            var hUpToDownQuery = NumericRangeQuery.NewIntRange(heightField, widthPixels - 75, widthPixels + 75, true, true);
+            var wUpToDownQuery = NumericRangeQuery.NewInt32Range(widthField, heightPixels - 75, heightPixels + 75, true, true);
+            var hUpToDownQuery = NumericRangeQuery.NewInt32Range(heightField, widthPixels - 75, widthPixels + 75, true, true);
             verticalQuery.Add(wUpToDownQuery, Occur.MUST);
             verticalQuery.Add(hUpToDownQuery, Occur.MUST);
 
@@ -1130,7 +1123,7 @@ namespace LibLucene
                 List<LuData> returnLuDataList = new List<LuData>();
 
                 List<string> KeywordList = new List<string>();
-                if (!IndexReader.IndexExists(indexDirectory)) return returnLuDataList;
+                if (!DirectoryReader.IndexExists(indexDirectory)) return returnLuDataList;
                 IndexSearcher searcher = null;
                 BooleanQuery query = null;
                 TopDocs topDocCollector = null;
@@ -1139,8 +1132,7 @@ namespace LibLucene
                     try
                     {
 
-                        searcher = new  IndexSearcher(indexDirectory, true);
-                        MultiReader reader = new MultiReader();
+                        searcher = new IndexSearcher(DirectoryReader.Open(indexDirectory));
                     }
                     catch
                     {
@@ -1157,7 +1149,7 @@ namespace LibLucene
                         // The same "occur::field::value" format as the other Search overload.
                         // These clauses are combined with the command filters added below.
                         Occur occur = (Occur)int.Parse(info[0]);
-                        query.Add(new WildcardQuery(new Term(info[1], info[2].Trim('"'))), occur);
+                        query.Add(new WildcardQuery(new Term(info[1], info[2].Trim('"').Replace("\\", "\\\\"))), occur);
 
                         if (info[1] == "MetaData")
                             KeywordList.Add(info[2].Trim('"'));
@@ -1246,7 +1238,7 @@ namespace LibLucene
 
                     //Search with sorting
                     Sort sort = new Sort();
-                    SortField sortField = new SortField("LastWrite", SortField.STRING, true);
+                    SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
                     sort.SetSort(sortField);
 
                     // A BooleanQuery with no clauses finds nothing. When neither searchData nor
@@ -1521,7 +1513,7 @@ namespace LibLucene
                 {
                     if (searcher != null)
                     {
-                        searcher.Dispose();
+                        searcher.IndexReader.Dispose();
                     }
 
                     // This runs after the searcher is disposed, so the reader no longer holds the
