@@ -296,7 +296,7 @@ namespace LibLucene
                         // where 0 is MUST, 1 is SHOULD and 2 is MUST_NOT. An entry whose value is
                         // empty splits into 2 parts and is skipped.
                         Occur occur = (Occur)int.Parse(info[0]);
-                        query.Add(new WildcardQuery(new Term(info[1], info[2].Trim('"').Replace("\\", "\\\\"))), occur);
+                        query.Add(new WildcardQuery(new Term(info[1], (info[1] == "FilePath" ? info[2].ToLower() : info[2]).Trim('"').Replace("\\", "\\\\"))), occur);
 
                         // Only MetaData terms are collected. They are used to place the snippet.
                         if (info[1] == "MetaData")
@@ -316,7 +316,7 @@ namespace LibLucene
 
                     foreach (ScoreDoc docc in docs)
                     {
-                        path = searcher.Doc(docc.Doc).Get("FilePath");
+                        path = Extensions.RealPath(searcher.Doc(docc.Doc).Get("FilePath"));
                         // Hits whose files no longer exist are left out of the result. They are
                         // removed from the index in the finally block, after the searcher is
                         // released.
@@ -624,7 +624,7 @@ namespace LibLucene
                             Occur occur = (Occur)int.Parse(info[0]);
                             // The value is not stripped of quotes here, unlike in Search. Callers
                             // must pass the raw stored text or a wildcard.
-                            query.Add(new WildcardQuery(new Term(info[1], info[2].Replace("\\", "\\\\"))), occur);
+                            query.Add(new WildcardQuery(new Term(info[1], (info[1] == "FilePath" ? info[2].ToLower() : info[2]).Replace("\\", "\\\\"))), occur);
                         }
                         catch
                         {
@@ -1149,7 +1149,7 @@ namespace LibLucene
                         // The same "occur::field::value" format as the other Search overload.
                         // These clauses are combined with the command filters added below.
                         Occur occur = (Occur)int.Parse(info[0]);
-                        query.Add(new WildcardQuery(new Term(info[1], info[2].Trim('"').Replace("\\", "\\\\"))), occur);
+                        query.Add(new WildcardQuery(new Term(info[1], (info[1] == "FilePath" ? info[2].ToLower() : info[2]).Trim('"').Replace("\\", "\\\\"))), occur);
 
                         if (info[1] == "MetaData")
                             KeywordList.Add(info[2].Trim('"'));
@@ -1257,7 +1257,7 @@ namespace LibLucene
 
                     foreach (ScoreDoc docc in docs)
                     {
-                        path = searcher.Doc(docc.Doc).Get("FilePath");
+                        path = Extensions.RealPath(searcher.Doc(docc.Doc).Get("FilePath"));
                         if (!System.IO.File.Exists(path))
                         {
                             // Missing entries are also handed back to the caller, with their

@@ -62,6 +62,20 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
+        public void Search_FindsFilesWhosePathHasCapitals_AndDeleteTakesThatPath()
+        {
+            System.IO.Directory.CreateDirectory(Path.Combine(m_Dir, "Scans"));
+            LuData row = Page(Path.Combine("Scans", "Note.JPG"), "1", "delta");
+            string real = row.FilePath;
+            m_Lucene.Add(new List<LuData> { row });
+
+            LuData hit = Assert.Single(Find("keyword::delta"));
+            Assert.Equal(real, hit.FilePath);
+            m_Lucene.Delete(new List<string> { "0::FilePath::" + hit.FilePath });
+            Assert.Empty(Find("keyword::delta"));
+        }
+
+        [Fact]
         public void Search_CommandsFilterByDatePeriodFormatKeywordAndPaperSize()
         {
             m_Lucene.Add(new List<LuData>
