@@ -21,7 +21,7 @@ namespace PaperAirX.Tests
         /// <summary>
         /// A word drawn in 40px black letters on white.
         /// </summary>
-        private static Bitmap Words(string text)
+        internal static Bitmap Words(string text)
         {
             Bitmap bm = new Bitmap(40 + 32 * text.Length, 80, PixelFormat.Format24bppRgb);
             using (Graphics g = Graphics.FromImage(bm))
