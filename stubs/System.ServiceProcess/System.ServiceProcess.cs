@@ -1,0 +1,58 @@
+// Stand-in for System.ServiceProcess (Windows services), which throws NotImplementedException under Mono.
+// Only the members LibScanner.Scanner calls. The WMI service (Winmgmt) runs, as on Windows; a started
+// service runs for the rest of the process.
+using System.Collections.Generic;
+
+namespace System.ServiceProcess
+{
+    public enum ServiceControllerStatus
+    {
+        Stopped = 1,
+        StartPending = 2,
+        StopPending = 3,
+        Running = 4,
+        ContinuePending = 5,
+        PausePending = 6,
+        Paused = 7
+    }
+
+    public class ServiceController
+    {
+        private static readonly HashSet<string> m_Running =
+            new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "Winmgmt" };
+
+        public ServiceController(string name)
+        {
+            ServiceName = name;
+        }
+
+        public string ServiceName { get; }
+
+        public ServiceControllerStatus Status
+        {
+            get
+            {
+                lock (m_Running)
+                {
+                    return m_Running.Contains(ServiceName) ? ServiceControllerStatus.Running : ServiceControllerStatus.Stopped;
+                }
+            }
+        }
+
+        public void Start()
+        {
+            lock (m_Running)
+            {
+                m_Running.Add(ServiceName);
+            }
+        }
+
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+        {
+            if (Status != desiredStatus)
+            {
+                throw new TimeoutException("Service " + ServiceName + " did not reach " + desiredStatus + ".");
+            }
+        }
+    }
+}
