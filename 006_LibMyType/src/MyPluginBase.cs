@@ -2,11 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 namespace LibMyType {
     public class MyPluginBase {
-        [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "LoadLibrary", CharSet = CharSet.Ansi)]
+        // "kernel32", not "kernel32.dll": Mono sends every kernel32.dll import to its own small map, where these are missing.
+        [System.Runtime.InteropServices.DllImport("kernel32", EntryPoint = "LoadLibrary", CharSet = CharSet.Ansi)]
         public static extern IntPtr LoadLibrary(string strLibName);
-        [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "GetProcAddress", CharSet = CharSet.Ansi)]
+        [System.Runtime.InteropServices.DllImport("kernel32", EntryPoint = "GetProcAddress", CharSet = CharSet.Ansi)]
         public static extern IntPtr GetProcAddress(IntPtr ipDllFile, string strProcName);
-        [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "FreeLibrary", CharSet = CharSet.Ansi)]
+        [System.Runtime.InteropServices.DllImport("kernel32", EntryPoint = "FreeLibrary", CharSet = CharSet.Ansi)]
         public static extern bool FreeLibrary(IntPtr ipDllFile);
         public static readonly uint PRIVATE_PRINTER = 0x10000000;
         public static readonly uint PCF_ISCAN = 0x20000000;
