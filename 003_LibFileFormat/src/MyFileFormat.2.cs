@@ -36,6 +36,9 @@ namespace LibFileFormat
             if (format == "melrovik")
             {
                 string path = outBase + FileExt;
+                // A new container is a new document: its pages get their own RandomCodes, which the
+                // index (one row per code, MyKernel.AddData) and the thumbnails go by.
+                infos.ForEach(x => x.RandomCode = Path.GetRandomFileName());
                 Write(path, new FileListInfo { RealFilePath = path, Items = infos }, pages);
                 outFiles.Add(path);
             }

@@ -219,8 +219,8 @@ namespace LibMyType
         }
 
         /// <summary>
-        /// Requires the PCF_PREPROCESS flag; the call itself is routed through the ProcessFiles
-        /// export.
+        /// Requires the PCF_PREPROCESS flag; calls the plug-in's PreProcess export with the setting
+        /// file.
         /// </summary>
         public bool PreProcess(string settingFile)
         {
@@ -245,7 +245,7 @@ namespace LibMyType
             m_PLUGIN_PROCESS_DATA.LocaleID = m_LCID;
             m_PLUGIN_PROCESS_DATA.SettingFile = ptr_plugSettingFile;
             m_PLUGIN_PROCESS_DATA.SettingFileSize = (UInt32)settingFile.Length;
-            f_ProcessFiles(ref m_PLUGIN_PROCESS_DATA, ref ptr_pPluginData, ptr_plugDialog);
+            f_PreProcess(ref m_PLUGIN_PROCESS_DATA, ref ptr_pPluginData, ptr_plugDialog);
 
             Marshal.FreeHGlobal(ptr_plugSettingFile);
 

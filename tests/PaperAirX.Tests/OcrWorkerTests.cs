@@ -14,6 +14,7 @@ using MyKernel = ocr::PaperAirX.MyKernel;
 
 namespace PaperAirX.Tests
 {
+    [Collection("JsonData")]
     public class OcrWorkerTests
     {
         private static readonly MethodInfo m_Main = typeof(ocr::PaperAirXOCR.Form1).Assembly.EntryPoint;

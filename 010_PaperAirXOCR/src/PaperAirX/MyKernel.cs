@@ -93,8 +93,8 @@ namespace PaperAirX
                     luData.LastWrite = File.GetLastWriteTime(melrovikFilePath).ToString("yyyy-MM-dd HH:mm:ss");
                     luData.ProfileRandomCode = fileListInfo.Items[index].ProfileRandomCode;
                     // Every indexed text uses this layout: "name", blank line, "type", blank line,
-                    // "tag", blank line, then the recognised text. UpdateTag splits on the first
-                    // blank line, so keep the separator as two NewLines. For example, a.gv with
+                    // "tag", blank line, then the recognised text. UpdateTag splits on these
+                    // blank lines, so keep the separator as two NewLines. For example, a.gv with
                     // type Invoice, tag Q1 and text "abc" gives
                     // "\"a.gv\"\r\n\r\n\"Invoice\"\r\n\r\n\"Q1\"\r\n\r\nabc".
                     string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
@@ -464,7 +464,7 @@ namespace PaperAirX
             {
                 List<string> items = myCSDK.OCR(luData.FilePath, LANGUAGES);
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 luData.OcrLang = LANGUAGES.ToString();
@@ -845,14 +845,12 @@ namespace PaperAirX
             List<LuData> data = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             for (int index = 0; index < data.Count; ++index)
             {
-                // Splits only at the first blank-line separator, so strArray[1] keeps everything
-                // after the first field. MetaData is already lower-cased, so the rebuilt MetaData2
-                // loses the original case for the fields it keeps.
-                string[] strArray = data[index].MetaData.Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 2, StringSplitOptions.None);
-                // Only the first quoted field is replaced by tagStr. With the layout used
-                // elsewhere, that field is the file name and the type and tag fields stay as they
-                // were. A MetaData with no blank line gives a one-element array and throws here.
-                string strInput = string.Format("\"{0}\"{1}{2}{3}", (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[1]);
+                // Splits the original-case text (MetaData2) into name, type, tag and the rest, which
+                // keeps any further blank lines.
+                string[] strArray = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
+                // The third field, the tag, is replaced by tagStr. A text with fewer than three
+                // blank lines gives a shorter array and throws here.
+                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", (object)strArray[0], (object)strArray[1], (object)tagStr, (object)strArray[3], (object)Environment.NewLine);
                 data[index].MetaData2 = Extensions.Compress(strInput);
                 data[index].MetaData = strInput.ToLower();
             }
@@ -965,7 +963,7 @@ namespace PaperAirX
             // Only output written back as a melrovik file is indexed again, using the configured
             // recognition language.
             if (m_FileOutputJson.OutFileFormat.ToLower() == "melrovik")
-                AddData(string.Format("{0}{1}.{2}", (object)m_FileOutputJson.OutFilePath, (object)m_FileOutputJson.OutFileName, (object)m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
+                AddData(string.Format("{0}.{1}", (object)Path.Combine(m_FileOutputJson.OutFilePath, m_FileOutputJson.OutFileName), (object)m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
             return true;
         }
 
