@@ -1,14 +1,9 @@
 using LibLucene;
 using LibMyType;
-using Mapping.Data;
-using MyCSDK;
 using MyControlLib;
-using MyHandleLib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PaperAirX.Common;
-using PaperAirX.Control;
-using Scanning;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

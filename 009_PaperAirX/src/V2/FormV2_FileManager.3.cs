@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Newtonsoft.Json;
-using PaperAirX.V2.GUI;
 
 namespace PaperAirX.V2
 {
@@ -125,7 +124,7 @@ namespace PaperAirX.V2
 			// The bitmap opened here is only used to measure the first icon. Every image added to
 			// the list is scaled to that size, and the bitmap is disposed at the end of the block.
 			// ColorDepth and ImageSize are set before any image is added.
-			using (Bitmap bmp = new Bitmap(LibMyType.JsonData.Config.ImagePath  + string.Format( @"\Home.png")))
+			using (Bitmap bmp = new Bitmap(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Home.png")))
 			{
 				m_My16ImageList = new ImageList();
 				m_My16ImageList.ColorDepth = ColorDepth.Depth32Bit;
@@ -133,89 +132,89 @@ namespace PaperAirX.V2
 				
 				// Images are looked up later by these exact file-name keys, so renaming a key
 				// means changing every lookup.
-				m_My16ImageList.Images.Add("Home0.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\Home0.png"))); //添加图片
-				m_My16ImageList.Images.Add("Home.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\Home.png"))); //添加图片
+				m_My16ImageList.Images.Add("Home0.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Home0.png"))); //添加图片
+				m_My16ImageList.Images.Add("Home.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Home.png"))); //添加图片
 				
-				m_My16ImageList.Images.Add("Document0.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\Document0.png"))); //添加图片
-				m_My16ImageList.Images.Add("Document.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\Document.png"))); //添加图片
+				m_My16ImageList.Images.Add("Document0.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Document0.png"))); //添加图片
+				m_My16ImageList.Images.Add("Document.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Document.png"))); //添加图片
 				
 			}
 			
 			
-			using (Bitmap bmp = new Bitmap(LibMyType.JsonData.Config.ImagePath  + string.Format( @"\menu_delete.png")))
+			using (Bitmap bmp = new Bitmap(Path.Combine(LibMyType.JsonData.Config.ImagePath, "menu_delete.png")))
 			{
 				m_My24ImageList = new ImageList();
 				m_My24ImageList.ColorDepth = ColorDepth.Depth32Bit;
 				m_My24ImageList.ImageSize = new Size(bmp.Width, bmp.Height);//调整大小
 				
-				m_My24ImageList.Images.Add("menu_delete.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\menu_delete.png"))); //添加图片
-				m_My24ImageList.Images.Add("menu_edit.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\menu_edit.png"))); //添加图片
+				m_My24ImageList.Images.Add("menu_delete.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "menu_delete.png"))); //添加图片
+				m_My24ImageList.Images.Add("menu_edit.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "menu_edit.png"))); //添加图片
 				
-				m_My24ImageList.Images.Add("ClearString.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\ClearString.png"))); //添加图片
+				m_My24ImageList.Images.Add("ClearString.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "ClearString.png"))); //添加图片
 				
 			}
 			
-			using (Bitmap bmp = new Bitmap(LibMyType.JsonData.Config.ImagePath  + string.Format( @"\setting_normal.png")))
+			using (Bitmap bmp = new Bitmap(Path.Combine(LibMyType.JsonData.Config.ImagePath, "setting_normal.png")))
 			{
 				m_My32ImageList = new ImageList();
 				m_My32ImageList.ColorDepth = ColorDepth.Depth32Bit;
 				m_My32ImageList.ImageSize = new Size(bmp.Width, bmp.Height);//调整大小
 				
-				m_My32ImageList.Images.Add("setting_normal.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\setting_normal.png"))); //添加图片
+				m_My32ImageList.Images.Add("setting_normal.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "setting_normal.png"))); //添加图片
 				
-				m_My32ImageList.Images.Add("setting_click.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\setting_click.png"))); //添加图片
-				m_My32ImageList.Images.Add("setting_hover.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\setting_hover.png"))); //添加图片
-				m_My32ImageList.Images.Add("setting_gray.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\setting_gray.png"))); //添加图片
+				m_My32ImageList.Images.Add("setting_click.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "setting_click.png"))); //添加图片
+				m_My32ImageList.Images.Add("setting_hover.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "setting_hover.png"))); //添加图片
+				m_My32ImageList.Images.Add("setting_gray.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "setting_gray.png"))); //添加图片
 				
-				m_My32ImageList.Images.Add("add_normal.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\add_normal.png"))); //添加图片
-				m_My32ImageList.Images.Add("add_click.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\add_click.png"))); //添加图片
-				m_My32ImageList.Images.Add("add_hover.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\add_hover.png"))); //添加图片
-				m_My32ImageList.Images.Add("add_gray.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\add_gray.png"))); //添加图片
+				m_My32ImageList.Images.Add("add_normal.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "add_normal.png"))); //添加图片
+				m_My32ImageList.Images.Add("add_click.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "add_click.png"))); //添加图片
+				m_My32ImageList.Images.Add("add_hover.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "add_hover.png"))); //添加图片
+				m_My32ImageList.Images.Add("add_gray.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "add_gray.png"))); //添加图片
 				
-				m_My32ImageList.Images.Add("delete_normal.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\delete_normal.png"))); //添加图片
-				m_My32ImageList.Images.Add("delete_click.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\delete_click.png"))); //添加图片
-				m_My32ImageList.Images.Add("delete_hover.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\delete_hover.png"))); //添加图片
-				m_My32ImageList.Images.Add("delete_gray.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\delete_gray.png"))); //添加图片
+				m_My32ImageList.Images.Add("delete_normal.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "delete_normal.png"))); //添加图片
+				m_My32ImageList.Images.Add("delete_click.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "delete_click.png"))); //添加图片
+				m_My32ImageList.Images.Add("delete_hover.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "delete_hover.png"))); //添加图片
+				m_My32ImageList.Images.Add("delete_gray.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "delete_gray.png"))); //添加图片
 				
 			}
 			
 			
 			
-			using (Bitmap bmp = new Bitmap(LibMyType.JsonData.Config.ImagePath  + string.Format( @"\Search.png")))
+			using (Bitmap bmp = new Bitmap(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Search.png")))
 			{
 				m_My64ImageList = new ImageList();
 				m_My64ImageList.ColorDepth = ColorDepth.Depth32Bit;
 				m_My64ImageList.ImageSize = new Size(bmp.Width, bmp.Height);//调整大小
-				m_My64ImageList.Images.Add("Search.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\Search.png"))); //添加图片
+				m_My64ImageList.Images.Add("Search.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "Search.png"))); //添加图片
 			}
 			
-			using (Bitmap bmp = new Bitmap(LibMyType.JsonData.Config.ImagePath  + string.Format( @"\scan_normal.png")))
+			using (Bitmap bmp = new Bitmap(Path.Combine(LibMyType.JsonData.Config.ImagePath, "scan_normal.png")))
 			{
 				m_MyScanImportImageList = new ImageList();
 				m_MyScanImportImageList.ColorDepth = ColorDepth.Depth32Bit;
 				m_MyScanImportImageList.ImageSize = new Size(bmp.Width, bmp.Height);//调整大小
 				
-				m_MyScanImportImageList.Images.Add("scan_normal.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\scan_normal.png"))); //添加图片
-				m_MyScanImportImageList.Images.Add("scan_hover.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\scan_hover.png"))); //添加图片
-				m_MyScanImportImageList.Images.Add("scan_click.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\scan_click.png"))); //添加图片
-				m_MyScanImportImageList.Images.Add("scan_gray.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\scan_gray.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("scan_normal.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "scan_normal.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("scan_hover.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "scan_hover.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("scan_click.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "scan_click.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("scan_gray.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "scan_gray.png"))); //添加图片
 				
-				m_MyScanImportImageList.Images.Add("import_normal.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\import_normal.png"))); //添加图片
-				m_MyScanImportImageList.Images.Add("import_hover.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\import_hover.png"))); //添加图片
-				m_MyScanImportImageList.Images.Add("import_click.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\import_click.png"))); //添加图片
-				m_MyScanImportImageList.Images.Add("import_gray.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\import_gray.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("import_normal.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "import_normal.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("import_hover.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "import_hover.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("import_click.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "import_click.png"))); //添加图片
+				m_MyScanImportImageList.Images.Add("import_gray.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "import_gray.png"))); //添加图片
 			}
 			
-			using (Bitmap bmp = new Bitmap(LibMyType.JsonData.Config.ImagePath  + string.Format( @"\quickscan_normal.png")))
+			using (Bitmap bmp = new Bitmap(Path.Combine(LibMyType.JsonData.Config.ImagePath, "quickscan_normal.png")))
 			{
 				m_MyQuickScanImageList = new ImageList();
 				m_MyQuickScanImageList.ColorDepth = ColorDepth.Depth32Bit;
 				m_MyQuickScanImageList.ImageSize = new Size(bmp.Width, bmp.Height);//调整大小
 				
-				m_MyQuickScanImageList.Images.Add("quickscan_normal.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\quickscan_normal.png"))); //添加图片
-				m_MyQuickScanImageList.Images.Add("quickscan_hover.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\quickscan_hover.png"))); //添加图片
-				m_MyQuickScanImageList.Images.Add("quickscan_click.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\quickscan_click.png"))); //添加图片
-				m_MyQuickScanImageList.Images.Add("quickscan_gray.png", Image.FromFile(LibMyType.JsonData.Config.ImagePath   + string.Format( @"\quickscan_gray.png"))); //添加图片
+				m_MyQuickScanImageList.Images.Add("quickscan_normal.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "quickscan_normal.png"))); //添加图片
+				m_MyQuickScanImageList.Images.Add("quickscan_hover.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "quickscan_hover.png"))); //添加图片
+				m_MyQuickScanImageList.Images.Add("quickscan_click.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "quickscan_click.png"))); //添加图片
+				m_MyQuickScanImageList.Images.Add("quickscan_gray.png", Image.FromFile(Path.Combine(LibMyType.JsonData.Config.ImagePath, "quickscan_gray.png"))); //添加图片
 			}
 			
 			// The small and large format lists take their size from the shell icon for .jpg.
@@ -231,7 +230,7 @@ namespace PaperAirX.V2
 				// images, and Info.File for each plugin. A key lookup returns the first entry
 				// added under that key.
 				m_MyFormatImageList.Images.Add(LibFileFormat.MyFileFormat.FileExt, OSIcon.IconReader.GetFileIcon(string.Format( @"*{0}", LibFileFormat.MyFileFormat.FileExt), OSIcon.IconSize.Large, false).Bitmap); //添加图片
-				m_MyFormatImageList.Images.Add("Logo", MyPublic.GetThumbnailFile(bmp.Width, bmp.Height, LibMyType.JsonData.Config.ImagePath   + string.Format( @"\{0}", "Logo.png")));
+				m_MyFormatImageList.Images.Add("Logo", MyPublic.GetThumbnailFile(bmp.Width, bmp.Height, Path.Combine(LibMyType.JsonData.Config.ImagePath, "Logo.png")));
 				m_MyFormatImageList.Images.Add(".jpg", OSIcon.IconReader.GetFileIcon("*.jpg", OSIcon.IconSize.Large, false).Bitmap);
 				m_MyFormatImageList.Images.Add(".docx", OSIcon.IconReader.GetFileIcon("*.docx", OSIcon.IconSize.Large, false).Bitmap);
 				m_MyFormatImageList.Images.Add(".xlsx", OSIcon.IconReader.GetFileIcon("*.xlsx", OSIcon.IconSize.Large, false).Bitmap);

@@ -8,30 +8,11 @@ using LibMyType;
 using Newtonsoft.Json;
 using LibScanner;
 using LibFileConvert;
-using PaperAirX.V1;
-using LibIP;
 using System.IO;
 using LibWin32;
 using PaperAirX.Common;
-using LibPDF;
-using LibPDF2;
-using LibOCR;
 using Nuance.OmniPage.CSDK.ArgTypes;
-using LibHocrToPDF;
-using LibPDFInfo;
-using LibLuceneEx2;
-using OldFileProcess;
-using _9527_Lock;
 using LibAfx;
-using PaperAirX._9527_Lock;
-using LibFileConvert.MyCsv;
-using LibFileConvert.MyDocx;
-using LibFileConvert.MyXls;
-using LibFileConvert.MyPptx;
-using LibFileConvert.MyWps;
-using LibFileConvert.MyEtSheet;
-using LibFileConvert.MyWpsShow;
-using LibFileConvert.MyRtf;
 
 namespace PaperAirX.V2
 {

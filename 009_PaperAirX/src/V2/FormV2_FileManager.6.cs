@@ -2,10 +2,7 @@ using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PaperAir.Common;
-using PaperAir.OCR;
 using PaperAirX.Common;
-using PaperAirX.RUNTIMESETTING;
 
 namespace PaperAirX.V2;
 

@@ -83,10 +83,8 @@ namespace PaperAirX.V2
 
         System.Windows.Forms.ImageList listviewImageList = null;
         Thread listviewThread = null;
-        public delegate void FormV2_ProgressInfoEvent(object sender, FormV2_ProgressInfoEventEventArgs e);
         public FormV2_ProgressInfoEvent m_FormV2_ProgressInfoEvent = null;
         FormV2_ProgressInfo m_FormV2_ProgressInfoEx = null;
-        public delegate void FormV2_ProgressInfoCancelEvent(object sender, FormV2_ProgressInfoCancelEventEventArgs e);
         public FormV2_ProgressInfoCancelEvent m_FormV2_ProgressInfoCancelEvent = null;
         readonly int m_ListviewThreadBufferSize = 50;
         readonly int m_ListviewReadBlockSize = 50;

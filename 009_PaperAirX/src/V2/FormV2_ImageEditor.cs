@@ -316,15 +316,15 @@ namespace PaperAirX.V2 {
 			this.button7.Name = "TB7";
 			this.button8.Name = "TB8";
 			this.button9.Name = "TB9";
-			this.button1.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\Default.png", LibMyType.JsonData.Config.ImagePath));
-			this.button2.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\Rect.png", LibMyType.JsonData.Config.ImagePath));
-			this.button3.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\ZoomOut.png", LibMyType.JsonData.Config.ImagePath));
-			this.button4.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\ZoomIn.png", LibMyType.JsonData.Config.ImagePath));
-			this.button5.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\Rotate270.png", LibMyType.JsonData.Config.ImagePath));
-			this.button6.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\Rotate90.png", LibMyType.JsonData.Config.ImagePath));
-			this.button7.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\Recovery.png", LibMyType.JsonData.Config.ImagePath));
-			this.button8.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\FitPage.png", LibMyType.JsonData.Config.ImagePath));
-			this.button9.Image = System.Drawing.Image.FromFile (string.Format ("{0}\\Toolbar\\ActualSize.png", LibMyType.JsonData.Config.ImagePath));
+			this.button1.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "Default.png"));
+			this.button2.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "Rect.png"));
+			this.button3.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "ZoomOut.png"));
+			this.button4.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "ZoomIn.png"));
+			this.button5.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "Rotate270.png"));
+			this.button6.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "Rotate90.png"));
+			this.button7.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "Recovery.png"));
+			this.button8.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "FitPage.png"));
+			this.button9.Image = System.Drawing.Image.FromFile (System.IO.Path.Combine (LibMyType.JsonData.Config.ImagePath, "Toolbar", "ActualSize.png"));
 			this.button1.Text = MyPublic.GetLangString (LibMyType.JsonData.OrgLangStrings, LibMyType.JsonData.LangStrings, "Cursor");
 			this.button2.Text = MyPublic.GetLangString (LibMyType.JsonData.OrgLangStrings, LibMyType.JsonData.LangStrings, "Rectangle");
 			this.button3.Text = MyPublic.GetLangString (LibMyType.JsonData.OrgLangStrings, LibMyType.JsonData.LangStrings, "Zoom out");
@@ -390,7 +390,7 @@ namespace PaperAirX.V2 {
 			this.label1.Text = System.IO.Path.GetFileNameWithoutExtension (m_LuData.FilePath);
 			// GetRandomFileName gives a unique name inside the temp folder; the file's content
 			// format does not depend on it.
-			string m_ImageFile = string.Format ("{0}\\{1}", LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
+			string m_ImageFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			if (System.IO.Path.GetExtension (m_LuData.FilePath).ToLower () == ".jpg") {
 				try {
 					System.IO.File.Copy (m_LuData.FilePath, m_ImageFile);
@@ -536,7 +536,7 @@ namespace PaperAirX.V2 {
 		/// exists.
 		/// </summary>
 		private bool AddHistoryImage (System.Drawing.Bitmap bm) {
-			string m_ImageFile = string.Format ("{0}\\{1}", LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
+			string m_ImageFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			// History entries are saved as PNG so a chain of rotations adds no compression loss;
 			// only the final save converts to JPEG.
 			bm.Save (m_ImageFile, System.Drawing.Imaging.ImageFormat.Png);
@@ -635,7 +635,7 @@ namespace PaperAirX.V2 {
 		}
 		private void PoocessFile () {
 			string m_OCRText = "";
-			string m_TempImageFile = string.Format ("{0}\\{1}", LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
+			string m_TempImageFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			string m_TempPDFFile = string.Format ("{0}\\{1}", LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			// The newest history entry is re-encoded to JPEG in a temp file first, and the
 			// original is deleted and replaced only if that conversion succeeds.

@@ -436,7 +436,7 @@ namespace PaperAirX.V2
                     #region 同步修改plugin file
                     // Each plugin ID on the profile removes at most one matching entry from
                     // UserPlugin.
-                    for (int i = 0; i < JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items[m_Index].ScanToSetting.PluginID.Length; i++)
+                    for (int i = 0; i < JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items[m_Index].ScanToSetting.PluginID.Count; i++)
                     {
                         for (int y = 0; y < JsonData.UserPlugin.Items.Count; y++)
                         {
@@ -500,7 +500,7 @@ namespace PaperAirX.V2
                         // The random name becomes both the profile's identity and its thumbnail
                         // file name under UserProfilesThumbnail.
                         m_JsonProfileItem.RandomCode = System.IO.Path.GetRandomFileName();
-                        m_JsonProfileItem.Thumbnail = string.Format("{0}\\{1}", JsonData.Config.UserProfilesThumbnail, m_JsonProfileItem.RandomCode);
+                        m_JsonProfileItem.Thumbnail = System.IO.Path.Combine(JsonData.Config.UserProfilesThumbnail, m_JsonProfileItem.RandomCode);
                         JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items.Add(m_JsonProfileItem);
                         MyPublic.GetThumbnailFile2(270, 80, m_JsonProfileItem.BaseSetting.ImageFile, m_JsonProfileItem.Thumbnail);
                     }
@@ -1037,7 +1037,7 @@ namespace PaperAirX.V2
                         LibImageProcess.MyImageProcess myimageprocess = new LibImageProcess.MyImageProcess();
                         using (System.Drawing.Bitmap Patch1 = myimageprocess.QRcodeCreate(m_PatchCodeSize.Width, m_PatchCodeSize.Height, ((JsonProfileItem)contextMenuStrip1.Tag).RandomCode))
                         {
-                            string m_A4 = string.Format("{0}\\A4.tif", JsonData.Config.DefaultPatchCodePath);
+                            string m_A4 = System.IO.Path.Combine(JsonData.Config.DefaultPatchCodePath, "A4.tif");
                             if (System.IO.File.Exists(m_A4))
                             {
                                 try

@@ -113,7 +113,7 @@ namespace PaperAirX.V2
                 if (!HasSetting)
                 {
                     ButtonNumber = (Index + 1).ToString();
-                    myButton.Image = GetThumbnailImage(imageSize, imageSize, string.Format("{0}\\null.png", JsonData.Config.ImagePath));
+                    myButton.Image = GetThumbnailImage(imageSize, imageSize, System.IO.Path.Combine(JsonData.Config.ImagePath, "null.png"));
                     cButtonSetting = string.Format("{0}.", ButtonNumber);
                     myButton.Text = cButtonSetting;
                 }

@@ -500,7 +500,7 @@ namespace PaperAirX
             tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
             tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page.ToString()));
             // Asks for one hit. A Count other than 1 returns false and leaves the index unchanged.
-            List<LuData> search = myLucene.Search(ref totalDocs, tokenQueryString, 1, 1);
+            List<LuData> search = myLucene.Search(out totalDocs, tokenQueryString, 1, 1);
             if (search.Count == 1)
             {
                 object type;
@@ -558,7 +558,7 @@ namespace PaperAirX
             tokenQueryString.Clear();
             tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
             tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_PageNum.ToString()));
-            List<LuData> search = myLucene.Search(ref totalDocs, tokenQueryString, 1, 0);
+            List<LuData> search = myLucene.Search(out totalDocs, tokenQueryString, 1, 0);
             if (search.Count == 1)
             {
                 // m_NewTypeStr and m_NewTagStr are not used. The stored type and tag are kept, and
@@ -593,7 +593,7 @@ namespace PaperAirX
             myLucene.Init(m_DbPath);
             // The caller's query is used both to find the row and to delete it, so it must match
             // exactly one document.
-            List<LuData> search = myLucene.Search(ref totalDocs, m_QueryString, 1, 0);
+            List<LuData> search = myLucene.Search(out totalDocs, m_QueryString, 1, 0);
             if (search.Count == 1)
             {
                 string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
@@ -780,7 +780,7 @@ namespace PaperAirX
             int num = 0;
             List<LuData> idList = (List<LuData>)null;
             myLucene.Init(dbPath);
-            tokenData = myLucene.Search(ref num, ref idList, inputMetaData, inputKeyWord, bind, sizeLimit, keepRaw);
+            tokenData = myLucene.Search(out num, out idList, inputMetaData, inputKeyWord, bind, sizeLimit, keepRaw);
             // For each ID the search reports, the cached thumbnail named after that row's
             // RandomCode is removed.
             if (idList != null && idList.Count > 0)

@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+
+namespace PaperAirX.Common
+{
+    /// <summary>
+    /// A caption that floats over a tile picture: a Label that lets a Transparent back colour
+    /// show the picture beneath it.
+    /// </summary>
+    public class MyFloatLabel : Label
+    {
+        public MyFloatLabel()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.OptimizedDoubleBuffer, true);
+        }
+    }
+}

@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using LibMyType;
+using Nuance.OmniPage.CSDK.ArgTypes;
+
+namespace PaperAirX
+{
+    /// <summary>
+    /// Helpers shared by the main window, its dialogs and its controls.
+    /// </summary>
+    public static class MyPublic
+    {
+        /// <summary>
+        /// A language file lists its texts in the order of the English file: the text for a key
+        /// stands in lang at the index the key has in org. A key that org lacks, or that lang has
+        /// no text for, is returned as it is.
+        /// </summary>
+        public static string GetLangString(JsonLanguageItem org, JsonLanguageItem lang, string key)
+        {
+            if (org == null || org.Items == null || lang == null || lang.Items == null)
+            {
+                return key;
+            }
+            int i = org.Items.IndexOf(key);
+            if (i < 0 || i >= lang.Items.Count || string.IsNullOrEmpty(lang.Items[i]))
+            {
+                return key;
+            }
+            return lang.Items[i];
+        }
+
+        /// <summary>
+        /// The text of a profile setting value (category "PaperSize", "ImageMode" or "ScanSide");
+        /// the values themselves are the keys of the language file.
+        /// </summary>
+        public static string ConvertLanguage(string category, string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return "";
+            }
+            return GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, value);
+        }
+
+        /// <summary>
+        /// "#RRGGBB" or "#AARRGGBB".
+        /// </summary>
+        public static Color HexToColor(string hex)
+        {
+            uint v = uint.Parse(hex.TrimStart('#'), NumberStyles.HexNumber);
+            if (hex.TrimStart('#').Length <= 6)
+            {
+                v |= 0xFF000000;
+            }
+            return Color.FromArgb((int)v);
+        }
+
+        public static void SetDoubleBuffered(Control c)
+        {
+            typeof(Control).GetProperty("DoubleBuffered", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c, true, null);
+        }
+
+        /// <summary>
+        /// The size the control's font gives the text.
+        /// </summary>
+        public static SizeF CalcFontSize(Control c, string text)
+        {
+            using (Graphics g = c.CreateGraphics())
+            {
+                return g.MeasureString(text, c.Font);
+            }
+        }
+
+        /// <summary>
+        /// The picture in file scaled to fit w x h, keeping its proportions, centred on a
+        /// transparent w x h image.
+        /// </summary>
+        public static Image GetThumbnailFile(int w, int h, string file)
+        {
+            Bitmap thumb = new Bitmap(w, h);
+            using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(file)))
+            using (Image src = Image.FromStream(ms))
+            using (Graphics g = Graphics.FromImage(thumb))
+            {
+                float scale = Math.Min((float)w / src.Width, (float)h / src.Height);
+                float sw = src.Width * scale, sh = src.Height * scale;
+                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                g.DrawImage(src, (w - sw) / 2, (h - sh) / 2, sw, sh);
+            }
+            return thumb;
+        }
+
+        /// <summary>
+        /// Reads the plug-ins in Config.PluginDllPath into JsonData.Plugins, their texts in the
+        /// language of Setting.LanguageID; a DLL that does not load as a plug-in is left out.
+        /// </summary>
+        public static void ReLoadPlugins()
+        {
+            JsonPlugins plugins = new JsonPlugins();
+            foreach (string file in Directory.GetFiles(JsonData.Config.PluginDllPath, "*.dll"))
+            {
+                MyPlugin plugin = new MyPlugin();
+                try
+                {
+                    if (plugin.Init(file))
+                    {
+                        plugin.LCID = (uint)new CultureInfo(JsonData.Setting.LanguageID).LCID;
+                        plugins.Items.Add(new JsonPluginItem { File = file, Group = Path.GetFileNameWithoutExtension(file), RandomCode = Path.GetRandomFileName(), PluginInfo = plugin.PluginInfo });
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogWriter.LogWrite($"Plugin {file}: {ex.Message}");
+                }
+                finally
+                {
+                    plugin.Free();
+                }
+            }
+            JsonData.Plugins = plugins;
+        }
+
+        /// <summary>
+        /// Ends every running OCR worker (Config.PaperAirXOCR).
+        /// </summary>
+        public static void KillPaperAirXOCR()
+        {
+            foreach (Process p in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(JsonData.Config.PaperAirXOCR)))
+            {
+                try
+                {
+                    p.Kill();
+                    p.WaitForExit(3000);
+                }
+                catch (Exception ex)
+                {
+                    LogWriter.LogWrite($"KillPaperAirXOCR: {ex.Message}");
+                }
+            }
+        }
+
+        public static void ResatartAP()
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static string GetModelName(int m_DeviceID)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static string GetDeviceSnEx2(int m_DeviceID)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static T CloneJson<T>(T m_Source)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static void DuckCopyShallow(JsonProfileItem m_Target, JsonProfileItem m_Source)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static string GetTimestampString()
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static void GetThumbnailFile2(int w, int h, string m_SrcImage, string m_DestFile)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static void StartScan2(ref JsonMyScanProfile m_JsonMyScanProfile)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static JsonProfileItem GetProfile(JsonModelProfile m_JsonModelProfile, string m_RandomCode)
+        {
+            throw new NotImplementedException("Scanning from the main window");
+        }
+
+        public static string GetImageType(string m_File)
+        {
+            throw new NotImplementedException("Main window: folders and the file list");
+        }
+
+        public static Point UnScale(PictureBox m_PictureBox, Point m_Point)
+        {
+            throw new NotImplementedException("Main window: folders and the file list");
+        }
+
+        public static Point ConvertToImgPT(PictureBox m_PictureBox, Point m_Point)
+        {
+            throw new NotImplementedException("Main window: folders and the file list");
+        }
+
+        public static Image GetFileImage(string m_File, string m_RandomCode, ref MyImgDescript m_MyImgDescript, ImageList m_ImageList = null, int w = -1, int h = -1)
+        {
+            throw new NotImplementedException("Main window: import, search and details");
+        }
+
+        public static List<string> TokenQueryString(string m_QueryString)
+        {
+            throw new NotImplementedException("Main window: import, search and details");
+        }
+
+        public static void ExploreFile(string m_File)
+        {
+            throw new NotImplementedException("Main window: import, search and details");
+        }
+
+        public static void ClearupDirectory(string m_Directory)
+        {
+            throw new NotImplementedException("Image editor and re-recognition");
+        }
+
+        public static Bitmap GetThumbnail(Size m_Size, Bitmap m_Bitmap)
+        {
+            throw new NotImplementedException("Image editor and re-recognition");
+        }
+
+        public static string ConvertLanguageEnum(LANGUAGES m_Language)
+        {
+            throw new NotImplementedException("Image editor and re-recognition");
+        }
+
+        public static void CheangeUserPluginLanguage(JsonPlugins m_JsonPlugins, ref JsonUserPlugin m_JsonUserPlugin)
+        {
+            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
+        }
+
+        public static void PluginSetting(JsonUserPluginItem m_JsonUserPluginItem, string m_LanguageID)
+        {
+            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
+        }
+    }
+}
