@@ -87,5 +87,7 @@ namespace LibWin32
 		public static extern bool SetForegroundWindow(IntPtr hWnd);
 		[DllImport("user32")]
 		public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+		[DllImport("user32", CharSet = CharSet.Unicode, EntryPoint = "RegisterWindowMessageW")]
+		public static extern uint RegisterWindowMessage(string lpString);
 	}
 }

@@ -128,16 +128,22 @@ namespace PaperAirX
         }
 
         /// <summary>
-        /// Ends every running OCR worker (Config.PaperAirXOCR).
+        /// Ends every running OCR worker (Config.PaperAirXOCR). Under Mono the worker runs as
+        /// "mono PaperAirXOCR.exe", so there it is known by its command line, not its name.
         /// </summary>
         public static void KillPaperAirXOCR()
         {
-            foreach (Process p in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(JsonData.Config.PaperAirXOCR)))
+            string name = Path.GetFileNameWithoutExtension(JsonData.Config.PaperAirXOCR);
+            foreach (Process p in Process.GetProcesses())
             {
                 try
                 {
-                    p.Kill();
-                    p.WaitForExit(3000);
+                    string cmdline = Path.Combine("/proc", p.Id.ToString(), "cmdline");
+                    if (p.ProcessName == name || (File.Exists(cmdline) && Array.Exists(File.ReadAllText(cmdline).Split('\0'), a => Path.GetFileName(a) == name + ".exe")))
+                    {
+                        p.Kill();
+                        p.WaitForExit(3000);
+                    }
                 }
                 catch (Exception ex)
                 {

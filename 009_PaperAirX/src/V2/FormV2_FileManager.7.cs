@@ -77,9 +77,6 @@ namespace PaperAirX.V2
             lb1.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Quick Scan");
             lb2.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Scan");
             lb3.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Import");
-            lb1.TextAlign = ContentAlignment.MiddleCenter;
-            lb2.TextAlign = ContentAlignment.MiddleCenter;
-            lb3.TextAlign = ContentAlignment.MiddleCenter;
             button3.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Search");
             button1.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Save");
             label3.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Information");
