@@ -9,11 +9,6 @@ namespace PaperAirX
 {
     public static class Program
     {
-        /// <summary>
-        /// The shipped files that belong in the data folder, under the same names.
-        /// </summary>
-        private const string m_DefaultData = "Data";
-
         [STAThread]
         static void Main()
         {
@@ -69,9 +64,10 @@ namespace PaperAirX
                 Directory.CreateDirectory(dir);
             }
 
-            // The shipped files name the data folder as %AppDataPath%.
+            // The shipped data files go into the data folder under their own names; they name that
+            // folder %AppDataPath%.
             string appDataJson = JsonConvert.ToString(c.AppDataPath).Trim('"');
-            foreach (string file in Directory.GetFiles(Path.Combine(c.DefaultDataPath, m_DefaultData), "*.json"))
+            foreach (string file in Directory.GetFiles(Path.Combine(c.DefaultDataPath, "Data"), "*.json"))
             {
                 string target = Path.Combine(c.AppDataPath, Path.GetFileName(file));
                 if (!File.Exists(target))

@@ -65,8 +65,9 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Window_ShowsHomeAndTheShippedFolders_ClosingStopsTheOcrWorkerAndSavesTheUIData()
+        public void Window_ShowsHomeAndTheShippedFolders_TakesUpTheScanner_ClosingStopsTheOcrWorkerAndSavesTheUIData()
         {
+            ScannerSetup.Program.Install(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libavscanner.so"));
             StartOnEmptyDataFolder();
             File.Delete(JsonData.Config.UIDataFile);
             // A worker that the command line names as PaperAirXOCR names it, as "mono PaperAirXOCR.exe" does.
@@ -81,8 +82,14 @@ namespace PaperAirX.Tests
                 Assert.Same(tree.Nodes[0], tree.SelectedNode);
                 Assert.Collection(tree.Nodes[0].Nodes.Cast<TreeNode>(), n => Assert.StartsWith("My Documents ", n.Text), n => Assert.StartsWith("Scans ", n.Text));
                 Assert.True(Field<bool>(form, "m_LoadFormFinish"));
+                // The scanner list is read in the background, then the quick-scan tile names the device.
+                Label quickScanDevice = Field<Label>(form, "lb0");
+                WaitFor(() => quickScanDevice.Text != "");
+                Assert.Equal("AV Stand-in Scanner", quickScanDevice.Text);
             });
 
+            // The scanner, new to this data folder, got the default profiles under its driver's name.
+            Assert.Equal(ScannerSetup.Program.DriverDesc, JsonData.UserProfile.ModelProfile.Single().ModelName);
             Assert.True(ocr.WaitForExit(5000));
             Assert.True(File.Exists(JsonData.Config.UIDataFile));
         }
@@ -100,12 +107,7 @@ namespace PaperAirX.Tests
                 {
                     Assert.False(Field<bool>(form, "m_LoadFormFinish"));
                     keys[VK_CONTROL] = 0;
-                    Stopwatch sw = Stopwatch.StartNew();
-                    while (!Field<bool>(form, "m_LoadFormFinish") && sw.ElapsedMilliseconds < 5000)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(20);
-                    }
+                    WaitFor(() => Field<bool>(form, "m_LoadFormFinish"));
                     Assert.True(Field<bool>(form, "m_LoadFormFinish"));
                 });
             }
@@ -155,6 +157,19 @@ namespace PaperAirX.Tests
             if (error != null)
             {
                 throw new Exception(error.Message, error);
+            }
+        }
+
+        /// <summary>
+        /// Lets the window's message loop run until done holds, for at most 5 s.
+        /// </summary>
+        private static void WaitFor(Func<bool> done)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < 5000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
             }
         }
 

@@ -12,7 +12,6 @@ using LibLucene;
 using LibMyType;
 using LibScanner;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace PaperAirX.V2
 {
@@ -198,7 +197,6 @@ namespace PaperAirX.V2
             foreach (JsonProfileItem item in m_ModelProfile.Items)
             {
                 item.RandomCode = Path.GetRandomFileName();
-                item.Timestamp = DateTime.Now.ToString("yyyyMMddHHmmss");
             }
             JsonData.UserProfile.ModelProfile.Add(m_ModelProfile);
             File.WriteAllText(JsonData.Config.UserProfilesFile, JsonConvert.SerializeObject(JsonData.UserProfile, Formatting.Indented), Encoding.Unicode);
