@@ -29,7 +29,7 @@ namespace PaperAirX.Tests
         /// A new, empty application-data folder (Mono takes it from XDG_CONFIG_HOME), then the
         /// program's own setup.
         /// </summary>
-        private static string StartOnEmptyDataFolder()
+        internal static string StartOnEmptyDataFolder()
         {
             string home = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
@@ -121,7 +121,7 @@ namespace PaperAirX.Tests
         /// Opens the main window on an STA thread with its own message loop, runs check 1.5 s
         /// after it is shown, then closes it.
         /// </summary>
-        private static void RunWindow(Action<FormV2_FileManager> check)
+        internal static void RunWindow(Action<FormV2_FileManager> check)
         {
             Exception error = null;
             Thread thread = new Thread(() =>
@@ -163,7 +163,7 @@ namespace PaperAirX.Tests
         /// <summary>
         /// Lets the window's message loop run until done holds, for at most 5 s.
         /// </summary>
-        private static void WaitFor(Func<bool> done)
+        internal static void WaitFor(Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done() && sw.ElapsedMilliseconds < 5000)
@@ -173,7 +173,7 @@ namespace PaperAirX.Tests
             }
         }
 
-        private static T Field<T>(object o, string name)
+        internal static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
