@@ -441,6 +441,14 @@ namespace PaperAirX.V2
                     }
                 }
             };
+            // Files dragged over the window may be dropped (imported) there.
+            this.DragEnter += delegate (object s, DragEventArgs e)
+            {
+                if (e.Data.GetDataPresent(DataFormats.FileDrop))
+                {
+                    e.Effect = DragDropEffects.Copy;
+                }
+            };
 
             // Two KeyDown handlers serve this box. This one clears the text on Escape; the one
             // below suppresses the key press for Return and Escape so neither reaches the box as

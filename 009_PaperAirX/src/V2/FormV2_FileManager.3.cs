@@ -491,8 +491,8 @@ namespace PaperAirX.V2
 			
 			dataGridView1.Columns["Name"].Width = 80;
 			dataGridView1.Columns["Name"].ReadOnly = true;
-			// Both columns are read-only, so EditOnEnter does not open an editor in them.
-			dataGridView1.Columns["Value"].ReadOnly = true;
+			// The values are read-only row by row (LoadInformation), all but the tag's.
+			dataGridView1.Columns["Value"].ReadOnly = false;
 			
 			
 			//备注-备注-备注-备注-备注-备注-

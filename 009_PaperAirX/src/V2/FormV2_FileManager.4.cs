@@ -36,15 +36,12 @@ namespace PaperAirX.V2
                 {
                     if (MyPublic.GetImageType(sd) != "JPG")
                         continue;
-                    string m_DestFile = string.Format("{0}\\{1}", m_Path, Path.GetFileName(sd));
+                    string m_DestFile = Path.Combine(m_Path, Path.GetFileName(sd));
                     string m_TmpFilePath = Path.GetRandomFileName();
-                    // A file with the same name is replaced: the old copy and its index entry
-                    // (keyed by the lower-cased path) are removed first, so a re-import does not
-                    // leave two entries.
-                    if (File.Exists(m_DestFile))
+                    // A name already taken in the folder becomes "name (1).jpg", "name (2).jpg", ...
+                    for (int t = 1; File.Exists(m_DestFile); t++)
                     {
-                        File.Delete(m_DestFile);
-                        MyKernel.Delete(new List<string> { string.Format("{0}::FilePath::{1}", 0, m_DestFile.ToLower()) }, JsonData.Config.dbPath);
+                        m_DestFile = Path.Combine(m_Path, string.Format("{0} ({1}){2}", Path.GetFileNameWithoutExtension(sd), t, Path.GetExtension(sd)));
                     }
 
                     if (File.Exists(m_DestFile) == false)
@@ -61,20 +58,17 @@ namespace PaperAirX.V2
                         }
                         // The thumbnail gets a random file name under ScanDataThumbnail, and
                         // AddOrgData stores that name with the document.
-                        im.Save(string.Format("{0}\\{1}", JsonData.Config.ScanDataThumbnail, m_TmpFilePath), System.Drawing.Imaging.ImageFormat.Png);
+                        im.Save(Path.Combine(JsonData.Config.ScanDataThumbnail, m_TmpFilePath), System.Drawing.Imaging.ImageFormat.Png);
                         MyKernel.AddOrgData(m_DestFile, m_TmpFilePath, JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
                     }
                 }
-            }
-            catch (Exception)
-            {
             }
             finally
             {
                 ///Refresh
                 m_QueryString = new List<string>();
                 // This refresh runs even when the loop stopped on a failed file, so files copied
-                // before the failure still show up.
+                // before the failure still show up; the failure goes on to the caller.
                 m_QueryString.Clear();
                 m_QueryString.Add(string.Format("FilePath[{0}]", m_Path));
                 m_QueryString.Add(string.Format("BindFile[{0}]", 1));

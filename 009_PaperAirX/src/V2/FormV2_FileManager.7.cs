@@ -147,23 +147,6 @@ namespace PaperAirX.V2
         }
 
         /// <summary>
-        /// Shows the details of one file; null clears them and locks the notes.
-        /// </summary>
-        private void LoadInformation(LuData m_LuData)
-        {
-            dataGridView1.Rows.Clear();
-            dataGridView1.Tag = null;
-            richTextBox1.Text = "";
-            richTextBox1.Tag = null;
-            button1.Visible = false;
-            if (m_LuData == null)
-            {
-                return;
-            }
-            throw new NotImplementedException("Main window: import, search and details");
-        }
-
-        /// <summary>
         /// One button per plug-in the user has set up, named and shown with its icon.
         /// </summary>
         private void AddPlugin()
@@ -240,21 +223,6 @@ namespace PaperAirX.V2
         private void ApOpenFile(string m_FilePath)
         {
             throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        private void RunImport(List<string> m_Files, bool m_Flag, string m_JsonPath)
-        {
-            throw new NotImplementedException("Main window: import, search and details");
-        }
-
-        private void MySearch(string m_QueryString)
-        {
-            throw new NotImplementedException("Main window: import, search and details");
-        }
-
-        private void CustomSearch(List<string> m_QueryString, List<string> m_FocusString)
-        {
-            throw new NotImplementedException("Main window: import, search and details");
         }
 
         private void RunScan()

@@ -507,7 +507,7 @@ namespace PaperAirX
                 if (!string.IsNullOrEmpty(m_NewTypeStr))
                     type = (object)m_NewTypeStr;
                 else
-                    type = (object)search[0].Type;
+                    type = (object)search[0].DocumentType;
                 object tag;
                 if (!string.IsNullOrEmpty(m_NewTagStr))
                     tag = (object)m_NewTagStr;
@@ -520,25 +520,15 @@ namespace PaperAirX
                 }
                 else
                 {
-                    try
-                    {
-                        // This branch runs only when m_NewOcrStr is null or empty. Replace then
-                        // throws on a null value or returns the value, which is caught as an empty
-                        // string, so the text field always ends up empty.
-                        obj = (object)search[0].MetaData.Replace(search[0].MetaData, m_NewOcrStr);
-                    }
-                    catch (Exception ex)
-                    {
-                        obj = (object)"";
-                    }
+                    // Without a new text the page keeps its own (the search asked for the full text).
+                    obj = (object)search[0].MetaData;
                 }
                 string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)search[0].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)type, (object)Environment.NewLine, (object)Environment.NewLine, (object)tag, (object)Environment.NewLine, (object)Environment.NewLine, obj);
-                // The row is deleted before the size check. If the compressed text is longer than
-                // 16383, the method returns false and the page has no row in the index.
-                myLucene.Delete(tokenQueryString);
+                // A compressed text longer than 16383 returns false and leaves the row as it was.
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 if (search[0].MetaData2.Length > 16383)
                     return false;
+                myLucene.Delete(tokenQueryString);
                 search[0].MetaData = strInput.ToLower();
                 myLucene.Add(search);
                 flag = true;
