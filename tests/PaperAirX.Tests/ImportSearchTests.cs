@@ -187,7 +187,7 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void UpdatePageDataEx_ANewTagAloneKeepsTypeAndText_ATextTooLongLeavesTheRowAsItWas()
+        public void UpdatePageDataEx_ANewTagAloneKeepsTypeAndText_TheOldTagFindsItNoMore_ATextTooLongLeavesTheRowAsItWas()
         {
             string db = JsonData.Config.dbPath;
             MyKernel.AddOrgData(Picture("memo.jpg", "INVOICE ALPHA"), "rcmemo", new List<string> { "LANG_ENG" }, "Letter", "", db);
@@ -197,11 +197,13 @@ namespace PaperAirX.Tests
             Assert.Equal("Letter", row().DocumentType);
             Assert.Equal("Blue", row().Tag);
             Assert.Contains("INVOICE ALPHA", row().MetaData);
+            Assert.True(MyKernel.UpdatePageDataEx(db, row(), null, "Green", null));
+            Assert.Empty(MyKernel.SearchData(new List<string> { "Blue" }, db));
 
             Random random = new Random(1);
             string noise = new string(Enumerable.Range(0, 30000).Select(i => (char)random.Next(0x4E00, 0x9FFF)).ToArray());
             Assert.False(MyKernel.UpdatePageDataEx(db, row(), null, "Red", noise));
-            Assert.Equal("Blue", row().Tag);
+            Assert.Equal("Green", row().Tag);
         }
 
         /// <summary>

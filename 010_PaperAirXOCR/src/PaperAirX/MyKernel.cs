@@ -530,6 +530,8 @@ namespace PaperAirX
                     return false;
                 myLucene.Delete(tokenQueryString);
                 search[0].MetaData = strInput.ToLower();
+                // The stored Tag field follows, so the old tag no longer finds the page.
+                search[0].Tag = tag as string;
                 myLucene.Add(search);
                 flag = true;
             }
