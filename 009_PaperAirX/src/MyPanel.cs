@@ -64,10 +64,10 @@ namespace PaperAirX
             numLabel.TextAlign = ContentAlignment.MiddleCenter;
             numLabel.ForeColor = Color.FromArgb(30, 30, 30);
             Controls.Add(numLabel);
-            // An index of -1 moves the label to the end of the z-order, behind the others. pbBox
-            // is at 0 (front) and richTextBox at 1. The buttons sit at 2 and 3 behind them until
-            // MyMouseEnter brings them forward.
-            Controls.SetChildIndex(numLabel, -1);
+            // The last index moves the label to the end of the z-order, behind the others (Mono
+            // rejects -1). pbBox is at 0 (front) and richTextBox at 1. The buttons sit at 2 and 3
+            // behind them until MyMouseEnter brings them forward.
+            Controls.SetChildIndex(numLabel, Controls.Count - 1);
 
             int margin = 10;//left right top margin
             pbBox = new PictureBox();

@@ -15,7 +15,7 @@ namespace PaperAirX
     /// <summary>
     /// Helpers shared by the main window, its dialogs and its controls.
     /// </summary>
-    public static class MyPublic
+    public static partial class MyPublic
     {
         /// <summary>
         /// A language file lists its texts in the order of the English file: the text for a key
@@ -150,51 +150,6 @@ namespace PaperAirX
                     LogWriter.LogWrite($"KillPaperAirXOCR: {ex.Message}");
                 }
             }
-        }
-
-        public static void ResatartAP()
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static string GetModelName(int m_DeviceID)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static string GetDeviceSnEx2(int m_DeviceID)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static T CloneJson<T>(T m_Source)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static void DuckCopyShallow(JsonProfileItem m_Target, JsonProfileItem m_Source)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static string GetTimestampString()
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static void GetThumbnailFile2(int w, int h, string m_SrcImage, string m_DestFile)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static void StartScan2(ref JsonMyScanProfile m_JsonMyScanProfile)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static JsonProfileItem GetProfile(JsonModelProfile m_JsonModelProfile, string m_RandomCode)
-        {
-            throw new NotImplementedException("Scanning from the main window");
         }
 
         public static string GetImageType(string m_File)

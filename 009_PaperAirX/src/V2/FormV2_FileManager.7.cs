@@ -256,25 +256,5 @@ namespace PaperAirX.V2
         {
             throw new NotImplementedException("Main window: import, search and details");
         }
-
-        private void RunScan()
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        private void RunQuickScan(string m_KeyString)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        private void SetupQuickScan(string m_KeyString)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        private void StartStiScan(string m_ModelName, string m_ModelSN, int m_ButtonNumber)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
     }
 }
