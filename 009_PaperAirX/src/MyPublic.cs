@@ -152,51 +152,6 @@ namespace PaperAirX
             }
         }
 
-        public static void ResatartAP()
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static string GetModelName(int m_DeviceID)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static string GetDeviceSnEx2(int m_DeviceID)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static T CloneJson<T>(T m_Source)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static void DuckCopyShallow(JsonProfileItem m_Target, JsonProfileItem m_Source)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static string GetTimestampString()
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static void GetThumbnailFile2(int w, int h, string m_SrcImage, string m_DestFile)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static void StartScan2(ref JsonMyScanProfile m_JsonMyScanProfile)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
-        public static JsonProfileItem GetProfile(JsonModelProfile m_JsonModelProfile, string m_RandomCode)
-        {
-            throw new NotImplementedException("Scanning from the main window");
-        }
-
         public static Point UnScale(PictureBox m_PictureBox, Point m_Point)
         {
             throw new NotImplementedException("Main window: folders and the file list");
