@@ -15,7 +15,7 @@ namespace PaperAirX
     /// <summary>
     /// Helpers shared by the main window, its dialogs and its controls.
     /// </summary>
-    public static class MyPublic
+    public static partial class MyPublic
     {
         /// <summary>
         /// A language file lists its texts in the order of the English file: the text for a key
@@ -240,16 +240,6 @@ namespace PaperAirX
         public static string ConvertLanguageEnum(LANGUAGES m_Language)
         {
             throw new NotImplementedException("Image editor and re-recognition");
-        }
-
-        public static void CheangeUserPluginLanguage(JsonPlugins m_JsonPlugins, ref JsonUserPlugin m_JsonUserPlugin)
-        {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
-        }
-
-        public static void PluginSetting(JsonUserPluginItem m_JsonUserPluginItem, string m_LanguageID)
-        {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
         }
     }
 }

@@ -3,9 +3,12 @@
  * (UTF-8) to it: "PropertyDialog <LCID>" for the setup dialog, "PreProcess <LCID>", "ProcessFiles <file>"
  * for each file it is handed (a file that does not exist stops it with the message "File not found: <file>"),
  * and, with VID 0638, "Key <UTF-16 code units in hex>" for the text that follows the setting file's name
- * after a comma. Capabilities: PCF_PROPERTYUI | PCF_PREPROCESS | PCF_FILE_PROCESSFILE.
+ * after a comma. Capabilities: PCF_PROPERTYUI | PCF_PREPROCESS | PCF_FILE_PROCESSFILE. Its icon file is the
+ * PNG of its own name beside it (Plugin/FileList.dll: Plugin/FileList.png).
  * Settings (environment): PLUGIN_VID  the VID it reports (default "0001").
  * Built to libplugin.so by the root Directory.Build.targets. */
+#define _GNU_SOURCE
+#include <dlfcn.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -104,6 +107,28 @@ static int log_line(const PLUGIN_PROCESS_DATA *data, const char *what, const cha
     return 1;
 }
 
+/* This library's own path with the extension .png, in UTF-16. */
+static void icon_file(char16_t *dst, size_t cap)
+{
+    Dl_info self;
+    char path[1024] = "";
+    if (dladdr((void *)icon_file, &self) && self.dli_fname)
+        snprintf(path, sizeof path - 4, "%s", self.dli_fname);
+    char *dot = strrchr(path, '.'), *slash = strrchr(path, '/');
+    strcpy(dot && (!slash || dot > slash) ? dot : path + strlen(path), ".png");
+    memset(dst, 0, cap * sizeof(char16_t));
+    size_t n = 0;
+    for (const unsigned char *p = (const unsigned char *)path; *p && n + 2 < cap; p++)
+    {
+        uint32_t c = *p;
+        if (c >= 0xF0) { c = (c & 0x07) << 18 | (p[1] & 0x3F) << 12 | (p[2] & 0x3F) << 6 | (p[3] & 0x3F); p += 3; }
+        else if (c >= 0xE0) { c = (c & 0x0F) << 12 | (p[1] & 0x3F) << 6 | (p[2] & 0x3F); p += 2; }
+        else if (c >= 0xC0) { c = (c & 0x1F) << 6 | (p[1] & 0x3F); p += 1; }
+        if (c >= 0x10000) { dst[n++] = 0xD800 + ((c - 0x10000) >> 10); c = 0xDC00 + ((c - 0x10000) & 0x3FF); }
+        dst[n++] = c;
+    }
+}
+
 uint32_t Initialize(void)
 {
     return 1;
@@ -122,7 +147,7 @@ uint32_t GetInformation(PLUGIN_PROCESS_DATA *data, int32_t *spec, PLUGIN_INFO_V1
     put(m_Info.Description, 260, u"Writes the names of the files it is given into its setting file.");
     m_Info.SupportedFormat = FILE_FORMAT_JPG | FILE_FORMAT_PDF;
     m_Info.DefaultFormat = FILE_FORMAT_JPG;
-    put(m_Info.IconFile, 260, u"");
+    icon_file(m_Info.IconFile, 260);
     m_Info.CapabilityFlag = PCF_PROPERTYUI | PCF_PREPROCESS | PCF_FILE_PROCESSFILE;
     m_Info.DotNetFramework = 0;
     m_Info.Size = sizeof(PLUGIN_INFO_V1);

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace PaperAirX.Common
 {
@@ -15,14 +16,15 @@ namespace PaperAirX.Common
             public int Bottom;
         }
 
+        [DllImport("dwmapi", EntryPoint = "DwmIsCompositionEnabled")]
+        private static extern int DwmIsCompositionEnabled(out bool m_Enabled);
+
         public static bool DwmIsCompositionEnabled()
         {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
+            return DwmIsCompositionEnabled(out bool m_Enabled) == 0 && m_Enabled;
         }
 
-        public static void DwmExtendFrameIntoClientArea(IntPtr m_Handle, ref MARGINS m_Margins)
-        {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
-        }
+        [DllImport("dwmapi")]
+        public static extern int DwmExtendFrameIntoClientArea(IntPtr m_Handle, ref MARGINS m_Margins);
     }
 }

@@ -173,6 +173,7 @@ namespace PaperAirX.V2
                 Button bt = new Button();
                 bt.Text = item.Name;
                 bt.Tag = item;
+                bt.Click += PluginButton_Click;
                 bt.Width = flowLayoutPanel1.ClientSize.Width;
                 bt.Height = 40;
                 bt.TextAlign = ContentAlignment.MiddleLeft;

@@ -35,18 +35,6 @@ namespace PaperAirX.V2
         }
     }
 
-    /// <summary>The settings dialog.</summary>
-    public class FormV2_Options : Form
-    {
-        public LibScanner.Scanner m_Scanner;
-        public string m_SelectModel;
-
-        public FormV2_Options()
-        {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
-        }
-    }
-
     /// <summary>The quick-scan device chooser.</summary>
     public class FormV2_SelectDevice : Form
     {

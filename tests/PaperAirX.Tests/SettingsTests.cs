@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LibLucene;
+using LibMyType;
+using Newtonsoft.Json;
+using PaperAirX.V2;
+using Xunit;
+using static PaperAirX.Tests.PaperAirXStartTests;
+
+namespace PaperAirX.Tests
+{
+    /// <summary>
+    /// The settings dialog, the plug-in buttons and chooser (with the plug-in stand-in, which logs
+    /// its calls in its setting file), and the dialogs and renderer that nothing opens.
+    /// </summary>
+    [Collection("PaperAirX start")]
+    public class SettingsTests
+    {
+        [Fact]
+        public void Settings_ANewLanguage_ReloadsTheWindowsTextsTheTreeAndThePlugins()
+        {
+            StartOnEmptyDataFolder();
+            InstallPlugin();
+            RunWindow(form =>
+            {
+                OnDialog("FormV2_Options", d =>
+                {
+                    Field<ComboBox>(d, "comboBox1").SelectedValue = "zh-TW";
+                    Field<Button>(d, "button1").PerformClick();
+                });
+                Raise(Field<PictureBox>(form, "pictureBox4"), "OnClick");
+                Assert.Equal("搜尋", Field<Button>(form, "button3").Text);
+                Assert.StartsWith("首頁", Field<TreeView>(form, "treeView1").Nodes[0].Text);
+                Assert.Equal("檔案清單外掛", Field<FlowLayoutPanel>(form, "flowLayoutPanel1").Controls.Cast<Control>().Single().Text);
+            });
+            Assert.Equal("zh-TW", JsonConvert.DeserializeObject<JsonSetting>(File.ReadAllText(JsonData.Config.SettingFile)).LanguageID);
+        }
+
+        [Fact]
+        public void PluginButton_RunsThePluginOnTheSelectedFiles_AndShowsItsAnswer()
+        {
+            StartOnEmptyDataFolder();
+            JsonUserPluginItem item = InstallPlugin();
+            string a = Path.Combine(JsonData.Setting.WorkFolder, "a.jpg"), b = Path.Combine(JsonData.Setting.WorkFolder, "b.pdf");
+            File.WriteAllText(a, "a");
+            File.WriteAllText(b, "b");
+            string caption = null;
+            RunWindow(form =>
+            {
+                ListView list = Field<ListView>(form, "listView1");
+                // The list draws item i with thumbnail i.
+                list.LargeImageList = new ImageList { ImageSize = new Size(64, 64) };
+                foreach (string f in new[] { a, b, "not selected" })
+                {
+                    list.LargeImageList.Images.Add(new Bitmap(64, 64));
+                    list.Items.Add(new ListViewItem(Path.GetFileName(f)) { Tag = new LuData { FilePath = f } });
+                }
+                list.Items[0].Selected = list.Items[1].Selected = true;
+                OnDialog("MessageBoxForm", d =>
+                {
+                    caption = d.Text;
+                    d.Close();
+                });
+                ((Button)Field<FlowLayoutPanel>(form, "flowLayoutPanel1").Controls[0]).PerformClick();
+            });
+            Assert.Equal("File List Plug-in", caption);
+            Assert.Equal(new[] { "ProcessFiles " + a, "ProcessFiles " + b }, File.ReadAllLines(item.SettingFilePath));
+        }
+
+        [Fact]
+        public void PluginChooser_EditOpensThePluginsSetupInTheSettingsLanguage()
+        {
+            StartOnEmptyDataFolder();
+            JsonUserPluginItem item = InstallPlugin();
+            JsonData.Setting.LanguageID = "zh-TW";
+            OnUiThread(() =>
+            {
+                using (Form f = new Form { Size = new Size(800, 300) })
+                {
+                    TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1 };
+                    f.Controls.Add(table);
+                    f.Show();
+                    new MyTableLayoutPanelRenderer2(null, table).DisplayTableLayout(new List<JsonUserPluginItem> { item });
+                    Assert.Equal("File List Plug-in  (File List Plug-in)", table.Controls[0].Controls.OfType<Label>().Single().Text);
+                    table.Controls[0].Controls.OfType<Button>().Single().PerformClick();
+                }
+            });
+            Assert.Equal(new[] { "PropertyDialog 1028" }, File.ReadAllLines(item.SettingFilePath));
+        }
+
+        [Fact]
+        public void SelectOcrLanguage_ReturnsTheLanguageChosen()
+        {
+            StartOnEmptyDataFolder();
+            OnUiThread(() =>
+            {
+                FormV2_SelectOcrLanguage d = new FormV2_SelectOcrLanguage();
+                d.Shown += (s, e) =>
+                {
+                    Field<ComboBox>(d, "comboBox1").SelectedValue = "GERMAN";
+                    Field<Button>(d, "button1").PerformClick();
+                };
+                Assert.Equal(DialogResult.OK, d.ShowDialog());
+                Assert.Equal("GERMAN", d.m_SelectLanguage);
+            });
+        }
+
+        [Fact]
+        public void Areo_GrowsToItsSizeAtItsPlace_WithoutComposition()
+        {
+            OnUiThread(() =>
+            {
+                FormV2_Areo a = new FormV2_Areo { m_Size = new Size(300, 200), m_Location = new Point(40, 30), Size = new Size(100, 60), StartPosition = FormStartPosition.Manual };
+                a.Show();
+                WaitFor(() => a.Size == a.m_Size);
+                Assert.Equal((new Size(300, 200), new Point(40, 30)), (a.Size, a.Location));
+                a.Close();
+            });
+        }
+
+        [Fact]
+        public void TableRenderer_LaysOutDateFolderAndDocumentRows_AndSelectsTheFocusedOne()
+        {
+            StartOnEmptyDataFolder();
+            LuData doc = new LuData { FilePath = "/data/Scans/report.pdf", FileName = "report.pdf", MetaData = "the yearly report", Tag = "tax", DocumentType = "invoice", LastWrite = "2024-01-02", RandomCode = "r1" };
+            OnUiThread(() =>
+            {
+                using (Form f = new Form { Size = new Size(800, 600) })
+                {
+                    TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill };
+                    f.Controls.Add(table);
+                    f.Show();
+                    new MyTableLayoutPanelRenderer(null, table).DisplayTableLayout(new List<LuData> { new LuData { Type = "split", MetaData = "2024-01" }, new LuData { Type = "DocumentName", FileName = "Scans" }, doc }, new List<string> { "yearly" }, new List<string> { "r1" }, 2);
+                    Assert.Equal(new[] { 25f, 30f, 90f }, table.RowStyles.Cast<RowStyle>().Select(r => r.Height));
+                    Assert.Equal("2024-01", table.Controls[0].Controls[0].Text);
+                    Assert.Equal("Scans", table.Controls[1].Controls.OfType<Label>().Single().Text);
+                    Control row = table.Controls[2];
+                    Assert.Equal(new[] { "report.pdf", "/data/Scans", "#tax", "#invoice", "2024-01-02" }, row.Controls.OfType<Label>().Select(l => l.Text));
+                    Assert.Equal("the yearly report", row.Controls.OfType<RichTextBox>().Single().Text);
+                    Assert.Same(doc, table.Tag);
+                    Assert.Equal(MyPublic.HexToColor(JsonData.ActiveColorTemplate.SelectBackground), row.BackColor);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The plug-in stand-in installed in the plug-in folder as FileList.dll with its icon, found
+        /// again, and set up as the user's plug-in under its own name.
+        /// </summary>
+        private static JsonUserPluginItem InstallPlugin()
+        {
+            string dll = Path.Combine(JsonData.Config.PluginDllPath, "FileList.dll");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libplugin.so"), dll);
+            File.Copy(Path.Combine(JsonData.Config.ImagePath, "Logo.png"), Path.ChangeExtension(dll, ".png"));
+            MyPublic.ReLoadPlugins();
+            PLUGIN_INFO info = JsonData.Plugins.Items.Single().PluginInfo;
+            JsonUserPluginItem item = new JsonUserPluginItem { ID = "1", Name = info.Name, DllPath = dll, SettingFilePath = Path.Combine(JsonData.Config.PluginSettingFilePath, "FileList.dat"), FileFormat = "4", PluginInfo = info };
+            File.WriteAllText(item.SettingFilePath, "");
+            JsonData.UserPlugin.Items.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// Runs act, from the message loop, on the first form of that type name to show.
+        /// </summary>
+        private static void OnDialog(string typeName, Action<Form> act)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == typeName && o.Visible);
+                if (f != null)
+                {
+                    timer.Stop();
+                    act(f);
+                }
+            };
+            timer.Start();
+        }
+
+        private static void Raise(Control c, string onEvent)
+        {
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        private static void OnUiThread(Action act)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    act();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+    }
+}
