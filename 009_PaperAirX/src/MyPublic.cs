@@ -181,15 +181,5 @@ namespace PaperAirX
         {
             throw new NotImplementedException("Image editor and re-recognition");
         }
-
-        public static void CheangeUserPluginLanguage(JsonPlugins m_JsonPlugins, ref JsonUserPlugin m_JsonUserPlugin)
-        {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
-        }
-
-        public static void PluginSetting(JsonUserPluginItem m_JsonUserPluginItem, string m_LanguageID)
-        {
-            throw new NotImplementedException("Settings, plug-ins and the parts nothing opens");
-        }
     }
 }
