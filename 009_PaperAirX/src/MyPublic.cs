@@ -15,7 +15,7 @@ namespace PaperAirX
     /// <summary>
     /// Helpers shared by the main window, its dialogs and its controls.
     /// </summary>
-    public static class MyPublic
+    public static partial class MyPublic
     {
         /// <summary>
         /// A language file lists its texts in the order of the English file: the text for a key
@@ -197,32 +197,7 @@ namespace PaperAirX
             throw new NotImplementedException("Scanning from the main window");
         }
 
-        public static string GetImageType(string m_File)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        public static Point UnScale(PictureBox m_PictureBox, Point m_Point)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        public static Point ConvertToImgPT(PictureBox m_PictureBox, Point m_Point)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        public static Image GetFileImage(string m_File, string m_RandomCode, ref MyImgDescript m_MyImgDescript, ImageList m_ImageList = null, int w = -1, int h = -1)
-        {
-            throw new NotImplementedException("Main window: import, search and details");
-        }
-
         public static List<string> TokenQueryString(string m_QueryString)
-        {
-            throw new NotImplementedException("Main window: import, search and details");
-        }
-
-        public static void ExploreFile(string m_File)
         {
             throw new NotImplementedException("Main window: import, search and details");
         }

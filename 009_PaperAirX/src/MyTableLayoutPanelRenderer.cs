@@ -1232,7 +1232,7 @@ namespace PaperAirX
             tableLayoutPanel.ResumeLayout(false);
         }
 
-        private Point unScale(PictureBox pBox, Point scaledP)
+        internal static Point unScale(PictureBox pBox, Point scaledP)
         {
             if (pBox.SizeMode != PictureBoxSizeMode.Zoom)
             {
@@ -1276,7 +1276,7 @@ namespace PaperAirX
             return org_p;
         }
 
-        private Point ConvertToImgPT(PictureBox pBox, Point m_Point)
+        internal static Point ConvertToImgPT(PictureBox pBox, Point m_Point)
         {
             Point m_PosittonPoint = new Point();
             // The scale comes from the image description serialized into AccessibleDescription by

@@ -181,7 +181,7 @@ namespace PaperAirX.Tests
         /// <summary>
         /// Mono's X11 driver answers Control.ModifierKeys from this table of key states.
         /// </summary>
-        private static byte[] KeyStateTable()
+        internal static byte[] KeyStateTable()
         {
             Keys initialisesTheDriver = Control.ModifierKeys;
             Type x11 = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11");

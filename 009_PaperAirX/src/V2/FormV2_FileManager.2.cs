@@ -44,7 +44,9 @@ namespace PaperAirX.V2
             // 在<清單>裡移動滑鼠
             this.listView1.MouseMove += delegate (object s, MouseEventArgs e)
             {
-                ListViewHitTestInfo my = (s as ListView).HitTest(e.Location);
+                // Mono's HitTest throws outside the list (the pointer leaves it while dragging);
+                // .NET's gives no item there.
+                ListViewHitTestInfo my = (s as ListView).ClientRectangle.Contains(e.Location) ? (s as ListView).HitTest(e.Location) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None);
 
                 // While m_FormV2_OrgImg is shown, moving over an item sends it the new image
                 // point. Conversion errors are swallowed, and moving off every item leaves the
@@ -254,7 +256,7 @@ namespace PaperAirX.V2
                 {
                     // The thumbnail thread is resumed only from here, after the list reports a
                     // finished draw, and when it is stopped on folder change or close.
-                    if ((this.listviewThread != null) && (this.listviewThread.ThreadState == ThreadState.Suspended))
+                    if ((this.listviewThread != null) && this.listviewThread.ThreadState.HasFlag(ThreadState.Suspended))
                     {
                         this.listviewThread.Resume();
                     }
@@ -728,7 +730,7 @@ namespace PaperAirX.V2
                     TreeNode treeNode = (s as TreeView).GetNodeAt(point);
                     // Node tags hold a JSON path into userDocumentJsonObject. A node with an empty
                     // tag is not a folder and takes no drop.
-                    if(string.IsNullOrEmpty(treeNode.Tag.ToString())) { return; }
+                    if(treeNode == null || string.IsNullOrEmpty(treeNode.Tag.ToString())) { return; }
                     // Dropping on the folder already shown is ignored.
                     if(JsonData.UserDocument.TreeActive== treeNode.Tag.ToString()) { return; }
                     string foldername = ((userDocumentJsonObject.SelectToken(treeNode.Tag.ToString()))["Path"]).ToString();
@@ -756,14 +758,14 @@ namespace PaperAirX.V2
                         {
                             LuData luData = (LuData)item.Tag;
                             string str1 = ((userDocumentJsonObject.SelectToken(treeNode.Tag.ToString()))["Path"]).ToString();
-                            string str2 = string.Format("{0}\\{1}", str1, Path.GetFileName(luData.FilePath));
+                            string str2 = Path.Combine(str1, Path.GetFileName(luData.FilePath));
                             var t = 1;
                             // Picks a free name in the target folder. If "scan.jpg" exists it
                             // tries "scan (1).jpg", then "scan (2).jpg", and so on until no file
                             // has that name.
                             while (File.Exists(str2))
                             {
-                                str2 = string.Format("{0}\\{1} ({2}){3}", str1, Path.GetFileNameWithoutExtension(luData.FilePath), t.ToString(), Path.GetExtension(luData.FilePath));
+                                str2 = Path.Combine(str1, string.Format("{0} ({1}){2}", Path.GetFileNameWithoutExtension(luData.FilePath), t.ToString(), Path.GetExtension(luData.FilePath)));
                                 t++;
                             }
 
@@ -771,10 +773,9 @@ namespace PaperAirX.V2
                             List<string> s2 = new List<string>();
                             s2.Clear();
                             s2.Add(string.Format("FilePath[{0}]", luData.FilePath));
-                            s2.Add(string.Format("BindFile[1]"));
+                            s2.Add(string.Format("BindFile[0]"));
                             // Looks up the stored records of this file by FilePath with
-                            // BindFile[1]. Several records may come back, and every one gets the
-                            // new path below.
+                            // BindFile[0], one per page, and every one gets the new path below.
                             List<LuData> t1 = MyKernel.SearchData(s2, JsonData.Config.dbPath, true);
                             // With no matching record the whole drop stops here. Earlier items of
                             // the same drop have already been moved and recorded again; only the
@@ -793,7 +794,7 @@ namespace PaperAirX.V2
                             {
                                 // 更新影像檔路徑
                                 t1[i].FilePath = str2;
-                                t1[i].FileName = Path.GetFileNameWithoutExtension(str2);
+                                t1[i].FileName = Path.GetFileName(str2);
                             }
 
                             // 從資料庫中移除資料
@@ -802,7 +803,7 @@ namespace PaperAirX.V2
                                 s2.Clear();
                                 foreach (LuData l in t1)
                                 {
-                                    s2.Add(string.Format("0::RandomCode::{0}", (l.RandomCode)));
+                                    s2.Add(string.Format("1::RandomCode::{0}", (l.RandomCode)));
                                 }
                                 MyKernel.Delete(s2, JsonData.Config.dbPath);
                             }
@@ -1052,7 +1053,10 @@ namespace PaperAirX.V2
                 {
                     try
                     {
-                        this.listviewThread.Resume();
+                        if (this.listviewThread.ThreadState.HasFlag(ThreadState.Suspended))
+                        {
+                            this.listviewThread.Resume();
+                        }
                         this.listviewThread.Abort();
                         this.listviewThread = null;
                     }
@@ -1098,7 +1102,7 @@ namespace PaperAirX.V2
                         // on closing.
                         if ((this.listviewThread != null) && (this.listviewThread.ThreadState != ThreadState.Stopped))
                         {
-                            if (this.listviewThread.ThreadState == ThreadState.Suspended)
+                            if (this.listviewThread.ThreadState.HasFlag(ThreadState.Suspended))
                             {
                                 this.listviewThread.Resume();
                             }

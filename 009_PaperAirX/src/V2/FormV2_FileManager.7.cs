@@ -35,6 +35,8 @@ namespace PaperAirX.V2
         {
             LibMyType.LogWriter.LogWrite($"<= {System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName}.{System.Reflection.MethodBase.GetCurrentMethod().Name}");
             m_LoadFormFinish = true;
+            // The folder selected while loading was not listed: select it again.
+            UpdateTreeViewData();
             m_ScannerLoading = true;
             Thread thread = new Thread(() =>
             {
@@ -220,26 +222,6 @@ namespace PaperAirX.V2
                 LibMyType.LogWriter.LogWrite($"QuitSaveData: {ex.Message}");
             }
             LibMyType.LogWriter.LogWrite($"=> {System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName}.{System.Reflection.MethodBase.GetCurrentMethod().Name}");
-        }
-
-        private void UpdateTreeViewData(string m_FolderPath)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        private void PopMenu(List<LuData> m_LuDataList)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        private void PopMenu_Delete(List<LuData> m_LuDataList)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        private void ApOpenFile(string m_FilePath)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
         }
 
         private void RunImport(List<string> m_Files, bool m_Flag, string m_JsonPath)
