@@ -51,42 +51,5 @@ namespace PaperAirX
             }
             return m_Tokens;
         }
-
-        /// <summary>
-        /// The kind of a file by its content: "JPG" for JPEG data whatever the extension, else the
-        /// extension in capitals ("PDF", "DOCX", ...).
-        /// </summary>
-        public static string GetImageType(string m_File)
-        {
-            byte[] m_Head = new byte[3];
-            using (FileStream fs = File.OpenRead(m_File))
-            {
-                fs.Read(m_Head, 0, m_Head.Length);
-            }
-            if (m_Head[0] == 0xFF && m_Head[1] == 0xD8 && m_Head[2] == 0xFF)
-            {
-                return "JPG";
-            }
-            return Path.GetExtension(m_File).TrimStart('.').ToUpper();
-        }
-
-        /// <summary>
-        /// The picture of an image file with its size and resolution in m_MyImgDescript; at full
-        /// size when w or h is -1, else as a w x h thumbnail. A file that is no picture throws.
-        /// </summary>
-        public static Image GetFileImage(string m_File, string m_RandomCode, ref MyImgDescript m_MyImgDescript, ImageList m_ImageList = null, int w = -1, int h = -1)
-        {
-            Bitmap m_Bitmap = new Bitmap(new MemoryStream(File.ReadAllBytes(m_File)));
-            m_MyImgDescript.Width = m_Bitmap.Width;
-            m_MyImgDescript.Height = m_Bitmap.Height;
-            m_MyImgDescript.XResolution = m_Bitmap.HorizontalResolution;
-            m_MyImgDescript.YResolution = m_Bitmap.VerticalResolution;
-            if (w <= 0 || h <= 0)
-            {
-                return m_Bitmap;
-            }
-            m_Bitmap.Dispose();
-            return GetThumbnailFile(w, h, m_File);
-        }
     }
 }

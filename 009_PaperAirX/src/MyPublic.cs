@@ -152,21 +152,6 @@ namespace PaperAirX
             }
         }
 
-        public static Point UnScale(PictureBox m_PictureBox, Point m_Point)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        public static Point ConvertToImgPT(PictureBox m_PictureBox, Point m_Point)
-        {
-            throw new NotImplementedException("Main window: folders and the file list");
-        }
-
-        public static void ExploreFile(string m_File)
-        {
-            throw new NotImplementedException("Main window: import, search and details");
-        }
-
         public static void ClearupDirectory(string m_Directory)
         {
             throw new NotImplementedException("Image editor and re-recognition");

@@ -69,6 +69,8 @@ namespace PaperAirX.Tests
             Button search = Field<Button>(form, "button3");
             search.PerformClick();
             Assert.True(search.Enabled);
+            WaitFor(() => Field<System.Threading.Thread>(form, "listviewThread")?.IsAlive != true);
+            Application.DoEvents();
             return Listed(form);
         }
 

@@ -70,48 +70,17 @@ namespace PaperAirX.V2
                 List<LuData> m_Result = MyKernel.SearchData(m_QueryString, JsonData.Config.dbPath, false);
                 if (InvokeRequired)
                 {
-                    Invoke(new Action(delegate () { ShowListData(m_Result); }));
+                    Invoke(new Action(delegate () { ShowListData(() => m_Result); }));
                 }
                 else
                 {
-                    ShowListData(m_Result);
+                    ShowListData(() => m_Result);
                 }
             }
             catch (Exception ex)
             {
                 LibMyType.LogWriter.LogWrite($"CustomSearch: {ex.Message}");
             }
-        }
-
-        /// <summary>
-        /// Fills the file list with one item per row, showing the thumbnail saved under the
-        /// row's RandomCode, else the icon of its format.
-        /// </summary>
-        private void ShowListData(List<LuData> m_LuDataList)
-        {
-            ImageList m_ImageList = new ImageList();
-            m_ImageList.ColorDepth = ColorDepth.Depth32Bit;
-            m_ImageList.ImageSize = new Size(JsonData.Setting.LvThumbnailWidth, JsonData.Setting.LvThumbnailHeight);
-            listView1.BeginUpdate();
-            listView1.Items.Clear();
-            foreach (LuData m_LuData in m_LuDataList)
-            {
-                string m_Thumbnail = Path.Combine(JsonData.Config.ScanDataThumbnail, m_LuData.RandomCode ?? "");
-                if (File.Exists(m_Thumbnail))
-                {
-                    m_ImageList.Images.Add(Image.FromStream(new MemoryStream(File.ReadAllBytes(m_Thumbnail))));
-                }
-                else
-                {
-                    m_ImageList.Images.Add(m_MyFormatImageList.Images[Path.GetExtension(m_LuData.FilePath).ToLower()] ?? m_MyFormatImageList.Images["Logo"]);
-                }
-                ListViewItem item = new ListViewItem(Path.GetFileName(m_LuData.FilePath), m_ImageList.Images.Count - 1);
-                item.Tag = m_LuData;
-                item.ToolTipText = m_LuData.FilePath;
-                listView1.Items.Add(item);
-            }
-            listView1.LargeImageList = m_ImageList;
-            listView1.EndUpdate();
         }
 
         /// <summary>
