@@ -15,7 +15,7 @@ namespace PaperAirX
     /// <summary>
     /// Helpers shared by the main window, its dialogs and its controls.
     /// </summary>
-    public static class MyPublic
+    public static partial class MyPublic
     {
         /// <summary>
         /// A language file lists its texts in the order of the English file: the text for a key
@@ -225,21 +225,6 @@ namespace PaperAirX
         public static void ExploreFile(string m_File)
         {
             throw new NotImplementedException("Main window: import, search and details");
-        }
-
-        public static void ClearupDirectory(string m_Directory)
-        {
-            throw new NotImplementedException("Image editor and re-recognition");
-        }
-
-        public static Bitmap GetThumbnail(Size m_Size, Bitmap m_Bitmap)
-        {
-            throw new NotImplementedException("Image editor and re-recognition");
-        }
-
-        public static string ConvertLanguageEnum(LANGUAGES m_Language)
-        {
-            throw new NotImplementedException("Image editor and re-recognition");
         }
 
         public static void CheangeUserPluginLanguage(JsonPlugins m_JsonPlugins, ref JsonUserPlugin m_JsonUserPlugin)

@@ -636,7 +636,7 @@ namespace PaperAirX.V2 {
 		private void PoocessFile () {
 			string m_OCRText = "";
 			string m_TempImageFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
-			string m_TempPDFFile = string.Format ("{0}\\{1}", LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
+			string m_TempPDFFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			// The newest history entry is re-encoded to JPEG in a temp file first, and the
 			// original is deleted and replaced only if that conversion succeeds.
 			if (System.IO.Path.GetExtension (m_LuData.FilePath).ToLower () == ".jpg") {
@@ -656,14 +656,14 @@ namespace PaperAirX.V2 {
 					// document.
 					MyCSDK.MelrovikPDF (m_TempImageFile, m_TempPDFFile, "", "", "", "", "", "");
 					if (System.IO.File.Exists (m_TempPDFFile) == true) {
-						// m_LuData.OcrLang must exactly match a LANGUAGES name, or Enum.Parse
-						// throws.
-						MyCSDK.PDFInsertPage (m_TempPDFFile, (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES)System.Enum.Parse (typeof (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES), m_LuData.OcrLang), m_LuData.FilePath, (uint)m_ImageNumber);
+						// The page is inserted and read in the first of the row's languages
+						// ("LANG_X" or "[LANG_X][LANG_Y]").
+						MyCSDK.PDFInsertPage (m_TempPDFFile, (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES)System.Enum.Parse (typeof (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES), m_LuData.OcrLang.Trim ('[', ']').Split (']') [0]), m_LuData.FilePath, (uint)m_ImageNumber);
 						// Inserting the new page at m_ImageNumber pushes the old page down one
 						// place, so the old page is removed from m_ImageNumber + 1. The removal
 						// must come after the insert; swapping them would remove the wrong page.
 						MyCSDK.PDFRemovePage (m_LuData.FilePath, (uint)(m_ImageNumber + 1));
-						System.Collections.Generic.List<string> m_OCRContent = MyCSDK.OCR (m_TempImageFile, (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES)System.Enum.Parse (typeof (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES), m_LuData.OcrLang));
+						System.Collections.Generic.List<string> m_OCRContent = MyCSDK.OCR (m_TempImageFile, (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES)System.Enum.Parse (typeof (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES), m_LuData.OcrLang.Trim ('[', ']').Split (']') [0]));
 						m_OCRText = ReDoFile (m_LuData.FilePath, m_OCRContent [0]);
 					}
 				}
@@ -672,7 +672,7 @@ namespace PaperAirX.V2 {
 			// record. The file is named by that record's random code and is drawn from the JPEG
 			// written during this save.
 			if (m_ImageNumber == 1 && string.IsNullOrEmpty (m_OCRText) == false) {
-				string m_ThumbFile = string.Format ("{0}\\{1}", LibMyType.JsonData.Config.ScanDataThumbnail, m_OCRText);
+				string m_ThumbFile = System.IO.Path.Combine (LibMyType.JsonData.Config.ScanDataThumbnail, m_OCRText);
 				if (System.IO.File.Exists (m_ThumbFile) == true) {
 					System.IO.File.Delete (m_ThumbFile);
 				}

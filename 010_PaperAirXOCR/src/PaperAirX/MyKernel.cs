@@ -293,7 +293,7 @@ namespace PaperAirX
             if (code < 0)
                 return code;
             List<LuData> data = new List<LuData>();
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
             m_LuData.MetaData2 = Extensions.Compress(strInput);
             m_LuData.MetaData = strInput.ToLower();
             StringBuilder stringBuilder = new StringBuilder();
@@ -362,7 +362,7 @@ namespace PaperAirX
                 // One row per page returned by PDF2sPDF, each a deep copy of the passed row with
                 // its own page number.
                 LuData luData = m_LuData.DeepCopy();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)sPdF[index1]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)sPdF[index1]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
@@ -645,9 +645,8 @@ namespace PaperAirX
             MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
             Bitmap byteArray = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
             string ocrLang = m_LuData.OcrLang;
-            // OcrLang must be a single LANGUAGES name. The bracketed list form "[LANG_X][LANG_Y]"
-            // written by the list overloads makes Enum.Parse throw.
-            List<string> items = myCSDK.mOCR(byteArray, (Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES)Enum.Parse(typeof(Nuance.OmniPage.CSDK.ArgTypes.LANGUAGES), ocrLang));
+            // OcrLang is one LANGUAGES name or the list form "[LANG_X][LANG_Y]".
+            List<string> items = myCSDK.mOCR(byteArray, ocrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
             // The delete term lower-cases the path here, while other callers pass the path as
             // stored.
             Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);

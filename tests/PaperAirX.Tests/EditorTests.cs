@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LibCSDK;
+using LibFileConvert;
+using LibLucene;
+using LibMyType;
+using PaperAirX.V2;
+using Xunit;
+using static PaperAirX.Tests.PaperAirXStartTests;
+
+namespace PaperAirX.Tests
+{
+    /// <summary>
+    /// The image editor and the OCR-language dialog, opened from the main window on files indexed
+    /// in the first folder of the user document.
+    /// </summary>
+    [Collection("PaperAirX start")]
+    public class EditorTests
+    {
+        private readonly MyCSDK m_CSDK = new MyCSDK("", "");
+        private string m_Folder;
+
+        /// <summary>
+        /// The words drawn sideways (a quarter turn anticlockwise) into a JPG, or into an
+        /// image-only PDF, indexed with English under the thumbnail name it gets.
+        /// </summary>
+        private LuData Index(string name, string words, string type = "")
+        {
+            string jpg = Path.Combine(m_Folder, Path.GetFileNameWithoutExtension(name) + ".jpg");
+            Jpeg(jpg, words, RotateFlipType.Rotate270FlipNone);
+            string path = Path.Combine(m_Folder, name);
+            if (path != jpg)
+            {
+                m_CSDK.MelrovikPDF(jpg, path);
+            }
+            string code = Path.GetRandomFileName();
+            File.WriteAllBytes(Path.Combine(JsonData.Config.ScanDataThumbnail, code), new byte[] { 1 });
+            Assert.True(MyKernel.AddOrgData(path, code, JsonData.Setting.OcrLanguage, type, "", JsonData.Config.dbPath));
+            return Row(path);
+        }
+
+        /// <summary>
+        /// A JPG with a resolution (Mono writes none itself), as a scanner's is.
+        /// </summary>
+        private static void Jpeg(string jpg, string words, RotateFlipType turn)
+        {
+            string png = Path.GetTempFileName();
+            // A 32-bit copy: Mono's RotateFlip can fail on 24-bit images.
+            using (Bitmap bm = new Bitmap(LibCSDKTests.Words(words)))
+            {
+                bm.RotateFlip(turn);
+                bm.Save(png, ImageFormat.Png);
+            }
+            Assert.True(new MyFileConvert().ImageFileConvert(png, jpg, ImageFormat.Jpeg));
+        }
+
+        private static LuData Row(string path)
+        {
+            return Assert.Single(MyKernel.SearchData(new List<string> { "FilePath[" + path + "]" }, JsonData.Config.dbPath));
+        }
+
+        /// <summary>
+        /// Calls the window's opener; while its dialog is up, each step is tried every 100 ms
+        /// until it reports done.
+        /// </summary>
+        private static void Open(FormV2_FileManager form, string opener, object arg, params Func<bool>[] steps)
+        {
+            int next = 0;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                if (next < steps.Length && steps[next]())
+                {
+                    next++;
+                }
+            };
+            timer.Start();
+            typeof(FormV2_FileManager).GetMethod(opener, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { arg });
+            timer.Dispose();
+            Assert.Equal(steps.Length, next);
+        }
+
+        private static T Dialog<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+        }
+
+        /// <summary>
+        /// Once the page is shown: turns it a quarter clockwise, closes the editor and answers
+        /// Yes to "Save Image?".
+        /// </summary>
+        private static Func<bool>[] RotateAndSave()
+        {
+            return new Func<bool>[]
+            {
+                () =>
+                {
+                    FormV2_ImageEditor editor = Dialog<FormV2_ImageEditor>();
+                    if (editor == null || Field<PictureBox>(editor, "pictureBox1").Image == null)
+                    {
+                        return false;
+                    }
+                    Field<Button>(editor, "button6").PerformClick();
+                    editor.BeginInvoke(new Action(editor.Close));
+                    return true;
+                },
+                () =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    Button yes = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    yes?.PerformClick();
+                    return yes != null;
+                },
+            };
+        }
+
+        [Fact]
+        public void Edit_RotatesAndSavesAJpgAndAPdfPage_ReindexesThemAndRebuildsTheThumbnail()
+        {
+            StartOnEmptyDataFolder();
+            m_Folder = Directory.CreateDirectory(JsonData.UserDocument.Items[0].Path).FullName;
+            LuData jpg = Index("Memo.jpg", "HELLO WORLD");
+            LuData pdf = Index("Letter.pdf", "DEAR SIR");
+            Assert.Equal(0, m_CSDK.IsSearchPDF(pdf.FilePath));
+
+            RunWindow(form =>
+            {
+                Open(form, "OpenImageEditor", jpg, RotateAndSave());
+                Open(form, "OpenImageEditor", pdf, RotateAndSave());
+            });
+
+            using (Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(jpg.FilePath))))
+            {
+                Assert.Equal(new Size(392, 80), image.Size);
+            }
+            using (Image thumb = Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(JsonData.Config.ScanDataThumbnail, jpg.RandomCode)))))
+            {
+                Assert.Equal(new Size(48, 48), thumb.Size);
+            }
+            Assert.Equal(jpg.RandomCode, Assert.Single(MyKernel.SearchData(new List<string> { "hello" }, JsonData.Config.dbPath)).RandomCode);
+
+            Assert.Equal((1, 1), (m_CSDK.GetPDFPageCount(pdf.FilePath), m_CSDK.IsSearchPDF(pdf.FilePath)));
+            Assert.Equal(pdf.FilePath, Assert.Single(MyKernel.SearchData(new List<string> { "dear" }, JsonData.Config.dbPath)).FilePath);
+            Assert.Empty(Directory.GetFiles(JsonData.Config.TempImageEditor));
+        }
+
+        [Fact]
+        public void OcrLanguage_RecognisesAgainInTheChosenLanguages_AndMakesAPdfSearchable()
+        {
+            StartOnEmptyDataFolder();
+            m_Folder = Directory.CreateDirectory(JsonData.UserDocument.Items[0].Path).FullName;
+            LuData jpg = Index("Memo.jpg", "HELLO WORLD", "Memo");
+            LuData pdf = Index("Letter.pdf", "DEAR SIR", "Invoice");
+            // The pages are turned upright since they were indexed.
+            Jpeg(jpg.FilePath, "BRAVO", RotateFlipType.RotateNoneFlipNone);
+            string upright = Path.Combine(m_Folder, "Upright.jpg");
+            Jpeg(upright, "DEAR SIR", RotateFlipType.RotateNoneFlipNone);
+            m_CSDK.MelrovikPDF(upright, pdf.FilePath);
+
+            RunWindow(form =>
+            {
+                ListView list = Field<ListView>(form, "listView1");
+                list.LargeImageList = new ImageList();
+                list.LargeImageList.Images.Add(new Bitmap(64, 64));
+                ListViewItem item = list.Items.Add(new ListViewItem(jpg.FileName) { Tag = jpg });
+                Open(form, "OpenOcrLanguage", new List<LuData> { jpg }, () =>
+                {
+                    FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
+                    CheckedListBox languages = dialog == null ? null : Field<CheckedListBox>(dialog, "checkedListBox1");
+                    if (languages == null || languages.Items.Count == 0)
+                    {
+                        return false;
+                    }
+                    Assert.Equal(new[] { "LANG_ENG" }, languages.CheckedItems.Cast<KeyValuePair<string, string>>().Select(x => x.Key));
+                    Assert.False(Field<CheckBox>(dialog, "checkBox1").Visible);
+                    languages.SetItemChecked(languages.Items.Cast<KeyValuePair<string, string>>().ToList().FindIndex(x => x.Value == "German language"), true);
+                    Field<Button>(dialog, "button1").PerformClick();
+                    return true;
+                });
+                Assert.Equal("[LANG_ENG][LANG_GER]", ((LuData)item.Tag).OcrLang);
+                Assert.NotSame(jpg, item.Tag);
+
+                Open(form, "OpenOcrLanguage", new List<LuData> { pdf }, () =>
+                {
+                    FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
+                    if (dialog == null || !Field<CheckBox>(dialog, "checkBox1").Visible)
+                    {
+                        return false;
+                    }
+                    Field<CheckBox>(dialog, "checkBox1").Checked = true;
+                    Field<Button>(dialog, "button1").PerformClick();
+                    return true;
+                });
+            });
+
+            LuData row = Assert.Single(MyKernel.SearchData(new List<string> { "bravo" }, JsonData.Config.dbPath));
+            Assert.Equal(("[LANG_ENG][LANG_GER]", "Memo"), (row.OcrLang, row.DocumentType));
+            Assert.Equal(1, m_CSDK.IsSearchPDF(pdf.FilePath));
+            Assert.True(JsonData.UIData.ConvertSearchablePDF);
+            row = Assert.Single(MyKernel.SearchData(new List<string> { "dear" }, JsonData.Config.dbPath));
+            Assert.Equal((pdf.FilePath, "Invoice"), (row.FilePath, row.DocumentType));
+        }
+    }
+}
