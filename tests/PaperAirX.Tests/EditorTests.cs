@@ -27,18 +27,13 @@ namespace PaperAirX.Tests
         private string m_Folder;
 
         /// <summary>
-        /// The words drawn sideways (a quarter turn anticlockwise) into a JPG, or into an
-        /// image-only PDF, indexed with English under the thumbnail name it gets.
+        /// The words drawn sideways (a quarter turn anticlockwise) into a JPG or an image-only
+        /// PDF, indexed with English under the name of its thumbnail.
         /// </summary>
         private LuData Index(string name, string words, string type = "")
         {
-            string jpg = Path.Combine(m_Folder, Path.GetFileNameWithoutExtension(name) + ".jpg");
-            Jpeg(jpg, words, RotateFlipType.Rotate270FlipNone);
             string path = Path.Combine(m_Folder, name);
-            if (path != jpg)
-            {
-                m_CSDK.MelrovikPDF(jpg, path);
-            }
+            Jpeg(path, words, RotateFlipType.Rotate270FlipNone);
             string code = Path.GetRandomFileName();
             File.WriteAllBytes(Path.Combine(JsonData.Config.ScanDataThumbnail, code), new byte[] { 1 });
             Assert.True(MyKernel.AddOrgData(path, code, JsonData.Setting.OcrLanguage, type, "", JsonData.Config.dbPath));
@@ -46,11 +41,11 @@ namespace PaperAirX.Tests
         }
 
         /// <summary>
-        /// A JPG with a resolution (Mono writes none itself), as a scanner's is.
+        /// A JPG with a resolution (Mono writes none itself), as a scanner's is, or a PDF of it.
         /// </summary>
-        private static void Jpeg(string jpg, string words, RotateFlipType turn)
+        private void Jpeg(string path, string words, RotateFlipType turn)
         {
-            string png = Path.GetTempFileName();
+            string png = Path.GetTempFileName(), jpg = path.EndsWith(".pdf") ? png + ".jpg" : path;
             // A 32-bit copy: Mono's RotateFlip can fail on 24-bit images.
             using (Bitmap bm = new Bitmap(LibCSDKTests.Words(words)))
             {
@@ -58,6 +53,10 @@ namespace PaperAirX.Tests
                 bm.Save(png, ImageFormat.Png);
             }
             Assert.True(new MyFileConvert().ImageFileConvert(png, jpg, ImageFormat.Jpeg));
+            if (jpg != path)
+            {
+                m_CSDK.MelrovikPDF(jpg, path);
+            }
         }
 
         private static LuData Row(string path)
@@ -66,11 +65,20 @@ namespace PaperAirX.Tests
         }
 
         /// <summary>
-        /// Calls the window's opener; while its dialog is up, each step is tried every 100 ms
-        /// until it reports done.
+        /// Lists the folder, selects the file and clicks the entry of its file menu; while the
+        /// dialog is up, each step is tried every 100 ms until it reports done.
         /// </summary>
-        private static void Open(FormV2_FileManager form, string opener, object arg, params Func<bool>[] steps)
+        private ListViewItem Menu(FormV2_FileManager form, LuData file, string entry, params Func<bool>[] steps)
         {
+            TreeView tree = Field<TreeView>(form, "treeView1");
+            ListView list = Field<ListView>(form, "listView1");
+            tree.SelectedNode = tree.Nodes[0].Nodes[0];
+            WaitFor(() => list.Items.Count == 2);
+            ListViewItem item = list.Items.Cast<ListViewItem>().Single(i => i.Text == file.FileName);
+            foreach (ListViewItem i in list.Items)
+            {
+                i.Selected = i == item;
+            }
             int next = 0;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -81,9 +89,11 @@ namespace PaperAirX.Tests
                 }
             };
             timer.Start();
-            typeof(FormV2_FileManager).GetMethod(opener, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { arg });
+            ContextMenu menu = (ContextMenu)typeof(FormV2_FileManager).GetMethod("FileMenu", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { new List<LuData> { (LuData)item.Tag } });
+            menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == entry).PerformClick();
             timer.Dispose();
             Assert.Equal(steps.Length, next);
+            return item;
         }
 
         private static T Dialog<T>() where T : Form
@@ -131,8 +141,8 @@ namespace PaperAirX.Tests
 
             RunWindow(form =>
             {
-                Open(form, "OpenImageEditor", jpg, RotateAndSave());
-                Open(form, "OpenImageEditor", pdf, RotateAndSave());
+                Menu(form, jpg, "Edit", RotateAndSave());
+                Menu(form, pdf, "Edit", RotateAndSave());
             });
 
             using (Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(jpg.FilePath))))
@@ -159,17 +169,11 @@ namespace PaperAirX.Tests
             LuData pdf = Index("Letter.pdf", "DEAR SIR", "Invoice");
             // The pages are turned upright since they were indexed.
             Jpeg(jpg.FilePath, "BRAVO", RotateFlipType.RotateNoneFlipNone);
-            string upright = Path.Combine(m_Folder, "Upright.jpg");
-            Jpeg(upright, "DEAR SIR", RotateFlipType.RotateNoneFlipNone);
-            m_CSDK.MelrovikPDF(upright, pdf.FilePath);
+            Jpeg(pdf.FilePath, "DEAR SIR", RotateFlipType.RotateNoneFlipNone);
 
             RunWindow(form =>
             {
-                ListView list = Field<ListView>(form, "listView1");
-                list.LargeImageList = new ImageList();
-                list.LargeImageList.Images.Add(new Bitmap(64, 64));
-                ListViewItem item = list.Items.Add(new ListViewItem(jpg.FileName) { Tag = jpg });
-                Open(form, "OpenOcrLanguage", new List<LuData> { jpg }, () =>
+                ListViewItem item = Menu(form, jpg, "OCR Language", () =>
                 {
                     FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
                     CheckedListBox languages = dialog == null ? null : Field<CheckedListBox>(dialog, "checkedListBox1");
@@ -186,7 +190,7 @@ namespace PaperAirX.Tests
                 Assert.Equal("[LANG_ENG][LANG_GER]", ((LuData)item.Tag).OcrLang);
                 Assert.NotSame(jpg, item.Tag);
 
-                Open(form, "OpenOcrLanguage", new List<LuData> { pdf }, () =>
+                Menu(form, pdf, "OCR Language", () =>
                 {
                     FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
                     if (dialog == null || !Field<CheckBox>(dialog, "checkBox1").Visible)

@@ -64,7 +64,8 @@ namespace PaperAirX.V2
         }
 
         /// <summary>
-        /// Reads the rows of the changed files again into their list items, then the details.
+        /// Reads the rows and thumbnails of the changed files again into their list items, then
+        /// the details.
         /// </summary>
         private void RefreshLuData(List<LuData> m_LuDataList)
         {
@@ -77,9 +78,11 @@ namespace PaperAirX.V2
                     if (m_Rows.Count == 1)
                     {
                         item.Tag = m_Rows[0];
+                        listView1.LargeImageList.Images[item.Index] = ListviewThumbnail(m_Rows[0]);
                     }
                 }
             }
+            listView1.Invalidate();
             if (listView1.SelectedItems.Count == 1)
             {
                 UpdateListViewInfo((LuData)listView1.SelectedItems[0].Tag);

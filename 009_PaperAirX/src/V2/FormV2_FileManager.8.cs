@@ -197,6 +197,14 @@ namespace PaperAirX.V2
             {
                 MyPublic.ExploreFile(m_LuDataList[0].FilePath);
             });
+            if (m_LuDataList.TrueForAll(x => Array.IndexOf(new string[] { ".jpg", ".pdf" }, Path.GetExtension(x.FilePath).ToLower()) >= 0))
+            {
+                if (m_LuDataList.Count == 1)
+                {
+                    AddMenuItem(contextMenu, "Edit", () => OpenImageEditor(m_LuDataList[0]));
+                }
+                AddMenuItem(contextMenu, "OCR Language", () => OpenOcrLanguage(m_LuDataList));
+            }
             AddMenuItem(contextMenu, "Delete", delegate ()
             {
                 if (MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete Files?"), JsonData.Config.ApName, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
