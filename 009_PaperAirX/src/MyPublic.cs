@@ -151,20 +151,5 @@ namespace PaperAirX
                 }
             }
         }
-
-        public static void ClearupDirectory(string m_Directory)
-        {
-            throw new NotImplementedException("Image editor and re-recognition");
-        }
-
-        public static Bitmap GetThumbnail(Size m_Size, Bitmap m_Bitmap)
-        {
-            throw new NotImplementedException("Image editor and re-recognition");
-        }
-
-        public static string ConvertLanguageEnum(LANGUAGES m_Language)
-        {
-            throw new NotImplementedException("Image editor and re-recognition");
-        }
     }
 }
