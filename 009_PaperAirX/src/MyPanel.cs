@@ -231,6 +231,16 @@ namespace PaperAirX
             AllowDrop = true;
             DragOver += this.MyDragOver;
             DragDrop += this.MyDragDrop;
+            // Mono drops only on the control under the pointer, and a press and release without
+            // motion raises DragEnter but no DragOver: the children that start drags take drops.
+            DragEnter += this.MyDragOver;
+            foreach (Control m_Child in new Control[] { pbBox, richTextBox })
+            {
+                m_Child.AllowDrop = true;
+                m_Child.DragEnter += MyDragOver;
+                m_Child.DragOver += MyDragOver;
+                m_Child.DragDrop += MyDragDrop;
+            }
             MouseDown += this.MyMouseDown;
             MouseClick += MyMouseEventHandler;
             MouseEnter += MyMouseEnter;
@@ -258,7 +268,7 @@ namespace PaperAirX
         {
         }
         /// <summary>
-        /// Any press first hides the hover chrome. A left press on "add" asks the host to add, and
+        /// Any press first hides the hover chrome (a drag's border only after the drag). A left press on "add" asks the host to add, and
         /// on other tiles it starts a Move drag carrying the Tag. DoDragDrop does not return until
         /// the drag ends. A right press on anything but "add" goes to the host. Exceptions are
         /// swallowed, so a missing Tag or Type makes the press do nothing.
@@ -269,17 +279,20 @@ namespace PaperAirX
             {
                 try
                 {
-                    BorderStyle = System.Windows.Forms.BorderStyle.None;
                     menuDeleteButton.Visible = false;
                     menuEditButton.Visible = false;
                     if (((JsonProfileItem)(sender as Control).Tag).Type.ToLower() == "add")
                     {
+                        BorderStyle = System.Windows.Forms.BorderStyle.None;
                         Cursor = Cursors.WaitCursor;
                         AddProfileEventCallback(((JsonProfileItem)(sender as Control).Tag), MouseButtons.Left);
                         Cursor = Cursors.Default;
                         return;
                     }
                     (sender as Control).DoDragDrop((sender as Control).Tag, DragDropEffects.Move);
+                    // After the drag: under Mono a new border remakes the window, and a drag
+                    // whose window is remade never drops.
+                    BorderStyle = System.Windows.Forms.BorderStyle.None;
                 }
                 catch (Exception) { }
             }
@@ -316,7 +329,13 @@ namespace PaperAirX
             try
             {
                 object m_Object = null;
-                if (e.Data.GetDataPresent(typeof(System.Windows.Forms.Button)))
+                if (e.Data == null)
+                {
+                    // Mono drops a press and release without motion with no data: the item is
+                    // the tile's own.
+                    m_Object = (sender as Control).Tag;
+                }
+                else if (e.Data.GetDataPresent(typeof(System.Windows.Forms.Button)))
                 {
                     m_Object = (System.Windows.Forms.Button)e.Data.GetData(typeof(System.Windows.Forms.Button));
                 }

@@ -143,7 +143,8 @@ namespace PaperAirX.Tests
                     Assert.Equal("Receipt", SavedProfiles().Single(p => p.Name == "Invoices").TagSetting.Type);
 
                     When("MessageBoxForm", ask => ask.DialogResult = DialogResult.Yes);
-                    TileEvent(tile, "AddProfileEventCallback", MouseButtons.Left);
+                    // A click on a tile drops it on itself; Mono gives that drop no data.
+                    ((MyPanel)tile).MyDragDrop(tile, new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
                 });
                 Raise(Tile(form, "pictureBoxControl1"), "OnMouseUp", Left);
 
