@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
 using LibFileFormat;
@@ -53,7 +52,7 @@ namespace PaperAirX
         /// </summary>
         public static Image GetFileImage(string m_File, string m_RandomCode, ref MyImgDescript m_MyImgDescript, ImageList m_ImageList = null, int w = -1, int h = -1)
         {
-            Image m_Image;
+            Bitmap m_Image;
             string m_Ext = Path.GetExtension(m_File).ToLower();
             if (m_Ext == MyFileFormat.FileExt)
             {
@@ -72,7 +71,7 @@ namespace PaperAirX
             if (m_Image.HorizontalResolution == 0 || m_Image.VerticalResolution == 0)
             {
                 // Windows' GDI+ takes a picture without a resolution as 96 dpi, Mono's as 0.
-                ((Bitmap)m_Image).SetResolution(96, 96);
+                m_Image.SetResolution(96, 96);
             }
             m_MyImgDescript.Width = m_Image.Width;
             m_MyImgDescript.Height = m_Image.Height;
@@ -82,16 +81,10 @@ namespace PaperAirX
             {
                 return m_Image;
             }
-            Bitmap thumb = new Bitmap(w, h);
             using (m_Image)
-            using (Graphics g = Graphics.FromImage(thumb))
             {
-                float scale = Math.Min((float)w / m_Image.Width, (float)h / m_Image.Height);
-                float sw = m_Image.Width * scale, sh = m_Image.Height * scale;
-                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                g.DrawImage(m_Image, (w - sw) / 2, (h - sh) / 2, sw, sh);
+                return GetThumbnail(new Size(w, h), m_Image);
             }
-            return thumb;
         }
 
         public static Point UnScale(PictureBox m_PictureBox, Point m_Point)

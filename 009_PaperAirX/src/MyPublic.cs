@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -84,17 +83,11 @@ namespace PaperAirX
         /// </summary>
         public static Image GetThumbnailFile(int w, int h, string file)
         {
-            Bitmap thumb = new Bitmap(w, h);
             using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(file)))
-            using (Image src = Image.FromStream(ms))
-            using (Graphics g = Graphics.FromImage(thumb))
+            using (Bitmap src = new Bitmap(ms))
             {
-                float scale = Math.Min((float)w / src.Width, (float)h / src.Height);
-                float sw = src.Width * scale, sh = src.Height * scale;
-                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                g.DrawImage(src, (w - sw) / 2, (h - sh) / 2, sw, sh);
+                return GetThumbnail(new Size(w, h), src);
             }
-            return thumb;
         }
 
         /// <summary>
