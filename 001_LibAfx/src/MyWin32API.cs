@@ -89,5 +89,7 @@ namespace LibWin32
 		public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
 		[DllImport("user32", CharSet = CharSet.Unicode, EntryPoint = "RegisterWindowMessageW")]
 		public static extern uint RegisterWindowMessage(string lpString);
+		[DllImport("user32")]
+		public static extern short GetAsyncKeyState(int vKey);
 	}
 }

@@ -98,22 +98,31 @@ namespace PaperAirX.Tests
         public void Window_CtrlHeldAtStart_DefersTheLoadUntilReleased()
         {
             StartOnEmptyDataFolder();
-            byte[] keys = KeyStateTable();
-            const int VK_CONTROL = 0x11;
-            keys[VK_CONTROL] = 0x80;
+            // Ctrl held on the display's keyboard before the window exists, as a hand holds it. The
+            // display forgets it when its last client leaves: this process stays one.
+            _ = Screen.PrimaryScreen;
+            Xdotool("keydown ctrl");
             try
             {
                 RunWindow(form =>
                 {
                     Assert.False(Field<bool>(form, "m_LoadFormFinish"));
-                    keys[VK_CONTROL] = 0;
+                    Xdotool("keyup ctrl");
                     WaitFor(() => Field<bool>(form, "m_LoadFormFinish"));
                     Assert.True(Field<bool>(form, "m_LoadFormFinish"));
                 });
             }
             finally
             {
-                keys[VK_CONTROL] = 0;
+                Xdotool("keyup ctrl");
+            }
+        }
+
+        private static void Xdotool(string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            {
+                p.WaitForExit();
             }
         }
 

@@ -131,13 +131,14 @@ namespace PaperAirX.V2
             LibMyType.LogWriter.LogWrite($"<= {System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName}.{System.Reflection.MethodBase.GetCurrentMethod().Name}");
 
             // === Prepare HoldLoadFile Timer
-            if (Control.ModifierKeys.HasFlag(Keys.Control))
+            // The keyboard itself is asked: Ctrl may have gone down before this process had a window.
+            if (LibWin32.MyWin32API.GetAsyncKeyState((int)Keys.ControlKey) < 0)
             {
                 m_HoldLoad = true;
                 m_HoldLoadTimer.Interval = 1000;
                 m_HoldLoadTimer.Tick += (s, e) =>
                 {
-                    if (m_HoldLoad && !Control.ModifierKeys.HasFlag(Keys.Control))
+                    if (m_HoldLoad && LibWin32.MyWin32API.GetAsyncKeyState((int)Keys.ControlKey) >= 0)
                     {
                         m_HoldLoad = false;
                         m_HoldLoadTimer.Stop();
