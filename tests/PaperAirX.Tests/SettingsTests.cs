@@ -43,6 +43,36 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
+        public void Settings_AnEmptyWorkFolderIsSaid_TheDialogStaysAndNothingIsSaved()
+        {
+            StartOnEmptyDataFolder();
+            string saved = File.ReadAllText(JsonData.Config.SettingFile);
+            string message = null;
+            bool open = false;
+            RunWindow(form =>
+            {
+                OnDialog("FormV2_Options", d =>
+                {
+                    Field<ComboBox>(d, "comboBox1").SelectedValue = "zh-TW";
+                    Field<TextBox>(d, "textBox1").Text = "";
+                    OnDialog("MessageBoxForm", box =>
+                    {
+                        message = Field<string>(box, "msgbox_text");
+                        box.Close();
+                    });
+                    Field<Button>(d, "button1").PerformClick();
+                    open = d.Visible;
+                    Field<Button>(d, "button2").PerformClick();
+                });
+                Raise(Field<PictureBox>(form, "pictureBox4"), "OnClick");
+            });
+            Assert.Equal("Invalid folder name.", message);
+            Assert.True(open);
+            Assert.Equal(saved, File.ReadAllText(JsonData.Config.SettingFile));
+            Assert.Equal("en-US", JsonData.Setting.LanguageID);
+        }
+
+        [Fact]
         public void PluginButton_RunsThePluginOnTheSelectedFiles_AndShowsItsAnswer()
         {
             StartOnEmptyDataFolder();

@@ -32,7 +32,10 @@ namespace PaperAirX.V2
         {
             button1.Click += (s, e) =>
             {
-                SaveData();
+                if (!SaveData())
+                {
+                    return;
+                }
                 DialogResult = DialogResult.OK;
                 Close();
             };
@@ -73,10 +76,25 @@ namespace PaperAirX.V2
 
         /// <summary>
         /// Takes the choices into the settings and writes the settings file (UTF-16), as the
-        /// program reads them at start.
+        /// program reads them at start. An empty work folder, or one that cannot be made, is told
+        /// to the user and nothing is taken (false).
         /// </summary>
-        private void SaveData()
+        private bool SaveData()
         {
+            if (string.IsNullOrWhiteSpace(textBox1.Text))
+            {
+                MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Invalid folder name."), JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return false;
+            }
+            try
+            {
+                Directory.CreateDirectory(textBox1.Text);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return false;
+            }
             JsonSetting m_Setting = JsonData.Setting;
             if (m_Setting.LanguageID != (string)comboBox1.SelectedValue)
             {
@@ -85,10 +103,10 @@ namespace PaperAirX.V2
                 JsonData.LangStrings = JsonConvert.DeserializeObject<JsonLanguageItem>(File.ReadAllText(m_Setting.CurrentLanguageFile));
             }
             m_Setting.WorkFolder = textBox1.Text;
-            Directory.CreateDirectory(m_Setting.WorkFolder);
             m_Setting.Debug = checkBox1.Checked ? 1 : 0;
             LogWriter.m_Enable = m_Setting.Debug != 0;
             File.WriteAllText(JsonData.Config.SettingFile, JsonConvert.SerializeObject(m_Setting, Formatting.Indented), Encoding.Unicode);
+            return true;
         }
     }
 }
