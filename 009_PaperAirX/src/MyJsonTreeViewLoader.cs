@@ -104,12 +104,7 @@ namespace PaperAirX
                 // "  (3)".
                 JObject _o = (JObject)array[i];
 
-                string _id = _o["Name"].ToString() + reserverBlankStr;
-                string _valueWithId = _o["FileCount"].ToString();//选项卡jsonArray属性未等于为FileCount
-                if (!string.IsNullOrEmpty(_valueWithId))
-                {
-                    _id = string.Format("{0}  ({1})", _id, _valueWithId);
-                }
+                string _id = NodeText(_o);
 
                 if (n == null)
                 {
@@ -119,6 +114,21 @@ namespace PaperAirX
 
                 AddTokenNodes(array[i], _id, n.Nodes);
             }
+        }
+
+        /// <summary>
+        /// The name of a folder of the user document with its number of files, as its node shows
+        /// them (the node's text is this with its ampersands doubled).
+        /// </summary>
+        public static string NodeText(JObject _o)
+        {
+            string _id = _o["Name"].ToString() + reserverBlankStr;
+            string _valueWithId = _o["FileCount"].ToString();//选项卡jsonArray属性未等于为FileCount
+            if (!string.IsNullOrEmpty(_valueWithId))
+            {
+                _id = string.Format("{0}  ({1})", _id, _valueWithId);
+            }
+            return _id;
         }
 
         private static void AddTokenNodes(JToken token, string name, TreeNodeCollection parent)

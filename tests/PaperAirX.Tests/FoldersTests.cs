@@ -58,6 +58,7 @@ namespace PaperAirX.Tests
                 WaitFor(() => list.Items.Count == 2);
                 Assert.Equal(new[] { "a.jpg", "b.jpg" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(s => s));
                 Assert.Equal(2, list.LargeImageList.Images.Count);
+                Assert.EndsWith("(2)", tree.Nodes[0].Nodes[1].Text);
 
                 TreeNode docsNode = tree.Nodes[0].Nodes[0];
                 OnMenu(form, menu => menu.MenuItems.Cast<MenuItem>().First(m => m.Text == "Show Storage Path").PerformClick());
@@ -77,6 +78,8 @@ namespace PaperAirX.Tests
                 Assert.Equal(bills, SavedUserDocument().Items[1].Items.Single().Path);
                 TreeNode billsNode = tree.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>().Single();
                 Assert.StartsWith("Bills", billsNode.Text);
+                // The tree read again keeps the count.
+                Assert.EndsWith("(2)", tree.Nodes[0].Nodes[1].Text);
 
                 tree.SelectedNode = billsNode;
                 AnswerMessageBox(DialogResult.Yes);
@@ -104,6 +107,7 @@ namespace PaperAirX.Tests
                 ListView list = Field<ListView>(form, "listView1");
                 tree.SelectedNode = tree.Nodes[0].Nodes[1];
                 WaitFor(() => list.Items.Count == 3);
+                Assert.EndsWith("(3)", tree.Nodes[0].Nodes[1].Text);
                 ListViewItem itemA = list.Items.Cast<ListViewItem>().Single(i => i.Text == "a.jpg");
                 Point inA = new Point(itemA.Bounds.X + itemA.Bounds.Width / 2, itemA.Bounds.Y + 20);
                 itemA.Selected = true;
@@ -144,6 +148,8 @@ namespace PaperAirX.Tests
                 Assert.Equal(2, MyKernel.SearchData(new List<string> { "FilePath[" + movedDoc + "]", "BindFile[0]" }, JsonData.Config.dbPath).Count);
                 Assert.Equal(movedDoc, Row("rcp2").FilePath);
                 Assert.Equal("b.jpg", list.Items[0].Text);
+                Assert.EndsWith("(2)", docsNode.Text);
+                Assert.EndsWith("(1)", tree.Nodes[0].Nodes[1].Text);
 
                 list.Items[0].Selected = true;
                 File.WriteAllText(Path.Combine(JsonData.Config.ScanDataThumbnail, "rcb"), "");
@@ -152,6 +158,8 @@ namespace PaperAirX.Tests
                 Assert.False(File.Exists(b) || File.Exists(Path.Combine(JsonData.Config.ScanDataThumbnail, "rcb")));
                 Assert.Null(Row("rcb"));
                 Assert.Empty(list.Items);
+                Assert.EndsWith("(0)", tree.Nodes[0].Nodes[1].Text);
+                Assert.Equal(new[] { 2, 0 }, SavedUserDocument().Items.Select(i => i.FileCount));
             });
         }
 

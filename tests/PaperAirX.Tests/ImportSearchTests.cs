@@ -92,6 +92,7 @@ namespace PaperAirX.Tests
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { memo });
                 Raise(Field<ListView>(form, "listView1"), "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                 WaitFor(() => Listed(form).Length == 2);
+                Assert.EndsWith("(2)", tree.Nodes[0].Nodes[1].Text);
 
                 Assert.Equal(new[] { "memo (1).jpg", "memo.jpg" }, Listed(form));
                 foreach (ListViewItem item in Field<ListView>(form, "listView1").Items)

@@ -839,6 +839,7 @@ namespace PaperAirX.V2
                     // 更新目前資料夾的清單
                     string str3 = ((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString();
                     this.UpdateTreeViewData(str3);
+                    this.UpdateFolderCounts();
 
                     this.Enabled = true;
                     this.Cursor = Cursors.Default;

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
 using LibLucene;
 using LibMyType;
+using Newtonsoft.Json.Linq;
 
 namespace PaperAirX.V2
 {
@@ -17,19 +19,65 @@ namespace PaperAirX.V2
         /// Lists the indexed files of the folder m_FolderPath. The list-view thread searches the
         /// index, then adds the files with their thumbnails a block of m_ListviewReadBlockSize at
         /// a time; after every m_ListviewThreadBufferSize files it suspends itself until the list
-        /// has drawn them (MyListView.MyEvent resumes it).
+        /// has drawn them (MyListView.MyEvent resumes it). The folder is the active one; its node
+        /// then shows how many files it has.
         /// </summary>
         private void UpdateTreeViewData(string m_FolderPath)
         {
+            string m_JsonPath = JsonData.UserDocument.TreeActive;
             ShowListData(() =>
             {
-                // FilePath[...] matches every path that holds the folder's path, so files of its
-                // subfolders are left out here.
-                string m_Folder = Path.GetFullPath(m_FolderPath.Replace('\\', '/')).TrimEnd('/');
-                List<LuData> m_Files = MyKernel.SearchData(new List<string> { string.Format("FilePath[{0}]", m_FolderPath), "BindFile[1]" }, JsonData.Config.dbPath);
-                m_Files.RemoveAll(x => !string.Equals(Path.GetDirectoryName(Path.GetFullPath(x.FilePath.Replace('\\', '/'))), m_Folder, StringComparison.OrdinalIgnoreCase));
+                List<LuData> m_Files = FolderFiles(m_FolderPath);
+                Thread m_Self = Thread.CurrentThread;
+                Invoke(new Action(delegate ()
+                {
+                    if (listviewThread == m_Self)
+                    {
+                        ShowFolderCount(m_JsonPath, m_Files.Count);
+                    }
+                }));
                 return m_Files;
             });
+        }
+
+        /// <summary>
+        /// The indexed files of the folder m_FolderPath.
+        /// </summary>
+        private List<LuData> FolderFiles(string m_FolderPath)
+        {
+            // FilePath[...] matches every path that holds the folder's path, so files of its
+            // subfolders are left out here.
+            string m_Folder = Path.GetFullPath(m_FolderPath.Replace('\\', '/')).TrimEnd('/');
+            List<LuData> m_Files = MyKernel.SearchData(new List<string> { string.Format("FilePath[{0}]", m_FolderPath), "BindFile[1]" }, JsonData.Config.dbPath);
+            m_Files.RemoveAll(x => !string.Equals(Path.GetDirectoryName(Path.GetFullPath(x.FilePath.Replace('\\', '/'))), m_Folder, StringComparison.OrdinalIgnoreCase));
+            return m_Files;
+        }
+
+        /// <summary>
+        /// Counts the files of every folder of the tree again, after files came or went.
+        /// </summary>
+        private void UpdateFolderCounts()
+        {
+            foreach (JToken m_Item in userDocumentJsonObject.SelectTokens("$..Items[*]").ToList())
+            {
+                ShowFolderCount(m_Item.Path, FolderFiles(m_Item["Path"].ToString()).Count);
+            }
+        }
+
+        /// <summary>
+        /// Keeps a folder's number of files (m_JsonPath, a JSON path into the user document) in
+        /// the user document, its file and JsonData, and shows it on the folder's node.
+        /// </summary>
+        private void ShowFolderCount(string m_JsonPath, int m_Count)
+        {
+            userDocumentJsonObject["TreeActive"] = JsonData.UserDocument.TreeActive;
+            UpdateUserDocumentCount(m_JsonPath, m_Count.ToString());
+            JsonData.UserDocument = userDocumentJsonObject.ToObject<JsonUserDocument>();
+            TreeNode m_Node = FindTreeNode(treeView1.Nodes, m_JsonPath);
+            if (m_Node != null)
+            {
+                m_Node.Text = MyJsonTreeViewLoader.NodeText((JObject)userDocumentJsonObject.SelectToken(m_JsonPath)).Replace("&", "&&");
+            }
         }
 
         /// <summary>
@@ -284,6 +332,7 @@ namespace PaperAirX.V2
             }
             LoadInformation(null);
             SetStatusBarText("");
+            UpdateFolderCounts();
             Cursor = Cursors.Default;
             LibMyType.LogWriter.LogWrite($"=> {System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName}.{System.Reflection.MethodBase.GetCurrentMethod().Name}");
         }

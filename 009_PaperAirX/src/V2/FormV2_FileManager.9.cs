@@ -39,7 +39,14 @@ namespace PaperAirX.V2
             }
             string m_FolderPath = userDocumentJsonObject.SelectToken(m_JsonPath)["Path"].ToString();
             Directory.CreateDirectory(m_FolderPath);
-            ImportFiles(m_Files, m_FolderPath);
+            try
+            {
+                ImportFiles(m_Files, m_FolderPath);
+            }
+            finally
+            {
+                ShowFolderCount(m_JsonPath, FolderFiles(m_FolderPath).Count);
+            }
             LibMyType.LogWriter.LogWrite($"=> {System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName}.{System.Reflection.MethodBase.GetCurrentMethod().Name}");
         }
 
