@@ -104,6 +104,8 @@ namespace PaperAirX.V2
             this.listView1.MouseDown += delegate (object s, MouseEventArgs e)
             {
                 ListViewHitTestInfo my = (s as ListView).HitTest(e.Location);
+                // A plain press on a selected item keeps the selection for a drag (see ItemDrag).
+                this.m_DragItems = (my.Item != null && my.Item.Selected && ModifierKeys == Keys.None) ? (s as ListView).SelectedItems.Cast<ListViewItem>().ToArray() : null;
 
                 try
                 {
@@ -855,7 +857,19 @@ namespace PaperAirX.V2
 
                 // No drag starts while m_FormV2_OrgImg is shown. An Alt+left press opens it, and
                 // the same press could otherwise begin a drag.
+                // Mono left only the pressed item selected as it was pressed; the drag takes all
+                // that were selected, as it does on Windows.
+                foreach (ListViewItem item in this.m_DragItems ?? new ListViewItem[0])
+                {
+                    item.Selected = true;
+                }
                 this.listView1.DoDragDrop((s as ListView).SelectedItems, DragDropEffects.Move);
+                // Mono's drag loop takes the button release, so Mono's list (its item_control)
+                // keeps the pressed item, which the move's refresh removes, and the next press on
+                // empty space throws on it; ResetMouseState, which that release runs, lets it go.
+                // .NET's ListView has no item_control.
+                object items = typeof(ListView).GetField("item_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(this.listView1);
+                items?.GetType().GetMethod("ResetMouseState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(items, null);
             };
             // 當拖曳物件位於目標時
             this.listView1.DragOver += delegate (object s, DragEventArgs e)

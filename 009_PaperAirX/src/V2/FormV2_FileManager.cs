@@ -67,6 +67,8 @@ namespace PaperAirX.V2
         readonly int m_FormV2_OrgImgWidth = 440;
 
         System.Windows.Forms.PictureBox m_OrgImgPB = new System.Windows.Forms.PictureBox();
+        // The selected items when a press on one of them may begin a drag.
+        ListViewItem[] m_DragItems = null;
 
         System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
 
