@@ -26,18 +26,23 @@ namespace PaperAirX.Tests
     [Collection("PaperAirX start")]
     public class FoldersTests
     {
-        private readonly string m_ExplorerLog = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly string m_ExplorerLog = ExplorerStandIn();
 
-        public FoldersTests()
+        /// <summary>
+        /// The Windows Explorer stand-in, on the PATH as the README's start command puts it; gives
+        /// the file it logs to.
+        /// </summary>
+        internal static string ExplorerStandIn()
         {
-            // The Windows Explorer stand-in, on the PATH as the README's start command puts it.
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "stubs", "explorer")))
             {
                 dir = Path.GetDirectoryName(dir);
             }
             Environment.SetEnvironmentVariable("PATH", Path.Combine(dir, "stubs", "explorer") + ":" + Environment.GetEnvironmentVariable("PATH"));
-            Environment.SetEnvironmentVariable("EXPLORER_LOG", m_ExplorerLog);
+            string log = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Environment.SetEnvironmentVariable("EXPLORER_LOG", log);
+            return log;
         }
 
         [Fact]

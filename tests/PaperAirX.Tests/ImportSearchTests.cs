@@ -127,7 +127,7 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Details_ShowTheSelectedFileAndItsText_ANewTagIsSavedAndFoundWithTheTextKept()
+        public void Details_ShowTheSelectedFileAndItsText_DoubleClickOnThePathShowsItsFolder_ANewTagIsSavedAndFoundWithTheTextKept()
         {
             string memo = Picture("memo.jpg", "INVOICE ALPHA");
             RunWindow(form =>
@@ -148,6 +148,10 @@ namespace PaperAirX.Tests
                 Assert.NotNull(text.Tag);
                 Assert.False(save.Visible);
                 Assert.True(grid.Rows[1].Cells[1].ReadOnly);
+                string explorerLog = FoldersTests.ExplorerStandIn();
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 1) });
+                WaitFor(() => File.Exists(explorerLog));
+                Assert.Equal(FolderPath(0), File.ReadAllText(explorerLog).Trim());
 
                 // The tag cell opens for editing as it is entered, which shows the Save button.
                 grid.CurrentCell = grid.Rows[4].Cells[1];

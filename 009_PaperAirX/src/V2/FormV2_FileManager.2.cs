@@ -539,7 +539,9 @@ namespace PaperAirX.V2
             };
 
             // 在表格元件裡儲存格內容滑鼠雙按兩下
-            this.dataGridView1.CellContentDoubleClick += delegate (object s, DataGridViewCellEventArgs e)
+            // Mono never raises CellContentDoubleClick; it raises CellDoubleClick for the same
+            // double-click.
+            this.dataGridView1.CellDoubleClick += delegate (object s, DataGridViewCellEventArgs e)
             {
                 DataGridView dataGridView = (DataGridView)s;
 
