@@ -80,27 +80,28 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Import_DropsOnTheWindowAndTheList_CopyIntoTheCurrentFolderUnderAFreeName_WithThumbnailAndText()
+        public void Import_DropsOnTheWindowAndTheList_CopyIntoTheCurrentFolder_ASameNamedFileReplaced_WithThumbnailAndText()
         {
             string memo = Picture("memo.jpg", "INVOICE ALPHA");
+            string again = Picture("memo.jpg", "RECEIPT BRAVO", Directory.CreateDirectory(Path.Combine(m_Dir, "again")).FullName);
             RunWindow(form =>
             {
                 TreeView tree = Field<TreeView>(form, "treeView1");
+                ListView list = Field<ListView>(form, "listView1");
                 tree.SelectedNode = tree.Nodes[0].Nodes[1];
                 Assert.Equal(DragDropEffects.Copy, DropOnWindow(form, memo).Effect);
                 WaitFor(() => Listed(form).Length == 1);
-                DataObject data = new DataObject(DataFormats.FileDrop, new[] { memo });
-                Raise(Field<ListView>(form, "listView1"), "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-                WaitFor(() => Listed(form).Length == 2);
+                string first = ((LuData)list.Items[0].Tag).RandomCode;
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { again });
+                Raise(list, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                WaitFor(() => list.Items.Count == 1 && ((LuData)list.Items[0].Tag).RandomCode != first);
 
-                Assert.Equal(new[] { "memo (1).jpg", "memo.jpg" }, Listed(form));
-                foreach (ListViewItem item in Field<ListView>(form, "listView1").Items)
-                {
-                    LuData row = (LuData)item.Tag;
-                    Assert.Equal(Path.Combine(FolderPath(1), item.Text), row.FilePath);
-                    Assert.True(File.Exists(Path.Combine(JsonData.Config.ScanDataThumbnail, row.RandomCode)));
-                }
-                Assert.Equal(new[] { "memo (1).jpg", "memo.jpg" }, Search(form, "alpha"));
+                Assert.Equal(new[] { "memo.jpg" }, Listed(form));
+                LuData row = (LuData)list.Items[0].Tag;
+                Assert.Equal(Path.Combine(FolderPath(1), "memo.jpg"), row.FilePath);
+                Assert.True(File.Exists(Path.Combine(JsonData.Config.ScanDataThumbnail, row.RandomCode)));
+                Assert.Equal(new[] { "memo.jpg" }, Search(form, "bravo"));
+                Assert.Empty(Search(form, "alpha"));
             });
             Assert.True(File.Exists(memo));
         }

@@ -38,10 +38,13 @@ namespace PaperAirX.V2
                         continue;
                     string m_DestFile = Path.Combine(m_Path, Path.GetFileName(sd));
                     string m_TmpFilePath = Path.GetRandomFileName();
-                    // A name already taken in the folder becomes "name (1).jpg", "name (2).jpg", ...
-                    for (int t = 1; File.Exists(m_DestFile); t++)
+                    // A file with the same name is replaced: the old copy and its index entry
+                    // (keyed by the lower-cased path) are removed first, so a re-import does not
+                    // leave two entries.
+                    if (File.Exists(m_DestFile))
                     {
-                        m_DestFile = Path.Combine(m_Path, string.Format("{0} ({1}){2}", Path.GetFileNameWithoutExtension(sd), t, Path.GetExtension(sd)));
+                        File.Delete(m_DestFile);
+                        MyKernel.Delete(new List<string> { string.Format("{0}::FilePath::{1}", 0, m_DestFile.ToLower()) }, JsonData.Config.dbPath);
                     }
 
                     if (File.Exists(m_DestFile) == false)
