@@ -80,28 +80,29 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Import_DropsOnTheWindowAndTheList_CopyIntoTheCurrentFolderUnderAFreeName_WithThumbnailAndText()
+        public void Import_DropsOnTheWindowAndTheList_CopyIntoTheCurrentFolder_ASameNamedFileReplaced_WithThumbnailAndText()
         {
             string memo = Picture("memo.jpg", "INVOICE ALPHA");
+            string again = Picture("memo.jpg", "RECEIPT BRAVO", Directory.CreateDirectory(Path.Combine(m_Dir, "again")).FullName);
             RunWindow(form =>
             {
                 TreeView tree = Field<TreeView>(form, "treeView1");
+                ListView list = Field<ListView>(form, "listView1");
                 tree.SelectedNode = tree.Nodes[0].Nodes[1];
                 Assert.Equal(DragDropEffects.Copy, DropOnWindow(form, memo).Effect);
                 WaitFor(() => Listed(form).Length == 1);
-                DataObject data = new DataObject(DataFormats.FileDrop, new[] { memo });
-                Raise(Field<ListView>(form, "listView1"), "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-                WaitFor(() => Listed(form).Length == 2);
-                Assert.EndsWith("(2)", tree.Nodes[0].Nodes[1].Text);
+                string first = ((LuData)list.Items[0].Tag).RandomCode;
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { again });
+                Raise(list, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                WaitFor(() => list.Items.Count == 1 && ((LuData)list.Items[0].Tag).RandomCode != first);
+                Assert.EndsWith("(1)", tree.Nodes[0].Nodes[1].Text);
 
-                Assert.Equal(new[] { "memo (1).jpg", "memo.jpg" }, Listed(form));
-                foreach (ListViewItem item in Field<ListView>(form, "listView1").Items)
-                {
-                    LuData row = (LuData)item.Tag;
-                    Assert.Equal(Path.Combine(FolderPath(1), item.Text), row.FilePath);
-                    Assert.True(File.Exists(Path.Combine(JsonData.Config.ScanDataThumbnail, row.RandomCode)));
-                }
-                Assert.Equal(new[] { "memo (1).jpg", "memo.jpg" }, Search(form, "alpha"));
+                Assert.Equal(new[] { "memo.jpg" }, Listed(form));
+                LuData row = (LuData)list.Items[0].Tag;
+                Assert.Equal(Path.Combine(FolderPath(1), "memo.jpg"), row.FilePath);
+                Assert.True(File.Exists(Path.Combine(JsonData.Config.ScanDataThumbnail, row.RandomCode)));
+                Assert.Equal(new[] { "memo.jpg" }, Search(form, "bravo"));
+                Assert.Empty(Search(form, "alpha"));
             });
             Assert.True(File.Exists(memo));
         }
@@ -128,7 +129,7 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Details_ShowTheSelectedFileAndItsText_ANewTagIsSavedAndFoundWithTheTextKept()
+        public void Details_ShowTheSelectedFileAndItsText_DoubleClickOnThePathShowsItsFolder_ANewTagIsSavedAndFoundWithTheTextKept()
         {
             string memo = Picture("memo.jpg", "INVOICE ALPHA");
             RunWindow(form =>
@@ -149,6 +150,10 @@ namespace PaperAirX.Tests
                 Assert.NotNull(text.Tag);
                 Assert.False(save.Visible);
                 Assert.True(grid.Rows[1].Cells[1].ReadOnly);
+                string explorerLog = FoldersTests.ExplorerStandIn();
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 1) });
+                WaitFor(() => File.Exists(explorerLog));
+                Assert.Equal(FolderPath(0), File.ReadAllText(explorerLog).Trim());
 
                 // The tag cell opens for editing as it is entered, which shows the Save button.
                 grid.CurrentCell = grid.Rows[4].Cells[1];
