@@ -39,8 +39,33 @@ namespace PaperAirX
         private Button menuEditButton;
 
         private ToolTip toolTip = new ToolTip();
+        private BorderStyle m_BorderStyle = System.Windows.Forms.BorderStyle.None;
+        private bool m_Dropped;
 
         #endregion
+
+        /// <summary>
+        /// The hover frame, painted: under Mono a new Panel.BorderStyle remakes the window
+        /// (Control.InternalBorderStyle calls RecreateHandle), and a press, a drop or a menu
+        /// that meets the remade tile is lost.
+        /// </summary>
+        public new BorderStyle BorderStyle
+        {
+            get { return m_BorderStyle; }
+            set
+            {
+                m_BorderStyle = value;
+                Invalidate();
+            }
+        }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (m_BorderStyle == System.Windows.Forms.BorderStyle.FixedSingle)
+            {
+                e.Graphics.DrawRectangle(SystemPens.WindowFrame, 0, 0, Width - 1, Height - 1);
+            }
+        }
 
         #region construct destruct
         public MyPanel(ImageList m_My24ImageList = null)
@@ -110,16 +135,16 @@ namespace PaperAirX
             richTextBox.ReadOnly = true;
             richTextBox.TabStop = false;
 
-            // Capturing while the pointer is inside keeps later moves routed here even after it
-            // exits, so capture can be released. Resetting the cursor keeps the arrow instead of
-            // the text I-beam.
+            // Resetting the cursor keeps the arrow instead of the text I-beam. No capture is taken
+            // here: under Mono one taken on the move that follows each release is forgotten at the
+            // ungrab's crossing event while X keeps the pointer grabbed, and later presses, drops
+            // and menu clicks would go to this box.
             richTextBox.MouseMove += (s, e) =>
             {
                 if (richTextBox.ClientRectangle.Contains(e.Location))
                 {
                     if (!richTextBox.Capture)
                     {
-                        richTextBox.Capture = true;
                         Cursor = Cursors.Default;
                     }
                 }
@@ -268,7 +293,7 @@ namespace PaperAirX
         {
         }
         /// <summary>
-        /// Any press first hides the hover chrome (a drag's border only after the drag). A left press on "add" asks the host to add, and
+        /// Any press first hides the hover chrome. A left press on "add" asks the host to add, and
         /// on other tiles it starts a Move drag carrying the Tag. DoDragDrop does not return until
         /// the drag ends. A right press on anything but "add" goes to the host. Exceptions are
         /// swallowed, so a missing Tag or Type makes the press do nothing.
@@ -279,20 +304,24 @@ namespace PaperAirX
             {
                 try
                 {
+                    BorderStyle = System.Windows.Forms.BorderStyle.None;
                     menuDeleteButton.Visible = false;
                     menuEditButton.Visible = false;
                     if (((JsonProfileItem)(sender as Control).Tag).Type.ToLower() == "add")
                     {
-                        BorderStyle = System.Windows.Forms.BorderStyle.None;
                         Cursor = Cursors.WaitCursor;
                         AddProfileEventCallback(((JsonProfileItem)(sender as Control).Tag), MouseButtons.Left);
                         Cursor = Cursors.Default;
                         return;
                     }
-                    (sender as Control).DoDragDrop((sender as Control).Tag, DragDropEffects.Move);
-                    // After the drag: under Mono a new border remakes the window, and a drag
-                    // whose window is remade never drops.
-                    BorderStyle = System.Windows.Forms.BorderStyle.None;
+                    m_Dropped = false;
+                    // Mono drops nothing when the release comes before the drop target has
+                    // answered the drag's first move (a click with a little motion): released on
+                    // this tile, the drag is the tile's own drop.
+                    if ((sender as Control).DoDragDrop((sender as Control).Tag, DragDropEffects.Move) == DragDropEffects.None && !m_Dropped && ClientRectangle.Contains(PointToClient(MousePosition)))
+                    {
+                        MyDragDrop(sender, new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                    }
                 }
                 catch (Exception) { }
             }
@@ -307,6 +336,9 @@ namespace PaperAirX
                     {
                         return;
                     }
+                    // Mono raises no MouseLeave for a control that holds the press's capture, and
+                    // then no MouseEnter (no hover chrome) when the pointer comes back from the menu.
+                    (sender as Control).Capture = false;
                     Cursor = Cursors.WaitCursor;
                     AddProfileEventCallback(((JsonProfileItem)(sender as Control).Tag), MouseButtons.Right);
                     Cursor = Cursors.Default;
@@ -326,13 +358,14 @@ namespace PaperAirX
         /// </summary>
         public void MyDragDrop(object sender, DragEventArgs e)
         {
+            m_Dropped = true;
             try
             {
                 object m_Object = null;
                 if (e.Data == null)
                 {
-                    // Mono drops a press and release without motion with no data: the item is
-                    // the tile's own.
+                    // A drop without data is the tile's own item: Mono drops a press and release
+                    // without motion so, and MyMouseDown a drag that Mono dropped nowhere.
                     m_Object = (sender as Control).Tag;
                 }
                 else if (e.Data.GetDataPresent(typeof(System.Windows.Forms.Button)))
@@ -392,11 +425,15 @@ namespace PaperAirX
             }
             if (!menuDeleteButton.Visible)
             {
+                // Mono moves no hidden child by its anchor, so the buttons, placed from the
+                // default width, are placed again from the width they show in.
+                menuDeleteButton.Left = Width - menuDeleteButton.Width - 6;
                 menuDeleteButton.Visible = true;
                 menuDeleteButton.BringToFront();
             }
             if (!menuEditButton.Visible)
             {
+                menuEditButton.Left = menuDeleteButton.Left - menuEditButton.Width;
                 menuEditButton.Visible = true;
                 menuEditButton.BringToFront();
             }
