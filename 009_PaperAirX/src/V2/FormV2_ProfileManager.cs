@@ -590,8 +590,10 @@ namespace PaperAirX.V2
                             try
                             {
                                 // Focus moves to the hovered button so the user can see the drop
-                                // target.
-                                if (e.Data.GetDataPresent(typeof(JsonProfileItem)))     //若來源為profile
+                                // target. A dragged button is taken here too: Mono drops only
+                                // what the last answer took, and a release right after entering
+                                // meets DragEnter before any DragOver.
+                                if (e.Data.GetDataPresent(typeof(JsonProfileItem)) || e.Data.GetDataPresent(typeof(Button)))     //若來源為profile
                                 {
                                     (s as Button).Focus();
                                     e.Effect = DragDropEffects.Move;
