@@ -74,24 +74,28 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void PluginChooser_EditOpensThePluginsSetupInTheSettingsLanguage()
+        public void PluginChooser_TheProfileEditorsPluginListSetsUpThePluginInTheSettingsLanguage_AndSavesItsTick()
         {
             StartOnEmptyDataFolder();
-            JsonUserPluginItem item = InstallPlugin();
+            InstallPlugin();
             JsonData.Setting.LanguageID = "zh-TW";
+            JsonProfileItem profile = new JsonProfileItem { Name = "Receipts" };
+            string text = null;
             OnUiThread(() =>
             {
-                using (Form f = new Form { Size = new Size(800, 300) })
+                OnDialog("FormV2_Profile", editor =>
                 {
-                    TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1 };
-                    f.Controls.Add(table);
-                    f.Show();
-                    new MyTableLayoutPanelRenderer2(null, table).DisplayTableLayout(new List<JsonUserPluginItem> { item });
-                    Assert.Equal("File List Plug-in  (File List Plug-in)", table.Controls[0].Controls.OfType<Label>().Single().Text);
-                    table.Controls[0].Controls.OfType<Button>().Single().PerformClick();
-                }
+                    Control row = Field<TableLayoutPanel>(editor, "tableLayoutPanel1").Controls.Cast<Control>().Single();
+                    text = row.Controls.OfType<Label>().Single().Text;
+                    row.Controls.OfType<Button>().Single().PerformClick();
+                    Raise(row.Controls.OfType<Label>().Single(), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    Field<Button>(editor, "button1").PerformClick();
+                });
+                new FormV2_Profile(profile).ShowDialog();
             });
-            Assert.Equal(new[] { "PropertyDialog 1028" }, File.ReadAllLines(item.SettingFilePath));
+            Assert.Equal("File List Plug-in  (File List Plug-in)", text);
+            JsonUserPluginItem ticked = JsonData.UserPlugin.Items.Single(i => profile.ScanToSetting.PluginID.SequenceEqual(new[] { i.ID }));
+            Assert.Equal(new[] { "PropertyDialog 1028" }, File.ReadAllLines(ticked.SettingFilePath));
         }
 
         [Fact]
@@ -184,9 +188,9 @@ namespace PaperAirX.Tests
             timer.Start();
         }
 
-        private static void Raise(Control c, string onEvent)
+        private static void Raise(Control c, string onEvent, EventArgs e = null)
         {
-            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+            typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e ?? EventArgs.Empty });
         }
 
         private static void OnUiThread(Action act)

@@ -13,8 +13,9 @@ namespace PaperAirX.V2
     /// <summary>
     /// The profile editor: name, file type, folder, resolution, image mode, paper size, side,
     /// OCR languages, tag and type, and the scan-to plug-ins of m_JsonProfileItem, which OK
-    /// changes in place. A plug-in ticked here gets its own entry in JsonData.UserPlugin (the
-    /// profile keeps its ID), one unticked loses it.
+    /// changes in place. The plug-ins are a MyTableLayoutPanelRenderer2 list (a tick and the
+    /// plug-in's setup, Edit, a row); a plug-in ticked there gets its own entry in
+    /// JsonData.UserPlugin (the profile keeps its ID), one unticked loses it.
     /// </summary>
     public partial class FormV2_Profile : Form
     {
@@ -72,9 +73,18 @@ namespace PaperAirX.V2
             label9.Text = string.Join(", ", m_OcrLanguage);
             textBox2.Text = m_JsonProfileItem.TagSetting.Tag;
             textBox3.Text = m_JsonProfileItem.TagSetting.Type;
+            // One row a plug-in: the profile's own entry (ticked), else a new one, in the
+            // plug-in's default format, that OK adds when it is ticked.
+            List<JsonUserPluginItem> m_Plugins = new List<JsonUserPluginItem>();
             foreach (JsonPluginItem m_Plugin in JsonData.Plugins.Items)
             {
-                checkedListBox1.Items.Add(m_Plugin.PluginInfo.Name, FindUserPlugin(m_Plugin) != null);
+                string m_ID = Path.GetRandomFileName();
+                m_Plugins.Add(FindUserPlugin(m_Plugin) ?? new JsonUserPluginItem { ID = m_ID, Name = m_Plugin.PluginInfo.Name, PluginGroup = m_Plugin.Group, DllPath = m_Plugin.File, SettingFilePath = Path.Combine(JsonData.Config.PluginSettingFilePath, m_ID), FileFormat = m_Plugin.PluginInfo.DefaultFormat.ToString(), PluginInfo = m_Plugin.PluginInfo });
+            }
+            new MyTableLayoutPanelRenderer2(null, tableLayoutPanel1).DisplayTableLayout(m_Plugins);
+            foreach (Control m_Row in tableLayoutPanel1.Controls)
+            {
+                m_Row.Controls.OfType<CheckBox>().Single().Checked = JsonData.UserPlugin.Items.Contains((JsonUserPluginItem)m_Row.Tag);
             }
         }
 
@@ -140,19 +150,17 @@ namespace PaperAirX.V2
             m_JsonProfileItem.TagSetting.Type = textBox3.Text;
 
             List<string> m_PluginID = new List<string>();
-            for (int i = 0; i < JsonData.Plugins.Items.Count; i++)
+            foreach (Control m_Row in tableLayoutPanel1.Controls)
             {
-                if (!checkedListBox1.GetItemChecked(i))
+                if (!m_Row.Controls.OfType<CheckBox>().Single().Checked)
                 {
                     continue;
                 }
-                JsonPluginItem m_Plugin = JsonData.Plugins.Items[i];
-                JsonUserPluginItem m_UserPlugin = FindUserPlugin(m_Plugin);
-                if (m_UserPlugin == null)
+                JsonUserPluginItem m_UserPlugin = (JsonUserPluginItem)m_Row.Tag;
+                if (!JsonData.UserPlugin.Items.Contains(m_UserPlugin))
                 {
-                    string m_ID = Path.GetRandomFileName();
-                    m_UserPlugin = new JsonUserPluginItem { ID = m_ID, Name = m_Plugin.PluginInfo.Name, PluginGroup = m_Plugin.Group, DllPath = m_Plugin.File, SettingFilePath = Path.Combine(JsonData.Config.PluginSettingFilePath, m_ID), PluginInfo = m_Plugin.PluginInfo };
-                    File.WriteAllText(m_UserPlugin.SettingFilePath, "");
+                    // Appending keeps what the row's Edit (the plug-in's setup) wrote.
+                    File.AppendAllText(m_UserPlugin.SettingFilePath, "");
                     JsonData.UserPlugin.Items.Add(m_UserPlugin);
                 }
                 m_PluginID.Add(m_UserPlugin.ID);
