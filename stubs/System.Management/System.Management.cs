@@ -24,10 +24,7 @@ namespace System.Management
     {
         public WqlEventQuery(string queryOrEventClassName)
         {
-            QueryString = queryOrEventClassName;
         }
-
-        public string QueryString { get; }
     }
 
     public class EventArrivedEventArgs : EventArgs

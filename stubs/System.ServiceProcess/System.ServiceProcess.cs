@@ -8,12 +8,7 @@ namespace System.ServiceProcess
     public enum ServiceControllerStatus
     {
         Stopped = 1,
-        StartPending = 2,
-        StopPending = 3,
-        Running = 4,
-        ContinuePending = 5,
-        PausePending = 6,
-        Paused = 7
+        Running = 4
     }
 
     public class ServiceController

@@ -1,5 +1,5 @@
 /* Stand-in for the Windows advapi32.dll: the CryptoAPI calls of LibMyType's EDC (MD5 of a password, an RC4 key
-   derived from it, encrypt/decrypt in place). MD5 comes from the machine's libcrypto, RC4 is done here.
+   derived from it, encrypt in place). MD5 comes from the machine's libcrypto, RC4 is done here.
    Built by Directory.Build.targets into libadvapi32.so (linked with -lcrypto). */
 #include <stdint.h>
 #include <stdlib.h>
@@ -93,7 +93,7 @@ BOOL CryptDeriveKey(uintptr_t prov, int32_t alg, HASH *hash, uint32_t flags, KEY
     return 1;
 }
 
-/* RC4 is its own inverse; after the final part the key starts again. */
+/* RC4 over data in place; after the final part the key starts again. */
 static BOOL rc4(KEY *k, int final, unsigned char *data, uint32_t len)
 {
     unsigned char t;
@@ -117,11 +117,6 @@ static BOOL rc4(KEY *k, int final, unsigned char *data, uint32_t len)
 BOOL CryptEncrypt(KEY *key, HASH *hash, int final, uint32_t flags, unsigned char *data, uint32_t *len, uint32_t buflen)
 {
     return *len <= buflen && rc4(key, final, data, *len);
-}
-
-BOOL CryptDecrypt(KEY *key, HASH *hash, int final, uint32_t flags, unsigned char *data, uint32_t *len)
-{
-    return rc4(key, final, data, *len);
 }
 
 BOOL CryptDestroyKey(KEY *key)

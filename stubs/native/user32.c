@@ -43,14 +43,6 @@ static uint32_t fnv(uint32_t hash, uint32_t c)
     return (hash ^ (c >= 'A' && c <= 'Z' ? c + 32 : c)) * 16777619u;
 }
 
-uint32_t RegisterWindowMessageA(const char *name)
-{
-    uint32_t hash = 2166136261u;
-    while (name && *name)
-        hash = fnv(hash, (unsigned char)*name++);
-    return name ? 0xC000 + hash % 0x4000 : 0;
-}
-
 uint32_t RegisterWindowMessageW(const uint16_t *name)
 {
     uint32_t hash = 2166136261u;
