@@ -416,7 +416,9 @@ namespace Nuance.OmniPage.CSDK.Objects
         public Bitmap GetImageArea(out IMG_INFO info)
         {
             info = ImageInfo;
-            return new Bitmap(m_Page.Image);
+            Bitmap bm = new Bitmap(m_Page.Image);
+            bm.SetResolution(m_Page.Dpi, m_Page.Dpi);
+            return bm;
         }
 
         /// <summary>

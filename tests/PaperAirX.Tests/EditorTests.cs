@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using LibCSDK;
-using LibFileConvert;
 using LibLucene;
 using LibMyType;
 using PaperAirX.V2;
@@ -41,18 +40,17 @@ namespace PaperAirX.Tests
         }
 
         /// <summary>
-        /// A JPG with a resolution (Mono writes none itself), as a scanner's is, or a PDF of it.
+        /// A JPG with no density, as Mono and ImageMagick write it, or a PDF of it.
         /// </summary>
         private void Jpeg(string path, string words, RotateFlipType turn)
         {
-            string png = Path.GetTempFileName(), jpg = path.EndsWith(".pdf") ? png + ".jpg" : path;
+            string jpg = path.EndsWith(".pdf") ? Path.GetTempFileName() + ".jpg" : path;
             // A 32-bit copy: Mono's RotateFlip can fail on 24-bit images.
             using (Bitmap bm = new Bitmap(LibCSDKTests.Words(words)))
             {
                 bm.RotateFlip(turn);
-                bm.Save(png, ImageFormat.Png);
+                bm.Save(jpg, ImageFormat.Jpeg);
             }
-            Assert.True(new MyFileConvert().ImageFileConvert(png, jpg, ImageFormat.Jpeg));
             if (jpg != path)
             {
                 m_CSDK.MelrovikPDF(jpg, path);
@@ -138,6 +136,9 @@ namespace PaperAirX.Tests
             LuData jpg = Index("Memo.jpg", "HELLO WORLD");
             LuData pdf = Index("Letter.pdf", "DEAR SIR");
             Assert.Equal(0, m_CSDK.IsSearchPDF(pdf.FilePath));
+            Bitmap page = null;
+            m_CSDK.GetPDFImage(ref page, pdf.FilePath, 1);
+            Size size = page.Size;
 
             RunWindow(form =>
             {
@@ -147,7 +148,7 @@ namespace PaperAirX.Tests
 
             using (Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(jpg.FilePath))))
             {
-                Assert.Equal(new Size(392, 80), image.Size);
+                Assert.Equal((new Size(392, 80), 96f), (image.Size, image.HorizontalResolution));
             }
             using (Image thumb = Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(JsonData.Config.ScanDataThumbnail, jpg.RandomCode)))))
             {
@@ -156,6 +157,9 @@ namespace PaperAirX.Tests
             Assert.Equal(jpg.RandomCode, Assert.Single(MyKernel.SearchData(new List<string> { "hello" }, JsonData.Config.dbPath)).RandomCode);
 
             Assert.Equal((1, 1), (m_CSDK.GetPDFPageCount(pdf.FilePath), m_CSDK.IsSearchPDF(pdf.FilePath)));
+            // The page keeps its size in points, turned.
+            m_CSDK.GetPDFImage(ref page, pdf.FilePath, 1);
+            Assert.Equal(new Size(size.Height, size.Width), page.Size);
             Assert.Equal(pdf.FilePath, Assert.Single(MyKernel.SearchData(new List<string> { "dear" }, JsonData.Config.dbPath)).FilePath);
             Assert.Empty(Directory.GetFiles(JsonData.Config.TempImageEditor));
         }

@@ -257,6 +257,8 @@ namespace PaperAirX.V2 {
 					// with the result. The result goes into history before the view clone is made.
 					// The zoom percentage is reset to 100 because the new view clone is unscaled.
 					using (System.Drawing.Bitmap image = new System.Drawing.Bitmap (m_MemBitmap)) {
+						// The copy takes the page's resolution, which a new Bitmap does not keep.
+						image.SetResolution (m_MemBitmap.HorizontalResolution, m_MemBitmap.VerticalResolution);
 						m_ImageRatio = 100;
 						SetStatusBarText (string.Format ("{0} %", m_ImageRatio.ToString ()));
 						m_MemBitmap = myImageProcess.RotateImage (image, 270, true, true, System.Drawing.Color.Black);
@@ -276,6 +278,7 @@ namespace PaperAirX.V2 {
 					this.flowLayoutPanel1.Enabled = false;
 					LibImageProcess.MyImageProcess myImageProcess = new LibImageProcess.MyImageProcess ();
 					using (System.Drawing.Bitmap image = new System.Drawing.Bitmap (m_MemBitmap)) {
+						image.SetResolution (m_MemBitmap.HorizontalResolution, m_MemBitmap.VerticalResolution);
 						m_ImageRatio = 100;
 						SetStatusBarText (string.Format ("{0} %", m_ImageRatio.ToString ()));
 						m_MemBitmap = myImageProcess.RotateImage (image, 90, true, true, System.Drawing.Color.Black);
@@ -403,7 +406,7 @@ namespace PaperAirX.V2 {
 					// A PDF page is rendered to a bitmap and stored as PNG, so history entries
 					// have the same form for both source types.
 					m_MyCSDK.GetPDFImage (ref m_MemBitmap, m_LuData.FilePath, m_ImageNumber, "");
-					m_MemBitmap.Save (m_ImageFile, System.Drawing.Imaging.ImageFormat.Png);
+					SavePng (m_MemBitmap, m_ImageFile);
 					m_ImageHistory.Add (m_ImageFile);
 				} catch (System.Exception) {
 				}
@@ -429,8 +432,9 @@ namespace PaperAirX.V2 {
 						// The copy's resolution is set from the source because ConvertToImgRect
 						// scales by HorizontalResolution. Copying into a new Bitmap lets the using
 						// block release the temp file, which GDI+ keeps open for as long as a
-						// file-based Bitmap lives.
-						m_MemBitmap.SetResolution (bm.HorizontalResolution, bm.VerticalResolution);
+						// file-based Bitmap lives. A JPEG with no density reads as 0 dpi under
+						// libgdiplus; it is taken as 96, as GDI+ reports it.
+						m_MemBitmap.SetResolution (bm.HorizontalResolution > 0 ? bm.HorizontalResolution : 96, bm.VerticalResolution > 0 ? bm.VerticalResolution : 96);
 						m_ViewBitmap = (System.Drawing.Bitmap)m_MemBitmap.Clone ();
 						this.pictureBox1.Image = m_ViewBitmap;
 					}
@@ -539,7 +543,7 @@ namespace PaperAirX.V2 {
 			string m_ImageFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			// History entries are saved as PNG so a chain of rotations adds no compression loss;
 			// only the final save converts to JPEG.
-			bm.Save (m_ImageFile, System.Drawing.Imaging.ImageFormat.Png);
+			SavePng (bm, m_ImageFile);
 			m_ImageHistory.Insert (0, m_ImageFile);
 			if (m_ImageHistory.Count > 0) {
 				if (this.button7.Enabled == false) {
@@ -547,6 +551,44 @@ namespace PaperAirX.V2 {
 				}
 			}
 			return true;
+		}
+		/// <summary>
+		/// Saves bm as PNG with its resolution. libgdiplus reads a pHYs chunk but writes none, so
+		/// one is put after the IHDR chunk, which always ends at byte 33.
+		/// </summary>
+		private static void SavePng (System.Drawing.Bitmap bm, string m_ImageFile) {
+			using (System.IO.MemoryStream ms = new System.IO.MemoryStream ()) {
+				bm.Save (ms, System.Drawing.Imaging.ImageFormat.Png);
+				byte [] png = ms.ToArray ();
+				byte [] chunk = new byte [0];
+				if (System.Text.Encoding.ASCII.GetString (png).Contains ("pHYs") == false && bm.HorizontalResolution > 0) {
+					// Length 9, "pHYs", dots per metre across and down, unit 1 (metre), and the
+					// CRC-32 of the type and data.
+					chunk = new byte [21];
+					chunk [3] = 9;
+					System.Text.Encoding.ASCII.GetBytes ("pHYs").CopyTo (chunk, 4);
+					uint x = (uint)System.Math.Round (bm.HorizontalResolution / 0.0254), y = (uint)System.Math.Round (bm.VerticalResolution / 0.0254), crc = 0xFFFFFFFF;
+					for (int i = 0; i < 4; i++) {
+						chunk [8 + i] = (byte)(x >> (24 - 8 * i));
+						chunk [12 + i] = (byte)(y >> (24 - 8 * i));
+					}
+					chunk [16] = 1;
+					for (int i = 4; i < 17; i++) {
+						crc ^= chunk [i];
+						for (int k = 0; k < 8; k++) {
+							crc = (crc & 1) == 1 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+						}
+					}
+					for (int i = 0; i < 4; i++) {
+						chunk [17 + i] = (byte)(~crc >> (24 - 8 * i));
+					}
+				}
+				using (System.IO.FileStream fs = System.IO.File.Create (m_ImageFile)) {
+					fs.Write (png, 0, 33);
+					fs.Write (chunk, 0, chunk.Length);
+					fs.Write (png, 33, png.Length - 33);
+				}
+			}
 		}
 		private bool RecoveryImage (ref System.Drawing.Bitmap bm) {
 			if (m_ImageHistory.Count <= 1) {
@@ -559,7 +601,8 @@ namespace PaperAirX.V2 {
 				try {
 					using (System.Drawing.Bitmap bm1 = new System.Drawing.Bitmap (m_File)) {
 						bm = new System.Drawing.Bitmap (bm1);
-						bm.SetResolution (bm1.HorizontalResolution, bm1.VerticalResolution);
+						// The untouched copy of a JPEG with no density reads as 0 dpi; 96 as in LoadImage.
+						bm.SetResolution (bm1.HorizontalResolution > 0 ? bm1.HorizontalResolution : 96, bm1.VerticalResolution > 0 ? bm1.VerticalResolution : 96);
 					}
 					if (System.IO.File.Exists (m_ImageHistory [0]) == true) {
 						System.IO.File.Delete (m_ImageHistory [0]);
