@@ -132,28 +132,44 @@ namespace PaperAirX.Tests
         /// </summary>
         internal static void RunWindow(Action<FormV2_FileManager> check)
         {
+            OnUiThread(() =>
+            {
+                Exception error = null;
+                FormV2_FileManager form = new FormV2_FileManager();
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 1500 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    try
+                    {
+                        check(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                    }
+                    form.Close();
+                };
+                form.Shown += (s, e) => timer.Start();
+                Application.Run(form);
+                if (error != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs act on an STA thread of its own and throws what it threw.
+        /// </summary>
+        internal static void OnUiThread(Action act)
+        {
             Exception error = null;
             Thread thread = new Thread(() =>
             {
                 try
                 {
-                    FormV2_FileManager form = new FormV2_FileManager();
-                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 1500 };
-                    timer.Tick += (s, e) =>
-                    {
-                        timer.Stop();
-                        try
-                        {
-                            check(form);
-                        }
-                        catch (Exception ex)
-                        {
-                            error = ex;
-                        }
-                        form.Close();
-                    };
-                    form.Shown += (s, e) => timer.Start();
-                    Application.Run(form);
+                    act();
                 }
                 catch (Exception ex)
                 {

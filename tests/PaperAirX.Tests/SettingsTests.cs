@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using LibLucene;
 using LibMyType;
@@ -221,29 +220,6 @@ namespace PaperAirX.Tests
         private static void Raise(Control c, string onEvent, EventArgs e = null)
         {
             typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e ?? EventArgs.Empty });
-        }
-
-        private static void OnUiThread(Action act)
-        {
-            Exception error = null;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    act();
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null)
-            {
-                throw new Exception(error.Message, error);
-            }
         }
     }
 }
