@@ -35,9 +35,11 @@ namespace PaperAirX
                 {
                     return false;
                 }
+                // Only within the window that gets the wheel: a dialog over the control keeps it.
+                Control m_Target = Control.FromHandle(m.HWnd);
                 foreach (Control c in m_Controls)
                 {
-                    if (c.IsHandleCreated && c.Visible && m.HWnd != c.Handle && c.RectangleToScreen(c.ClientRectangle).Contains(Control.MousePosition))
+                    if (c.IsHandleCreated && c.Visible && m.HWnd != c.Handle && m_Target != null && m_Target.TopLevelControl == c.TopLevelControl && c.RectangleToScreen(c.ClientRectangle).Contains(Control.MousePosition))
                     {
                         m_WndProc.Invoke(c, new object[] { Message.Create(c.Handle, m.Msg, m.WParam, m.LParam) });
                         return true;

@@ -128,6 +128,30 @@ namespace PaperAirX.Tests
             };
         }
 
+        /// <summary>
+        /// Once the page is shown: actual size, then the wheel turned up over the picture where it
+        /// lies over the main window's list, handed on as the message loop does; the zoom steps up.
+        /// </summary>
+        private static bool WheelAtActualSize(FormV2_FileManager form)
+        {
+            FormV2_ImageEditor editor = Dialog<FormV2_ImageEditor>();
+            if (editor == null || Field<PictureBox>(editor, "pictureBox1").Image == null)
+            {
+                return false;
+            }
+            Field<Button>(editor, "button9").PerformClick();
+            Control panel = Field<Panel>(editor, "panel4"), list = Field<ListView>(form, "listView1");
+            Rectangle over = Rectangle.Intersect(panel.RectangleToScreen(panel.ClientRectangle), list.RectangleToScreen(list.ClientRectangle));
+            Cursor.Position = new Point(over.X + over.Width / 2, over.Y + over.Height / 2);
+            Message wheel = Message.Create(editor.Handle, 0x020A, (IntPtr)(120 << 16), IntPtr.Zero);
+            if (!Application.FilterMessage(ref wheel))
+            {
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { wheel });
+            }
+            Assert.Equal("120 %", Field<ToolStripStatusLabel>(editor, "toolStripStatusLabel1").Text);
+            return true;
+        }
+
         [Fact]
         public void Edit_RotatesAndSavesAJpgAndAPdfPage_ReindexesThemAndRebuildsTheThumbnail()
         {
@@ -142,7 +166,7 @@ namespace PaperAirX.Tests
 
             RunWindow(form =>
             {
-                Menu(form, jpg, "Edit", RotateAndSave());
+                Menu(form, jpg, "Edit", new Func<bool>[] { () => WheelAtActualSize(form) }.Concat(RotateAndSave()).ToArray());
                 Menu(form, pdf, "Edit", RotateAndSave());
             });
 
@@ -174,6 +198,10 @@ namespace PaperAirX.Tests
             // The pages are turned upright since they were indexed.
             Jpeg(jpg.FilePath, "BRAVO", RotateFlipType.RotateNoneFlipNone);
             Jpeg(pdf.FilePath, "DEAR SIR", RotateFlipType.RotateNoneFlipNone);
+            // A second page: the searchable PDF is indexed a row per page.
+            string page2 = Path.GetTempFileName() + ".pdf";
+            Jpeg(page2, "PAGE TWO", RotateFlipType.RotateNoneFlipNone);
+            m_CSDK.PDFAppendPage(page2, pdf.FilePath);
 
             RunWindow(form =>
             {
@@ -194,7 +222,7 @@ namespace PaperAirX.Tests
                 Assert.Equal("[LANG_ENG][LANG_GER]", ((LuData)item.Tag).OcrLang);
                 Assert.NotSame(jpg, item.Tag);
 
-                Menu(form, pdf, "OCR Language", () =>
+                item = Menu(form, pdf, "OCR Language", () =>
                 {
                     FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
                     if (dialog == null || !Field<CheckBox>(dialog, "checkBox1").Visible)
@@ -202,9 +230,13 @@ namespace PaperAirX.Tests
                         return false;
                     }
                     Field<CheckBox>(dialog, "checkBox1").Checked = true;
+                    CheckedListBox languages = Field<CheckedListBox>(dialog, "checkedListBox1");
+                    languages.SetItemChecked(languages.Items.Cast<KeyValuePair<string, string>>().ToList().FindIndex(x => x.Value == "German language"), true);
                     Field<Button>(dialog, "button1").PerformClick();
                     return true;
                 });
+                // The item takes the new row of its page.
+                Assert.Equal(("[LANG_ENG][LANG_GER]", "1"), (((LuData)item.Tag).OcrLang, ((LuData)item.Tag).Page));
             });
 
             LuData row = Assert.Single(MyKernel.SearchData(new List<string> { "bravo" }, JsonData.Config.dbPath));

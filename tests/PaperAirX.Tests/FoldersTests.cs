@@ -264,7 +264,7 @@ namespace PaperAirX.Tests
             return MyKernel.SearchData(new List<string> { string.Format("RandomCode[{0}]", randomCode) }, JsonData.Config.dbPath, true).SingleOrDefault();
         }
 
-        private static JsonUserDocument SavedUserDocument()
+        internal static JsonUserDocument SavedUserDocument()
         {
             return JsonConvert.DeserializeObject<JsonUserDocument>(File.ReadAllText(JsonData.Config.UserDocumentFile, Encoding.Unicode));
         }

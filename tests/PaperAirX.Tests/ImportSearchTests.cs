@@ -177,17 +177,25 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void ImportFolder_AFileAppearingThereIsImportedAndRemoved_AFileThatFailsStays()
+        public void ImportFolder_AFileWaitingAtStartOrAppearingThereIsImportedAndRemoved_AFileThatFailsStays()
         {
+            string waiting = Picture("waiting.jpg", "RECEIPT BETA", JsonData.Config.ImportFiles);
             RunWindow(form =>
             {
+                WaitFor(() => !File.Exists(waiting) && Listed(form).Length == 1);
+                WaitFor(() => Field<System.Threading.Thread>(form, "listviewThread")?.IsAlive != true);
+                Application.DoEvents();
+                // The active folder's count is read when it is shown, after the start's import.
+                Assert.EndsWith("(1)", Field<TreeView>(form, "treeView1").Nodes[0].Nodes[0].Text);
+                Assert.Equal(1, FoldersTests.SavedUserDocument().Items[0].FileCount);
+
                 string broken = Path.Combine(JsonData.Config.ImportFiles, "broken.jpg");
                 File.WriteAllBytes(broken, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0, 0 });
                 string scan = Picture("scan.jpg", "INVOICE ALPHA", JsonData.Config.ImportFiles);
                 WaitFor(() => !File.Exists(scan));
-                WaitFor(() => Listed(form).Length == 1);
+                WaitFor(() => Listed(form).Length == 2);
 
-                Assert.Equal(new[] { "scan.jpg" }, Listed(form));
+                Assert.Equal(new[] { "scan.jpg", "waiting.jpg" }, Listed(form));
                 Assert.True(File.Exists(Path.Combine(FolderPath(0), "scan.jpg")));
                 Assert.True(File.Exists(broken));
                 Assert.Equal(new[] { "scan.jpg" }, Search(form, "invoice"));

@@ -74,11 +74,13 @@ namespace PaperAirX.V2
                 LuData m_Old = item.Tag as LuData;
                 if (m_Old != null && m_LuDataList.Exists(x => x.RandomCode == m_Old.RandomCode))
                 {
-                    List<LuData> m_Rows = MyKernel.SearchData(new List<string> { string.Format("RandomCode[{0}]", m_Old.RandomCode) }, JsonData.Config.dbPath, false);
-                    if (m_Rows.Count == 1)
+                    // A PDF has a row per page, all with the file's RandomCode: the item takes its page's.
+                    List<LuData> m_Rows = MyKernel.SearchData(new List<string> { string.Format("RandomCode[{0}]", m_Old.RandomCode), "BindFile[0]" }, JsonData.Config.dbPath, false);
+                    LuData m_Row = m_Rows.Count == 1 ? m_Rows[0] : m_Rows.Find(x => x.Page == m_Old.Page);
+                    if (m_Row != null)
                     {
-                        item.Tag = m_Rows[0];
-                        listView1.LargeImageList.Images[item.Index] = ListviewThumbnail(m_Rows[0]);
+                        item.Tag = m_Row;
+                        listView1.LargeImageList.Images[item.Index] = ListviewThumbnail(m_Row);
                     }
                 }
             }

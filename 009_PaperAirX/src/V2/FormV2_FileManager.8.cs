@@ -33,7 +33,8 @@ namespace PaperAirX.V2
                 {
                     if (listviewThread == m_Self)
                     {
-                        ShowFolderCount(m_JsonPath, m_Files.Count);
+                        // Counted again here: an import may have come in since the search.
+                        ShowFolderCount(m_JsonPath, FolderFiles(m_FolderPath).Count);
                     }
                 }));
                 return m_Files;
