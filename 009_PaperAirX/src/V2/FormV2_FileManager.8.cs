@@ -16,29 +16,17 @@ namespace PaperAirX.V2
     public partial class FormV2_FileManager : Form
     {
         /// <summary>
-        /// Lists the indexed files of the folder m_FolderPath. The list-view thread searches the
-        /// index, then adds the files with their thumbnails a block of m_ListviewReadBlockSize at
-        /// a time; after every m_ListviewThreadBufferSize files it suspends itself until the list
-        /// has drawn them (MyListView.MyEvent resumes it). The folder is the active one; its node
-        /// then shows how many files it has.
+        /// Lists the indexed files of the folder m_FolderPath. The index is searched here, and the
+        /// folder's node, the active one, shows how many files it has; the list-view thread then
+        /// adds the files with their thumbnails a block of m_ListviewReadBlockSize at a time; after
+        /// every m_ListviewThreadBufferSize files it suspends itself until the list has drawn them
+        /// (MyListView.MyEvent resumes it).
         /// </summary>
         private void UpdateTreeViewData(string m_FolderPath)
         {
-            string m_JsonPath = JsonData.UserDocument.TreeActive;
-            ShowListData(() =>
-            {
-                List<LuData> m_Files = FolderFiles(m_FolderPath);
-                Thread m_Self = Thread.CurrentThread;
-                Invoke(new Action(delegate ()
-                {
-                    if (listviewThread == m_Self)
-                    {
-                        // Counted again here: an import may have come in since the search.
-                        ShowFolderCount(m_JsonPath, FolderFiles(m_FolderPath).Count);
-                    }
-                }));
-                return m_Files;
-            });
+            List<LuData> m_Files = FolderFiles(m_FolderPath);
+            ShowFolderCount(JsonData.UserDocument.TreeActive, m_Files.Count);
+            ShowListData(() => m_Files);
         }
 
         /// <summary>
