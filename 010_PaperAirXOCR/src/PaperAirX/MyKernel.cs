@@ -60,13 +60,13 @@ namespace PaperAirX
                 if (SearchData(source, dbPath, true).Count <= 0)
                 {
                     Bitmap img = (Bitmap)null;
+                    MemoryStream pageRawData = (MemoryStream)null;
                     // If the page cannot be decoded, img stays null. The page is then still
                     // indexed, with an empty text field instead of recognised text.
                     try
                     {
-                        MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
+                        pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
                         img = new Bitmap((Stream)pageRawData);
-                        pageRawData.Dispose();
                     }
                     catch (Exception ex)
                     {
@@ -76,6 +76,11 @@ namespace PaperAirX
                         items = myCSDK.mOCR(img, ocrLangs);
                     else
                         items.Add("");
+                    // The bitmap may read its stream until it is disposed, so the stream goes last.
+                    if (img != null)
+                        img.Dispose();
+                    if (pageRawData != null)
+                        pageRawData.Dispose();
                     LuData luData = new LuData();
                     // The ID comes from the clock in milliseconds. Pages indexed within the same
                     // millisecond get the same ID, and MovePage orders by ID.
@@ -149,12 +154,14 @@ namespace PaperAirX
                     // here and stops the whole file.
                     MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
                     Bitmap img = new Bitmap((Stream)pageRawData);
-                    pageRawData.Dispose();
                     List<string> items = new List<string>();
                     if (ocrFlag)
                         items = myCSDK.mOCR(img, ocrLang);
                     else
                         items.Add("");
+                    // The bitmap may read its stream until it is disposed, so the stream goes last.
+                    img.Dispose();
+                    pageRawData.Dispose();
                     LuData luData = new LuData();
                     luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
                     luData.FilePath = fileListInfo.RealFilePath;
