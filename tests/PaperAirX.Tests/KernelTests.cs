@@ -118,7 +118,7 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void AddOrgData_RedoOCR_OneLanguage_AndCheckHasPassword()
+        public void AddOrgData_RedoOCR_OneLanguage_AndCheckHasPassword_AndALockedFileKeepsItsTextInABatch()
         {
             string image = Path.Combine(m_Dir, "Memo.png");
             using (Bitmap bm = LibCSDKTests.Words("ALPHA"))
@@ -143,6 +143,12 @@ namespace PaperAirX.Tests
             Process.Start("qpdf", string.Format("--encrypt secret secret 256 -- \"{0}\" \"{1}\"", pdf, locked)).WaitForExit();
             Assert.Equal(ENCRYPT_LEVEL.ENCRYPT_NONE, MyKernel.CheckHasPassword(pdf));
             Assert.Equal(ENCRYPT_LEVEL.ENCRYPTED, MyKernel.CheckHasPassword(locked));
+
+            // A batch in a list of languages: the PDF, locked since it was indexed, keeps its text; the image its type.
+            Assert.True(MyKernel.AddOrgData(pdf, "", new List<string> { "LANG_ENG" }, "Letter", "", m_Db));
+            File.Copy(locked, pdf, true);
+            Assert.True(MyKernel.RedoOCR(m_Db, MyKernel.SearchData(new List<string> { "FilePath[" + m_Dir + "]" }, m_Db), new List<string> { "LANG_ENG" }));
+            Assert.Equal(new[] { "Letter", "Memo" }, MyKernel.SearchData(new List<string> { "bravo" }, m_Db).Select(x => x.DocumentType).OrderBy(x => x));
         }
     }
 }

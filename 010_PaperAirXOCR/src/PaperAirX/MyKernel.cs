@@ -425,11 +425,13 @@ namespace PaperAirX
                 }
                 ++index1;
                 int code = 0;
-                // The return code is not checked here, unlike the single-item overload, so
-                // items[0] must exist even when recognition fails.
                 List<string> items = myCSDK.OCR(ref code, luData.FilePath, m_OcrLangs, "");
+                // A file that recognition fails on (a negative code, or no result at all) keeps
+                // its row as it was, and the batch goes on with the next file.
+                if (code < 0 || items.Count == 0)
+                    continue;
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
