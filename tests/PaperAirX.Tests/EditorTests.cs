@@ -157,7 +157,7 @@ namespace PaperAirX.Tests
         {
             StartOnEmptyDataFolder();
             m_Folder = Directory.CreateDirectory(JsonData.UserDocument.Items[0].Path).FullName;
-            LuData jpg = Index("Memo.jpg", "HELLO WORLD");
+            LuData jpg = Index("Memo.jpg", "HELLO WORLD", "Memo");
             LuData pdf = Index("Letter.pdf", "DEAR SIR");
             Assert.Equal(0, m_CSDK.IsSearchPDF(pdf.FilePath));
             Bitmap page = null;
@@ -178,7 +178,8 @@ namespace PaperAirX.Tests
             {
                 Assert.Equal(new Size(48, 48), thumb.Size);
             }
-            Assert.Equal(jpg.RandomCode, Assert.Single(MyKernel.SearchData(new List<string> { "hello" }, JsonData.Config.dbPath)).RandomCode);
+            LuData row = Assert.Single(MyKernel.SearchData(new List<string> { "hello" }, JsonData.Config.dbPath));
+            Assert.Equal((jpg.RandomCode, "Memo"), (row.RandomCode, row.DocumentType));
 
             Assert.Equal((1, 1), (m_CSDK.GetPDFPageCount(pdf.FilePath), m_CSDK.IsSearchPDF(pdf.FilePath)));
             // The page keeps its size in points, turned.

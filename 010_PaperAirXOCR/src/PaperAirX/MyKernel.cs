@@ -653,15 +653,18 @@ namespace PaperAirX
             Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
             MyLucene myLucene = new MyLucene();
             myLucene.Init(dbPath);
-            for (int index = 0; index < items.Count; ++index)
+            // Pairs source[index] with items[index]; a row without a result keeps its text. The
+            // rows are added once, after the loop.
+            for (int index = 0; index < items.Count && index < source.Count; ++index)
             {
-                // Pairs source[index] with items. Each pass writes items[0] and adds the whole
-                // source list, so more than one recognition result adds the list again.
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)source[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)source[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                // The type and the tag are read from the stored original-case text (name, type,
+                // tag, text), as the raw rows carry neither.
+                string[] strArray = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[1].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[2].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)items[index]);
                 source[index].MetaData2 = Extensions.Compress(strInput);
                 source[index].MetaData = strInput.ToLower();
-                myLucene.Add(source);
             }
+            myLucene.Add(source);
             return true;
         }
 
