@@ -63,7 +63,9 @@ namespace PaperAirXOCR
                         }
                     }
                 }
-                catch (Exception) { continue; }
+                // A failure on any page puts the file back in the pool for a later pass instead of
+                // letting the finally below delete it with its pages unread.
+                catch (Exception) { try { File.Move(tempfile, f); } catch (Exception) { } continue; }
                 finally { try { if (System.IO.File.Exists(tempfile)) { System.IO.File.Delete(tempfile); } } catch (Exception) { } }
             }
             return true;

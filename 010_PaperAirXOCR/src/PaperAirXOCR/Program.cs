@@ -81,7 +81,8 @@ namespace PaperAirXOCR
                     Environment.SetEnvironmentVariable("PATH", Environment.GetEnvironmentVariable("PATH") + ";" + LibMyType.JsonData.Setting.CSDKPath);
                     MyPublic.Run();
                 }
-                catch (Exception) { }
+                // A config or settings file that can't be read, or a failed pass, ends with exit code 1.
+                catch (Exception) { Environment.ExitCode = 1; }
             }
             return false;
         }
