@@ -60,13 +60,13 @@ namespace PaperAirX
                 if (SearchData(source, dbPath, true).Count <= 0)
                 {
                     Bitmap img = (Bitmap)null;
+                    MemoryStream pageRawData = (MemoryStream)null;
                     // If the page cannot be decoded, img stays null. The page is then still
                     // indexed, with an empty text field instead of recognised text.
                     try
                     {
-                        MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
+                        pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
                         img = new Bitmap((Stream)pageRawData);
-                        pageRawData.Dispose();
                     }
                     catch (Exception ex)
                     {
@@ -76,6 +76,11 @@ namespace PaperAirX
                         items = myCSDK.mOCR(img, ocrLangs);
                     else
                         items.Add("");
+                    // The bitmap may read its stream until it is disposed, so the stream goes last.
+                    if (img != null)
+                        img.Dispose();
+                    if (pageRawData != null)
+                        pageRawData.Dispose();
                     LuData luData = new LuData();
                     // The ID comes from the clock in milliseconds. Pages indexed within the same
                     // millisecond get the same ID, and MovePage orders by ID.
@@ -149,12 +154,14 @@ namespace PaperAirX
                     // here and stops the whole file.
                     MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
                     Bitmap img = new Bitmap((Stream)pageRawData);
-                    pageRawData.Dispose();
                     List<string> items = new List<string>();
                     if (ocrFlag)
                         items = myCSDK.mOCR(img, ocrLang);
                     else
                         items.Add("");
+                    // The bitmap may read its stream until it is disposed, so the stream goes last.
+                    img.Dispose();
+                    pageRawData.Dispose();
                     LuData luData = new LuData();
                     luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
                     luData.FilePath = fileListInfo.RealFilePath;
@@ -418,11 +425,13 @@ namespace PaperAirX
                 }
                 ++index1;
                 int code = 0;
-                // The return code is not checked here, unlike the single-item overload, so
-                // items[0] must exist even when recognition fails.
                 List<string> items = myCSDK.OCR(ref code, luData.FilePath, m_OcrLangs, "");
+                // A file that recognition fails on (a negative code, or no result at all) keeps
+                // its row as it was, and the batch goes on with the next file.
+                if (code < 0 || items.Count == 0)
+                    continue;
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.Type, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
@@ -644,15 +653,18 @@ namespace PaperAirX
             Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
             MyLucene myLucene = new MyLucene();
             myLucene.Init(dbPath);
-            for (int index = 0; index < items.Count; ++index)
+            // Pairs source[index] with items[index]; a row without a result keeps its text. The
+            // rows are added once, after the loop.
+            for (int index = 0; index < items.Count && index < source.Count; ++index)
             {
-                // Pairs source[index] with items. Each pass writes items[0] and adds the whole
-                // source list, so more than one recognition result adds the list again.
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)source[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)source[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                // The type and the tag are read from the stored original-case text (name, type,
+                // tag, text), as the raw rows carry neither.
+                string[] strArray = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[1].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[2].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)items[index]);
                 source[index].MetaData2 = Extensions.Compress(strInput);
                 source[index].MetaData = strInput.ToLower();
-                myLucene.Add(source);
             }
+            myLucene.Add(source);
             return true;
         }
 
