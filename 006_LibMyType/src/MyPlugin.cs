@@ -75,7 +75,8 @@ namespace LibMyType
                 return false;
             }
 
-            // Each export is optional at bind time; a missing one leaves its delegate unset.
+            // Each export is optional at bind time; a missing one leaves its address zero and its
+            // delegate unbound.
             p_Initialize = GetProcAddress(m_Handle, "Initialize");
             if (p_Initialize != IntPtr.Zero)
             {
@@ -114,8 +115,8 @@ namespace LibMyType
                 f_Release = (ReleaseProc)Marshal.GetDelegateForFunctionPointer(p_Release, typeof(ReleaseProc));
             }
 
-            // Initialize must return 1. On any other value the library is freed straight away.
-            if (f_Initialize() != 1)
+            // Initialize must exist and return 1. Otherwise the library is freed straight away.
+            if (p_Initialize == IntPtr.Zero || f_Initialize() != 1)
             {
                 Free();
                 return false;
@@ -153,8 +154,12 @@ namespace LibMyType
             // Pointer-sized buffers are handed to the native call as out slots.
             IntPtr ptr_pPluginSpec = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
             IntPtr ptr_pPluginData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            // The plug-in may overwrite the slot it is handed by reference, so its buffer is kept to be freed.
+            IntPtr ptr_pSpecBuffer = ptr_pPluginSpec;
             //Call plugin dll.
             f_GetInformation(ref m_PLUGIN_PROCESS_DATA, ref m_PLUGIN_SPEC, ref ptr_pPluginInfo, ref ptr_pPluginSpec, ptr_pPluginData);
+            Marshal.FreeHGlobal(ptr_pSpecBuffer);
+            Marshal.FreeHGlobal(ptr_pPluginData);
 
             //回復傳回至dll的值
             m_PLUGIN_INFO_V1 = (PLUGIN_INFO_V1)Marshal.PtrToStructure(ptr_pPluginInfo, typeof(PLUGIN_INFO_V1));
@@ -230,6 +235,11 @@ namespace LibMyType
             }
 
             if ((PluginInfo.CapabilityFlag & PCF_PREPROCESS) < 1)
+            {
+                return false;
+            }
+
+            if (p_PreProcess == IntPtr.Zero)
             {
                 return false;
             }
@@ -333,14 +343,17 @@ namespace LibMyType
         }
 
         /// <summary>
-        /// Calls the plug-in's Release before unloading and clears the handle, so repeated calls do
-        /// nothing.
+        /// Calls the plug-in's Release, when it has one, before unloading and clears the handle, so
+        /// repeated calls do nothing.
         /// </summary>
         public void Free()
         {
             if (m_Handle != IntPtr.Zero)
             {
-                f_Release();
+                if (p_Release != IntPtr.Zero)
+                {
+                    f_Release();
+                }
                 FreeLibrary(m_Handle);
                 m_Handle = IntPtr.Zero;
             }

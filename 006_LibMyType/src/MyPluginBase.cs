@@ -26,12 +26,12 @@ namespace LibMyType {
         public static readonly uint PR_DIALOG_OK = 0x00008;
         public static readonly uint PR_DIALOG_CANCEL = 0x00010;
 
-        public static IntPtr p_Initialize = IntPtr.Zero;
-        public static IntPtr p_GetInformation = IntPtr.Zero;
-        public static IntPtr p_PropertyDialog = IntPtr.Zero;
-        public static IntPtr p_PreProcess = IntPtr.Zero;
-        public static IntPtr p_ProcessFiles = IntPtr.Zero;
-        public static IntPtr p_Release = IntPtr.Zero;
+        public IntPtr p_Initialize = IntPtr.Zero;
+        public IntPtr p_GetInformation = IntPtr.Zero;
+        public IntPtr p_PropertyDialog = IntPtr.Zero;
+        public IntPtr p_PreProcess = IntPtr.Zero;
+        public IntPtr p_ProcessFiles = IntPtr.Zero;
+        public IntPtr p_Release = IntPtr.Zero;
         public delegate uint InitializeProc();
         public delegate uint GetInformationProc(ref PLUGIN_PROCESS_DATA  pData, ref PLUGIN_SPEC pluginSpec,
             ref IntPtr pluginInfo, ref IntPtr message, IntPtr messageLen);
@@ -39,12 +39,12 @@ namespace LibMyType {
         public delegate uint PreProcessProc(ref PLUGIN_PROCESS_DATA  pData, ref IntPtr message, IntPtr messageLen);
         public delegate uint ProcessFilesProc(ref PLUGIN_PROCESS_DATA  pData, ref IntPtr message, IntPtr messageLen);
         public delegate uint ReleaseProc();
-        public static InitializeProc f_Initialize = null;
-        public static GetInformationProc f_GetInformation = null;
-        public static PropertyDialogProc f_PropertyDialog = null;
-        public static PreProcessProc f_PreProcess = null;
-        public static ProcessFilesProc f_ProcessFiles = null;
-        public static ReleaseProc f_Release = null;
+        public InitializeProc f_Initialize = null;
+        public GetInformationProc f_GetInformation = null;
+        public PropertyDialogProc f_PropertyDialog = null;
+        public PreProcessProc f_PreProcess = null;
+        public ProcessFilesProc f_ProcessFiles = null;
+        public ReleaseProc f_Release = null;
     }
     public struct PLUGIN_INFO {
         private string           m_VID; // (8) VID

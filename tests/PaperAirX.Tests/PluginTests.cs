@@ -55,6 +55,28 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
+        public void TwoPlugins_EachCallsItsOwnLibrary()
+        {
+            string a = Path.Combine(m_Dir, "a.dll"), b = Path.Combine(m_Dir, "b.dll");
+            File.Copy(m_Dll, a);
+            File.Copy(m_Dll, b);
+            MyPlugin first = new MyPlugin(), second = new MyPlugin();
+            Assert.True(first.Init(a));
+            Assert.True(second.Init(b));
+            first.LCID = 1033;
+            string icon = first.PluginInfo.IconFile;
+            first.Free();
+            second.Free();
+            Assert.Equal(Path.Combine(m_Dir, "a.png"), icon);
+        }
+
+        [Fact]
+        public void Init_ALibraryWithoutInitializeOrRelease_IsRefused()
+        {
+            Assert.False(new MyPlugin().Init(Path.Combine(Path.GetDirectoryName(m_Dll), "libdwmapi.so")));
+        }
+
+        [Fact]
         public void DoPlugin_HandsTheFilesOver_InTheLanguageAsked_AndReportsTheFailure()
         {
             string a = Touch("a.jpg"), b = Touch("b.pdf");
