@@ -11,6 +11,8 @@ namespace LibMyType
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern bool CryptAcquireContext(ref IntPtr hProv, string pszContainer, string pszProvider, uint dwProvType, uint dwFlags);
         [DllImport("advapi32.dll", SetLastError = true)]
+        public static extern bool CryptReleaseContext(IntPtr hProv, uint dwFlags);
+        [DllImport("advapi32.dll", SetLastError = true)]
         public static extern bool CryptCreateHash(IntPtr hProv, uint algId, IntPtr hKey, uint dwFlags, ref IntPtr phHash);
         [DllImport("advapi32.dll", SetLastError = true)]
         public static extern bool CryptHashData(IntPtr hHash, byte[] pbData, uint dataLen, uint flags);

@@ -34,14 +34,15 @@ namespace LibMyType {
             // Create Hash
             IntPtr hHash = new IntPtr();
             if (!Crypt32.CryptCreateHash(hProv, CALG_MD5, IntPtr.Zero, 0, ref hHash)) {
+                Crypt32.CryptReleaseContext(hProv, 0);
                 return sResult;
             }
             // Begin derive
             byte[] aTemp = Encoding.Unicode.GetBytes(password);
             UInt32 dataLen = (UInt32)Encoding.Unicode.GetByteCount(password);
-            if (!Crypt32.CryptHashData(hHash, aTemp, dataLen, 0)) { return sResult; }
+            if (!Crypt32.CryptHashData(hHash, aTemp, dataLen, 0)) { Crypt32.CryptDestroyHash(hHash); Crypt32.CryptReleaseContext(hProv, 0); return sResult; }
             IntPtr hKey = new IntPtr();
-            if (!Crypt32.CryptDeriveKey(hProv, CALG_RC4, hHash, 0, ref hKey)) { return sResult; }
+            if (!Crypt32.CryptDeriveKey(hProv, CALG_RC4, hHash, 0, ref hKey)) { Crypt32.CryptDestroyHash(hHash); Crypt32.CryptReleaseContext(hProv, 0); return sResult; }
             byte[] pbData = new byte[Encoding.Unicode.GetByteCount(plaintext)];
             pbData = Encoding.Unicode.GetBytes(plaintext);
             UInt32 pdwDataLen = (UInt32)pbData.Length;
@@ -52,6 +53,7 @@ namespace LibMyType {
             sResult = new String(ct);
             if (hKey != IntPtr.Zero) { Crypt32.CryptDestroyKey(hKey); }
             if (hHash != IntPtr.Zero) { Crypt32.CryptDestroyHash(hHash); }
+            Crypt32.CryptReleaseContext(hProv, 0);
             return sResult;
         }
         public string Decrypt(string m_Str) {
@@ -65,15 +67,16 @@ namespace LibMyType {
             // Create Hash
             IntPtr hHash = new IntPtr();
             if (!Crypt32.CryptCreateHash(hProv, CALG_MD5, IntPtr.Zero, 0, ref hHash)) {
+                Crypt32.CryptReleaseContext(hProv, 0);
                 return sResult;
             }
             // Begin derive
             byte[] aTemp = Encoding.Unicode.GetBytes(password);
             UInt32 dataLen = (UInt32)Encoding.Unicode.GetByteCount(password);
-            if (!Crypt32.CryptHashData(hHash, aTemp, dataLen, 0)) { return sResult; }
+            if (!Crypt32.CryptHashData(hHash, aTemp, dataLen, 0)) { Crypt32.CryptDestroyHash(hHash); Crypt32.CryptReleaseContext(hProv, 0); return sResult; }
 
             IntPtr hKey = new IntPtr();
-            if (!Crypt32.CryptDeriveKey(hProv, CALG_RC4, hHash, 0, ref hKey)) { return sResult; }
+            if (!Crypt32.CryptDeriveKey(hProv, CALG_RC4, hHash, 0, ref hKey)) { Crypt32.CryptDestroyHash(hHash); Crypt32.CryptReleaseContext(hProv, 0); return sResult; }
             byte[] pbData = new byte[plaintext.Length * 2];
             System.Buffer.BlockCopy(plaintext.ToCharArray(), 0, pbData, 0, pbData.Length);
             UInt32 pdwDataLen = (UInt32)pbData.Length;
@@ -83,6 +86,7 @@ namespace LibMyType {
             sResult = new String(ct);
             if (hKey != IntPtr.Zero) { Crypt32.CryptDestroyKey(hKey); }
             if (hHash != IntPtr.Zero) { Crypt32.CryptDestroyHash(hHash); }
+            Crypt32.CryptReleaseContext(hProv, 0);
             return sResult;
         }
     }

@@ -29,6 +29,11 @@ BOOL CryptAcquireContextW(uintptr_t *prov, const uint16_t *container, const uint
     return 1;
 }
 
+BOOL CryptReleaseContext(uintptr_t prov, uint32_t flags)
+{
+    return prov == 1;
+}
+
 BOOL CryptCreateHash(uintptr_t prov, uint32_t alg, uintptr_t key, uint32_t flags, HASH **hash)
 {
     HASH *h;
