@@ -282,12 +282,11 @@ namespace LibMyType
             return (JsonSetting)this.MemberwiseClone();
         }
         /// <summary>
-        /// This also uses MemberwiseClone, so it behaves exactly like ShallowCopy. Nested lists and
-        /// objects stay shared with the source.
+        /// A JSON round trip, so the copy has lists, InstallStatus and FileLink of its own.
         /// </summary>
         public JsonSetting DeepCopy()
         {
-            return (JsonSetting)this.MemberwiseClone();
+            return JsonConvert.DeserializeObject<JsonSetting>(JsonConvert.SerializeObject(this));
         }
     }
     public class ImportSettingJson
@@ -395,12 +394,12 @@ namespace LibMyType
             return (JsonProfileItem)this.MemberwiseClone();
         }
         /// <summary>
-        /// This is identical to ShallowCopy. Editing the nested settings of the copy also edits the
-        /// original profile.
+        /// A JSON round trip, so the copy has nested settings of its own; editing them leaves the
+        /// original profile as it was.
         /// </summary>
         public JsonProfileItem DeepCopy()
         {
-            return (JsonProfileItem)this.MemberwiseClone();
+            return JsonConvert.DeserializeObject<JsonProfileItem>(JsonConvert.SerializeObject(this));
         }
     }
     public class JsonBasicSetting

@@ -128,6 +128,25 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
+        public void DeepCopy_OfASettingOrAProfile_IsEditedWithoutTheOriginal()
+        {
+            JsonSetting setting = new JsonSetting();
+            setting.OcrLanguage.Add("ENG");
+            JsonSetting settingCopy = setting.DeepCopy();
+            settingCopy.OcrLanguage.Add("DEU");
+            settingCopy.FileLink.PDF = "/usr/bin/xdg-open";
+            Assert.Equal(new[] { "ENG" }, setting.OcrLanguage);
+            Assert.Null(setting.FileLink.PDF);
+
+            JsonProfileItem profile = new JsonProfileItem { Name = "A4" };
+            profile.BaseSetting.FileFormat = "PDF";
+            JsonProfileItem profileCopy = profile.DeepCopy();
+            profileCopy.BaseSetting.FileFormat = "JPG";
+            profileCopy.ScanToSetting.PluginID.Add("p1");
+            Assert.Equal(("A4", "PDF", 0), (profileCopy.Name, profile.BaseSetting.FileFormat, profile.ScanToSetting.PluginID.Count));
+        }
+
+        [Fact]
         public void SelectOcrLanguage_ReturnsTheLanguageChosen()
         {
             StartOnEmptyDataFolder();
