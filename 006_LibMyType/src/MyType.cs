@@ -330,12 +330,13 @@ namespace LibMyType
             /// supported.
             /// </summary>
             public uint Type; // Barcode型態，目前僅支援QRCode與PDF417
+            public pExtend Extend;
             /// <summary>
             /// Explicit layout with Param and Info both at offset 0. One value is stored, viewed
             /// either as a number or as a pointer, and writing one overwrites the other.
             /// </summary>
             [StructLayout(LayoutKind.Explicit, Size = 4)]
-            public struct Extend
+            public struct pExtend
             {
                 [FieldOffset(0)]
                 public UInt32 Param;
