@@ -29,9 +29,7 @@ namespace LibCSDK
         /// </summary>
         public static bool PDF(string inputFile, string outputFile, string m_Title = "", string m_Author = "", string m_Subject = "", string m_Keywords = "", string m_Creator = "", string m_Producer = "")
         {
-            Image2PDF(inputFile, outputFile, m_Title, m_Author, m_Subject, m_Keywords, m_Creator, m_Producer);
-
-            return true;
+            return Image2PDF(inputFile, outputFile, m_Title, m_Author, m_Subject, m_Keywords, m_Creator, m_Producer);
         }
    
  

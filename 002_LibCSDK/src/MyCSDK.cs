@@ -73,8 +73,8 @@ namespace LibCSDK
             try
             {
                 // An empty list, or any entry "unset", returns a single empty string without
-                // starting the engine. A null list throws here, and the empty catch below swallows
-                // it.
+                // starting the engine. A null list throws here, and the catch below reports it
+                // as -2.
                 if (ocrLangs.Contains(LANGUAGES.unset.ToString()) || ocrLangs.Count == 0)
                 {
                     listTxt.Add("");
@@ -88,13 +88,15 @@ namespace LibCSDK
                 foreach (string ocrlang in ocrLangs)
                 {
                     // Enum.Parse is case-sensitive and throws on an unknown name; the catch then
-                    // keeps only the languages parsed before that name.
+                    // returns a single empty string with -2, without starting the engine.
                     lstOCRLangs.Add((LANGUAGES)Enum.Parse(typeof(LANGUAGES), ocrlang));
                 }
             }
             catch (Exception)
             {
-
+                m_ErrorCode = -2;
+                listTxt.Add("");
+                return listTxt;
             }
 
             try
@@ -1020,7 +1022,7 @@ namespace LibCSDK
                 foreach (var item in m_FileOutputJson.Items)
                 {
                     // Each item has its own try, so a failure on one item (a bad language name, a
-                    // failed conversion) skips only that item, and iResult stays true.
+                    // failed conversion) skips only that item, and the result is false.
                     try
                     {
                         using (SettingCollection opts = new SettingCollection())
@@ -1122,7 +1124,7 @@ namespace LibCSDK
                     }
                     catch (Exception)
                     {
-
+                        iResult = false;
                     }
                 }
             }
@@ -1579,8 +1581,8 @@ namespace LibCSDK
 
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
-                    // Execution continues after this branch; no return follows it.
                     Engine.ForceQuit();
+                    return;
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
@@ -1654,6 +1656,7 @@ namespace LibCSDK
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
                     Engine.ForceQuit();
+                    return;
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
@@ -1724,6 +1727,7 @@ namespace LibCSDK
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
                     Engine.ForceQuit();
+                    return;
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作

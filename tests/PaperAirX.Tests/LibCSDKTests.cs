@@ -109,6 +109,20 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
+        public void ImageToPdfAndConversion_ReportAFailure()
+        {
+            Assert.True(MyMelrovikPDF.PDF(Save("MEMO", ImageFormat.Jpeg, ".jpg"), Path.Combine(m_Dir, "memo.pdf")));
+            Assert.False(MyMelrovikPDF.PDF(Path.Combine(m_Dir, "missing.jpg"), Path.Combine(m_Dir, "missing.pdf")));
+
+            MyType.FileOutputJson json = new MyType.FileOutputJson { OutFilePath = m_Dir, OutFileName = "memo", OutFileFormat = "docx", MultipleFormat = true };
+            json.Items.Add(new MyType.FileOutputItems { InFilePath = Save("MEMO", ImageFormat.Png, ".png") });
+            json.CSDKProperty.OCRLanguages = new List<string> { "LANG_ENG" };
+            Assert.True(m_CSDK.ConvertFileFormat2(json));
+            json.CSDKProperty.OCRLanguages = new List<string> { "lang_eng" };
+            Assert.False(m_CSDK.ConvertFileFormat2(json));
+        }
+
+        [Fact]
         public void FileOutput_WritesChosenPagesAsJpgAndPdf()
         {
             string melrovik = LibFileFormatTests.WriteContainer(Path.Combine(m_Dir, "doc" + MyFileFormat.FileExt), "p1", "p2");
