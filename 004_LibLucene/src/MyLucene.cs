@@ -114,9 +114,9 @@ namespace LibLucene
             }
             catch (Exception ew)
             {
-                // A failed open is retried at once by calling Init again, until it succeeds.
-                Init(indexPath);
-                return;
+                // A path that cannot be opened fails again on every try, so the failure goes to
+                // the caller.
+                throw;
             }
 
         }
@@ -282,7 +282,7 @@ namespace LibLucene
                     }
                     catch
                     {
-                        return Search(out totalHits, searchData, 1, topHits); //topHits = int.MaxValue
+                        return Search(out totalHits, searchData, bindFile, fullData, keepRaw, topHits);
                     }
 
 
@@ -604,7 +604,8 @@ namespace LibLucene
                     }
                     catch (System.Exception ewit)
                     {
-                        // Opening the writer is retried at once, with no pause, until it succeeds.
+                        // As in Add, opening the writer is retried every 200 ms until it opens.
+                        System.Threading.Thread.Sleep(200);
                         Delete(DeleteData);
                         return;
                     }
@@ -668,7 +669,7 @@ namespace LibLucene
 
                         writer = new IndexWriter(indexDirectory, new IndexWriterConfig(m_LuceneVersion, analyzer) { OpenMode = indexFileExists ? OpenMode.APPEND : OpenMode.CREATE });
                     }
-                    catch (System.Exception ewit) { Optimize(); return; }
+                    catch (System.Exception ewit) { System.Threading.Thread.Sleep(200); Optimize(); return; }
 
                     // Opening an empty directory here creates an empty index before merging.
                     writer.ForceMerge(1);
@@ -1136,7 +1137,7 @@ namespace LibLucene
                     }
                     catch
                     {
-                        return Search(out totalHits, searchData, 1, topHits); //topHits = int.MaxValue
+                        return Search(out totalHits, out m_LostLuDataList, searchData, commandList, bindFile, fullData, keepRaw, topHits);
                     }
 
                     query = new BooleanQuery(true);
@@ -1349,11 +1350,10 @@ namespace LibLucene
                                 }
 
 
-                                // Here the text is split into only 2 parts, so index 1 is
-                                // everything after the first blank line. It is not the same slice
-                                // as the body taken from MetaData2 above, so match positions are
-                                // taken from one text and applied to the other.
-                                var stringsMetaData = MetaData.Split(new string[] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 2, StringSplitOptions.None);
+                                // Split into 4 parts like MetaData2 above, so index 3 is the same
+                                // body, lower-cased, and a match position in it is one in the
+                                // snippet's text.
+                                var stringsMetaData = MetaData.Split(new string[] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
                                 if (fullData == 0)
                                 {
                                     #region Highlight
@@ -1370,7 +1370,7 @@ namespace LibLucene
                                         {
                                             foreach (var item in KeywordList)
                                             {
-                                                index = stringsMetaData[1].IndexOf(item);
+                                                index = stringsMetaData[3].IndexOf(item);
                                                 if (index != -1)
                                                 {
                                                     keyword = item;
@@ -1384,7 +1384,7 @@ namespace LibLucene
                                                 {
                                                     //從來頭找到後尾
                                                     pattern = matches(MetaData, item2);
-                                                    index = stringsMetaData[1].IndexOf(pattern);
+                                                    index = stringsMetaData[3].IndexOf(pattern);
 
                                                     if (index != -1)
                                                     {

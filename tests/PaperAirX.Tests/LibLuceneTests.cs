@@ -135,6 +135,25 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
+        public void Init_OnAFileGivesTheFailure()
+        {
+            string file = Path.Combine(m_Dir, "a.pdf");
+            File.WriteAllText(file, "");
+            Assert.ThrowsAny<Exception>(() => new MyLucene().Init(file));
+        }
+
+        [Fact]
+        public void Search_SnippetWithCommandsShowsTheMatchedWord()
+        {
+            string text = string.Concat(Enumerable.Repeat("word ", 100)) + "zeta " + string.Concat(Enumerable.Repeat("word ", 300));
+            m_Lucene.Add(new List<LuData> { Page("a.pdf", "1", text) });
+
+            LuData hit = Assert.Single(m_Lucene.Search(out int hits, out List<LuData> lost, new List<string> { "0::MetaData::*zeta*" }, new List<string>()));
+            Assert.StartsWith("word word word word zeta word", hit.MetaData);
+            Assert.Equal(200, hit.MetaData.Length);
+        }
+
+        [Fact]
         public void Add_CutsTextOverTheTermLimitAndKeepsTheBatch()
         {
             string text = new string('頁', 20000);
