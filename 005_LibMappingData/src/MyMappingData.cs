@@ -215,7 +215,7 @@ namespace LibMappingData
         public bool InitMappingFile(string m_FilePath)
         {
             vFileHandle = MyWin32API.CreateFile(m_FilePath
-                , (int)MyWin32API.enum_dwDesiredAccess.GENERIC_READ | (int)MyWin32API.enum_dwDesiredAccess.GENERIC_WRITE
+                , (int)MyWin32API.enum_dwDesiredAccess.GENERIC_READ
                 , FileShare.ReadWrite
                 , IntPtr.Zero, FileMode.Open
                 , 0x08000000 | 0x00000080

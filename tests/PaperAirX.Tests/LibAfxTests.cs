@@ -63,6 +63,14 @@ namespace PaperAirX.Tests
                 Assert.Equal(data, copy.ToArray());
             }
 
+            // A running program's file can be read but not written.
+            string program = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
+            using (MyMappingData map = new MyMappingData())
+            {
+                Assert.True(map.InitMappingFile(program));
+                Assert.Equal(new FileInfo(program).Length, map.GetMappingFileStream().Length);
+            }
+
             File.WriteAllBytes(file, new byte[0]);
             Assert.False(new MyMappingData().InitMappingFile(file));
             Assert.False(new MyMappingData().InitMappingFile(file + ".missing"));
