@@ -177,7 +177,7 @@ namespace LibOfficeFile
                     paraText = new StringBuilder();
                     foreach (drawing.Text t in p.Descendants<drawing.Text>())
                     {
-                        paraText.Append(t.Text.Trim());
+                        paraText.Append(t.Text);
                     }
 
                     if (paraText.Length > 0)
@@ -193,7 +193,7 @@ namespace LibOfficeFile
                     paraText = new StringBuilder();
                     foreach (drawing.Text t in p.Descendants<drawing.Text>())
                     {
-                        paraText.Append(t.Text.Trim());
+                        paraText.Append(t.Text);
                     }
 
                     if (paraText.Length > 0)

@@ -42,7 +42,7 @@ namespace PaperAirX.Tests
                 sp.Slide = new P.Slide(new P.CommonSlideData(new P.ShapeTree(new P.Shape(
                     new P.NonVisualShapeProperties(new P.NonVisualDrawingProperties { Id = 2, Name = "t" }, new P.NonVisualShapeDrawingProperties(), new P.ApplicationNonVisualDrawingProperties()),
                     new P.ShapeProperties(),
-                    new P.TextBody(new A.BodyProperties(), new A.Paragraph(new A.Run(new A.Text("gamma"))))))));
+                    new P.TextBody(new A.BodyProperties(), new A.Paragraph(new A.Run(new A.Text("gamma"))), new A.Paragraph(new A.Run(new A.Text("delta ")), new A.Run(new A.Text("epsilon"))))))));
                 pp.Presentation = new P.Presentation(new P.SlideIdList(new P.SlideId { Id = 256, RelationshipId = pp.GetIdOfPart(sp) }));
             }
 
@@ -54,6 +54,7 @@ namespace PaperAirX.Tests
             FileContent slides = Extractor.GetText(pptx);
             Assert.Equal("1", slides.Pages[0].Page);
             Assert.Contains("gamma", slides.Pages[0].Text);
+            Assert.Contains("delta epsilon", slides.Pages[0].Text);
             Assert.Null(Extractor.GetText(Path.Combine(dir, "d.doc")));
         }
     }
