@@ -79,6 +79,8 @@ namespace LibScanner
             if (watcher != null)
             {
                 watcher.Stop();
+                watcher.EventArrived -= new EventArrivedEventHandler(HandleEvent);
+                watcher.Dispose();
             }
         }
 
@@ -259,31 +261,37 @@ namespace LibScanner
                 // Pauses the event thread for one second before the records are read again.
                 Thread.Sleep(1000);
 
-                
-                // 是否變更..
-                CPublic.GetRegScannerList(ref m_ScannerList);
-                CPublic.GetInstInfo(ref m_ScannerList);
-
-        
-                // The callback and the boot status update run only when a change is detected, and
-                // not once IsReadyClose is set.
-                if (CPublic.CheckDevIsChangeAndReLoad(m_ScannerList, ref m_DeviceChangeKeyStr))
+                // The same locks as GetScannerList, so the list is never changed by both at once.
+                lock (_GetScannerListLock)
                 {
-                    // 判斷是否為正常結束
-                    if (IsReadyClose == true)
+                    lock (m_LockWork)
                     {
-                        return;
+                        // 是否變更..
+                        CPublic.GetRegScannerList(ref m_ScannerList);
+                        CPublic.GetInstInfo(ref m_ScannerList);
+
+
+                        // The callback and the boot status update run only when a change is
+                        // detected, and not once IsReadyClose is set.
+                        if (CPublic.CheckDevIsChangeAndReLoad(m_ScannerList, ref m_DeviceChangeKeyStr))
+                        {
+                            // 判斷是否為正常結束
+                            if (IsReadyClose == true)
+                            {
+                                return;
+                            }
+
+                            //---------------------
+                            // 處理主副權狀態
+                            //---------------------
+                            CPublic.UpdateDeviceBootStatus(
+                                ref m_ScannerList,
+                                m_DeviceChangeKeyStr);
+
+                            // 通知掃描器資訊已變更
+                            ScannerCallback("Update Scanner Information.", m_DeviceChangeKeyStr);
+                        }
                     }
-
-                    //---------------------
-                    // 處理主副權狀態
-                    //---------------------
-                    CPublic.UpdateDeviceBootStatus(
-                        ref m_ScannerList,
-                        m_DeviceChangeKeyStr);
-
-                    // 通知掃描器資訊已變更
-                    ScannerCallback("Update Scanner Information.", m_DeviceChangeKeyStr);
                 }
             }
         }

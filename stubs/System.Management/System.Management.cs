@@ -57,6 +57,11 @@ namespace System.Management
             m_Started = false;
         }
 
+        public void Dispose()
+        {
+            Stop();
+        }
+
         /// <summary>
         /// Delivers one event of the watched query to the handlers, on the caller's thread, while the
         /// watcher is started.
