@@ -196,6 +196,7 @@ namespace LibScanner
                 sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
 
             }
+            sc.Dispose();
 
             // The query matches device changes of every kind, not only scanners.
             query = new WqlEventQuery("SELECT * FROM Win32_DeviceChangeEvent");

@@ -11,7 +11,7 @@ namespace System.ServiceProcess
         Running = 4
     }
 
-    public class ServiceController
+    public class ServiceController : IDisposable
     {
         private static readonly HashSet<string> m_Running =
             new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "Winmgmt" };
@@ -48,6 +48,10 @@ namespace System.ServiceProcess
             {
                 throw new TimeoutException("Service " + ServiceName + " did not reach " + desiredStatus + ".");
             }
+        }
+
+        public void Dispose()
+        {
         }
     }
 }
