@@ -145,7 +145,7 @@ namespace PaperAirX
                 {
                     if (!richTextBox.Capture)
                     {
-                        Cursor = Cursors.Default;
+                        richTextBox.Cursor = Cursors.Default;
                     }
                 }
                 else
@@ -181,7 +181,7 @@ namespace PaperAirX
             menuDeleteButton.FlatAppearance.MouseDownBackColor = Color.Transparent;
             menuDeleteButton.FlatAppearance.MouseOverBackColor = Color.Transparent;
             menuDeleteButton.BackColor = Color.Transparent;
-            menuDeleteButton.Image = m_My24ImageList.Images["menu_delete.png"];
+            menuDeleteButton.Image = m_My24ImageList?.Images["menu_delete.png"];
             menuDeleteButton.ImageAlign = ContentAlignment.MiddleCenter;
             menuDeleteButton.Size = new Size(buttonSize, buttonSize);
             menuDeleteButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -222,7 +222,7 @@ namespace PaperAirX
             menuEditButton.FlatAppearance.MouseOverBackColor = Color.Transparent;
             menuEditButton.FlatAppearance.CheckedBackColor = Color.FromArgb(0, 122, 204);
             menuEditButton.BackColor = Color.Transparent;
-            menuEditButton.Image = m_My24ImageList.Images["menu_edit.png"];
+            menuEditButton.Image = m_My24ImageList?.Images["menu_edit.png"];
             menuEditButton.ImageAlign = ContentAlignment.MiddleCenter;
             menuEditButton.Size = new Size(buttonSize, buttonSize);
             menuEditButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -465,11 +465,18 @@ namespace PaperAirX
         {
             if (disposing && pbBox != null)
             {
+                // The image is the tile's own (a copy of the thumbnail or loaded by the box).
+                Image m_Image = pbBox.Image;
                 pbBox.Dispose();
+                m_Image?.Dispose();
             }
             if (disposing && richTextBox != null)
             {
                 richTextBox.Dispose();
+            }
+            if (disposing)
+            {
+                toolTip.Dispose();
             }
 
             base.Dispose(disposing);

@@ -180,6 +180,11 @@ namespace PaperAirX.Tests
                 When("FormV2_ProfileManager", manager =>
                 {
                     Control receipts = ProfileTile(manager, "Receipts");
+                    using (MyPanel bare = new MyPanel())
+                    {
+                        bare.SetExternData((JsonProfileItem)receipts.Tag);
+                        Assert.StartsWith("Receipts", Field<RichTextBox>(bare, "richTextBox").Text);
+                    }
                     TileEvent(receipts, "AddProfileEventCallback", MouseButtons.Right);
                     ContextMenuStrip menu = Field<ContextMenuStrip>(manager, "contextMenuStrip1");
                     menu.Items.OfType<ToolStripMenuItem>().Single(i => i.DropDownItems.Count == 4).DropDownItems[1].PerformClick();
