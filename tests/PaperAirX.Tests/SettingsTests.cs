@@ -153,6 +153,13 @@ namespace PaperAirX.Tests
                 a.Show();
                 WaitFor(() => a.Size == a.m_Size);
                 Assert.Equal((new Size(300, 200), new Point(40, 30)), (a.Size, a.Location));
+                int painted = 0;
+                a.Paint += (s, e) => painted++;
+                using (Bitmap b = new Bitmap(a.Width, a.Height))
+                {
+                    a.DrawToBitmap(b, new Rectangle(Point.Empty, b.Size));
+                    Assert.Equal((1, a.BackColor.ToArgb()), (painted, b.GetPixel(150, 100).ToArgb()));
+                }
                 a.Close();
             });
         }

@@ -151,14 +151,16 @@ namespace PaperAirX.V2
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            base.OnPaint(e);
+            base.OnPaintBackground(e);
             if (MyNative.DwmIsCompositionEnabled())
             {
                     // Areas painted black show through as glass under DWM composition.
                     e.Graphics.Clear(Color.Black);
                     Rectangle rectangle1 = new Rectangle(this.margins.Left, this.margins.Top, this.ClientRectangle.Width - this.margins.Left - this.margins.Right, this.ClientRectangle.Height - this.margins.Top - this.margins.Bottom);
-                    Brush brush1 = new SolidBrush(this.BackColor);
-                    e.Graphics.FillRectangle(brush1, rectangle1);
+                    using (Brush brush1 = new SolidBrush(this.BackColor))
+                    {
+                        e.Graphics.FillRectangle(brush1, rectangle1);
+                    }
             }
         }
 
