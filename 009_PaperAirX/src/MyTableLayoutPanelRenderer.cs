@@ -353,33 +353,38 @@ namespace PaperAirX
                             if (MyFileFormat.FileExt == strFileExt || ".jpg" == strFileExt)
                             {
                                 // Thumbnails for these extensions are decoded on a separate thread
-                                // so building the list does not wait on each file. The thread sets
-                                // Image and AccessibleDescription directly, and any failure leaves
-                                // the box empty with no description.
+                                // so building the list does not wait on each file. The thread hands
+                                // Image and AccessibleDescription to the table's thread to set, and
+                                // any failure leaves the box empty with no description.
                                 Thread t1 = new Thread(new ThreadStart(() =>
                                 {
                                     try
                                     {
                                         MyImgDescript des = new MyImgDescript();
+                                        Image m_Image = null;
 
                                         // Mode 0 requests the file's default image with no code;
                                         // modes 1 and 2 request the image identified by the row's
                                         // RandomCode.
                                         if (viewDataMode == 0)
                                         {
-                                            myPictureBox.Image = MyPublic.GetFileImage(((LuData)myPictureBox.Tag).FilePath, null, ref des);
+                                            m_Image = MyPublic.GetFileImage(((LuData)myPictureBox.Tag).FilePath, null, ref des);
                                         }
                                         else if (viewDataMode == 1)
                                         {
-                                            myPictureBox.Image = MyPublic.GetFileImage(((LuData)myPictureBox.Tag).FilePath, ((LuData)myPictureBox.Tag).RandomCode, ref des);
+                                            m_Image = MyPublic.GetFileImage(((LuData)myPictureBox.Tag).FilePath, ((LuData)myPictureBox.Tag).RandomCode, ref des);
                                         }
                                         else if (viewDataMode == 2)
                                         {
-                                            myPictureBox.Image = MyPublic.GetFileImage(((LuData)myPictureBox.Tag).FilePath, ((LuData)myPictureBox.Tag).RandomCode, ref des);
+                                            m_Image = MyPublic.GetFileImage(((LuData)myPictureBox.Tag).FilePath, ((LuData)myPictureBox.Tag).RandomCode, ref des);
                                         }
-                                        // The magnifier reads this JSON back in ConvertToImgPT to
-                                        // map cursor points into source-image pixels.
-                                        myPictureBox.AccessibleDescription = JsonConvert.SerializeObject(des, Formatting.Indented);
+                                        tableLayoutPanel.Invoke(new Action(() =>
+                                        {
+                                            myPictureBox.Image = m_Image;
+                                            // The magnifier reads this JSON back in ConvertToImgPT
+                                            // to map cursor points into source-image pixels.
+                                            myPictureBox.AccessibleDescription = JsonConvert.SerializeObject(des, Formatting.Indented);
+                                        }));
                                     }
                                     catch (Exception m_Exception)
                                     {
@@ -411,10 +416,9 @@ namespace PaperAirX
                         {
                             try
                             {
-                                // AccessibleDescription holds the image-description JSON at this
-                                // point, so int.Parse throws and the empty catch turns the
-                                // double-click into a no-op.
-                                Process.Start(m_LuData[int.Parse(myPictureBox.AccessibleDescription)].FilePath, "");
+                                // The row's own file, from Tag (AccessibleDescription holds the
+                                // image-description JSON).
+                                Process.Start(((LuData)myPictureBox.Tag).FilePath, "");
                             }
                             catch (Exception m_Exception)
                             {
@@ -756,8 +760,7 @@ namespace PaperAirX
                         });
 
                         // The snippet box would otherwise consume the wheel. This handler scrolls
-                        // the list by two rows per notch instead and clamps at 0 only when
-                        // scrolling up.
+                        // the list by two rows per notch instead, clamped at 0 and at Maximum.
                         myRichTextBox.MouseWheel += new MouseEventHandler((s, e) =>
                         {
                             if (tableLayoutPanel.VerticalScroll.Visible && tableLayoutPanel.VerticalScroll.Enabled)
@@ -775,9 +778,14 @@ namespace PaperAirX
                                 }
                                 else
                                 {
-                                    // Scrolling down adds without a clamp, so the ScrollBar setter
-                                    // can throw near the end when the value goes past Maximum.
-                                    tableLayoutPanel.VerticalScroll.Value += rowHeight * 2;
+                                    if ((tableLayoutPanel.VerticalScroll.Value + (rowHeight * 2)) > tableLayoutPanel.VerticalScroll.Maximum)
+                                    {
+                                        tableLayoutPanel.VerticalScroll.Value = tableLayoutPanel.VerticalScroll.Maximum;
+                                    }
+                                    else
+                                    {
+                                        tableLayoutPanel.VerticalScroll.Value += rowHeight * 2;
+                                    }
                                 }
                             }
                         });
@@ -1182,9 +1190,9 @@ namespace PaperAirX
         }
 
         /// <summary>
-        /// Repaints the selection: the selected row gets selColor and other non-split rows get
-        /// bgColor. Split rows keep their date colour. Every snippet is re-highlighted; in mode 1,
-        /// rows with a null Tag get no terms.
+        /// Repaints the selection: the selected row gets selColor, other non-split rows get
+        /// bgColor and other split rows their date colour. Every snippet is re-highlighted; in
+        /// mode 1, rows with a null Tag get no terms.
         /// </summary>
         private void ChangeSelectItem()
         {
@@ -1218,6 +1226,10 @@ namespace PaperAirX
                         {
                             item.BackColor = bgColor;
                         }
+                    }
+                    else if (item.Tag != null)
+                    {
+                        item.BackColor = datePanelColor;
                     }
                 }
 

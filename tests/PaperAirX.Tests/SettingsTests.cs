@@ -176,7 +176,8 @@ namespace PaperAirX.Tests
                     TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill };
                     f.Controls.Add(table);
                     f.Show();
-                    new MyTableLayoutPanelRenderer(null, table).DisplayTableLayout(new List<LuData> { new LuData { Type = "split", MetaData = "2024-01" }, new LuData { Type = "DocumentName", FileName = "Scans" }, doc }, new List<string> { "yearly" }, new List<string> { "r1" }, 2);
+                    MyTableLayoutPanelRenderer renderer = new MyTableLayoutPanelRenderer(null, table) { SelectItemEventCallback = delegate { } };
+                    renderer.DisplayTableLayout(new List<LuData> { new LuData { Type = "split", MetaData = "2024-01" }, new LuData { Type = "DocumentName", FileName = "Scans" }, doc }, new List<string> { "yearly" }, new List<string> { "r1" }, 2);
                     Assert.Equal(new[] { 25f, 30f, 90f }, table.RowStyles.Cast<RowStyle>().Select(r => r.Height));
                     Assert.Equal("2024-01", table.Controls[0].Controls[0].Text);
                     Assert.Equal("Scans", table.Controls[1].Controls.OfType<Label>().Single().Text);
@@ -185,6 +186,59 @@ namespace PaperAirX.Tests
                     Assert.Equal("the yearly report", row.Controls.OfType<RichTextBox>().Single().Text);
                     Assert.Same(doc, table.Tag);
                     Assert.Equal(MyPublic.HexToColor(JsonData.ActiveColorTemplate.SelectBackground), row.BackColor);
+
+                    // Up selects the date header, Down the document again: the header is no longer
+                    // painted selected.
+                    renderer.DetectKeyDown(new KeyEventArgs(Keys.Up));
+                    renderer.DetectKeyDown(new KeyEventArgs(Keys.Down));
+                    Assert.Equal(MyPublic.HexToColor(JsonData.ActiveColorTemplate.DatePanel), table.Controls[0].BackColor);
+                }
+            });
+        }
+
+        [Fact]
+        public void TableRenderer_AScanShowsItsThumbnail_ADoubleClickOpensItsFile_TheWheelStopsAtTheEnd()
+        {
+            string home = StartOnEmptyDataFolder();
+            string scan = Path.Combine(home, "scan.jpg"), program = Path.Combine(home, "open.sh"), opened = Path.Combine(home, "opened");
+            // An A4 page at 600 dpi: decoding it takes longer than building its row.
+            using (Bitmap page = new Bitmap(4960, 7016))
+            {
+                page.Save(scan, System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
+            File.WriteAllText(program, "#!/bin/sh\ntouch " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + program).WaitForExit();
+            List<LuData> rows = new List<LuData> { new LuData { FilePath = scan, FileName = "scan.jpg", MetaData = "", RandomCode = "r0" } };
+            for (int i = 1; i < 7; i++)
+            {
+                rows.Add(new LuData { FilePath = program, FileName = "open.sh", MetaData = "", RandomCode = "r" + i });
+            }
+            OnUiThread(() =>
+            {
+                using (Form f = new Form { Size = new Size(800, 300) })
+                {
+                    TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill };
+                    f.Controls.Add(table);
+                    f.Show();
+                    // As Windows Forms checks under a debugger: a window's control changed from
+                    // another thread throws.
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    try
+                    {
+                        new MyTableLayoutPanelRenderer(null, table).DisplayTableLayout(rows, new List<string>(), new List<string> { "r6" }, 2);
+                        PictureBox thumbnail = table.Controls[0].Controls.OfType<PictureBox>().Single();
+                        WaitFor(() => thumbnail.AccessibleDescription != null);
+                        Assert.Equal((new Size(4960, 7016), 4960), (thumbnail.Image?.Size, JsonConvert.DeserializeObject<MyImgDescript>(thumbnail.AccessibleDescription ?? "{}").Width));
+                    }
+                    finally
+                    {
+                        Control.CheckForIllegalCrossThreadCalls = false;
+                    }
+
+                    Raise(table.Controls[6].Controls.OfType<RichTextBox>().Single(), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 5, 5, -120));
+                    Raise(table.Controls[6].Controls.OfType<PictureBox>().Single(), "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    WaitFor(() => File.Exists(opened));
+                    Assert.True(File.Exists(opened));
                 }
             });
         }
