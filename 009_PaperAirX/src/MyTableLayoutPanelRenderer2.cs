@@ -125,14 +125,29 @@ namespace PaperAirX
                 // first match is removed.
                 if (tableLayoutPanel2.Controls[i] is Panel && ((JsonUserPluginItem)(((Panel)tableLayoutPanel2.Controls[i]).Tag)).ID == m_JsonUserPluginItem.ID)
                 {
-                    tableLayoutPanel2.Controls.Remove(((Panel)tableLayoutPanel2.Controls[i]));
+                    Panel m_Panel = (Panel)tableLayoutPanel2.Controls[i];
+                    tableLayoutPanel2.Controls.Remove(m_Panel);
                     // The panel's index in Controls is taken as its row index.
                     tableLayoutPanel2.RowStyles.RemoveAt(i);
+                    // The panels below move up a row, so no row stays empty and AddData's next
+                    // row is free.
+                    for (int k = i; k < tableLayoutPanel2.Controls.Count; k++)
+                    {
+                        tableLayoutPanel2.SetRow(tableLayoutPanel2.Controls[k], k);
+                    }
+                    foreach (var page in m_Panel.Controls)
+                    {
+                        if (page is PictureBox)
+                        {
+                            (page as PictureBox).Image.Dispose();
+                        }
+                    }
+                    m_Panel.Dispose();
                     break;
                 }
             }
 
-            for (int j = 0; j < tableLayoutPanel2.ColumnCount - 1; j++)
+            for (int j = 0; j < tableLayoutPanel2.RowStyles.Count; j++)
             {
                 bool isEmpty = false;
                 for (int i = 0; i < tableLayoutPanel2.ColumnCount; ++i)
@@ -193,8 +208,8 @@ namespace PaperAirX
             m_PicIcon.Location = new Point(m_CheckBox1.Right + 10, (itemHeight - m_PicIcon.Height) / 2);
             m_PicIcon.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             MyImgDescript m_MyImgDescript = new MyImgDescript();
-            // GDI+ keeps the icon file locked while this image lives; a missing file throws here.
-            m_PicIcon.Image = Image.FromFile(m_JsonUserPluginItem.PluginInfo.IconFile);
+            // Read into memory, so the icon file is not held; a missing file throws here.
+            m_PicIcon.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(m_JsonUserPluginItem.PluginInfo.IconFile)));
             p.Controls.Add(m_PicIcon);
 
 

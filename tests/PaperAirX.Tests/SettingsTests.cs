@@ -243,6 +243,30 @@ namespace PaperAirX.Tests
             });
         }
 
+        [Fact]
+        public void PluginChooser_ARowTakenOutLeavesNoGap_ARowAddedGoesBelowTheOthers()
+        {
+            StartOnEmptyDataFolder();
+            string icon = Path.Combine(JsonData.Config.ImagePath, "Logo.png");
+            List<JsonUserPluginItem> items = new[] { "1", "2", "3", "4" }.Select(id => new JsonUserPluginItem { ID = id, Name = id, FileFormat = "4", PluginInfo = new PLUGIN_INFO { IconFile = icon, Name = id, SupportedFormat = 6 } }).ToList();
+            OnUiThread(() =>
+            {
+                using (Form f = new Form { Size = new Size(800, 400) })
+                {
+                    // As the profile editor's plug-in list.
+                    TableLayoutPanel table = new TableLayoutPanel { ColumnCount = 1, Size = new Size(740, 300) };
+                    table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+                    f.Controls.Add(table);
+                    f.Show();
+                    MyTableLayoutPanelRenderer2 renderer = new MyTableLayoutPanelRenderer2(null, table);
+                    renderer.DisplayTableLayout(items.Take(3).ToList());
+                    renderer.DeleteItem(items[1]);
+                    renderer.AddItem(items[3]);
+                    Assert.Equal(new[] { ("1", 0), ("3", 55), ("4", 110) }, table.Controls.Cast<Control>().OrderBy(c => c.Top).Select(c => (((JsonUserPluginItem)c.Tag).ID, c.Top)));
+                }
+            });
+        }
+
         /// <summary>
         /// The plug-in stand-in installed in the plug-in folder as FileList.dll with its icon, found
         /// again, and set up as the user's plug-in under its own name.
