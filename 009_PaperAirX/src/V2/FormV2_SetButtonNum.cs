@@ -157,14 +157,20 @@ namespace PaperAirX.V2
                         if (ratio_x >= ratio_y)
                         {
                             y_offset = Math.Abs(BoxHeight - rSize.Height) / 2;
-                            g.DrawImage(inBitmap.GetThumbnailImage(rSize.Width, rSize.Height, null, IntPtr.Zero), 0, y_offset);
+                            using (Image m_Thumbnail = inBitmap.GetThumbnailImage(rSize.Width, rSize.Height, null, IntPtr.Zero))
+                            {
+                                g.DrawImage(m_Thumbnail, 0, y_offset);
+                            }
                         }
                         else
                         {
                             // In this branch the offset centres the image horizontally, not
                             // vertically.
                             y_offset = Math.Abs(m_BoxWidth - rSize.Width) / 2;
-                            g.DrawImage(inBitmap.GetThumbnailImage(rSize.Width, rSize.Height, null, IntPtr.Zero), y_offset, 0);
+                            using (Image m_Thumbnail = inBitmap.GetThumbnailImage(rSize.Width, rSize.Height, null, IntPtr.Zero))
+                            {
+                                g.DrawImage(m_Thumbnail, y_offset, 0);
+                            }
                         }
                     }
                 }
