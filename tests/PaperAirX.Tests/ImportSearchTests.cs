@@ -80,7 +80,7 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Import_DropsOnTheWindowAndTheList_CopyIntoTheCurrentFolder_ASameNamedFileReplaced_WithThumbnailAndText()
+        public void Import_DropsOnTheWindowAndTheList_CopyIntoTheCurrentFolder_ASameNamedFileReplaced_WithThumbnailAndText_AFileOfTheFolderKept_AJpgWithoutExtensionTaken()
         {
             string memo = Picture("memo.jpg", "INVOICE ALPHA");
             string again = Picture("memo.jpg", "RECEIPT BRAVO", Directory.CreateDirectory(Path.Combine(m_Dir, "again")).FullName);
@@ -103,6 +103,16 @@ namespace PaperAirX.Tests
                 Assert.True(File.Exists(Path.Combine(JsonData.Config.ScanDataThumbnail, row.RandomCode)));
                 Assert.Equal(new[] { "memo.jpg" }, Search(form, "bravo"));
                 Assert.Empty(Search(form, "alpha"));
+
+                // The folder's own file, dropped again, stays and is indexed once.
+                string inFolder = Path.Combine(FolderPath(1), "memo.jpg");
+                data = new DataObject(DataFormats.FileDrop, new[] { inFolder, Picture("scan", "INVOICE CHARLIE") });
+                Raise(list, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                WaitFor(() => list.Items.Count == 2);
+                Assert.Equal(new[] { "memo.jpg", "scan" }, Listed(form));
+                Assert.True(File.Exists(inFolder));
+                Assert.Equal(new[] { "memo.jpg" }, Search(form, "bravo"));
+                Assert.Equal(new[] { "scan" }, Search(form, "charlie"));
             });
             Assert.True(File.Exists(memo));
         }

@@ -38,26 +38,35 @@ namespace PaperAirX.V2
                         continue;
                     string m_DestFile = Path.Combine(m_Path, Path.GetFileName(sd));
                     string m_TmpFilePath = Path.GetRandomFileName();
+                    // A file already in the folder is not copied onto itself, only indexed again.
+                    bool m_InPlace = string.Equals(Path.GetFullPath(sd), Path.GetFullPath(m_DestFile), StringComparison.OrdinalIgnoreCase);
                     // A file with the same name is replaced: the old copy and its index entry
                     // (keyed by the lower-cased path) are removed first, so a re-import does not
                     // leave two entries.
                     if (File.Exists(m_DestFile))
                     {
-                        File.Delete(m_DestFile);
+                        if (m_InPlace == false)
+                        {
+                            File.Delete(m_DestFile);
+                        }
                         MyKernel.Delete(new List<string> { string.Format("{0}::FilePath::{1}", 0, m_DestFile.ToLower()) }, JsonData.Config.dbPath);
                     }
 
-                    if (File.Exists(m_DestFile) == false)
+                    if (m_InPlace || File.Exists(m_DestFile) == false)
                     {
-                        File.Copy(sd, m_DestFile);
+                        if (m_InPlace == false)
+                        {
+                            File.Copy(sd, m_DestFile);
+                        }
                         MyImgDescript m_MyImgDescript = new MyImgDescript();
                         Image im = MyPublic.GetFileImage(m_DestFile, null, ref m_MyImgDescript, m_MyFormatImageList, JsonData.Setting.LvThumbnailWidth, JsonData.Setting.LvThumbnailHeight);
                         using (Graphics g = Graphics.FromImage(im))
                         {
                             // Overlays the format icon in the bottom-right corner, offset by the
                             // ".jpg" icon size; a 160x120 thumbnail with a 16x16 icon puts it at
-                            // (144, 104).
-                            g.DrawImage(m_MySmallFormatImageList.Images[Path.GetExtension(m_DestFile)], new PointF(im.Width - m_MySmallFormatImageList.Images[".jpg"].Width, im.Height - m_MySmallFormatImageList.Images[".jpg"].Height));
+                            // (144, 104). A JPG of an extension the list has no icon for gets the
+                            // ".jpg" icon.
+                            g.DrawImage(m_MySmallFormatImageList.Images[Path.GetExtension(m_DestFile)] ?? m_MySmallFormatImageList.Images[".jpg"], new PointF(im.Width - m_MySmallFormatImageList.Images[".jpg"].Width, im.Height - m_MySmallFormatImageList.Images[".jpg"].Height));
                         }
                         // The thumbnail gets a random file name under ScanDataThumbnail, and
                         // AddOrgData stores that name with the document.
