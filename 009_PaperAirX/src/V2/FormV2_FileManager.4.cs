@@ -71,6 +71,7 @@ namespace PaperAirX.V2
                         // The thumbnail gets a random file name under ScanDataThumbnail, and
                         // AddOrgData stores that name with the document.
                         im.Save(Path.Combine(JsonData.Config.ScanDataThumbnail, m_TmpFilePath), System.Drawing.Imaging.ImageFormat.Png);
+                        im.Dispose();
                         MyKernel.AddOrgData(m_DestFile, m_TmpFilePath, JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
                     }
                 }
