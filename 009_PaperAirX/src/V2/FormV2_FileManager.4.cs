@@ -145,15 +145,17 @@ namespace PaperAirX.V2
             SetStatusBarText(m_LuData.FilePath);
 
             Cursor = Cursors.WaitCursor;
+            // The search text is read here, on the window's thread, for the thread below.
+            string m_SearchText = myTextBoxControl1.textBox.Text;
             Thread thr = new Thread(() =>
             {
                 try
                 {
                     List<string> m_QueryString = new List<string>();
                     m_QueryString.Clear();
-                    if (string.IsNullOrEmpty(myTextBoxControl1.textBox.Text) == false)
+                    if (string.IsNullOrEmpty(m_SearchText) == false)
                     {
-                        m_QueryString = MyPublic.TokenQueryString(myTextBoxControl1.textBox.Text);
+                        m_QueryString = MyPublic.TokenQueryString(m_SearchText);
                     }
                     // Adds the current search terms to the RandomCode lookup; the record is
                     // replaced only when exactly one match comes back.
