@@ -169,7 +169,7 @@ namespace PaperAirX.Tests
         }
 
         [Fact]
-        public void Rules_LockedFolderStays_NameBesideItRefused_LinkedProgramOpensTheFile_DropOnEmptySpaceIgnored()
+        public void Rules_LockedFolderStays_NameBesideItRefused_LinkedProgramOpensTheFile_DropOnEmptySpaceIgnored_AHitMovedAtHome()
         {
             string home = StartOnEmptyDataFolder();
             string a = Indexed(JsonData.UserDocument.Items[1].Path, "a.jpg");
@@ -214,6 +214,20 @@ namespace PaperAirX.Tests
                 Point below = tree.PointToScreen(new Point(5, tree.ClientSize.Height - 5));
                 Raise(tree, "OnDragDrop", new DragEventArgs(new DataObject(list.SelectedItems), 0, below.X, below.Y, DragDropEffects.Move, DragDropEffects.Move));
                 Assert.True(File.Exists(a));
+
+                // At Home the list holds search hits; one dragged onto a folder moves there and
+                // the hits are listed again.
+                tree.SelectedNode = tree.Nodes[0];
+                Field<Button>(form, "button3").PerformClick();
+                WaitFor(() => list.Items.Count == 1);
+                list.Items[0].Selected = true;
+                TreeNode docsNode = tree.Nodes[0].Nodes[0];
+                Point onDocs = tree.PointToScreen(new Point(docsNode.Bounds.X + 5, docsNode.Bounds.Y + 5));
+                Raise(tree, "OnDragDrop", new DragEventArgs(new DataObject(list.SelectedItems), 0, onDocs.X, onDocs.Y, DragDropEffects.Move, DragDropEffects.Move));
+                string moved = Path.Combine(JsonData.UserDocument.Items[0].Path, "a.jpg");
+                WaitFor(() => list.Items.Count == 1 && ((LuData)list.Items[0].Tag).FilePath == moved);
+                Assert.True(form.Enabled);
+                Assert.Equal(moved, ((LuData)list.Items[0].Tag).FilePath);
             });
         }
 

@@ -147,6 +147,8 @@ namespace PaperAirX.Tests
                     catch (Exception ex)
                     {
                         error = ex;
+                        // A failed step may leave the window disabled, which Mono does not close.
+                        form.Enabled = true;
                     }
                     form.Close();
                 };

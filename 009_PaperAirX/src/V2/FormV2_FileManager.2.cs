@@ -841,8 +841,16 @@ namespace PaperAirX.V2
                     }
 
                     // 更新目前資料夾的清單
-                    string str3 = ((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString();
-                    this.UpdateTreeViewData(str3);
+                    // At Home (an empty TreeActive) the list holds search hits, so the search runs again.
+                    if (string.IsNullOrEmpty(JsonData.UserDocument.TreeActive))
+                    {
+                        this.MySearch(this.myTextBoxControl1.textBox.Text);
+                    }
+                    else
+                    {
+                        string str3 = ((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString();
+                        this.UpdateTreeViewData(str3);
+                    }
                     this.UpdateFolderCounts();
 
                     this.Enabled = true;
