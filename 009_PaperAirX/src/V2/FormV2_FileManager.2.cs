@@ -383,7 +383,8 @@ namespace PaperAirX.V2
                 if (e.Button == MouseButtons.Right)
                 {
                     // The menu is rebuilt on each right click and also set as the box's
-                    // ContextMenu. Paste and Delete show the save button; Copy does not.
+                    // ContextMenu. Paste and Delete show the save button; Copy does not. Paste and
+                    // Delete are off while the text is locked (Tag null), as the keys are.
                     ContextMenu contextMenu = new ContextMenu();
                     MenuItem menuItem = new MenuItem();
                     menuItem.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Copy");
@@ -394,6 +395,7 @@ namespace PaperAirX.V2
                     contextMenu.MenuItems.Add(menuItem);
                     menuItem = new MenuItem();
                     menuItem.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Paste");
+                    menuItem.Enabled = this.richTextBox1.Tag != null;
                     menuItem.Click += delegate (object s2, EventArgs e2)
                     {
                         this.richTextBox1.Paste();
@@ -402,6 +404,7 @@ namespace PaperAirX.V2
                     contextMenu.MenuItems.Add(menuItem);
                     menuItem = new MenuItem();
                     menuItem.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete");
+                    menuItem.Enabled = this.richTextBox1.Tag != null;
                     menuItem.Click += delegate (object s3, EventArgs e3)
                     {
                         this.richTextBox1.SelectedText = "";
