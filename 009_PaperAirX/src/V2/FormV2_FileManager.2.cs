@@ -35,6 +35,7 @@ namespace PaperAirX.V2
                 if (this.m_FormV2_OrgImg.Visible)
                 {
                     //辨識
+                    this.m_OrgImgPB.Image.Dispose();
                     this.m_OrgImgPB.Image = null;
                     this.m_FormV2_OrgImg.Hide();
                     this.listView1.Cursor = Cursors.Default;
