@@ -306,7 +306,10 @@ namespace PaperAirX.V2
 
                             if (subItemObject.Count > 0 && subItemObject != null)
                             {
-                                LoopJsonItems(jObject, itemPath, m_JObject);
+                                if (LoopJsonItems(jObject, itemPath, m_JObject))
+                                {
+                                    return true;
+                                }
                             }
                         }
                     }
