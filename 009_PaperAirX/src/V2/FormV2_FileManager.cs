@@ -362,18 +362,20 @@ namespace PaperAirX.V2
                 if (e.Node.TreeView.Focused)
                 {
                     brush = new SolidBrush(FocusedBackgroundColor);
-                    pen = new Pen(new SolidBrush(FocusedPenColor));
+                    pen = new Pen(FocusedPenColor);
                 }
                 else
                 {
                     brush = new SolidBrush(UnfocusedBackgroundColor);
-                    pen = new Pen(new SolidBrush(UnfocusedPenColor));
+                    pen = new Pen(UnfocusedPenColor);
                 }
                 // Width - 1 keeps the outline inside the row, since DrawRectangle covers one pixel
                 // past its width. The 2-pixel inset at top and bottom leaves a gap to the
                 // neighbouring rows.
                 graphics.FillRectangle(brush, new RectangleF(e.Bounds.X, e.Bounds.Y + 2, e.Bounds.Width - 1, e.Bounds.Height - 4));
                 graphics.DrawRectangle(pen, new Rectangle(e.Bounds.X, e.Bounds.Y + 2, e.Bounds.Width - 1, e.Bounds.Height - 4));
+                brush.Dispose();
+                pen.Dispose();
 
             }
 
