@@ -440,7 +440,7 @@ namespace PaperAirX.V2
 			}
 			
 			myTextBoxControl1.MinimumSize = new Size(10, 10);
-			myTextBoxControl1.textBox.Font = new Font(myTextBoxControl1.textBox.Name,  myTextBoxControl1.textBox.Font.Size + 1, System.Drawing.FontStyle.Regular);;
+			myTextBoxControl1.textBox.Font = new Font(myTextBoxControl1.textBox.Font.FontFamily,  myTextBoxControl1.textBox.Font.Size + 1, System.Drawing.FontStyle.Regular);;
 
 			myTextBoxControl1.NormalBackColor1 = Color.FromArgb(105, 175, 224);
 			myTextBoxControl1.NormalBackColor2 = Color.FromArgb(214, 232, 255);
