@@ -35,6 +35,7 @@ namespace PaperAirX.V2
                 if (this.m_FormV2_OrgImg.Visible)
                 {
                     //辨識
+                    this.m_OrgImgPB.Image.Dispose();
                     this.m_OrgImgPB.Image = null;
                     this.m_FormV2_OrgImg.Hide();
                     this.listView1.Cursor = Cursors.Default;
@@ -383,7 +384,8 @@ namespace PaperAirX.V2
                 if (e.Button == MouseButtons.Right)
                 {
                     // The menu is rebuilt on each right click and also set as the box's
-                    // ContextMenu. Paste and Delete show the save button; Copy does not.
+                    // ContextMenu. Paste and Delete show the save button; Copy does not. Paste and
+                    // Delete are off while the text is locked (Tag null), as the keys are.
                     ContextMenu contextMenu = new ContextMenu();
                     MenuItem menuItem = new MenuItem();
                     menuItem.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Copy");
@@ -394,6 +396,7 @@ namespace PaperAirX.V2
                     contextMenu.MenuItems.Add(menuItem);
                     menuItem = new MenuItem();
                     menuItem.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Paste");
+                    menuItem.Enabled = this.richTextBox1.Tag != null;
                     menuItem.Click += delegate (object s2, EventArgs e2)
                     {
                         this.richTextBox1.Paste();
@@ -402,6 +405,7 @@ namespace PaperAirX.V2
                     contextMenu.MenuItems.Add(menuItem);
                     menuItem = new MenuItem();
                     menuItem.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete");
+                    menuItem.Enabled = this.richTextBox1.Tag != null;
                     menuItem.Click += delegate (object s3, EventArgs e3)
                     {
                         this.richTextBox1.SelectedText = "";
@@ -841,8 +845,16 @@ namespace PaperAirX.V2
                     }
 
                     // 更新目前資料夾的清單
-                    string str3 = ((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString();
-                    this.UpdateTreeViewData(str3);
+                    // At Home (an empty TreeActive) the list holds search hits, so the search runs again.
+                    if (string.IsNullOrEmpty(JsonData.UserDocument.TreeActive))
+                    {
+                        this.MySearch(this.myTextBoxControl1.textBox.Text);
+                    }
+                    else
+                    {
+                        string str3 = ((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString();
+                        this.UpdateTreeViewData(str3);
+                    }
                     this.UpdateFolderCounts();
 
                     this.Enabled = true;
