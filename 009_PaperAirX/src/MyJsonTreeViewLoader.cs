@@ -94,7 +94,8 @@ namespace PaperAirX
             if (name.ToLower() != "items")
             {
                 //插入数组名称
-                n = new TreeNode(name);
+                // Doubled as for an object's node: the tree's owner drawing reads "&" as a prefix.
+                n = new TreeNode(name.Replace("&", "&&"));
                 parent.Add(n);
             }
             for (int i = 0; i < array.Count; i++)
