@@ -174,6 +174,7 @@ namespace PaperAirX.Tests
                 CloseMessageBoxes();
                 save.PerformClick();
                 Assert.False(save.Visible);
+                Assert.Equal("Blue Folder", ((LuData)list.Items[0].Tag).Tag);
 
                 Assert.Equal(new[] { "memo.jpg" }, Search(form, "\"blue folder\""));
                 list.Items[0].Selected = true;

@@ -517,6 +517,8 @@ namespace PaperAirX.V2
                         MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Update completed."));
                         this.button1.Visible = false;
                         this.dataGridView1.CurrentCell = null;
+                        // The list item takes the saved row, so a later re-recognition keeps the new tag.
+                        RefreshLuData(new List<LuData> { luData });
                     }
                     else
                     {
