@@ -205,7 +205,25 @@ namespace PaperAirX.Tests
 
             RunWindow(form =>
             {
+                // Enter on Cancel, where Tab puts the focus, cancels what was ticked.
                 ListViewItem item = Menu(form, jpg, "OCR Language", () =>
+                {
+                    FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
+                    CheckedListBox languages = dialog == null ? null : Field<CheckedListBox>(dialog, "checkedListBox1");
+                    if (languages == null || languages.Items.Count == 0)
+                    {
+                        return false;
+                    }
+                    languages.SetItemChecked(languages.Items.Cast<KeyValuePair<string, string>>().ToList().FindIndex(x => x.Value == "German language"), true);
+                    Button cancel = Field<Button>(dialog, "button2");
+                    cancel.Focus();
+                    Message enter = Message.Create(cancel.Handle, 0x0100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                    cancel.PreProcessMessage(ref enter);
+                    return true;
+                });
+                Assert.Equal("[LANG_ENG]", ((LuData)item.Tag).OcrLang);
+
+                item = Menu(form, jpg, "OCR Language", () =>
                 {
                     FormV2_OcrLanguage dialog = Dialog<FormV2_OcrLanguage>();
                     CheckedListBox languages = dialog == null ? null : Field<CheckedListBox>(dialog, "checkedListBox1");

@@ -21,10 +21,10 @@ namespace PaperAirX.V2 {
         public List<string> m_LanguagesIn;
         public List<string> m_LanguagesOut;
         /// <summary>
-        /// Index of the item whose name the tooltip was last set to. It starts at 0 and becomes -1
-        /// when the pointer is outside the items.
+        /// Index of the item whose name the tooltip was last set to. It starts at -1, as when the
+        /// pointer is outside the items, so the first item gets its tooltip too.
         /// </summary>
-        private int toolTipIndex = 0;
+        private int toolTipIndex = -1;
         private ToolTip toolTip1 = new ToolTip();
 
         public FormV2_OcrLanguage() {
@@ -160,9 +160,10 @@ namespace PaperAirX.V2 {
 
         protected override bool ProcessDialogKey(Keys keyData) {
             // While the filter box has focus, Enter does not confirm. It reaches the box's
-            // KeyDown, which moves focus to the list, so a second Enter is needed to accept.
+            // KeyDown, which moves focus to the list, so a second Enter is needed to accept. On
+            // Cancel or Reset it is left to the base handler, which clicks the focused button.
             if (keyData == Keys.Enter) {
-                if (!textBox1.Focused) {
+                if (!textBox1.Focused && !button2.Focused && !button3.Focused) {
                     button1.PerformClick();
                 }
             } else if (keyData == (Keys.W | Keys.Control)) {
