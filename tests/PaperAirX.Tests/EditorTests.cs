@@ -24,6 +24,7 @@ namespace PaperAirX.Tests
     {
         private readonly MyCSDK m_CSDK = new MyCSDK("", "");
         private string m_Folder;
+        private bool m_Undone;
 
         /// <summary>
         /// The words drawn sideways (a quarter turn anticlockwise) into a JPG or an image-only
@@ -100,6 +101,23 @@ namespace PaperAirX.Tests
         }
 
         /// <summary>
+        /// Once a message box with that button shows: runs before, then clicks the button.
+        /// </summary>
+        private static Func<bool> Answer(string button, Action before = null)
+        {
+            return () =>
+            {
+                Button b = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(x => x.Text.Replace("&", "") == button);
+                if (b != null)
+                {
+                    before?.Invoke();
+                    b.PerformClick();
+                }
+                return b != null;
+            };
+        }
+
+        /// <summary>
         /// Once the page is shown: turns it a quarter clockwise, closes the editor and answers
         /// Yes to "Save Image?".
         /// </summary>
@@ -118,14 +136,31 @@ namespace PaperAirX.Tests
                     editor.BeginInvoke(new Action(editor.Close));
                     return true;
                 },
-                () =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    Button yes = box?.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-                    yes?.PerformClick();
-                    return yes != null;
-                },
+                Answer("Yes"),
             };
+        }
+
+        /// <summary>
+        /// Once the page is shown: two quarter turns, then two undos clicked at once; notes
+        /// whether both turns were taken back.
+        /// </summary>
+        private bool TurnTwiceAndUndoTwice()
+        {
+            FormV2_ImageEditor editor = Dialog<FormV2_ImageEditor>();
+            PictureBox picture = editor == null ? null : Field<PictureBox>(editor, "pictureBox1");
+            if (picture?.Image == null)
+            {
+                return false;
+            }
+            Size size = Field<Bitmap>(editor, "m_MemBitmap").Size;
+            Button undo = Field<Button>(editor, "button7");
+            Field<Button>(editor, "button6").PerformClick();
+            Field<Button>(editor, "button6").PerformClick();
+            undo.PerformClick();
+            undo.PerformClick();
+            WaitFor(() => !undo.Enabled && picture.Image.Size == size);
+            m_Undone = Field<List<string>>(editor, "m_ImageHistory").Count == 1 && picture.Image.Size == size;
+            return true;
         }
 
         /// <summary>
@@ -164,11 +199,22 @@ namespace PaperAirX.Tests
             m_CSDK.GetPDFImage(ref page, pdf.FilePath, 1);
             Size size = page.Size;
 
+            // The JPG's folder is away while the first save runs: the error shows, the editor
+            // stays open with its edit, and the next close saves it.
+            string away = m_Folder + ".away";
+            Func<bool> closeAgain = () =>
+            {
+                FormV2_ImageEditor editor = Dialog<FormV2_ImageEditor>();
+                editor.BeginInvoke(new Action(editor.Close));
+                return true;
+            };
             RunWindow(form =>
             {
-                Menu(form, jpg, "Edit", new Func<bool>[] { () => WheelAtActualSize(form) }.Concat(RotateAndSave()).ToArray());
-                Menu(form, pdf, "Edit", RotateAndSave());
+                Menu(form, jpg, "Edit", new Func<bool>[] { () => WheelAtActualSize(form), () => { Directory.Move(m_Folder, away); return true; } }
+                    .Concat(RotateAndSave()).Concat(new[] { Answer("OK", () => Directory.Move(away, m_Folder)), closeAgain, Answer("Yes") }).ToArray());
+                Menu(form, pdf, "Edit", new Func<bool>[] { TurnTwiceAndUndoTwice }.Concat(RotateAndSave()).ToArray());
             });
+            Assert.True(m_Undone);
 
             using (Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(jpg.FilePath))))
             {
@@ -186,6 +232,18 @@ namespace PaperAirX.Tests
             Assert.Equal(new Size(size.Height, size.Width), page.Size);
             Assert.Equal(pdf.FilePath, Assert.Single(MyKernel.SearchData(new List<string> { "dear" }, JsonData.Config.dbPath)).FilePath);
             Assert.Empty(Directory.GetFiles(JsonData.Config.TempImageEditor));
+
+            // A damaged PDF: the editor says it cannot edit the page, and closes.
+            File.WriteAllBytes(pdf.FilePath, File.ReadAllBytes(pdf.FilePath).Take(100).ToArray());
+            RunWindow(form => Menu(form, pdf, "Edit", () =>
+            {
+                if (Answer("OK")())
+                {
+                    return true;
+                }
+                Dialog<FormV2_ImageEditor>()?.Close();
+                return false;
+            }));
         }
 
         [Fact]

@@ -73,8 +73,12 @@ namespace PaperAirX.V2 {
 					// The temp folder is cleared only after PoocessFile, because saving reads
 					// m_ImageHistory[0] and writes its scratch files into this folder.
 					MyPublic.ClearupDirectory (LibMyType.JsonData.Config.TempImageEditor);
-				} catch (System.Exception) {
+				} catch (System.Exception ex) {
 					this.Cursor = System.Windows.Forms.Cursors.Default;
+					// A failed save is shown and the window stays open with its edits and temp
+					// files; the next close asks again.
+					System.Windows.Forms.MessageBox.Show (ex.Message, LibMyType.JsonData.Config.ApName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+					e.Cancel = true;
 				}
 			};
 			this.button9.Click += (object s, System.EventArgs e) => {
@@ -92,11 +96,19 @@ namespace PaperAirX.V2 {
 					this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 					// Undo runs on a worker thread, so the display update is marshalled back to
 					// the UI thread. The finally below resets the cursor once the thread has
-					// started, not when the undo ends.
+					// started, not when the undo ends. An undo clicked while another runs waits
+					// for it, so each takes one step off the history. The view shows the page
+					// unscaled, so the zoom percentage goes back to 100 as after a rotation.
 					System.Threading.Thread thread = new System.Threading.Thread (() => {
-						if (RecoveryImage (ref m_MemBitmap) == true) {
-							m_ViewBitmap = (System.Drawing.Bitmap)this.m_MemBitmap.Clone ();
-							this.Invoke (new System.Action (() => UpdateImage (m_ViewBitmap)));
+						lock (m_ImageHistory) {
+							if (RecoveryImage (ref m_MemBitmap) == true) {
+								m_ViewBitmap = (System.Drawing.Bitmap)this.m_MemBitmap.Clone ();
+								this.Invoke (new System.Action (() => {
+									m_ImageRatio = 100;
+									SetStatusBarText (string.Format ("{0} %", m_ImageRatio.ToString ()));
+									UpdateImage (m_ViewBitmap);
+								}));
+							}
 						}
 					});
 					thread.Start ();
@@ -409,6 +421,10 @@ namespace PaperAirX.V2 {
 					SavePng (m_MemBitmap, m_ImageFile);
 					m_ImageHistory.Add (m_ImageFile);
 				} catch (System.Exception) {
+					// A page that cannot be rendered leaves nothing to edit, so the window says so
+					// and closes, as for a file of another type.
+					System.Windows.Forms.MessageBox.Show (MyPublic.GetLangString (LibMyType.JsonData.OrgLangStrings, LibMyType.JsonData.LangStrings, "Not Support"));
+					this.Close ();
 				}
 			} else {
 				// Only .jpg and .pdf files can be edited; anything else closes the window.
@@ -416,7 +432,8 @@ namespace PaperAirX.V2 {
 				this.Close ();
 			}
 			SetStatusBarText (m_LuData.FilePath);
-			// The first image loads on a worker thread; history index 0 is the copy just made.
+			// The first image loads on a worker thread, which hands it to the picture box on the
+			// UI thread; history index 0 is the copy just made.
 			System.Threading.Thread thread = new System.Threading.Thread (() => {
 				if (m_ImageHistory.Count > 0) {
 					LoadImage (m_ImageHistory [0]);
@@ -436,7 +453,7 @@ namespace PaperAirX.V2 {
 						// libgdiplus; it is taken as 96, as GDI+ reports it.
 						m_MemBitmap.SetResolution (bm.HorizontalResolution > 0 ? bm.HorizontalResolution : 96, bm.VerticalResolution > 0 ? bm.VerticalResolution : 96);
 						m_ViewBitmap = (System.Drawing.Bitmap)m_MemBitmap.Clone ();
-						this.pictureBox1.Image = m_ViewBitmap;
+						this.Invoke (new System.Action (() => UpdateImage (m_ViewBitmap)));
 					}
 				} catch (System.Exception) {
 				}
