@@ -156,7 +156,7 @@ namespace PaperAirX.V2
                 DialogResult = DialogResult.OK;
                 Close();
             };
-            // The panels are filled after the form is shown. The item loop in
+            // The panels are filled after the form is shown. The panel work in
             // UpdateflowLayoutPanel is marshalled back to the UI thread through Invoke.
             Shown += (s, e) =>
             {
@@ -235,16 +235,16 @@ namespace PaperAirX.V2
             groupBox1.Text = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Button Function");
         }
         /// <summary>
-        /// Called both from a worker thread (Shown) and from the UI thread. Invoke runs the loop
-        /// synchronously in either case. Items with a null or "default" Type are not shown.
+        /// Called both from a worker thread (Shown) and from the UI thread. Invoke runs the panel
+        /// work synchronously in either case. Items with a null or "default" Type are not shown.
         /// </summary>
         private void UpdateflowLayoutPanel()
         {
             #region flowLayoutPanel1
-            flowLayoutPanel1.Controls.Clear();
-            flowLayoutPanel1.BackColor = Color.FromArgb(244, 244, 244);
             this.Invoke(new Action(() =>
             {
+                flowLayoutPanel1.Controls.Clear();
+                flowLayoutPanel1.BackColor = Color.FromArgb(244, 244, 244);
                 foreach (JsonProfileItem item in JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items)
                 {
                     flowLayoutPanel1.Invalidate(true);
@@ -449,9 +449,9 @@ namespace PaperAirX.V2
                     }
                     #endregion
 
-                    // If deleting the thumbnail throws, the item stays in the list and neither
-                    // file is written. The plugin removals above remain in memory. Both panels are
-                    // still rebuilt in finally.
+                    // If deleting the thumbnail throws, the item stays in the list, neither file
+                    // is written and the error is shown. The plugin removals above remain in
+                    // memory. Both panels are still rebuilt in finally.
                     try
                     {
                         System.IO.File.Delete(JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items[m_Index].Thumbnail);
@@ -461,7 +461,7 @@ namespace PaperAirX.V2
                         System.IO.File.WriteAllText(JsonData.Config.UserProfilesFile, JsonConvert.SerializeObject(JsonData.UserProfile, Newtonsoft.Json.Formatting.Indented), System.Text.Encoding.Unicode);
                         System.IO.File.WriteAllText(JsonData.Config.UserPlugFile, JsonConvert.SerializeObject(JsonData.UserPlugin, Newtonsoft.Json.Formatting.Indented), System.Text.Encoding.Unicode);
                     }
-                    catch (Exception) { }
+                    catch (Exception ex) { MessageBox.Show(ex.Message, JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
                     finally
                     {
                         UpdateflowLayoutPanel();
@@ -473,7 +473,8 @@ namespace PaperAirX.V2
         }
         /// <summary>
         /// Edits a clone so that cancelling the dialog leaves the stored item untouched. Returns
-        /// true only after an OK that was saved. A null item or any exception returns false.
+        /// true only after an OK that was saved. A null item or any exception returns false; an
+        /// exception is shown.
         /// </summary>
         private bool ProcessProfile(JsonProfileItem m_JsonProfileItemt)
         {
@@ -526,7 +527,7 @@ namespace PaperAirX.V2
                 }
                 flowLayoutPanel1.Update();
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
             return false;
         }    //編輯Profile
         private void setRichTextBox1Data(JsonProfileItem m_JsonProfileItemt)
@@ -1019,7 +1020,8 @@ namespace PaperAirX.V2
         /// <summary>
         /// Draws a 150 x 150 QR code of the profile's RandomCode at (200, 200) on the A4.tif
         /// template. The profile name goes in a 150 x 300 box below it, starting at y = 350. If the
-        /// template is missing nothing is saved and no message is shown.
+        /// template is missing nothing is saved and no message is shown; if drawing or saving
+        /// fails, the error is shown.
         /// </summary>
         private void CreateA4PatchCode_Click(object sx1, EventArgs ex1)
         {
@@ -1047,11 +1049,11 @@ namespace PaperAirX.V2
                                     using (System.Drawing.Bitmap m_PaperImage = new System.Drawing.Bitmap(m_A4))
                                     {
                                         // GDI+ cannot create a Graphics object on an indexed pixel
-                                        // format. A 1-bit template is therefore drawn onto a
-                                        // 32-bit copy first.
-                                        if (m_PaperImage.PixelFormat == System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
+                                        // format. An indexed template (1-bit, 4-bit or 8-bit) is
+                                        // therefore drawn onto a 32-bit copy first.
+                                        if ((m_PaperImage.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0)
                                         {
-                                            System.Drawing.Bitmap dst1 = new System.Drawing.Bitmap(m_PaperImage.Width, m_PaperImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+                                            using (System.Drawing.Bitmap dst1 = new System.Drawing.Bitmap(m_PaperImage.Width, m_PaperImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
                                             using (System.Drawing.Graphics graohics = System.Drawing.Graphics.FromImage(dst1))
                                             {
                                                 graohics.DrawImage(m_PaperImage, new Rectangle(0, 0, m_PaperImage.Width, m_PaperImage.Height), 0, 0, m_PaperImage.Width, m_PaperImage.Height, GraphicsUnit.Pixel);
@@ -1060,6 +1062,7 @@ namespace PaperAirX.V2
                                                 System.Drawing.Font m_TextFont = new System.Drawing.Font(SystemFonts.DefaultFont.Name, 14, System.Drawing.FontStyle.Regular);
                                                 SizeF m_MessageStringSize = graohics.MeasureString(((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont);
                                                 TextRenderer.DrawText(graohics, ((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont, new System.Drawing.Rectangle(m_PatchCodePosition.X, m_PatchCodePosition.Y + m_PatchCodeSize.Height, m_PatchCodeSize.Width, m_PatchCodeSize.Height * 2), Color.Black, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                                                m_TextFont.Dispose();
                                                 dst1.Save(m_SaveDlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                                             }
                                         }
@@ -1071,13 +1074,14 @@ namespace PaperAirX.V2
                                                 System.Drawing.Font m_TextFont = new System.Drawing.Font(SystemFonts.DefaultFont.Name, 14, System.Drawing.FontStyle.Regular);
                                                 SizeF m_MessageStringSize = graohics.MeasureString(((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont);
                                                 TextRenderer.DrawText(graohics, ((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont, new System.Drawing.Rectangle(m_PatchCodePosition.X, m_PatchCodePosition.Y + m_PatchCodeSize.Height, m_PatchCodeSize.Width, m_PatchCodeSize.Height * 2), Color.Black, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                                                m_TextFont.Dispose();
                                             }
                                             m_PaperImage.Save(m_SaveDlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                                         }
                                     }
 
                                 }
-                                catch (Exception) { }
+                                catch (Exception ex) { MessageBox.Show(ex.Message, JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
                             }
 
                         }
