@@ -8,6 +8,8 @@ using static LibMyType.MyType;
 
 namespace PaperAirX.Tests
 {
+    // The LogWriter test changes the process-wide LogWriter, which other tests write to.
+    [Collection("PaperAirX start")]
     public class LibAfxTests
     {
         [Fact]
