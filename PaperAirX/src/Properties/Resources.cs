@@ -4,7 +4,7 @@ using System.IO;
 namespace PaperAirX.Properties
 {
     /// <summary>
-    /// The program's own resources, embedded from 009_PaperAirX/Resources; each read gives a new
+    /// The program's own resources, embedded from PaperAirX/Resources; each read gives a new
     /// object, as a designer-made resource class does.
     /// </summary>
     internal class Resources
