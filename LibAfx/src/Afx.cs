@@ -89,7 +89,7 @@ namespace LibAfx
 			{
 				// Both counts are in pages, so multiplying by the page size gives bytes; for
 				// example, 262144 pages of 4096 bytes is 1073741824 bytes, or 1024 MiB.
-				return Convert.ToInt64((pi.PhysicalAvailable.ToInt64() * pi.PageSize.ToInt64() / 1048576));
+				return pi.PhysicalAvailable.ToInt64() * pi.PageSize.ToInt64() / 1048576;
 			}
 			else
 			{
@@ -105,7 +105,7 @@ namespace LibAfx
 			PerformanceInformation pi = new PerformanceInformation();
 			if (MyWin32API.GetPerformanceInfo(ref pi, Marshal.SizeOf(pi)))
 			{
-				return Convert.ToInt64((pi.PhysicalTotal.ToInt64() * pi.PageSize.ToInt64() / 1048576));
+				return pi.PhysicalTotal.ToInt64() * pi.PageSize.ToInt64() / 1048576;
 			}
 			else
 			{
