@@ -54,19 +54,19 @@ namespace LibMappingData
         /// <summary>初始化共享内存
         /// 先创建一个可写可读取的共享内存资源
         /// </summary>
-        /// <param name="m_IdentifiName">内存资源标志名称</param>
+        /// <param name="m_IdentifierName">内存资源标志名称</param>
         /// <returns></returns>
-        public bool InitShareMemory(string m_IdentifiName)
+        public bool InitShareMemory(string m_IdentifierName)
         {
             // The maximum size is 4096 bytes, matching the view size and both buffers. If another
             // process already created a mapping with this name, that existing block is opened
             // instead.
-            MyvMappingHandle = MyWin32API.CreateFileMapping(IntPtr.Zero, IntPtr.Zero, (uint)MyWin32API.enumPageProtection.ReadWrite, 0, blockSize, m_IdentifiName);
+            MyvMappingHandle = MyWin32API.CreateFileMapping(IntPtr.Zero, IntPtr.Zero, (uint)MyWin32API.enumPageProtection.ReadWrite, 0, blockSize, m_IdentifierName);
             if (MyvMappingHandle != IntPtr.Zero)
             {
                 // Access 7 requests both read and write on the view. A failed map leaves MyvHead
                 // at zero, yet the method still returns true, so Get and Set must check MyvHead.
-                MyvHead = MyWin32API.MapViewOfFile(MyvMappingHandle, 7u, 0, 0, (IntPtr)4096);
+                MyvHead = MyWin32API.MapViewOfFile(MyvMappingHandle, 7u, 0, 0, (IntPtr)blockSize);
             }
             else
                 return false;
@@ -250,7 +250,7 @@ namespace LibMappingData
                 vMappingHandle = IntPtr.Zero;
                 return false;
             }
-            //func3-将文件数据映像到进程的地址空间。  
+            //将文件数据映像到进程的地址空间。  
             vHead = MyWin32API.MapViewOfFile(vMappingHandle, 5u, 0, 0, IntPtr.Zero);
             if (vHead == IntPtr.Zero)
             {
