@@ -10,7 +10,7 @@ namespace LibScanner
 
 
 
-    // Step 3:處理USB外接設備掛入與退出管理
+    // 處理USB外接設備掛入與退出管理
     public class Scanner : ScannerBase
     {
         private static object _GetScannerListLock = new object();
