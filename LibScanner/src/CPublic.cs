@@ -297,7 +297,7 @@ namespace LibScanner
             VER200 m_VER200 = new VER200();
             m_VER200.m_IsLoading = true;
             m_Info.m_LLD.m_VER200 = m_VER200;
-            m_Info.m_STATUS.m_DriverPortocolVer = 200;
+            m_Info.m_STATUS.m_DriverProtocolVer = 200;
 
             IntPtr m_hDevice;
             DEVNODE m_Node;
@@ -367,7 +367,7 @@ namespace LibScanner
             VER100 m_VER100 = new VER100();
             m_VER100.m_IsLoading = true;
             m_Info.m_LLD.m_VER100 = m_VER100;
-            m_Info.m_STATUS.m_DriverPortocolVer = 100;
+            m_Info.m_STATUS.m_DriverProtocolVer = 100;
 
             bool m_Ok = f_InitializeDriver()
                 && f_InitializeScanner()

@@ -62,10 +62,9 @@ namespace LibScanner
         public long m_ErrorCode;
         public string m_ErrorMessage = "";
         /// <summary>
-        /// The spelling "Portocol" is part of the public field name; renaming it would break
-        /// callers and serialized data.
+        /// Version of the driver API the scanner was read through: 100 (API 1.0) or 200 (API 2.0).
         /// </summary>
-        public uint m_DriverPortocolVer;
+        public uint m_DriverProtocolVer;
         /// <summary>
         /// 正在掃描
         /// </summary>

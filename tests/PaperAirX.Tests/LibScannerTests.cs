@@ -37,7 +37,7 @@ namespace PaperAirX.Tests
             ScannerInfo info = scanner.m_ScannerList[ScannerSetup.Program.DriverDesc];
             Assert.Equal(Model, info.m_STATUS.m_Model);
             Assert.Equal(Serial, info.m_STATUS.m_SN);
-            Assert.Equal(200u, info.m_STATUS.m_DriverPortocolVer);
+            Assert.Equal(200u, info.m_STATUS.m_DriverProtocolVer);
             Assert.Equal(4, info.m_LLD.m_VER200.m_DEVICEABILITY_VER200.ButtonFunctionNumber);
             Assert.True(info.m_LLD.m_Ready);
             Assert.Equal(1, info.m_STATUS.m_Boot);

@@ -95,11 +95,11 @@ namespace PaperAirX.V2
         private uint ScannerMaxButton(string m_SelectKeyString)
         {
             uint m_MaxButton = 0;
-            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100)
             {
                 m_MaxButton = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ButtonNumber;
             }
-            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200)
             {
                 m_MaxButton = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.ButtonFunctionNumber;
             }

@@ -684,7 +684,7 @@ namespace PaperAirX.V2
         {
             Size m_Size = new Size();
             int m_ScannerType = ScannerType();
-            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100)
             {
 
                 if (m_ScannerType == 0)
@@ -703,7 +703,7 @@ namespace PaperAirX.V2
                     m_Size.Height = (int)Math.Max(m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ADFMaxLength, m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.FlatbedMaxLength);
                 }
             }
-            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200)
             {
                 if (m_ScannerType == 0)
                 {
@@ -729,14 +729,14 @@ namespace PaperAirX.V2
         /// </summary>
         private int ScannerType()   //取得面板類型
         {
-            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100)
             {
                 ushort m_ScanMethod = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ScanMethod;    //面板類型
                 if (((m_ScanMethod >> 5) & 1) == 1) return 2;   //纖薄型以面板優先
                 else if (((m_ScanMethod >> 7) & 1) == 1) return 0;
                 else return 1;
             }
-            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200)
             {
                 uint m_ScanMethod = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.DeviceType;    //面板類型
 
@@ -753,11 +753,11 @@ namespace PaperAirX.V2
         private bool ScannerSupportDuplex() //是否支援雙面
         {
             bool m_Rel = false;
-            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100)
             {
                 if (((m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ScanMethod >> 2) & 1) == 1) return true;
             }
-            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200)
             {
                 if (((m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.ScanMethod >> 6) & 1) == 1) return true;
             }
@@ -811,11 +811,11 @@ namespace PaperAirX.V2
         private uint ScannerMaxButton()
         {
             uint m_MaxButton = 0;
-            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+            if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100)
             {
                 m_MaxButton = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ButtonNumber;
             }
-            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+            else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200)
             {
                 m_MaxButton = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.ButtonFunctionNumber;
             }
@@ -934,11 +934,11 @@ namespace PaperAirX.V2
             byte m_Rel = 0;
             try
             {
-                if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100)
+                if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100)
                 {
                     m_Rel = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ButtonNumber;
                 }
-                else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200)
+                else if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200)
                 {
                     m_Rel = m_Scanner.m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.ButtonFunctionNumber;
                 }

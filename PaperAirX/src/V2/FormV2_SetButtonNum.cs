@@ -65,11 +65,11 @@ namespace PaperAirX.V2
 
             // Only protocol versions 100 and 200 set a count. For any other version m_ButtonCount
             // keeps its default of 0, so the panel shows no entries.
-            if (m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 100u)
+            if (m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 100u)
             {
                 m_ButtonCount = m_ScannerList[m_SelectKeyString].m_LLD.m_VER100.m_SCANNERABILITYEX.ButtonNumber;
             }
-            else if (m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverPortocolVer == 200u)
+            else if (m_ScannerList[m_SelectKeyString].m_STATUS.m_DriverProtocolVer == 200u)
             {
                 m_ButtonCount = m_ScannerList[m_SelectKeyString].m_LLD.m_VER200.m_DEVICEABILITY_VER200.ButtonFunctionNumber;
             }
