@@ -1,7 +1,7 @@
 namespace LibScanner
 {
     /// <summary>
-    /// The third parameter reuses the delegate type's name; it is a pointer, read per Side.
+    /// The third parameter is a pointer, read per Side.
     /// </summary>
-    public delegate int AVSetHWProcessProc(uint APID, System.IntPtr HDevice, System.IntPtr AVSetHWProcessProc, int Side);
+    public delegate int AVSetHWProcessProc(uint APID, System.IntPtr HDevice, System.IntPtr pHWImageProcParam, int Side);
 }
