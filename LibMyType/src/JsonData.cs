@@ -415,11 +415,11 @@ namespace LibMyType
         [JsonProperty(PropertyName = "MultipleFormat")] 
         public string MultipleFormat { get; set; }
         /// <summary>
-        /// The key keeps the same spelling as the property, "ImageResulotion". Changing either
-        /// spelling breaks loading of existing profiles.
+        /// The key keeps the spelling "ImageResulotion". Changing it breaks loading of existing
+        /// profiles.
         /// </summary>
         [JsonProperty(PropertyName = "ImageResulotion")] 
-        public string ImageResulotion { get; set; }
+        public string ImageResolution { get; set; }
         [JsonProperty(PropertyName = "OutputImageMode")] 
         public string OutputImageMode { get; set; }
         [JsonProperty(PropertyName = "PaperSize")] 

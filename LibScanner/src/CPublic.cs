@@ -165,7 +165,7 @@ namespace LibScanner
             uint m_APID;
             uint.TryParse(m_JsonScanProfile.APID, out m_APID);
             ushort m_Resolution;
-            if (!ushort.TryParse(m_JsonScanProfile.JsonProfileItem.BaseSetting.ImageResulotion, out m_Resolution))
+            if (!ushort.TryParse(m_JsonScanProfile.JsonProfileItem.BaseSetting.ImageResolution, out m_Resolution))
             {
                 m_Resolution = 300;
             }

@@ -550,9 +550,9 @@ namespace PaperAirX
 
                     richTextBox.AppendText(System.Environment.NewLine);
 
-                    //ImageResulotion
+                    //ImageResolution
                     m_iStartIndex = richTextBox.TextLength;
-                    richTextBox.AppendText(m_JsonProfileItemt.BaseSetting.ImageResulotion);
+                    richTextBox.AppendText(m_JsonProfileItemt.BaseSetting.ImageResolution);
                     richTextBox.SelectionStart = m_iStartIndex;
                     richTextBox.SelectionLength = richTextBox.TextLength - m_iStartIndex;
                     richTextBox.SelectionFont = new System.Drawing.Font(Font.Name, Font.Size, System.Drawing.FontStyle.Regular);

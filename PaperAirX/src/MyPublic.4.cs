@@ -243,7 +243,7 @@ namespace PaperAirX
                         ProfileRandomCode = m_Item.RandomCode,
                         OutputPaperSize = s.PaperSize,
                         OutputImageMode = s.OutputImageMode,
-                        OutputResolution = s.ImageResulotion
+                        OutputResolution = s.ImageResolution
                     });
                 }
                 m_Data.Add(m_Bytes);

@@ -65,7 +65,7 @@ namespace PaperAirX.V2
             SelectValue(comboBox1, (s.FileFormat ?? "").ToUpper());
             AddFolders(JObject.FromObject(JsonData.UserDocument)["Items"], 0);
             comboBox2.SelectedIndex = Math.Max(0, m_Folders.FindIndex(x => x.Key == s.OutputPathJsonItem));
-            SelectValue(comboBox3, s.ImageResulotion);
+            SelectValue(comboBox3, s.ImageResolution);
             SelectValue(comboBox4, s.OutputImageMode);
             SelectValue(comboBox5, s.PaperSize);
             SelectValue(comboBox6, s.ScanSide);
@@ -141,7 +141,7 @@ namespace PaperAirX.V2
             s.FileFormat = (string)comboBox1.SelectedItem;
             s.OutputPathJsonItem = m_Folders[comboBox2.SelectedIndex].Key;
             s.OutputPath = m_Folders[comboBox2.SelectedIndex].Value;
-            s.ImageResulotion = (string)comboBox3.SelectedItem;
+            s.ImageResolution = (string)comboBox3.SelectedItem;
             s.OutputImageMode = (string)comboBox4.SelectedItem;
             s.PaperSize = (string)comboBox5.SelectedItem;
             s.ScanSide = (string)comboBox6.SelectedItem;

@@ -987,7 +987,7 @@ namespace PaperAirX.V2
                                     m_StringBuilder.Append(Environment.NewLine);
                                     m_StringBuilder.Append(MyPublic.ConvertLanguage("ImageMode", ite.BaseSetting.OutputImageMode));
                                     m_StringBuilder.Append(Environment.NewLine);
-                                    m_StringBuilder.Append(ite.BaseSetting.ImageResulotion);
+                                    m_StringBuilder.Append(ite.BaseSetting.ImageResolution);
                                     m_StringBuilder.Append(Environment.NewLine);
                                     m_StringBuilder.Append(MyPublic.ConvertLanguage("PaperSize", ite.BaseSetting.PaperSize));
                                     m_StringBuilder.Append(Environment.NewLine);
