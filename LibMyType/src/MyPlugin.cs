@@ -152,14 +152,14 @@ namespace LibMyType
             //一個非管理的記憶體集區指標，
             IntPtr ptr_pPluginInfo = IntPtr.Zero;
             // Pointer-sized buffers are handed to the native call as out slots.
-            IntPtr ptr_pPluginSpec = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
-            IntPtr ptr_pPluginData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessageLen = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
             // The plug-in may overwrite the slot it is handed by reference, so its buffer is kept to be freed.
-            IntPtr ptr_pSpecBuffer = ptr_pPluginSpec;
+            IntPtr ptr_pMessageBuffer = ptr_pMessage;
             //Call plugin dll.
-            f_GetInformation(ref m_PLUGIN_PROCESS_DATA, ref m_PLUGIN_SPEC, ref ptr_pPluginInfo, ref ptr_pPluginSpec, ptr_pPluginData);
-            Marshal.FreeHGlobal(ptr_pSpecBuffer);
-            Marshal.FreeHGlobal(ptr_pPluginData);
+            f_GetInformation(ref m_PLUGIN_PROCESS_DATA, ref m_PLUGIN_SPEC, ref ptr_pPluginInfo, ref ptr_pMessage, ptr_pMessageLen);
+            Marshal.FreeHGlobal(ptr_pMessageBuffer);
+            Marshal.FreeHGlobal(ptr_pMessageLen);
 
             //回復傳回至dll的值
             m_PLUGIN_INFO_V1 = (PLUGIN_INFO_V1)Marshal.PtrToStructure(ptr_pPluginInfo, typeof(PLUGIN_INFO_V1));
@@ -206,8 +206,8 @@ namespace LibMyType
             PLUGIN_PROCESS_DATA m_PLUGIN_PROCESS_DATA = new PLUGIN_PROCESS_DATA();
 
 
-            IntPtr ptr_pPluginData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
-            IntPtr ptr_plugDialog = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessageLen = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
             IntPtr ptr_plugSettingFile = IntPtr.Zero;
             ptr_plugSettingFile = Marshal.StringToHGlobalUni(settingFile);
 
@@ -215,7 +215,7 @@ namespace LibMyType
             m_PLUGIN_PROCESS_DATA.SettingFile = ptr_plugSettingFile;
             // The size is passed in characters, not bytes, and excludes the terminator.
             m_PLUGIN_PROCESS_DATA.SettingFileSize = (UInt32)settingFile.Length;
-            UInt32 ui32Result = f_PropertyDialog(ref m_PLUGIN_PROCESS_DATA, ref ptr_pPluginData, ptr_plugDialog);
+            UInt32 ui32Result = f_PropertyDialog(ref m_PLUGIN_PROCESS_DATA, ref ptr_pMessage, ptr_pMessageLen);
 
             // The setting-file string is freed after the call, so the plug-in must not keep the
             // pointer.
@@ -247,15 +247,15 @@ namespace LibMyType
             PLUGIN_PROCESS_DATA m_PLUGIN_PROCESS_DATA = new PLUGIN_PROCESS_DATA();
 
 
-            IntPtr ptr_pPluginData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
-            IntPtr ptr_plugDialog = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessageLen = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
             IntPtr ptr_plugSettingFile = IntPtr.Zero;
             ptr_plugSettingFile = Marshal.StringToHGlobalUni(settingFile);
 
             m_PLUGIN_PROCESS_DATA.LocaleID = m_LCID;
             m_PLUGIN_PROCESS_DATA.SettingFile = ptr_plugSettingFile;
             m_PLUGIN_PROCESS_DATA.SettingFileSize = (UInt32)settingFile.Length;
-            f_PreProcess(ref m_PLUGIN_PROCESS_DATA, ref ptr_pPluginData, ptr_plugDialog);
+            f_PreProcess(ref m_PLUGIN_PROCESS_DATA, ref ptr_pMessage, ptr_pMessageLen);
 
             Marshal.FreeHGlobal(ptr_plugSettingFile);
 
@@ -293,8 +293,8 @@ namespace LibMyType
 
             PLUGIN_PROCESS_DATA m_PLUGIN_PROCESS_DATA = new PLUGIN_PROCESS_DATA();
 
-            IntPtr ptr_pPluginData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
-            IntPtr ptr_plugDialog = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessage = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
+            IntPtr ptr_pMessageLen = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IntPtr)));
             IntPtr ptr_plugSettingFile = IntPtr.Zero;
             IntPtr ptr_plugProcessFiles = IntPtr.Zero;
 
@@ -331,10 +331,10 @@ namespace LibMyType
             // The length is taken from the joined list, counted in characters.
             m_PLUGIN_PROCESS_DATA.ProcessFilesSize = (UInt32)sFilesName.Length;
 
-            f_ProcessFiles(ref m_PLUGIN_PROCESS_DATA, ref ptr_pPluginData, ptr_plugDialog);
+            f_ProcessFiles(ref m_PLUGIN_PROCESS_DATA, ref ptr_pMessage, ptr_pMessageLen);
             
-            // The plug-in's result text is read from the pointer it wrote into the data slot.
-            m_MsgStr = Marshal.PtrToStringUni(ptr_pPluginData);
+            // The plug-in's result text is read from the pointer it wrote into the message slot.
+            m_MsgStr = Marshal.PtrToStringUni(ptr_pMessage);
 
             Marshal.FreeHGlobal(ptr_plugSettingFile);
             Marshal.FreeHGlobal(ptr_plugProcessFiles);
