@@ -501,7 +501,7 @@ namespace LibCSDK
         /// <param name="inputFile">输入文件列表</param>
         /// <param name="outputFile">输出文件</param>
         /// <param name="ocrLang">识别语言</param>
-        public void Convert2PDF(List<string> inputFile, string outputFile, LANGUAGES ocrLang, string passworStr)
+        public void Convert2PDF(List<string> inputFile, string outputFile, LANGUAGES ocrLang, string passwordStr)
         {
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
@@ -545,13 +545,13 @@ namespace LibCSDK
                     opts["Kernel.Imf.PDF.Compatibility"].EnumValue = IMF_PDFCOMPATIBILITY.PDF_V15_ACROBAT_6;
 
                     // 是否加密
-                    if (!string.IsNullOrEmpty(passworStr))
+                    if (!string.IsNullOrEmpty(passwordStr))
                     {
                         // A non-empty password sets both owner and user passwords to the same
                         // string with AES-128; an empty or null one writes an unencrypted PDF.
                         opts["Kernel.Imf.PDF.PDFSecurity.Type"].EnumValue = IMF_PDFENCRYPTION.PDF_AES_128;
-                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passworStr;
-                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passworStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passwordStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passwordStr;
                     }
                     else
                     {
@@ -595,7 +595,7 @@ namespace LibCSDK
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
         }
 
-        public void Convert2PDF(List<string> inputFile, string outputFile, List<string> ocrLangs, string passworStr)
+        public void Convert2PDF(List<string> inputFile, string outputFile, List<string> ocrLangs, string passwordStr)
         {
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
@@ -648,11 +648,11 @@ namespace LibCSDK
                     opts["Kernel.Imf.PDF.Compatibility"].EnumValue = IMF_PDFCOMPATIBILITY.PDF_V15_ACROBAT_6;
 
                     // 是否加密
-                    if (!string.IsNullOrEmpty(passworStr))
+                    if (!string.IsNullOrEmpty(passwordStr))
                     {
                         opts["Kernel.Imf.PDF.PDFSecurity.Type"].EnumValue = IMF_PDFENCRYPTION.PDF_AES_128;
-                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passworStr;
-                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passworStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passwordStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passwordStr;
                     }
                     else
                     {
@@ -749,40 +749,40 @@ namespace LibCSDK
 
                     // The extension is lower-cased, so ".DOCX" matches; an unlisted extension or
                     // no extension leaves the converter's default output format in place.
-                    string ofPath = Path.GetExtension(outputFile).ToLower();
+                    string outputExt = Path.GetExtension(outputFile).ToLower();
 
                     //输出文件格式
-                    if (ofPath == ".doc")
+                    if (outputExt == ".doc")
                     {
                         opts.OutputFormats.Current = "Converters.Text.RTF2000";
                     }
-                    else if (ofPath == ".docx")
+                    else if (outputExt == ".docx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.DOCX";
                     }
-                    else if (ofPath == ".xls")
+                    else if (outputExt == ".xls")
                     {
                         opts.OutputFormats.Current = "Converters.Text.Excel2000";
                     }
-                    else if (ofPath == ".xlsx")
+                    else if (outputExt == ".xlsx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.XLSX";
                     }
-                    else if (ofPath == ".ppt")
+                    else if (outputExt == ".ppt")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                     }
-                    else if (ofPath == ".pptx")
+                    else if (outputExt == ".pptx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PPTX";
                     }
-                    else if (ofPath == ".pdf")
+                    else if (outputExt == ".pdf")
                     {
                         // This branch cannot be reached from this method, since .pdf returned
                         // through Convert2PDF above.
                         opts.OutputFormats.Current = "Converters.Text.PDF";
                     }
-                    else if (ofPath == ".xps")
+                    else if (outputExt == ".xps")
                     {
                         opts.OutputFormats.Current = "Converters.Text.xps";
                     }
@@ -853,38 +853,38 @@ namespace LibCSDK
                     opts["Kernel.Img.Max.Pix.X"].IntValue = 32000;
                     opts["Kernel.Img.Max.Pix.Y"].IntValue = 32000;
 
-                    string ofPath = Path.GetExtension(outputFile).ToLower();
+                    string outputExt = Path.GetExtension(outputFile).ToLower();
 
                     //输出文件格式
-                    if (ofPath == ".doc")
+                    if (outputExt == ".doc")
                     {
                         opts.OutputFormats.Current = "Converters.Text.RTF2000";
                     }
-                    else if (ofPath == ".docx")
+                    else if (outputExt == ".docx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.DOCX";
                     }
-                    else if (ofPath == ".xls")
+                    else if (outputExt == ".xls")
                     {
                         opts.OutputFormats.Current = "Converters.Text.Excel2000";
                     }
-                    else if (ofPath == ".xlsx")
+                    else if (outputExt == ".xlsx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.XLSX";
                     }
-                    else if (ofPath == ".ppt")
+                    else if (outputExt == ".ppt")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                     }
-                    else if (ofPath == ".pptx")
+                    else if (outputExt == ".pptx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PPTX";
                     }
-                    else if (ofPath == ".pdf")
+                    else if (outputExt == ".pdf")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PDF";
                     }
-                    else if (ofPath == ".xps")
+                    else if (outputExt == ".xps")
                     {
                         opts.OutputFormats.Current = "Converters.Text.xps";
                     }
@@ -943,7 +943,7 @@ namespace LibCSDK
         {
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
-            bool iResult = true;
+            bool bResult = true;
             string outputFile = "";
 
             try
@@ -1042,38 +1042,38 @@ namespace LibCSDK
                                     item.OutFileFormat.ToLower());
                             }
 
-                            string ofPath = Path.GetExtension(outputFile).ToLower();
+                            string outputExt = Path.GetExtension(outputFile).ToLower();
 
                             //输出文件格式
-                            if (ofPath == ".doc")
+                            if (outputExt == ".doc")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.RTF2000";
                             }
-                            else if (ofPath == ".docx")
+                            else if (outputExt == ".docx")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.DOCX";
                             }
-                            else if (ofPath == ".xls")
+                            else if (outputExt == ".xls")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.Excel2000";
                             }
-                            else if (ofPath == ".xlsx")
+                            else if (outputExt == ".xlsx")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.XLSX";
                             }
-                            else if (ofPath == ".ppt")
+                            else if (outputExt == ".ppt")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                             }
-                            else if (ofPath == ".pptx")
+                            else if (outputExt == ".pptx")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.PPTX";
                             }
-                            else if (ofPath == ".pdf")
+                            else if (outputExt == ".pdf")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.PDF";
                             }
-                            else if (ofPath == ".xps")
+                            else if (outputExt == ".xps")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.xps";
                             }
@@ -1124,13 +1124,13 @@ namespace LibCSDK
                     }
                     catch (Exception)
                     {
-                        iResult = false;
+                        bResult = false;
                     }
                 }
             }
             catch (Exception)
             {
-                iResult = false;
+                bResult = false;
             }
             finally
             {
@@ -1143,7 +1143,7 @@ namespace LibCSDK
             }
 
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
-            return iResult;
+            return bResult;
         }
 
         public void GetPDFImage(ref Bitmap outBitmap, string filePath, int pageNum, string pdfPassword = "")
@@ -1321,7 +1321,7 @@ namespace LibCSDK
 
             // The result has three values: 1 means the PDF has text, 0 means it has none, and -1
             // means the engine or the document could not be opened.
-            int iSare = -1;
+            int iSearchable = -1;
 
             try
             {
@@ -1330,8 +1330,8 @@ namespace LibCSDK
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
                     Engine.ForceQuit();
-                    iSare = -1;
-                    return iSare;
+                    iSearchable = -1;
+                    return iSearchable;
                 }
 
                 using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
@@ -1340,11 +1340,11 @@ namespace LibCSDK
                     {
                         if (doc.HasText)
                         {
-                            iSare = 1; //true
+                            iSearchable = 1; //true
                         }
                         else
                         {
-                            iSare = 0;  //false
+                            iSearchable = 0;  //false
                         }
                     }
                 }
@@ -1363,7 +1363,7 @@ namespace LibCSDK
             }
 
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
-            return iSare;
+            return iSearchable;
         }
 
         //识别文字
@@ -1375,13 +1375,13 @@ namespace LibCSDK
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
             List<LANGUAGES> lstOCRLangs = null;
-            List<LETTER[]> listTxt = new List<Nuance.OmniPage.CSDK.ArgTypes.LETTER[]>();
+            List<LETTER[]> listLetters = new List<Nuance.OmniPage.CSDK.ArgTypes.LETTER[]>();
 
             try
             {
                 if (ocrLang == LANGUAGES.unset)
                 {
-                    return listTxt;
+                    return listLetters;
                 }
 
                 lstOCRLangs = new List<LANGUAGES>();
@@ -1389,7 +1389,7 @@ namespace LibCSDK
                 lstOCRLangs.Add(ocrLang);
                 if (lstOCRLangs.Contains(LANGUAGES.unset))
                 {
-                    return listTxt;
+                    return listLetters;
                 }
             }
             catch (Exception)
@@ -1403,7 +1403,7 @@ namespace LibCSDK
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
                     Engine.ForceQuit();
-                    return listTxt;
+                    return listLetters;
                 }
 
                 using (SettingCollection opts = new SettingCollection())
@@ -1446,7 +1446,7 @@ namespace LibCSDK
                                     // file.
                                     File.Delete(tempFile);
 
-                                    listTxt.Add(p1[IMAGEINDEX.IMGI_CURRENT].GetLetters());
+                                    listLetters.Add(p1[IMAGEINDEX.IMGI_CURRENT].GetLetters());
                                 }
                             }
                         }
@@ -1467,7 +1467,7 @@ namespace LibCSDK
             }
 
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
-            return listTxt;
+            return listLetters;
         }
 
         /// <summary>
@@ -1505,30 +1505,30 @@ namespace LibCSDK
 
                     // Only the Office extensions are mapped here; .pdf, .xps and any other
                     // extension leave the default output format.
-                    string ofPath = Path.GetExtension(outputFile).ToLower();
+                    string outputExt = Path.GetExtension(outputFile).ToLower();
 
                     //输出文件格式
-                    if (ofPath == ".doc")
+                    if (outputExt == ".doc")
                     {
                         opts.OutputFormats.Current = "Converters.Text.RTF2000";
                     }
-                    else if (ofPath == ".docx")
+                    else if (outputExt == ".docx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.DOCX";
                     }
-                    else if (ofPath == ".xls")
+                    else if (outputExt == ".xls")
                     {
                         opts.OutputFormats.Current = "Converters.Text.Excel2000";
                     }
-                    else if (ofPath == ".xlsx")
+                    else if (outputExt == ".xlsx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.XLSX";
                     }
-                    else if (ofPath == ".ppt")
+                    else if (outputExt == ".ppt")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                     }
-                    else if (ofPath == ".pptx")
+                    else if (outputExt == ".pptx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PPTX";
                     }
