@@ -138,7 +138,7 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(srcImage, i, opts, false))
+                                using (Page page = new Page(srcImage, i, opts, false))
                                 {
                                     // GetTempFileName creates a zero-byte file; it is deleted at
                                     // once so that only the unique name is used and Recognize
@@ -146,7 +146,7 @@ namespace LibCSDK
                                     string tempFile = Path.GetTempFileName();
                                     File.Delete(tempFile);
 
-                                    p1.Recognize(tempFile);
+                                    page.Recognize(tempFile);
 
                                     // Encoding.Unicode (UTF-16 little-endian) matches the
                                     // "Unicode" code page set in opts; the two must change
@@ -265,12 +265,12 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(srcImage, i, opts, false))
+                                using (Page page = new Page(srcImage, i, opts, false))
                                 {
                                     string tempFile = Path.GetTempFileName();
                                     File.Delete(tempFile);
 
-                                    p1.Recognize(tempFile);
+                                    page.Recognize(tempFile);
 
                                     listTxt.Add(File.ReadAllText(tempFile, Encoding.Unicode));
 
@@ -365,12 +365,12 @@ namespace LibCSDK
                     imgInfo.DPI = new SIZE((int)bm.HorizontalResolution, (int)bm.VerticalResolution);
 
                     // A bitmap is a single page, so on success the list holds exactly one text.
-                    using (Page p1 = new Page(bm, imgInfo, opts))
+                    using (Page page = new Page(bm, imgInfo, opts))
                     {
                         string tempFile = Path.GetTempFileName();
                         File.Delete(tempFile);
 
-                        p1.Recognize(tempFile);
+                        page.Recognize(tempFile);
 
                         listTxt.Add(File.ReadAllText(tempFile, Encoding.Unicode));
 
@@ -459,13 +459,13 @@ namespace LibCSDK
                     imgInfo.Size = new SIZE(bm.Width, bm.Height);
                     imgInfo.DPI = new SIZE((int)bm.HorizontalResolution, (int)bm.VerticalResolution);
 
-                    using (Page p1 = new Page(bm, imgInfo, opts))
+                    using (Page page = new Page(bm, imgInfo, opts))
                     {
 
                         string tempFile = Path.GetTempFileName();
                         File.Delete(tempFile);
 
-                        p1.Recognize(tempFile);
+                        page.Recognize(tempFile);
 
                         listTxt.Add(File.ReadAllText(tempFile, Encoding.Unicode));
 
@@ -563,18 +563,18 @@ namespace LibCSDK
                     {
                         // IMGF_FIRSTPAGE takes only the first page of each input file; later pages
                         // of a multi-page input never reach the output.
-                        using (Page p1 = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
+                        using (Page page = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
                         {
-                            p1.Preprocess();
+                            page.Preprocess();
 
                             // 并开始识别图片上的文本
-                            p1.Recognize();
+                            page.Recognize();
 
                             // 将识别后的页面另存为DTXT文件
                             opts.DTXTOutputformat = DTXTOUTPUTFORMATS.XPS_OPCFORMAT;
                             // Every input page is written to the same outputFile path, in the
                             // order of inputFile.
-                            p1.Convert2DTXT(outputFile);
+                            page.Convert2DTXT(outputFile);
                         }
                     }
                 }
@@ -662,22 +662,22 @@ namespace LibCSDK
                     // 打开图像文件（获取第一页）
                     foreach (string item in inputFile)
                     {
-                        using (Page p1 = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
+                        using (Page page = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
                         {
-                            p1.Preprocess();
+                            page.Preprocess();
 
                             // 并开始识别图片上的文本
                             if (ocrLangs.Count > 0)
                             {
                                 if (!lstOCRLangs.Contains(LANGUAGES.unset))
                                 {
-                                    p1.Recognize();
+                                    page.Recognize();
                                 }
                             }
 
                             // 将识别后的页面另存为DTXT文件
                             opts.DTXTOutputformat = DTXTOUTPUTFORMATS.XPS_OPCFORMAT;
-                            p1.Convert2DTXT(outputFile);
+                            page.Convert2DTXT(outputFile);
                         }
                     }
                 }
@@ -1104,9 +1104,9 @@ namespace LibCSDK
                             List<string> inputFiles = new List<string>();
                             if (m_FileOutputJson.MultipleFormat)
                             {
-                                foreach (var item2 in m_FileOutputJson.Items)
+                                foreach (var inputItem in m_FileOutputJson.Items)
                                 {
-                                    inputFiles.Add(item2.InFilePath);
+                                    inputFiles.Add(inputItem.InFilePath);
                                 }
 
                                 opts.ProcessPages(Path.GetFullPath(outputFile), inputFiles.ToArray());
@@ -1334,9 +1334,9 @@ namespace LibCSDK
                     return iSearchable;
                 }
 
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = doperManager.OpenDocument(filePath))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = pdfManager.OpenDocument(filePath))
                     {
                         if (doc.HasText)
                         {
@@ -1434,19 +1434,19 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(opimage, i, opts, false))
+                                using (Page page = new Page(opimage, i, opts, false))
                                 {
                                     string tempFile = Path.GetTempFileName();
                                     File.Delete(tempFile);
 
-                                    p1.Recognize(tempFile);
+                                    page.Recognize(tempFile);
 
                                     // The temp file is deleted right after recognition; the
                                     // letters come from the page's recognition data, not from the
                                     // file.
                                     File.Delete(tempFile);
 
-                                    listLetters.Add(p1[IMAGEINDEX.IMGI_CURRENT].GetLetters());
+                                    listLetters.Add(page[IMAGEINDEX.IMGI_CURRENT].GetLetters());
                                 }
                             }
                         }
@@ -1586,13 +1586,13 @@ namespace LibCSDK
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
                     //从指定路径导入PDF文档
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = doperManager.OpenDocument(inputFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = pdfManager.OpenDocument(inputFile))
                     {
                         //将待操作的PDF文档提供给操作器
-                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = doperManager.CreateOperation(new[] { doc }))
+                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = pdfManager.CreateOperation(new[] { doc }))
                         {
                             // A one-page document is refused, so this method never leaves a PDF
                             // with zero pages; both throws end in the empty catch, and the caller
@@ -1606,16 +1606,16 @@ namespace LibCSDK
                                 throw new Exception("page number exception.");
                             }
 
-                            int CountNum = (int)doc.PageCount;
-                            nuint[] arry2 = new nuint[CountNum];
+                            int pageCount = (int)doc.PageCount;
+                            nuint[] pageIndexes = new nuint[pageCount];
                             // Each index is its own page number minus one, so the list is 0, 1,
                             // ... PageCount - 1.
-                            for (int i = 0; i < CountNum; i++)
+                            for (int i = 0; i < pageCount; i++)
                             {
-                                arry2[i] = (nuint)i;
+                                pageIndexes[i] = (nuint)i;
                             }
                             //在PDF文档doc中删除页面
-                            oper.DeletePage(doc, new[] { arry2[(int)(pageNumber - 1)] });
+                            oper.DeletePage(doc, new[] { pageIndexes[(int)(pageNumber - 1)] });
                             //执行页面删除操作
                             oper.Execute();
                         }
@@ -1660,25 +1660,25 @@ namespace LibCSDK
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
                     //从指定路径导入PDF文档
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc1 = doperManager.OpenDocument(sourceFile))
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc2 = doperManager.OpenDocument(destinationFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document sourceDoc = pdfManager.OpenDocument(sourceFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document destinationDoc = pdfManager.OpenDocument(destinationFile))
                     {
                         //将待操作的PDF文档提供给操作器
-                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = doperManager.CreateOperation(new[] { doc1, doc2 }))
+                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = pdfManager.CreateOperation(new[] { sourceDoc, destinationDoc }))
                         {
                             // The page list covers every page of sourceFile in order: 3 pages give
                             // {0, 1, 2}. An empty source gives an empty list.
-                            int CountNum = (int)doc1.PageCount;
-                            nuint[] arry1 = new nuint[CountNum];
-                            for (int i = 0; i < CountNum; i++)
+                            int pageCount = (int)sourceDoc.PageCount;
+                            nuint[] pageIndexes = new nuint[pageCount];
+                            for (int i = 0; i < pageCount; i++)
                             {
-                                arry1[i] = (nuint)i;
+                                pageIndexes[i] = (nuint)i;
                             }
-                            //将doc1中的全部页面追加到doc2的文档结尾
-                            oper.AppendPage(doc2, doc1, arry1);
+                            //将sourceDoc中的全部页面追加到destinationDoc的文档结尾
+                            oper.AppendPage(destinationDoc, sourceDoc, pageIndexes);
                             //执行页面复制操作
                             oper.Execute();
                         }
@@ -1731,13 +1731,13 @@ namespace LibCSDK
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
                     //从指定路径导入PDF文档
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc1 = doperManager.OpenDocument(outputFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = pdfManager.OpenDocument(outputFile))
                     {
                         //将待操作的PDF文档提供给操作器
-                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = doperManager.CreateOperation(new[] { doc1 }))
+                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = pdfManager.CreateOperation(new[] { doc }))
                         {
                             using (SettingCollection opts = new SettingCollection())
                             {
@@ -1761,20 +1761,20 @@ namespace LibCSDK
                                 // PageWithHandle is used here because InsertImage and MergeText
                                 // take the raw page handle; index 0 means only the first page of
                                 // inputImageFile is inserted.
-                                using (PageWithHandle ptemp = new PageWithHandle(inputImageFile, 0, opts))
+                                using (PageWithHandle page = new PageWithHandle(inputImageFile, 0, opts))
                                 {
                                     // 并开始识别图片上的文本
-                                    ptemp.Recognize();
+                                    page.Recognize();
 
                                     // 在PDF文档doc中插入图片页面
 
                                     //获取插入页索引
-                                    oper.InsertImage(doc1, (uint)(insertPageNumber - 1), false, new nint[] { ptemp.HPAGE });
+                                    oper.InsertImage(doc, (uint)(insertPageNumber - 1), false, new nint[] { page.HPAGE });
 
                                     // The recognized text of the same page handle is merged at the
                                     // same index as the image, so the inserted page carries a text
                                     // layer over its image.
-                                    oper.MergeText(doc1, (uint)(insertPageNumber - 1), new nint[] { ptemp.HPAGE });
+                                    oper.MergeText(doc, (uint)(insertPageNumber - 1), new nint[] { page.HPAGE });
 
                                     // 执行页面插入操作
                                     oper.Execute();
@@ -1914,15 +1914,15 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(srcImage, i, opts, false))
+                                using (Page page = new Page(srcImage, i, opts, false))
                                 {
-                                    p1.Preprocess();
+                                    page.Preprocess();
 
                                     // 并开始识别图片上的文本
-                                    p1.Recognize();
+                                    page.Recognize();
 
                                     // 将识别后的页面另存为DTXT文件
-                                    Nuance.OmniPage.CSDK.ArgTypes.LETTER[] letters = p1[IMAGEINDEX.IMGI_CURRENT].GetLetters();
+                                    Nuance.OmniPage.CSDK.ArgTypes.LETTER[] letters = page[IMAGEINDEX.IMGI_CURRENT].GetLetters();
                                     StringBuilder strTxt = new StringBuilder();
                                     for (int k = 0; k < letters.Length; k++)
                                     {
@@ -1939,13 +1939,13 @@ namespace LibCSDK
                                         // XPS_OPCFORMAT for the rest of the loop, and every page
                                         // goes to the same outputFile.
                                         opts.DTXTOutputformat = DTXTOUTPUTFORMATS.XPS_OPCFORMAT;
-                                        p1.Convert2DTXT(outputFile);
+                                        page.Convert2DTXT(outputFile);
                                     }
 
                                     // Recognition data is released after each page, once its
                                     // letters and output are written, so it does not build up over
                                     // long documents.
-                                    p1.FreeRecognitionData();
+                                    page.FreeRecognitionData();
                                 }
                             }
                         }
