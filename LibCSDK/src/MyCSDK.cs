@@ -517,9 +517,7 @@ namespace LibCSDK
                     return;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -611,9 +609,7 @@ namespace LibCSDK
                     return;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -713,8 +709,7 @@ namespace LibCSDK
             {
                 // Only the .pdf route uses pdfPassword; the Word, Excel and PowerPoint outputs
                 // below are never encrypted.
-                string outputPath = Path.GetExtension(outputFile).ToLower();
-                if (outputPath == ".pdf")
+                if (Path.GetExtension(outputFile).ToLower() == ".pdf")
                 {
                     Convert2PDF(inputFile, outputFile, ocrLang, pdfPassword);
                     return;
@@ -738,8 +733,7 @@ namespace LibCSDK
                     return;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -823,8 +817,7 @@ namespace LibCSDK
 
             try
             {
-                string outputPath = Path.GetExtension(outputFile).ToLower();
-                if (outputPath == ".pdf")
+                if (Path.GetExtension(outputFile).ToLower() == ".pdf")
                 {
                     Convert2PDF(inputFile, outputFile, ocrLangs, pdfPassword);
                     return;
@@ -894,8 +887,7 @@ namespace LibCSDK
 
                     if (ocrLangs.Count > 0)
                     {
-                        List<LANGUAGES> lstOCRLangs = null;
-                        lstOCRLangs = new List<LANGUAGES>();
+                        List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                         lstOCRLangs.Add(LANGUAGES.English);
                         foreach (string ocrlang in ocrLangs)
@@ -966,11 +958,10 @@ namespace LibCSDK
                     return false;
                 }
 
-                string outputPath = Path.GetExtension(outputFile).ToLower();
                 // The PDF route is chosen from the top-level or first item's format only; when it
                 // is taken, every item goes through Convert2PDF even if its own OutFileFormat
                 // differs.
-                if (outputPath == ".pdf")
+                if (Path.GetExtension(outputFile).ToLower() == ".pdf")
                 {
                     List<string> inputFiles = new List<string>();
                     foreach (var item in m_FileOutputJson.Items)
@@ -1081,8 +1072,7 @@ namespace LibCSDK
                             opts.CodePages.Current = "Unicode";
                             opts.OutputFormats.OutputLevel = OUTPUTLEVEL.olOmniPage;
 
-                            List<LANGUAGES> lstOCRLangs = null;
-                            lstOCRLangs = new List<LANGUAGES>();
+                            List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                             lstOCRLangs.Add(LANGUAGES.English);
                             foreach (string ocrlang in m_FileOutputJson.CSDKProperty.OCRLanguages)
@@ -1745,14 +1735,12 @@ namespace LibCSDK
                                 opts["Kernel.Img.Max.Pix.X"].IntValue = 32000;
                                 opts["Kernel.Img.Max.Pix.Y"].IntValue = 32000;
 
-                                List<LANGUAGES> lstOCRLangs = null;
-
                                 opts.CodePages.Current = "Unicode";
                                 opts.OutputFormats.OutputLevel = OUTPUTLEVEL.olWord;
                                 opts.DTXTOutputformat = DTXTOUTPUTFORMATS.DTXT_DOCVERSION_2011;
                                 opts.ImageRotation = IMG_ROTATE.CLOCK_WISE;
 
-                                lstOCRLangs = new List<LANGUAGES>();
+                                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
                                 lstOCRLangs.Add(LANGUAGES.English);
                                 lstOCRLangs.Add(ocrLang);
 
@@ -1850,9 +1838,7 @@ namespace LibCSDK
                     return null;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
