@@ -1805,8 +1805,7 @@ namespace LibCSDK
 
             try
             {
-                MyMelrovikPDF myDCC = new MyMelrovikPDF();
-                // PDF is called on the class, not on myDCC; this method never starts the CSDK
+                // PDF is called on the class; this method never starts the CSDK
                 // engine, so there is no ForceQuit or process kill here.
                 MyMelrovikPDF.PDF(inputFile, outputFile, m_Title, m_Author, m_Subject, m_Keywords, m_Creator, m_Producer);
             }
