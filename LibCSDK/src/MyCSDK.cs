@@ -1757,12 +1757,12 @@ namespace LibCSDK
                                     // 在PDF文档doc中插入图片页面
 
                                     //获取插入页索引
-                                    oper.InsertImage(doc, (uint)(insertPageNumber - 1), false, new nint[] { page.HPAGE });
+                                    oper.InsertImage(doc, insertPageNumber - 1, false, new nint[] { page.HPAGE });
 
                                     // The recognized text of the same page handle is merged at the
                                     // same index as the image, so the inserted page carries a text
                                     // layer over its image.
-                                    oper.MergeText(doc, (uint)(insertPageNumber - 1), new nint[] { page.HPAGE });
+                                    oper.MergeText(doc, insertPageNumber - 1, new nint[] { page.HPAGE });
 
                                     // 执行页面插入操作
                                     oper.Execute();
