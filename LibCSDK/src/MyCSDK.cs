@@ -138,7 +138,7 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(srcImage, i, opts, false))
+                                using (Page page = new Page(srcImage, i, opts, false))
                                 {
                                     // GetTempFileName creates a zero-byte file; it is deleted at
                                     // once so that only the unique name is used and Recognize
@@ -146,7 +146,7 @@ namespace LibCSDK
                                     string tempFile = Path.GetTempFileName();
                                     File.Delete(tempFile);
 
-                                    p1.Recognize(tempFile);
+                                    page.Recognize(tempFile);
 
                                     // Encoding.Unicode (UTF-16 little-endian) matches the
                                     // "Unicode" code page set in opts; the two must change
@@ -265,12 +265,12 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(srcImage, i, opts, false))
+                                using (Page page = new Page(srcImage, i, opts, false))
                                 {
                                     string tempFile = Path.GetTempFileName();
                                     File.Delete(tempFile);
 
-                                    p1.Recognize(tempFile);
+                                    page.Recognize(tempFile);
 
                                     listTxt.Add(File.ReadAllText(tempFile, Encoding.Unicode));
 
@@ -365,12 +365,12 @@ namespace LibCSDK
                     imgInfo.DPI = new SIZE((int)bm.HorizontalResolution, (int)bm.VerticalResolution);
 
                     // A bitmap is a single page, so on success the list holds exactly one text.
-                    using (Page p1 = new Page(bm, imgInfo, opts))
+                    using (Page page = new Page(bm, imgInfo, opts))
                     {
                         string tempFile = Path.GetTempFileName();
                         File.Delete(tempFile);
 
-                        p1.Recognize(tempFile);
+                        page.Recognize(tempFile);
 
                         listTxt.Add(File.ReadAllText(tempFile, Encoding.Unicode));
 
@@ -459,13 +459,13 @@ namespace LibCSDK
                     imgInfo.Size = new SIZE(bm.Width, bm.Height);
                     imgInfo.DPI = new SIZE((int)bm.HorizontalResolution, (int)bm.VerticalResolution);
 
-                    using (Page p1 = new Page(bm, imgInfo, opts))
+                    using (Page page = new Page(bm, imgInfo, opts))
                     {
 
                         string tempFile = Path.GetTempFileName();
                         File.Delete(tempFile);
 
-                        p1.Recognize(tempFile);
+                        page.Recognize(tempFile);
 
                         listTxt.Add(File.ReadAllText(tempFile, Encoding.Unicode));
 
@@ -501,7 +501,7 @@ namespace LibCSDK
         /// <param name="inputFile">输入文件列表</param>
         /// <param name="outputFile">输出文件</param>
         /// <param name="ocrLang">识别语言</param>
-        public void Convert2PDF(List<string> inputFile, string outputFile, LANGUAGES ocrLang, string passworStr)
+        public void Convert2PDF(List<string> inputFile, string outputFile, LANGUAGES ocrLang, string passwordStr)
         {
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
@@ -517,9 +517,7 @@ namespace LibCSDK
                     return;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -545,13 +543,13 @@ namespace LibCSDK
                     opts["Kernel.Imf.PDF.Compatibility"].EnumValue = IMF_PDFCOMPATIBILITY.PDF_V15_ACROBAT_6;
 
                     // 是否加密
-                    if (!string.IsNullOrEmpty(passworStr))
+                    if (!string.IsNullOrEmpty(passwordStr))
                     {
                         // A non-empty password sets both owner and user passwords to the same
                         // string with AES-128; an empty or null one writes an unencrypted PDF.
                         opts["Kernel.Imf.PDF.PDFSecurity.Type"].EnumValue = IMF_PDFENCRYPTION.PDF_AES_128;
-                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passworStr;
-                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passworStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passwordStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passwordStr;
                     }
                     else
                     {
@@ -563,18 +561,18 @@ namespace LibCSDK
                     {
                         // IMGF_FIRSTPAGE takes only the first page of each input file; later pages
                         // of a multi-page input never reach the output.
-                        using (Page p1 = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
+                        using (Page page = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
                         {
-                            p1.Preprocess();
+                            page.Preprocess();
 
                             // 并开始识别图片上的文本
-                            p1.Recognize();
+                            page.Recognize();
 
                             // 将识别后的页面另存为DTXT文件
                             opts.DTXTOutputformat = DTXTOUTPUTFORMATS.XPS_OPCFORMAT;
                             // Every input page is written to the same outputFile path, in the
                             // order of inputFile.
-                            p1.Convert2DTXT(outputFile);
+                            page.Convert2DTXT(outputFile);
                         }
                     }
                 }
@@ -595,7 +593,7 @@ namespace LibCSDK
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
         }
 
-        public void Convert2PDF(List<string> inputFile, string outputFile, List<string> ocrLangs, string passworStr)
+        public void Convert2PDF(List<string> inputFile, string outputFile, List<string> ocrLangs, string passwordStr)
         {
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
@@ -611,9 +609,7 @@ namespace LibCSDK
                     return;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -648,11 +644,11 @@ namespace LibCSDK
                     opts["Kernel.Imf.PDF.Compatibility"].EnumValue = IMF_PDFCOMPATIBILITY.PDF_V15_ACROBAT_6;
 
                     // 是否加密
-                    if (!string.IsNullOrEmpty(passworStr))
+                    if (!string.IsNullOrEmpty(passwordStr))
                     {
                         opts["Kernel.Imf.PDF.PDFSecurity.Type"].EnumValue = IMF_PDFENCRYPTION.PDF_AES_128;
-                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passworStr;
-                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passworStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.OwnerPassword"].StringValue = passwordStr;
+                        opts["Kernel.Imf.PDF.PDFSecurity.UserPassword"].StringValue = passwordStr;
                     }
                     else
                     {
@@ -662,22 +658,22 @@ namespace LibCSDK
                     // 打开图像文件（获取第一页）
                     foreach (string item in inputFile)
                     {
-                        using (Page p1 = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
+                        using (Page page = new Page(item, RecAPIConstants.IMGF_FIRSTPAGE, opts, false))
                         {
-                            p1.Preprocess();
+                            page.Preprocess();
 
                             // 并开始识别图片上的文本
                             if (ocrLangs.Count > 0)
                             {
                                 if (!lstOCRLangs.Contains(LANGUAGES.unset))
                                 {
-                                    p1.Recognize();
+                                    page.Recognize();
                                 }
                             }
 
                             // 将识别后的页面另存为DTXT文件
                             opts.DTXTOutputformat = DTXTOUTPUTFORMATS.XPS_OPCFORMAT;
-                            p1.Convert2DTXT(outputFile);
+                            page.Convert2DTXT(outputFile);
                         }
                     }
                 }
@@ -713,8 +709,7 @@ namespace LibCSDK
             {
                 // Only the .pdf route uses pdfPassword; the Word, Excel and PowerPoint outputs
                 // below are never encrypted.
-                string outputPath = Path.GetExtension(outputFile).ToLower();
-                if (outputPath == ".pdf")
+                if (Path.GetExtension(outputFile).ToLower() == ".pdf")
                 {
                     Convert2PDF(inputFile, outputFile, ocrLang, pdfPassword);
                     return;
@@ -738,8 +733,7 @@ namespace LibCSDK
                     return;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -749,40 +743,40 @@ namespace LibCSDK
 
                     // The extension is lower-cased, so ".DOCX" matches; an unlisted extension or
                     // no extension leaves the converter's default output format in place.
-                    string ofPath = Path.GetExtension(outputFile).ToLower();
+                    string outputExt = Path.GetExtension(outputFile).ToLower();
 
                     //输出文件格式
-                    if (ofPath == ".doc")
+                    if (outputExt == ".doc")
                     {
                         opts.OutputFormats.Current = "Converters.Text.RTF2000";
                     }
-                    else if (ofPath == ".docx")
+                    else if (outputExt == ".docx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.DOCX";
                     }
-                    else if (ofPath == ".xls")
+                    else if (outputExt == ".xls")
                     {
                         opts.OutputFormats.Current = "Converters.Text.Excel2000";
                     }
-                    else if (ofPath == ".xlsx")
+                    else if (outputExt == ".xlsx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.XLSX";
                     }
-                    else if (ofPath == ".ppt")
+                    else if (outputExt == ".ppt")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                     }
-                    else if (ofPath == ".pptx")
+                    else if (outputExt == ".pptx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PPTX";
                     }
-                    else if (ofPath == ".pdf")
+                    else if (outputExt == ".pdf")
                     {
                         // This branch cannot be reached from this method, since .pdf returned
                         // through Convert2PDF above.
                         opts.OutputFormats.Current = "Converters.Text.PDF";
                     }
-                    else if (ofPath == ".xps")
+                    else if (outputExt == ".xps")
                     {
                         opts.OutputFormats.Current = "Converters.Text.xps";
                     }
@@ -823,8 +817,7 @@ namespace LibCSDK
 
             try
             {
-                string outputPath = Path.GetExtension(outputFile).ToLower();
-                if (outputPath == ".pdf")
+                if (Path.GetExtension(outputFile).ToLower() == ".pdf")
                 {
                     Convert2PDF(inputFile, outputFile, ocrLangs, pdfPassword);
                     return;
@@ -853,38 +846,38 @@ namespace LibCSDK
                     opts["Kernel.Img.Max.Pix.X"].IntValue = 32000;
                     opts["Kernel.Img.Max.Pix.Y"].IntValue = 32000;
 
-                    string ofPath = Path.GetExtension(outputFile).ToLower();
+                    string outputExt = Path.GetExtension(outputFile).ToLower();
 
                     //输出文件格式
-                    if (ofPath == ".doc")
+                    if (outputExt == ".doc")
                     {
                         opts.OutputFormats.Current = "Converters.Text.RTF2000";
                     }
-                    else if (ofPath == ".docx")
+                    else if (outputExt == ".docx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.DOCX";
                     }
-                    else if (ofPath == ".xls")
+                    else if (outputExt == ".xls")
                     {
                         opts.OutputFormats.Current = "Converters.Text.Excel2000";
                     }
-                    else if (ofPath == ".xlsx")
+                    else if (outputExt == ".xlsx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.XLSX";
                     }
-                    else if (ofPath == ".ppt")
+                    else if (outputExt == ".ppt")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                     }
-                    else if (ofPath == ".pptx")
+                    else if (outputExt == ".pptx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PPTX";
                     }
-                    else if (ofPath == ".pdf")
+                    else if (outputExt == ".pdf")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PDF";
                     }
-                    else if (ofPath == ".xps")
+                    else if (outputExt == ".xps")
                     {
                         opts.OutputFormats.Current = "Converters.Text.xps";
                     }
@@ -894,8 +887,7 @@ namespace LibCSDK
 
                     if (ocrLangs.Count > 0)
                     {
-                        List<LANGUAGES> lstOCRLangs = null;
-                        lstOCRLangs = new List<LANGUAGES>();
+                        List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                         lstOCRLangs.Add(LANGUAGES.English);
                         foreach (string ocrlang in ocrLangs)
@@ -943,7 +935,7 @@ namespace LibCSDK
         {
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
-            bool iResult = true;
+            bool bResult = true;
             string outputFile = "";
 
             try
@@ -966,11 +958,10 @@ namespace LibCSDK
                     return false;
                 }
 
-                string outputPath = Path.GetExtension(outputFile).ToLower();
                 // The PDF route is chosen from the top-level or first item's format only; when it
                 // is taken, every item goes through Convert2PDF even if its own OutFileFormat
                 // differs.
-                if (outputPath == ".pdf")
+                if (Path.GetExtension(outputFile).ToLower() == ".pdf")
                 {
                     List<string> inputFiles = new List<string>();
                     foreach (var item in m_FileOutputJson.Items)
@@ -1042,38 +1033,38 @@ namespace LibCSDK
                                     item.OutFileFormat.ToLower());
                             }
 
-                            string ofPath = Path.GetExtension(outputFile).ToLower();
+                            string outputExt = Path.GetExtension(outputFile).ToLower();
 
                             //输出文件格式
-                            if (ofPath == ".doc")
+                            if (outputExt == ".doc")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.RTF2000";
                             }
-                            else if (ofPath == ".docx")
+                            else if (outputExt == ".docx")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.DOCX";
                             }
-                            else if (ofPath == ".xls")
+                            else if (outputExt == ".xls")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.Excel2000";
                             }
-                            else if (ofPath == ".xlsx")
+                            else if (outputExt == ".xlsx")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.XLSX";
                             }
-                            else if (ofPath == ".ppt")
+                            else if (outputExt == ".ppt")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                             }
-                            else if (ofPath == ".pptx")
+                            else if (outputExt == ".pptx")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.PPTX";
                             }
-                            else if (ofPath == ".pdf")
+                            else if (outputExt == ".pdf")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.PDF";
                             }
-                            else if (ofPath == ".xps")
+                            else if (outputExt == ".xps")
                             {
                                 opts.OutputFormats.Current = "Converters.Text.xps";
                             }
@@ -1081,8 +1072,7 @@ namespace LibCSDK
                             opts.CodePages.Current = "Unicode";
                             opts.OutputFormats.OutputLevel = OUTPUTLEVEL.olOmniPage;
 
-                            List<LANGUAGES> lstOCRLangs = null;
-                            lstOCRLangs = new List<LANGUAGES>();
+                            List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                             lstOCRLangs.Add(LANGUAGES.English);
                             foreach (string ocrlang in m_FileOutputJson.CSDKProperty.OCRLanguages)
@@ -1104,9 +1094,9 @@ namespace LibCSDK
                             List<string> inputFiles = new List<string>();
                             if (m_FileOutputJson.MultipleFormat)
                             {
-                                foreach (var item2 in m_FileOutputJson.Items)
+                                foreach (var inputItem in m_FileOutputJson.Items)
                                 {
-                                    inputFiles.Add(item2.InFilePath);
+                                    inputFiles.Add(inputItem.InFilePath);
                                 }
 
                                 opts.ProcessPages(Path.GetFullPath(outputFile), inputFiles.ToArray());
@@ -1124,13 +1114,13 @@ namespace LibCSDK
                     }
                     catch (Exception)
                     {
-                        iResult = false;
+                        bResult = false;
                     }
                 }
             }
             catch (Exception)
             {
-                iResult = false;
+                bResult = false;
             }
             finally
             {
@@ -1143,7 +1133,7 @@ namespace LibCSDK
             }
 
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
-            return iResult;
+            return bResult;
         }
 
         public void GetPDFImage(ref Bitmap outBitmap, string filePath, int pageNum, string pdfPassword = "")
@@ -1321,7 +1311,7 @@ namespace LibCSDK
 
             // The result has three values: 1 means the PDF has text, 0 means it has none, and -1
             // means the engine or the document could not be opened.
-            int iSare = -1;
+            int iSearchable = -1;
 
             try
             {
@@ -1330,21 +1320,21 @@ namespace LibCSDK
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
                     Engine.ForceQuit();
-                    iSare = -1;
-                    return iSare;
+                    iSearchable = -1;
+                    return iSearchable;
                 }
 
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = doperManager.OpenDocument(filePath))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = pdfManager.OpenDocument(filePath))
                     {
                         if (doc.HasText)
                         {
-                            iSare = 1; //true
+                            iSearchable = 1; //true
                         }
                         else
                         {
-                            iSare = 0;  //false
+                            iSearchable = 0;  //false
                         }
                     }
                 }
@@ -1363,7 +1353,7 @@ namespace LibCSDK
             }
 
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
-            return iSare;
+            return iSearchable;
         }
 
         //识别文字
@@ -1375,13 +1365,13 @@ namespace LibCSDK
             LogWriter.LogWrite("<= " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
 
             List<LANGUAGES> lstOCRLangs = null;
-            List<LETTER[]> listTxt = new List<Nuance.OmniPage.CSDK.ArgTypes.LETTER[]>();
+            List<LETTER[]> listLetters = new List<Nuance.OmniPage.CSDK.ArgTypes.LETTER[]>();
 
             try
             {
                 if (ocrLang == LANGUAGES.unset)
                 {
-                    return listTxt;
+                    return listLetters;
                 }
 
                 lstOCRLangs = new List<LANGUAGES>();
@@ -1389,7 +1379,7 @@ namespace LibCSDK
                 lstOCRLangs.Add(ocrLang);
                 if (lstOCRLangs.Contains(LANGUAGES.unset))
                 {
-                    return listTxt;
+                    return listLetters;
                 }
             }
             catch (Exception)
@@ -1403,7 +1393,7 @@ namespace LibCSDK
                 if (Engine.RECERR != RECERR.REC_SUCCESS)
                 {
                     Engine.ForceQuit();
-                    return listTxt;
+                    return listLetters;
                 }
 
                 using (SettingCollection opts = new SettingCollection())
@@ -1434,19 +1424,19 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(opimage, i, opts, false))
+                                using (Page page = new Page(opimage, i, opts, false))
                                 {
                                     string tempFile = Path.GetTempFileName();
                                     File.Delete(tempFile);
 
-                                    p1.Recognize(tempFile);
+                                    page.Recognize(tempFile);
 
                                     // The temp file is deleted right after recognition; the
                                     // letters come from the page's recognition data, not from the
                                     // file.
                                     File.Delete(tempFile);
 
-                                    listTxt.Add(p1[IMAGEINDEX.IMGI_CURRENT].GetLetters());
+                                    listLetters.Add(page[IMAGEINDEX.IMGI_CURRENT].GetLetters());
                                 }
                             }
                         }
@@ -1467,7 +1457,7 @@ namespace LibCSDK
             }
 
             LogWriter.LogWrite("=> " + MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + MethodBase.GetCurrentMethod().Name);
-            return listTxt;
+            return listLetters;
         }
 
         /// <summary>
@@ -1505,30 +1495,30 @@ namespace LibCSDK
 
                     // Only the Office extensions are mapped here; .pdf, .xps and any other
                     // extension leave the default output format.
-                    string ofPath = Path.GetExtension(outputFile).ToLower();
+                    string outputExt = Path.GetExtension(outputFile).ToLower();
 
                     //输出文件格式
-                    if (ofPath == ".doc")
+                    if (outputExt == ".doc")
                     {
                         opts.OutputFormats.Current = "Converters.Text.RTF2000";
                     }
-                    else if (ofPath == ".docx")
+                    else if (outputExt == ".docx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.DOCX";
                     }
-                    else if (ofPath == ".xls")
+                    else if (outputExt == ".xls")
                     {
                         opts.OutputFormats.Current = "Converters.Text.Excel2000";
                     }
-                    else if (ofPath == ".xlsx")
+                    else if (outputExt == ".xlsx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.XLSX";
                     }
-                    else if (ofPath == ".ppt")
+                    else if (outputExt == ".ppt")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PowerPoint97";
                     }
-                    else if (ofPath == ".pptx")
+                    else if (outputExt == ".pptx")
                     {
                         opts.OutputFormats.Current = "Converters.Text.PPTX";
                     }
@@ -1586,13 +1576,13 @@ namespace LibCSDK
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
                     //从指定路径导入PDF文档
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = doperManager.OpenDocument(inputFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = pdfManager.OpenDocument(inputFile))
                     {
                         //将待操作的PDF文档提供给操作器
-                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = doperManager.CreateOperation(new[] { doc }))
+                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = pdfManager.CreateOperation(new[] { doc }))
                         {
                             // A one-page document is refused, so this method never leaves a PDF
                             // with zero pages; both throws end in the empty catch, and the caller
@@ -1606,16 +1596,16 @@ namespace LibCSDK
                                 throw new Exception("page number exception.");
                             }
 
-                            int CountNum = (int)doc.PageCount;
-                            nuint[] arry2 = new nuint[CountNum];
+                            int pageCount = (int)doc.PageCount;
+                            nuint[] pageIndexes = new nuint[pageCount];
                             // Each index is its own page number minus one, so the list is 0, 1,
                             // ... PageCount - 1.
-                            for (int i = 0; i < CountNum; i++)
+                            for (int i = 0; i < pageCount; i++)
                             {
-                                arry2[i] = (nuint)i;
+                                pageIndexes[i] = (nuint)i;
                             }
                             //在PDF文档doc中删除页面
-                            oper.DeletePage(doc, new[] { arry2[(int)(pageNumber - 1)] });
+                            oper.DeletePage(doc, new[] { pageIndexes[(int)(pageNumber - 1)] });
                             //执行页面删除操作
                             oper.Execute();
                         }
@@ -1660,25 +1650,25 @@ namespace LibCSDK
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
                     //从指定路径导入PDF文档
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc1 = doperManager.OpenDocument(sourceFile))
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc2 = doperManager.OpenDocument(destinationFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document sourceDoc = pdfManager.OpenDocument(sourceFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document destinationDoc = pdfManager.OpenDocument(destinationFile))
                     {
                         //将待操作的PDF文档提供给操作器
-                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = doperManager.CreateOperation(new[] { doc1, doc2 }))
+                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = pdfManager.CreateOperation(new[] { sourceDoc, destinationDoc }))
                         {
                             // The page list covers every page of sourceFile in order: 3 pages give
                             // {0, 1, 2}. An empty source gives an empty list.
-                            int CountNum = (int)doc1.PageCount;
-                            nuint[] arry1 = new nuint[CountNum];
-                            for (int i = 0; i < CountNum; i++)
+                            int pageCount = (int)sourceDoc.PageCount;
+                            nuint[] pageIndexes = new nuint[pageCount];
+                            for (int i = 0; i < pageCount; i++)
                             {
-                                arry1[i] = (nuint)i;
+                                pageIndexes[i] = (nuint)i;
                             }
-                            //将doc1中的全部页面追加到doc2的文档结尾
-                            oper.AppendPage(doc2, doc1, arry1);
+                            //将sourceDoc中的全部页面追加到destinationDoc的文档结尾
+                            oper.AppendPage(destinationDoc, sourceDoc, pageIndexes);
                             //执行页面复制操作
                             oper.Execute();
                         }
@@ -1731,13 +1721,13 @@ namespace LibCSDK
                 }
 
                 //PDF文档的操作对象，用于对PDF文档的页面进行移动、插入、删除操作
-                using (Nuance.OmniPage.CSDK.RecPDF.Manager doperManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
+                using (Nuance.OmniPage.CSDK.RecPDF.Manager pdfManager = Nuance.OmniPage.CSDK.RecPDF.RecPDF.Initialize())
                 {
                     //从指定路径导入PDF文档
-                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc1 = doperManager.OpenDocument(outputFile))
+                    using (Nuance.OmniPage.CSDK.RecPDF.Document doc = pdfManager.OpenDocument(outputFile))
                     {
                         //将待操作的PDF文档提供给操作器
-                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = doperManager.CreateOperation(new[] { doc1 }))
+                        using (Nuance.OmniPage.CSDK.RecPDF.Operation oper = pdfManager.CreateOperation(new[] { doc }))
                         {
                             using (SettingCollection opts = new SettingCollection())
                             {
@@ -1745,14 +1735,12 @@ namespace LibCSDK
                                 opts["Kernel.Img.Max.Pix.X"].IntValue = 32000;
                                 opts["Kernel.Img.Max.Pix.Y"].IntValue = 32000;
 
-                                List<LANGUAGES> lstOCRLangs = null;
-
                                 opts.CodePages.Current = "Unicode";
                                 opts.OutputFormats.OutputLevel = OUTPUTLEVEL.olWord;
                                 opts.DTXTOutputformat = DTXTOUTPUTFORMATS.DTXT_DOCVERSION_2011;
                                 opts.ImageRotation = IMG_ROTATE.CLOCK_WISE;
 
-                                lstOCRLangs = new List<LANGUAGES>();
+                                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
                                 lstOCRLangs.Add(LANGUAGES.English);
                                 lstOCRLangs.Add(ocrLang);
 
@@ -1761,20 +1749,20 @@ namespace LibCSDK
                                 // PageWithHandle is used here because InsertImage and MergeText
                                 // take the raw page handle; index 0 means only the first page of
                                 // inputImageFile is inserted.
-                                using (PageWithHandle ptemp = new PageWithHandle(inputImageFile, 0, opts))
+                                using (PageWithHandle page = new PageWithHandle(inputImageFile, 0, opts))
                                 {
                                     // 并开始识别图片上的文本
-                                    ptemp.Recognize();
+                                    page.Recognize();
 
                                     // 在PDF文档doc中插入图片页面
 
                                     //获取插入页索引
-                                    oper.InsertImage(doc1, (uint)(insertPageNumber - 1), false, new nint[] { ptemp.HPAGE });
+                                    oper.InsertImage(doc, insertPageNumber - 1, false, new nint[] { page.HPAGE });
 
                                     // The recognized text of the same page handle is merged at the
                                     // same index as the image, so the inserted page carries a text
                                     // layer over its image.
-                                    oper.MergeText(doc1, (uint)(insertPageNumber - 1), new nint[] { ptemp.HPAGE });
+                                    oper.MergeText(doc, insertPageNumber - 1, new nint[] { page.HPAGE });
 
                                     // 执行页面插入操作
                                     oper.Execute();
@@ -1817,8 +1805,7 @@ namespace LibCSDK
 
             try
             {
-                MyMelrovikPDF myDCC = new MyMelrovikPDF();
-                // PDF is called on the class, not on myDCC; this method never starts the CSDK
+                // PDF is called on the class; this method never starts the CSDK
                 // engine, so there is no ForceQuit or process kill here.
                 MyMelrovikPDF.PDF(inputFile, outputFile, m_Title, m_Author, m_Subject, m_Keywords, m_Creator, m_Producer);
             }
@@ -1850,9 +1837,7 @@ namespace LibCSDK
                     return null;
                 }
 
-                List<LANGUAGES> lstOCRLangs = null;
-
-                lstOCRLangs = new List<LANGUAGES>();
+                List<LANGUAGES> lstOCRLangs = new List<LANGUAGES>();
 
                 using (SettingCollection opts = new SettingCollection())
                 {
@@ -1914,15 +1899,15 @@ namespace LibCSDK
                         {
                             for (int i = 0; i < nPages; i++)
                             {
-                                using (Page p1 = new Page(srcImage, i, opts, false))
+                                using (Page page = new Page(srcImage, i, opts, false))
                                 {
-                                    p1.Preprocess();
+                                    page.Preprocess();
 
                                     // 并开始识别图片上的文本
-                                    p1.Recognize();
+                                    page.Recognize();
 
                                     // 将识别后的页面另存为DTXT文件
-                                    Nuance.OmniPage.CSDK.ArgTypes.LETTER[] letters = p1[IMAGEINDEX.IMGI_CURRENT].GetLetters();
+                                    Nuance.OmniPage.CSDK.ArgTypes.LETTER[] letters = page[IMAGEINDEX.IMGI_CURRENT].GetLetters();
                                     StringBuilder strTxt = new StringBuilder();
                                     for (int k = 0; k < letters.Length; k++)
                                     {
@@ -1939,13 +1924,13 @@ namespace LibCSDK
                                         // XPS_OPCFORMAT for the rest of the loop, and every page
                                         // goes to the same outputFile.
                                         opts.DTXTOutputformat = DTXTOUTPUTFORMATS.XPS_OPCFORMAT;
-                                        p1.Convert2DTXT(outputFile);
+                                        page.Convert2DTXT(outputFile);
                                     }
 
                                     // Recognition data is released after each page, once its
                                     // letters and output are written, so it does not build up over
                                     // long documents.
-                                    p1.FreeRecognitionData();
+                                    page.FreeRecognitionData();
                                 }
                             }
                         }
