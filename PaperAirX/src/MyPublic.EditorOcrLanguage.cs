@@ -35,7 +35,7 @@ namespace PaperAirX
         /// <summary>
         /// Empties the folder, keeping the folder itself; a file still in use is left.
         /// </summary>
-        public static void ClearupDirectory(string m_Directory)
+        public static void CleanupDirectory(string m_Directory)
         {
             if (!Directory.Exists(m_Directory))
             {
@@ -49,19 +49,19 @@ namespace PaperAirX
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.LogWrite($"ClearupDirectory {file}: {ex.Message}");
+                    LogWriter.LogWrite($"CleanupDirectory {file}: {ex.Message}");
                 }
             }
             foreach (string dir in Directory.GetDirectories(m_Directory))
             {
-                ClearupDirectory(dir);
+                CleanupDirectory(dir);
                 try
                 {
                     Directory.Delete(dir);
                 }
                 catch (Exception ex)
                 {
-                    LogWriter.LogWrite($"ClearupDirectory {dir}: {ex.Message}");
+                    LogWriter.LogWrite($"CleanupDirectory {dir}: {ex.Message}");
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace PaperAirX
         /// now set), matched by their DLL; a user plug-in still named after its plug-in takes the
         /// plug-in's name in that language.
         /// </summary>
-        public static void CheangeUserPluginLanguage(JsonPlugins m_JsonPlugins, ref JsonUserPlugin m_JsonUserPlugin)
+        public static void ChangeUserPluginLanguage(JsonPlugins m_JsonPlugins, ref JsonUserPlugin m_JsonUserPlugin)
         {
             foreach (JsonUserPluginItem item in m_JsonUserPlugin.Items)
             {

@@ -32,7 +32,7 @@ namespace PaperAirX
         /// <summary>
         /// Starts the program anew and ends this one.
         /// </summary>
-        public static void ResatartAP()
+        public static void RestartAP()
         {
             StartExe(JsonData.Config.AppExePath, "");
             Application.Exit();

@@ -330,7 +330,7 @@ namespace PaperAirX.V2
                 // Plugins are reloaded before the user plugin list takes the new language, and the
                 // file is written after that ref update.
                 MyPublic.ReLoadPlugins();
-                MyPublic.CheangeUserPluginLanguage(JsonData.Plugins, ref JsonData.UserPlugin);
+                MyPublic.ChangeUserPluginLanguage(JsonData.Plugins, ref JsonData.UserPlugin);
                 File.WriteAllText(JsonData.Config.UserPlugFile, JsonConvert.SerializeObject(JsonData.UserPlugin, Formatting.Indented), System.Text.UnicodeEncoding.Unicode);
                 flowLayoutPanel1.Controls.Clear();
                 AddPlugin();

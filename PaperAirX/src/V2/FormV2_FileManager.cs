@@ -184,7 +184,7 @@ namespace PaperAirX.V2
                     }
                     else if (int.Parse(m.LParam.ToString()) == 2)
                     {
-                        MyPublic.ResatartAP();
+                        MyPublic.RestartAP();
                     }
                 }
                 else

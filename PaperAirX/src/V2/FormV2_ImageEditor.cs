@@ -72,7 +72,7 @@ namespace PaperAirX.V2 {
 					}
 					// The temp folder is cleared only after PoocessFile, because saving reads
 					// m_ImageHistory[0] and writes its scratch files into this folder.
-					MyPublic.ClearupDirectory (LibMyType.JsonData.Config.TempImageEditor);
+					MyPublic.CleanupDirectory (LibMyType.JsonData.Config.TempImageEditor);
 				} catch (System.Exception ex) {
 					this.Cursor = System.Windows.Forms.Cursors.Default;
 					// A failed save is shown and the window stays open with its edits and temp
@@ -377,7 +377,7 @@ namespace PaperAirX.V2 {
 			this.button7.Enabled = false;
 			// Leftover temp files from an earlier session are removed before Load writes the new
 			// copy into this folder.
-			MyPublic.ClearupDirectory (LibMyType.JsonData.Config.TempImageEditor);
+			MyPublic.CleanupDirectory (LibMyType.JsonData.Config.TempImageEditor);
 			MyPublic.SetDoubleBuffered (this.panel1);
 			MyPublic.SetDoubleBuffered (this.panel2);
 			MyPublic.SetDoubleBuffered (this.panel4);
