@@ -191,14 +191,14 @@ namespace PaperAirX.V2
                 {
                     string modelName;
                     string modelSN;
-                    int btNO = -1;
+                    int buttonNumber = -1;
 
                     modelName = MyPublic.GetModelName(int.Parse(m.WParam.ToString()));
                     modelSN = MyPublic.GetDeviceSnEx2(int.Parse(m.WParam.ToString()));
-                    btNO = int.Parse(m.LParam.ToString());
+                    buttonNumber = int.Parse(m.LParam.ToString());
                     // Button 0 only brings this window forward. Any other number starts a scan for
                     // that device and button.
-                    if (btNO == 0)
+                    if (buttonNumber == 0)
                     {
                         // Foreground rights are granted to this process before SetForegroundWindow
                         // is called. ShowWindow with 1 (SW_SHOWNORMAL) restores the window if it
@@ -211,9 +211,9 @@ namespace PaperAirX.V2
                     {
                         LibMyType.LogWriter.LogWrite($"(Event)Model Name: {modelName}");
                         LibMyType.LogWriter.LogWrite($"(Event)Model SN: {modelSN}");
-                        LibMyType.LogWriter.LogWrite($"(Event)Button Number: {btNO.ToString()}");
+                        LibMyType.LogWriter.LogWrite($"(Event)Button Number: {buttonNumber.ToString()}");
                         LibMyType.LogWriter.LogWrite($"<- StartStiScan()");
-                        StartStiScan(modelName, modelSN, btNO);
+                        StartStiScan(modelName, modelSN, buttonNumber);
                         LibMyType.LogWriter.LogWrite($"-> StartStiScan()");
                     }
                 }
@@ -251,48 +251,48 @@ namespace PaperAirX.V2
         /// top-level Items. Any exception, such as Items holding something other than an array, is
         /// swallowed and reported as false.
         /// </summary>
-        bool LoopJsonItems(dynamic array, string itemPath, JObject m_JObject)
+        bool LoopJsonItems(dynamic parent, string itemPath, JObject m_JObject)
         {
             try
             {
-                if ((JArray)array["Items"] is JArray itemObject)
+                if ((JArray)parent["Items"] is JArray items)
                 {
                     if (itemPath == "" && m_JObject != null)
                     {
-                        itemObject.Add(m_JObject);
+                        items.Add(m_JObject);
                         return true;
                     }
 
-                    if (itemObject.Count > 0 && m_JObject == null)
+                    if (items.Count > 0 && m_JObject == null)
                     {
-                        foreach (JToken item in itemObject)
+                        foreach (JToken item in items)
                         {
                             if ((string)item.Path == itemPath)
                             {
                                 // Returning right after Remove means the enumerator never advances
                                 // over the changed array, which a JArray enumerator would reject.
-                                itemObject.Remove(item);
+                                items.Remove(item);
                                 return true;
                             }
                         }
                     }
-                    foreach (var item in array["Items"])
+                    foreach (var item in parent["Items"])
                     {
-                        string itempath = (string)item["Name"];
+                        string itemName = (string)item["Name"];
                         JObject jObject = (JObject)item;
-                        JArray subItemObject = (JArray)item["Items"];
+                        JArray subItems = (JArray)item["Items"];
                         // Only children whose path starts itemPath can hold the target, so other
                         // branches are not walked. Paths are Json.NET paths measured from the root
                         // token.
                         if (itemPath.IndexOf(jObject.Path) == 0)
                         {
-                            if (m_JObject == null && subItemObject.Count > 0)
+                            if (m_JObject == null && subItems.Count > 0)
                             {
-                                foreach (JToken jt in subItemObject)
+                                foreach (JToken jt in subItems)
                                 {
                                     if ((string)jt.Path == itemPath)
                                     {
-                                        subItemObject.Remove(jt);
+                                        subItems.Remove(jt);
                                         return true;
 
                                     }
@@ -300,11 +300,11 @@ namespace PaperAirX.V2
                             }
                             if ((string)jObject.Path == itemPath)
                             {
-                                subItemObject.Add(m_JObject);
+                                subItems.Add(m_JObject);
                                 return true;
                             }
 
-                            if (subItemObject.Count > 0 && subItemObject != null)
+                            if (subItems.Count > 0 && subItems != null)
                             {
                                 if (LoopJsonItems(jObject, itemPath, m_JObject))
                                 {
@@ -404,11 +404,11 @@ namespace PaperAirX.V2
                 }
             }
 
-            SizeF stringF = graphics.MeasureString(e.Node.Text, (sender as System.Windows.Forms.TreeView).Font);
+            SizeF textSize = graphics.MeasureString(e.Node.Text, (sender as System.Windows.Forms.TreeView).Font);
             // The text starts 24 pixels in, past the 2-pixel margin and the 16-pixel icon. The
             // cast applies before the halving: a row height of 24 and a text height of 15.2 give
             // (int)8.8 = 8, then 8 / 2 = 4, plus 1, so the text sits 5 pixels below the top.
-            TextRenderer.DrawText(graphics, e.Node.Text, (sender as System.Windows.Forms.TreeView).Font, new System.Drawing.Point(leftMargin + 24, e.Bounds.Top + (int)(e.Bounds.Height - stringF.Height) / 2 + 1), (sender as TreeView).ForeColor);
+            TextRenderer.DrawText(graphics, e.Node.Text, (sender as System.Windows.Forms.TreeView).Font, new System.Drawing.Point(leftMargin + 24, e.Bounds.Top + (int)(e.Bounds.Height - textSize.Height) / 2 + 1), (sender as TreeView).ForeColor);
 
         }
         public GraphicsPath GetRoundRectPath(RectangleF rect, float radius)
