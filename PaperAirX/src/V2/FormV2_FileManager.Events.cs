@@ -47,7 +47,7 @@ namespace PaperAirX.V2
             {
                 // Mono's HitTest throws outside the list (the pointer leaves it while dragging);
                 // .NET's gives no item there.
-                ListViewHitTestInfo my = (s as ListView).ClientRectangle.Contains(e.Location) ? (s as ListView).HitTest(e.Location) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None);
+                ListViewHitTestInfo hit = (s as ListView).ClientRectangle.Contains(e.Location) ? (s as ListView).HitTest(e.Location) : new ListViewHitTestInfo(null, null, ListViewHitTestLocations.None);
 
                 // While m_FormV2_OrgImg is shown, moving over an item sends it the new image
                 // point. Conversion errors are swallowed, and moving off every item leaves the
@@ -56,16 +56,16 @@ namespace PaperAirX.V2
                 {
                     try
                     {
-                        if (my.Item != null)
+                        if (hit.Item != null)
                         {
                             // 計算游標在PictureBox裡的相對座標
-                            Point t = MyPublic.UnScale(this.m_OrgImgPB, new Point(e.X - my.Item.Bounds.X, e.Y - my.Item.Bounds.Y));
+                            Point boxPoint = MyPublic.UnScale(this.m_OrgImgPB, new Point(e.X - hit.Item.Bounds.X, e.Y - hit.Item.Bounds.Y));
 
                             // 通知換算PictureBox裡的相對座標到影像裡的相對座標
-                            Point q = MyPublic.ConvertToImgPT(this.m_OrgImgPB, t);
+                            Point imgPt = MyPublic.ConvertToImgPT(this.m_OrgImgPB, boxPoint);
 
                             //辨識
-                            this.m_FormV2_OrgImg.UpdateNewImgPt(q);
+                            this.m_FormV2_OrgImg.UpdateNewImgPt(imgPt);
 
                             this.listView1.Cursor = Cursors.Cross;
                         }
@@ -75,13 +75,13 @@ namespace PaperAirX.V2
                         // ignored
                     }
                 }
-                else if (ModifierKeys.HasFlag(Keys.Alt) && my.Item != null)
+                else if (ModifierKeys.HasFlag(Keys.Alt) && hit.Item != null)
                 {
                     try
                     {
                         // The hover cursor goes by the .jpg extension, while the press in
                         // MouseDown checks MyPublic.GetImageType for "JPG".
-                        if (Path.GetExtension(((LuData)my.Item.Tag).FilePath).ToLower() == ".jpg")
+                        if (Path.GetExtension(((LuData)hit.Item.Tag).FilePath).ToLower() == ".jpg")
                         {
                             this.listView1.Cursor = Cursors.Cross;
                         }
@@ -104,46 +104,46 @@ namespace PaperAirX.V2
             // 在<清單>裡按下滑鼠按鍵
             this.listView1.MouseDown += delegate (object s, MouseEventArgs e)
             {
-                ListViewHitTestInfo my = (s as ListView).HitTest(e.Location);
+                ListViewHitTestInfo hit = (s as ListView).HitTest(e.Location);
                 // A plain press on a selected item keeps the selection for a drag (see ItemDrag).
-                this.m_DragItems = (my.Item != null && my.Item.Selected && ModifierKeys == Keys.None) ? (s as ListView).SelectedItems.Cast<ListViewItem>().ToArray() : null;
+                this.m_DragItems = (hit.Item != null && hit.Item.Selected && ModifierKeys == Keys.None) ? (s as ListView).SelectedItems.Cast<ListViewItem>().ToArray() : null;
 
                 try
                 {
-                    if (my.Item != null)
+                    if (hit.Item != null)
                     {
                         if (ModifierKeys.HasFlag(Keys.Alt) & e.Button == MouseButtons.Left)
                         {
-                            if (MyPublic.GetImageType(((LuData)my.Item.Tag).FilePath) == "JPG")
+                            if (MyPublic.GetImageType(((LuData)hit.Item.Tag).FilePath) == "JPG")
                             {
                                 // 辨識校正表單
                                 this.m_FormV2_OrgImg.Size = new Size(this.m_FormV2_OrgImgWidth, (int)(this.m_FormV2_OrgImgWidth * 0.618));
 
                                 // 轉換成<清單>裡的座標系統
-                                this.m_OrgImgPB.Size = new Size(my.Item.Bounds.Width, JsonData.Setting.LvThumbnailHeight);
+                                this.m_OrgImgPB.Size = new Size(hit.Item.Bounds.Width, JsonData.Setting.LvThumbnailHeight);
                                 // Sized and zoomed like the thumbnail cell, so UnScale and
                                 // ConvertToImgPT map list coordinates through the same scaling the
                                 // thumbnail shows.
-                                this.m_OrgImgPB.Location = this.PointToScreen(my.Item.Position);
+                                this.m_OrgImgPB.Location = this.PointToScreen(hit.Item.Position);
                                 this.m_OrgImgPB.SizeMode = PictureBoxSizeMode.Zoom;
 
                                 // 讀取影像
                                 MyImgDescript myImgDescript = new MyImgDescript();
-                                this.m_OrgImgPB.Image = MyPublic.GetFileImage(((LuData)my.Item.Tag).FilePath, null, ref myImgDescript, null, -1, -1);
-                                this.m_OrgImgPB.Tag = (LuData)my.Item.Tag;
+                                this.m_OrgImgPB.Image = MyPublic.GetFileImage(((LuData)hit.Item.Tag).FilePath, null, ref myImgDescript, null, -1, -1);
+                                this.m_OrgImgPB.Tag = (LuData)hit.Item.Tag;
                                 // AccessibleDescription carries the descriptor filled by
                                 // GetFileImage as indented JSON, next to the image and the LuData
                                 // in Tag.
                                 this.m_OrgImgPB.AccessibleDescription = JsonConvert.SerializeObject(myImgDescript, Formatting.Indented);
 
                                 // 計算游標在PictureBox裡的相對座標
-                                Point t = MyPublic.UnScale(this.m_OrgImgPB, new Point(e.X - my.Item.Bounds.X, e.Y - my.Item.Bounds.Y));
+                                Point boxPoint = MyPublic.UnScale(this.m_OrgImgPB, new Point(e.X - hit.Item.Bounds.X, e.Y - hit.Item.Bounds.Y));
 
                                 // 通知換算PictureBox裡的相對座標到影像裡的相對座標
-                                Point ImgPt = MyPublic.ConvertToImgPT(this.m_OrgImgPB, t);
+                                Point imgPt = MyPublic.ConvertToImgPT(this.m_OrgImgPB, boxPoint);
 
                                 // 通知辨識校正表單
-                                var p = this.listView1.PointToScreen(new Point(my.Item.Bounds.X, my.Item.Bounds.Y));
+                                var p = this.listView1.PointToScreen(new Point(hit.Item.Bounds.X, hit.Item.Bounds.Y));
                                 // Places the form 5 px right of the thumbnail and centres it
                                 // vertically on it. With a form 494 px high and a thumbnail 160 px
                                 // high, its top is 167 px above the thumbnail's top.
@@ -152,7 +152,7 @@ namespace PaperAirX.V2
                                 this.m_FormV2_OrgImg.Location = new Point(e1, e2);
                                 // LuData and the image point are handed over before Show.
                                 this.m_FormV2_OrgImg.m_LuData = (LuData)this.m_OrgImgPB.Tag;
-                                this.m_FormV2_OrgImg.m_ImgPt = ImgPt;
+                                this.m_FormV2_OrgImg.m_ImgPt = imgPt;
                                 this.m_FormV2_OrgImg.Show();
 
                                 this.listView1.Cursor = Cursors.Cross;
@@ -328,20 +328,20 @@ namespace PaperAirX.V2
                 // Start.
                 this.m_iScanTimer.Stop();
 
-                bool b = false;
+                bool hasJpg = false;
                 try
                 {
-                    foreach (string s1 in this.m_iScanFiles)
+                    foreach (string file in this.m_iScanFiles)
                     {
-                        if (Path.GetExtension(s1).ToLower() == ".jpg")
+                        if (Path.GetExtension(file).ToLower() == ".jpg")
                         {
-                            b = true;
+                            hasJpg = true;
                         }
                     }
 
                     // The import runs only if at least one buffered file ends in .jpg, but then
                     // all buffered files are passed on.
-                    if (b)
+                    if (hasJpg)
                     {
                         this.RunImport(this.m_iScanFiles, false, "");
                     }
@@ -367,15 +367,15 @@ namespace PaperAirX.V2
                 {
                     // KeyData must equal Delete exactly, so Shift+Delete or Ctrl+Delete does not
                     // delete. The selection is captured before the question box appears.
-                    var v = new List<LuData>();
-                    foreach (ListViewItem lv1 in this.listView1.SelectedItems)
+                    var luDataList = new List<LuData>();
+                    foreach (ListViewItem item in this.listView1.SelectedItems)
                     {
-                        v.Add((LuData)lv1.Tag);
+                        luDataList.Add((LuData)item.Tag);
                     }
 
                     if (MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete Files?"), JsonData.Config.ApName, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
                     {
-                        this.PopMenu_Delete(v);
+                        this.PopMenu_Delete(luDataList);
                     }
                 }
             };
@@ -437,10 +437,10 @@ namespace PaperAirX.V2
                 {
                     try
                     {
-                        List<string> s1 = new List<string>((string[])e.Data.GetData(DataFormats.FileDrop));
-                        if (s1.Count > 0)
+                        List<string> files = new List<string>((string[])e.Data.GetData(DataFormats.FileDrop));
+                        if (files.Count > 0)
                         {
-                            this.RunImport(s1, false, "");
+                            this.RunImport(files, false, "");
                         }
                     }
                     catch (Exception)
@@ -500,19 +500,19 @@ namespace PaperAirX.V2
             {
                 try
                 {
-                    string s1;
+                    string tag;
                     // Without a value in row 4, column 1, nothing is saved and the save button
                     // stays visible.
                     if (this.dataGridView1.Rows[4].Cells[1].Value == null)
                     {
                         return;
                     }
-                    s1 = this.dataGridView1.Rows[4].Cells[1].Value.ToString();
+                    tag = this.dataGridView1.Rows[4].Cells[1].Value.ToString();
 
                     LuData luData = (LuData)this.dataGridView1.Tag;
                     // A false result from UpdatePageDataEx is reported as too many characters. The
                     // button stays visible so the save can be tried again.
-                    if (MyKernel.UpdatePageDataEx(JsonData.Config.dbPath, luData, null, s1, this.richTextBox1.Text))
+                    if (MyKernel.UpdatePageDataEx(JsonData.Config.dbPath, luData, null, tag, this.richTextBox1.Text))
                     {
                         MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Update completed."));
                         this.button1.Visible = false;
@@ -586,10 +586,10 @@ namespace PaperAirX.V2
                 try
                 {
                     // Modifiers must match exactly, so Ctrl+Shift+V is not counted.
-                    bool b1 = e.Modifiers == Keys.Control && e.KeyCode == Keys.V;
-                    bool b2 = e.Modifiers == Keys.Shift && e.KeyCode == Keys.Insert;
-                    bool b3 = e.Modifiers == Keys.Control && e.KeyCode == Keys.X;
-                    if ((b1 | b2 | b3) && !this.button1.Visible)
+                    bool ctrlV = e.Modifiers == Keys.Control && e.KeyCode == Keys.V;
+                    bool shiftInsert = e.Modifiers == Keys.Shift && e.KeyCode == Keys.Insert;
+                    bool ctrlX = e.Modifiers == Keys.Control && e.KeyCode == Keys.X;
+                    if ((ctrlV | shiftInsert | ctrlX) && !this.button1.Visible)
                     {
                         this.button1.Visible = true;
                         this.dataGridView1.CurrentCell = null;
@@ -775,30 +775,30 @@ namespace PaperAirX.V2
                         try
                         {
                             LuData luData = (LuData)item.Tag;
-                            string str1 = ((userDocumentJsonObject.SelectToken(treeNode.Tag.ToString()))["Path"]).ToString();
-                            string str2 = Path.Combine(str1, Path.GetFileName(luData.FilePath));
-                            var t = 1;
+                            string folderPath = ((userDocumentJsonObject.SelectToken(treeNode.Tag.ToString()))["Path"]).ToString();
+                            string destFile = Path.Combine(folderPath, Path.GetFileName(luData.FilePath));
+                            var copyNumber = 1;
                             // Picks a free name in the target folder. If "scan.jpg" exists it
                             // tries "scan (1).jpg", then "scan (2).jpg", and so on until no file
                             // has that name.
-                            while (File.Exists(str2))
+                            while (File.Exists(destFile))
                             {
-                                str2 = Path.Combine(str1, string.Format("{0} ({1}){2}", Path.GetFileNameWithoutExtension(luData.FilePath), t.ToString(), Path.GetExtension(luData.FilePath)));
-                                t++;
+                                destFile = Path.Combine(folderPath, string.Format("{0} ({1}){2}", Path.GetFileNameWithoutExtension(luData.FilePath), copyNumber.ToString(), Path.GetExtension(luData.FilePath)));
+                                copyNumber++;
                             }
 
                             // 搜尋關鍵字查詢主檔
-                            List<string> s2 = new List<string>();
-                            s2.Clear();
-                            s2.Add(string.Format("FilePath[{0}]", luData.FilePath));
-                            s2.Add(string.Format("BindFile[0]"));
+                            List<string> queryStrings = new List<string>();
+                            queryStrings.Clear();
+                            queryStrings.Add(string.Format("FilePath[{0}]", luData.FilePath));
+                            queryStrings.Add(string.Format("BindFile[0]"));
                             // Looks up the stored records of this file by FilePath with
                             // BindFile[0], one per page, and every one gets the new path below.
-                            List<LuData> t1 = MyKernel.SearchData(s2, JsonData.Config.dbPath, true);
+                            List<LuData> records = MyKernel.SearchData(queryStrings, JsonData.Config.dbPath, true);
                             // With no matching record the whole drop stops here. Earlier items of
                             // the same drop have already been moved and recorded again; only the
                             // cursor and the enabled state are restored.
-                            if (t1.Count == 0)
+                            if (records.Count == 0)
                             {
                                 System.Windows.Forms.MessageBox.Show("Not found data!", JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 this.Enabled = true;
@@ -807,23 +807,23 @@ namespace PaperAirX.V2
                             }
 
                             // 搬移影像檔到資料夾
-                            File.Move(luData.FilePath, str2);
-                            for (var i = 0; i < t1.Count; i++)
+                            File.Move(luData.FilePath, destFile);
+                            for (var i = 0; i < records.Count; i++)
                             {
                                 // 更新影像檔路徑
-                                t1[i].FilePath = str2;
-                                t1[i].FileName = Path.GetFileName(str2);
+                                records[i].FilePath = destFile;
+                                records[i].FileName = Path.GetFileName(destFile);
                             }
 
                             // 從資料庫中移除資料
                             try
                             {
-                                s2.Clear();
-                                foreach (LuData l in t1)
+                                queryStrings.Clear();
+                                foreach (LuData record in records)
                                 {
-                                    s2.Add(string.Format("1::RandomCode::{0}", (l.RandomCode)));
+                                    queryStrings.Add(string.Format("1::RandomCode::{0}", (record.RandomCode)));
                                 }
-                                MyKernel.Delete(s2, JsonData.Config.dbPath);
+                                MyKernel.Delete(queryStrings, JsonData.Config.dbPath);
                             }
                             catch (Exception ex)
                             {
@@ -833,7 +833,7 @@ namespace PaperAirX.V2
                             // 寫回資料庫
                             try
                             {
-                                MyKernel.AddData(t1, JsonData.Config.dbPath);
+                                MyKernel.AddData(records, JsonData.Config.dbPath);
                             }
                             catch (Exception ex)
                             {
@@ -899,10 +899,10 @@ namespace PaperAirX.V2
                 {
                     try
                     {
-                        List<string> s1 = new List<string>((string[])e.Data.GetData(DataFormats.FileDrop));
-                        if (s1.Count > 0)
+                        List<string> files = new List<string>((string[])e.Data.GetData(DataFormats.FileDrop));
+                        if (files.Count > 0)
                         {
-                            this.RunImport(s1, false, "");
+                            this.RunImport(files, false, "");
                         }
                     }
                     catch (Exception)
@@ -940,12 +940,12 @@ namespace PaperAirX.V2
                 }
                 else if (e.Button == MouseButtons.Right)
                 {
-                    var v = new List<LuData>();
-                    foreach (ListViewItem lv1 in this.listView1.SelectedItems)
+                    var luDataList = new List<LuData>();
+                    foreach (ListViewItem item in this.listView1.SelectedItems)
                     {
-                        v.Add((LuData)lv1.Tag);
+                        luDataList.Add((LuData)item.Tag);
                     }
-                    this.PopMenu(v);
+                    this.PopMenu(luDataList);
                 }
             };
 
