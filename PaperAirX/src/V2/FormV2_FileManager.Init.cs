@@ -239,9 +239,9 @@ namespace PaperAirX.V2
 				
 				m_MyFormatImageList.Images.Add("SysFolder", OSIcon.IconReader.GetFolderIcon(OSIcon.IconSize.Large, OSIcon.FolderState.Open).Bitmap);
 				
-				foreach(LibMyType.JsonPluginItem Info in LibMyType.JsonData.Plugins.Items)
+				foreach(LibMyType.JsonPluginItem pluginItem in LibMyType.JsonData.Plugins.Items)
 				{
-					m_MyFormatImageList.Images.Add(Info.File, MyPublic.GetThumbnailFile(bmp.Width, bmp.Height,Info.PluginInfo.IconFile)); //添加图片
+					m_MyFormatImageList.Images.Add(pluginItem.File, MyPublic.GetThumbnailFile(bmp.Width, bmp.Height,pluginItem.PluginInfo.IconFile)); //添加图片
 				}
 				
 			}

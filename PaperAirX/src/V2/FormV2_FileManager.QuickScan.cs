@@ -24,32 +24,32 @@ namespace PaperAirX.V2
         /// </summary>
         private void QuickScan(MouseEventArgs e)
         {
-            List<string> m_KeyString = null;
-            m_KeyString = QuickSearchDevice();
-            if (m_KeyString.Count >= 1)
+            List<string> m_DeviceKeys = null;
+            m_DeviceKeys = QuickSearchDevice();
+            if (m_DeviceKeys.Count >= 1)
             {
                 // With only one device, Ctrl-click falls through to scan or setup.
-                if (ModifierKeys.HasFlag(Keys.Control) && (m_KeyString.Count > 1))
+                if (ModifierKeys.HasFlag(Keys.Control) && (m_DeviceKeys.Count > 1))
                 {
-                    FormV2_SelectDevice m_VForm = new FormV2_SelectDevice();
+                    FormV2_SelectDevice m_SelectDeviceForm = new FormV2_SelectDevice();
                     // The JSON round trip gives the dialog its own copy of the scanner list, so
                     // changes in the dialog never touch m_Scanner.m_ScannerList.
                     string m_Json = JsonConvert.SerializeObject(m_Scanner.m_ScannerList);
-                    m_VForm.m_Scanner.m_ScannerList = JsonConvert.DeserializeObject<Dictionary<string, ScannerInfo>>(m_Json);
-                    m_VForm.SelKeyString = JsonData.UIData.SelectModelName;
-                    DialogResult m_m_VFormDialogResult = m_VForm.ShowDialog();
+                    m_SelectDeviceForm.m_Scanner.m_ScannerList = JsonConvert.DeserializeObject<Dictionary<string, ScannerInfo>>(m_Json);
+                    m_SelectDeviceForm.SelKeyString = JsonData.UIData.SelectModelName;
+                    DialogResult m_m_VFormDialogResult = m_SelectDeviceForm.ShowDialog();
                     // The chosen key is checked against the live list, which may differ from the
                     // dialog's copy.
-                    if ((m_m_VFormDialogResult == DialogResult.OK) && (m_Scanner.m_ScannerList.ContainsKey(m_VForm.SelKeyString)))
+                    if ((m_m_VFormDialogResult == DialogResult.OK) && (m_Scanner.m_ScannerList.ContainsKey(m_SelectDeviceForm.SelKeyString)))
                     {
                         // The UI data file is rewritten in UTF-16 only when the choice changed.
-                        if (JsonData.UIData.SelectModelName != m_VForm.SelKeyString)
+                        if (JsonData.UIData.SelectModelName != m_SelectDeviceForm.SelKeyString)
                         {
-                            JsonData.UIData.SelectModelName = m_VForm.SelKeyString;
+                            JsonData.UIData.SelectModelName = m_SelectDeviceForm.SelKeyString;
                             System.IO.File.WriteAllText(JsonData.Config.UIDataFile, JsonConvert.SerializeObject(JsonData.UIData, Formatting.Indented), Encoding.Unicode);
                         }
-                        lb0.Text = m_Scanner.m_ScannerList[m_VForm.SelKeyString].m_STATUS.m_Model;
-                        lb0.Tag = m_VForm.SelKeyString;
+                        lb0.Text = m_Scanner.m_ScannerList[m_SelectDeviceForm.SelKeyString].m_STATUS.m_Model;
+                        lb0.Tag = m_SelectDeviceForm.SelKeyString;
                     }
                     // The selection path returns here, so it never reaches the icon reset below.
                     return;
@@ -66,7 +66,7 @@ namespace PaperAirX.V2
                         }
                         else
                         {
-                            RunQuickScan(m_KeyString[0]);
+                            RunQuickScan(m_DeviceKeys[0]);
                         }
                     }
                     else if (e.Button == MouseButtons.Right)
@@ -77,7 +77,7 @@ namespace PaperAirX.V2
                         }
                         else
                         {
-                            SetupQuickScan(m_KeyString[0]);
+                            SetupQuickScan(m_DeviceKeys[0]);
                         }
                     }
                 }

@@ -32,14 +32,14 @@ namespace PaperAirX.V2
             try
             {
                 Cursor = Cursors.WaitCursor;
-                foreach (string sd in m_Files)
+                foreach (string file in m_Files)
                 {
-                    if (MyPublic.GetImageType(sd) != "JPG")
+                    if (MyPublic.GetImageType(file) != "JPG")
                         continue;
-                    string m_DestFile = Path.Combine(m_Path, Path.GetFileName(sd));
-                    string m_TmpFilePath = Path.GetRandomFileName();
+                    string m_DestFile = Path.Combine(m_Path, Path.GetFileName(file));
+                    string m_ThumbnailName = Path.GetRandomFileName();
                     // A file already in the folder is not copied onto itself, only indexed again.
-                    bool m_InPlace = string.Equals(Path.GetFullPath(sd), Path.GetFullPath(m_DestFile), StringComparison.OrdinalIgnoreCase);
+                    bool m_InPlace = string.Equals(Path.GetFullPath(file), Path.GetFullPath(m_DestFile), StringComparison.OrdinalIgnoreCase);
                     // A file with the same name is replaced: the old copy and its index entry
                     // (keyed by the lower-cased path) are removed first, so a re-import does not
                     // leave two entries.
@@ -56,23 +56,23 @@ namespace PaperAirX.V2
                     {
                         if (m_InPlace == false)
                         {
-                            File.Copy(sd, m_DestFile);
+                            File.Copy(file, m_DestFile);
                         }
                         MyImgDescript m_MyImgDescript = new MyImgDescript();
-                        Image im = MyPublic.GetFileImage(m_DestFile, null, ref m_MyImgDescript, m_MyFormatImageList, JsonData.Setting.LvThumbnailWidth, JsonData.Setting.LvThumbnailHeight);
-                        using (Graphics g = Graphics.FromImage(im))
+                        Image thumbnail = MyPublic.GetFileImage(m_DestFile, null, ref m_MyImgDescript, m_MyFormatImageList, JsonData.Setting.LvThumbnailWidth, JsonData.Setting.LvThumbnailHeight);
+                        using (Graphics g = Graphics.FromImage(thumbnail))
                         {
                             // Overlays the format icon in the bottom-right corner, offset by the
                             // ".jpg" icon size; a 160x120 thumbnail with a 16x16 icon puts it at
                             // (144, 104). A JPG of an extension the list has no icon for gets the
                             // ".jpg" icon.
-                            g.DrawImage(m_MySmallFormatImageList.Images[Path.GetExtension(m_DestFile)] ?? m_MySmallFormatImageList.Images[".jpg"], new PointF(im.Width - m_MySmallFormatImageList.Images[".jpg"].Width, im.Height - m_MySmallFormatImageList.Images[".jpg"].Height));
+                            g.DrawImage(m_MySmallFormatImageList.Images[Path.GetExtension(m_DestFile)] ?? m_MySmallFormatImageList.Images[".jpg"], new PointF(thumbnail.Width - m_MySmallFormatImageList.Images[".jpg"].Width, thumbnail.Height - m_MySmallFormatImageList.Images[".jpg"].Height));
                         }
                         // The thumbnail gets a random file name under ScanDataThumbnail, and
                         // AddOrgData stores that name with the document.
-                        im.Save(Path.Combine(JsonData.Config.ScanDataThumbnail, m_TmpFilePath), System.Drawing.Imaging.ImageFormat.Png);
-                        im.Dispose();
-                        MyKernel.AddOrgData(m_DestFile, m_TmpFilePath, JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
+                        thumbnail.Save(Path.Combine(JsonData.Config.ScanDataThumbnail, m_ThumbnailName), System.Drawing.Imaging.ImageFormat.Png);
+                        thumbnail.Dispose();
+                        MyKernel.AddOrgData(m_DestFile, m_ThumbnailName, JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
                     }
                 }
             }
@@ -227,14 +227,14 @@ namespace PaperAirX.V2
 
                 if (f.ShowDialog() == DialogResult.OK)
                 {
-                    string m_Title = treeView1.SelectedNode.Tag.ToString();
+                    string m_JsonPath = treeView1.SelectedNode.Tag.ToString();
                     // The change is made on a JObject copy of JsonData.UserDocument and then
                     // deserialized back, so the typed model and the saved file stay the same.
                     JObject m_JsonItem = JObject.Parse(JsonConvert.SerializeObject(f.m_JsonUserDocumentItem, Formatting.Indented));
-                    dynamic dy_obj = JObject.Parse(JsonConvert.SerializeObject(JsonData.UserDocument, Formatting.Indented));
-                    LoopJsonItems(dy_obj, m_Title, m_JsonItem);
-                    JsonData.UserDocument = JsonConvert.DeserializeObject<JsonUserDocument>(JsonConvert.SerializeObject(dy_obj, Formatting.Indented));
-                    File.WriteAllText(JsonData.Config.UserDocumentFile, JsonConvert.SerializeObject(dy_obj, Formatting.Indented), System.Text.UnicodeEncoding.Unicode);
+                    dynamic userDocument = JObject.Parse(JsonConvert.SerializeObject(JsonData.UserDocument, Formatting.Indented));
+                    LoopJsonItems(userDocument, m_JsonPath, m_JsonItem);
+                    JsonData.UserDocument = JsonConvert.DeserializeObject<JsonUserDocument>(JsonConvert.SerializeObject(userDocument, Formatting.Indented));
+                    File.WriteAllText(JsonData.Config.UserDocumentFile, JsonConvert.SerializeObject(userDocument, Formatting.Indented), System.Text.UnicodeEncoding.Unicode);
 
                     treeView1.Nodes.Clear();
                     userDocumentJsonStr = JsonConvert.SerializeObject(JsonData.UserDocument, Formatting.Indented);
@@ -255,11 +255,11 @@ namespace PaperAirX.V2
         {
             try
             {
-                string m_Title = treeView1.SelectedNode.Tag.ToString();
-                JToken m_JToken = userDocumentJsonObject.SelectToken(m_Title);
+                string m_JsonPath = treeView1.SelectedNode.Tag.ToString();
+                JToken m_JToken = userDocumentJsonObject.SelectToken(m_JsonPath);
 
                 // An empty Tag or a Type containing "lock" cannot be deleted.
-                if (string.IsNullOrEmpty(m_Title) || m_JToken["Type"].ToString().ToLower().Contains("lock"))
+                if (string.IsNullOrEmpty(m_JsonPath) || m_JToken["Type"].ToString().ToLower().Contains("lock"))
                 {
                     MessageBox.Show(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Folder is lock."));
                     return;
@@ -270,12 +270,12 @@ namespace PaperAirX.V2
                     return;
                 }
 
-                dynamic dy_obj = JObject.Parse(JsonConvert.SerializeObject(JsonData.UserDocument, Formatting.Indented));
+                dynamic userDocument = JObject.Parse(JsonConvert.SerializeObject(JsonData.UserDocument, Formatting.Indented));
                 // Same round trip as TreeviewAdd, but LoopJsonItems gets null in place of a new
                 // item.
-                LoopJsonItems(dy_obj, m_Title, null);
-                JsonData.UserDocument = JsonConvert.DeserializeObject<JsonUserDocument>(JsonConvert.SerializeObject(dy_obj, Formatting.Indented));
-                File.WriteAllText(JsonData.Config.UserDocumentFile, JsonConvert.SerializeObject(dy_obj, Formatting.Indented), System.Text.UnicodeEncoding.Unicode);
+                LoopJsonItems(userDocument, m_JsonPath, null);
+                JsonData.UserDocument = JsonConvert.DeserializeObject<JsonUserDocument>(JsonConvert.SerializeObject(userDocument, Formatting.Indented));
+                File.WriteAllText(JsonData.Config.UserDocumentFile, JsonConvert.SerializeObject(userDocument, Formatting.Indented), System.Text.UnicodeEncoding.Unicode);
 
                 treeView1.Nodes.Clear();
                 userDocumentJsonStr = JsonConvert.SerializeObject(JsonData.UserDocument, Formatting.Indented);
