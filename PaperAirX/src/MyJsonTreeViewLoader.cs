@@ -15,7 +15,7 @@ namespace PaperAirX
         /// This is static state shared by every TreeView; each load replaces the padding.
         /// </summary>
         private static SizeF blankCharSize = new SizeF();
-        private static string reserverBlankStr = "";
+        private static string reservedBlankStr = "";
 
         //有参数的扩展方法需要在方法前加this关键字
         public static void LoadJsonToTreeView(this TreeView treeView, string json, bool m_Home = false)
@@ -27,11 +27,11 @@ namespace PaperAirX
             try
             {
                 //启动时会出现treeView句柄没就绪的情况
-                reserverBlankStr = CalcBlankSize(treeView);
+                reservedBlankStr = CalcBlankSize(treeView);
             }
             catch (Exception)
             {
-                reserverBlankStr = "";
+                reservedBlankStr = "";
             }
 
             // Invalid JSON throws here and is not caught.
@@ -50,70 +50,70 @@ namespace PaperAirX
 
         public static void AddObjectNodes(JObject @object, string name, TreeNodeCollection parent)
         {
-            TreeNode n = null;
+            TreeNode treeNode = null;
             // A key named "items" in any case gets no node; its children attach to the parent
             // directly.
             if (name.ToLower() != "items")
             {
-                 n = new TreeNode(name.Replace("&", "&&"));
+                 treeNode = new TreeNode(name.Replace("&", "&&"));
                  if (!string.IsNullOrEmpty(@object.Path))
                  {
                      // A missing "Path" makes GetValue return null, so ToString throws and the
                      // tooltip stays unset.
                      try
                      {
-                         n.ToolTipText = @object.GetValue("Path").ToString();
+                         treeNode.ToolTipText = @object.GetValue("Path").ToString();
                      }
                      catch (Exception) { }
                  }
                  else
                  {
-                     n.ToolTipText =null;
+                     treeNode.ToolTipText =null;
                  }
                 // Tag holds the JSON path of the object, for example "a.items[0]".
-                n.Tag = @object.Path.ToString();
-                parent.Add(n);
+                treeNode.Tag = @object.Path.ToString();
+                parent.Add(treeNode);
             }
 
 
             foreach (JProperty child in @object.Properties())
             {
-                if (n == null)
+                if (treeNode == null)
                 {
                     AddTokenNodes(child.Value, child.Name, parent);
                     continue;
                 }
-                AddTokenNodes(child.Value, child.Name, n.Nodes);
+                AddTokenNodes(child.Value, child.Name, treeNode.Nodes);
             }
         }
 
         private static void AddArrayNodes(JArray array, string name, TreeNodeCollection parent)
         {
 
-            TreeNode n = null;
+            TreeNode treeNode = null;
             if (name.ToLower() != "items")
             {
                 //插入数组名称
                 // Doubled as for an object's node: the tree's owner drawing reads "&" as a prefix.
-                n = new TreeNode(name.Replace("&", "&&"));
-                parent.Add(n);
+                treeNode = new TreeNode(name.Replace("&", "&&"));
+                parent.Add(treeNode);
             }
             for (int i = 0; i < array.Count; i++)
             {
                 // Each element must be an object with Name and FileCount, or this cast or lookup
                 // throws. For example, Name "Inbox" and FileCount 3 give "Inbox" plus padding plus
                 // "  (3)".
-                JObject _o = (JObject)array[i];
+                JObject folder = (JObject)array[i];
 
-                string _id = NodeText(_o);
+                string text = NodeText(folder);
 
-                if (n == null)
+                if (treeNode == null)
                 {
-                    AddTokenNodes(array[i], _id, parent);
+                    AddTokenNodes(array[i], text, parent);
                     continue;
                 }
 
-                AddTokenNodes(array[i], _id, n.Nodes);
+                AddTokenNodes(array[i], text, treeNode.Nodes);
             }
         }
 
@@ -121,15 +121,15 @@ namespace PaperAirX
         /// The name of a folder of the user document with its number of files, as its node shows
         /// them (the node's text is this with its ampersands doubled).
         /// </summary>
-        public static string NodeText(JObject _o)
+        public static string NodeText(JObject folder)
         {
-            string _id = _o["Name"].ToString() + reserverBlankStr;
-            string _valueWithId = _o["FileCount"].ToString();//选项卡jsonArray属性未等于为FileCount
-            if (!string.IsNullOrEmpty(_valueWithId))
+            string text = folder["Name"].ToString() + reservedBlankStr;
+            string fileCount = folder["FileCount"].ToString();//选项卡jsonArray属性未等于为FileCount
+            if (!string.IsNullOrEmpty(fileCount))
             {
-                _id = string.Format("{0}  ({1})", _id, _valueWithId);
+                text = string.Format("{0}  ({1})", text, fileCount);
             }
-            return _id;
+            return text;
         }
 
         private static void AddTokenNodes(JToken token, string name, TreeNodeCollection parent)

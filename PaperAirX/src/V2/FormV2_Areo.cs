@@ -12,8 +12,8 @@ namespace PaperAirX.V2
 
         private System.ComponentModel.IContainer components = null;
 
-        private Timer m_MyTimer = new Timer();
-        private Timer m_MyTimer2 = new Timer();
+        private Timer m_GrowTimer = new Timer();
+        private Timer m_StartTimer = new Timer();
 
         public FormV2_Areo()
         {
@@ -43,39 +43,39 @@ namespace PaperAirX.V2
             };
 
 
-            int m_AddValue = 38;
+            int m_GrowStep = 38;
             this.Load += delegate (object s, EventArgs e)
             {
                 this.ShowInTaskbar = false;
                 // m_Location and m_Size must be set before the form loads.
                 this.Location = this.m_Location;
-                m_MyTimer.Interval = 10;
-                m_MyTimer.Tick += delegate (object s2, EventArgs e2)
+                m_GrowTimer.Interval = 10;
+                m_GrowTimer.Tick += delegate (object s2, EventArgs e2)
                 {
-                    // Each side grows by m_AddValue per tick and is clamped to its target. With a
+                    // Each side grows by m_GrowStep per tick and is clamped to its target. With a
                     // target of 800 and a step of 38, a width of 786 jumps straight to 800 rather
                     // than 824.
                     if (this.Width < m_Size.Width)
                     {
-                        if (this.Width + m_AddValue > m_Size.Width)
+                        if (this.Width + m_GrowStep > m_Size.Width)
                         {
                             this.Width = m_Size.Width;
                         }
                         else
                         {
-                            this.Width += m_AddValue;
+                            this.Width += m_GrowStep;
                         }
                     }
 
                     if (this.Height < m_Size.Height)
                     {
-                        if (this.Height + m_AddValue > m_Size.Height)
+                        if (this.Height + m_GrowStep > m_Size.Height)
                         {
                             this.Height = m_Size.Height;
                         }
                         else
                         {
-                            this.Height += m_AddValue;
+                            this.Height += m_GrowStep;
                         }
                     }
 
@@ -83,18 +83,18 @@ namespace PaperAirX.V2
                     // already at or beyond its target is left unchanged, never shrunk.
                     if (this.Width >= m_Size.Width && this.Height >= m_Size.Height)
                     {
-                        m_MyTimer.Stop();
+                        m_GrowTimer.Stop();
                     }
                 };
 
                 // This one-shot timer waits 300 ms after Load, then starts the growth timer.
-                m_MyTimer2.Interval = 300;
-                m_MyTimer2.Tick += delegate (object s2, EventArgs e2)
+                m_StartTimer.Interval = 300;
+                m_StartTimer.Tick += delegate (object s2, EventArgs e2)
                 {
-                    m_MyTimer2.Stop();
-                    m_MyTimer.Start();
+                    m_StartTimer.Stop();
+                    m_GrowTimer.Start();
                 };
-                m_MyTimer2.Start();
+                m_StartTimer.Start();
 
             };
         }
@@ -156,10 +156,10 @@ namespace PaperAirX.V2
             {
                     // Areas painted black show through as glass under DWM composition.
                     e.Graphics.Clear(Color.Black);
-                    Rectangle rectangle1 = new Rectangle(this.margins.Left, this.margins.Top, this.ClientRectangle.Width - this.margins.Left - this.margins.Right, this.ClientRectangle.Height - this.margins.Top - this.margins.Bottom);
-                    using (Brush brush1 = new SolidBrush(this.BackColor))
+                    Rectangle rectangle = new Rectangle(this.margins.Left, this.margins.Top, this.ClientRectangle.Width - this.margins.Left - this.margins.Right, this.ClientRectangle.Height - this.margins.Top - this.margins.Bottom);
+                    using (Brush brush = new SolidBrush(this.BackColor))
                     {
-                        e.Graphics.FillRectangle(brush1, rectangle1);
+                        e.Graphics.FillRectangle(brush, rectangle);
                     }
             }
         }
