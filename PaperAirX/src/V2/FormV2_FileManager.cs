@@ -267,7 +267,7 @@ namespace PaperAirX.V2
                     {
                         foreach (JToken item in items)
                         {
-                            if ((string)item.Path == itemPath)
+                            if (item.Path == itemPath)
                             {
                                 // Returning right after Remove means the enumerator never advances
                                 // over the changed array, which a JArray enumerator would reject.
@@ -290,7 +290,7 @@ namespace PaperAirX.V2
                             {
                                 foreach (JToken jt in subItems)
                                 {
-                                    if ((string)jt.Path == itemPath)
+                                    if (jt.Path == itemPath)
                                     {
                                         subItems.Remove(jt);
                                         return true;
@@ -298,7 +298,7 @@ namespace PaperAirX.V2
                                     }
                                 }
                             }
-                            if ((string)jObject.Path == itemPath)
+                            if (jObject.Path == itemPath)
                             {
                                 subItems.Add(m_JObject);
                                 return true;
