@@ -103,9 +103,7 @@ namespace PaperAirX
                 // Each element must be an object with Name and FileCount, or this cast or lookup
                 // throws. For example, Name "Inbox" and FileCount 3 give "Inbox" plus padding plus
                 // "  (3)".
-                JObject folder = (JObject)array[i];
-
-                string text = NodeText(folder);
+                string text = NodeText((JObject)array[i]);
 
                 if (treeNode == null)
                 {

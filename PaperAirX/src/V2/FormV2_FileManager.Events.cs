@@ -147,9 +147,7 @@ namespace PaperAirX.V2
                                 // Places the form 5 px right of the thumbnail and centres it
                                 // vertically on it. With a form 494 px high and a thumbnail 160 px
                                 // high, its top is 167 px above the thumbnail's top.
-                                var e1 = p.X + this.m_OrgImgPB.Width + 5;
-                                var e2 = p.Y - ((this.m_FormV2_OrgImg.Height - this.m_OrgImgPB.Height) / 2);
-                                this.m_FormV2_OrgImg.Location = new Point(e1, e2);
+                                this.m_FormV2_OrgImg.Location = new Point(p.X + this.m_OrgImgPB.Width + 5, p.Y - ((this.m_FormV2_OrgImg.Height - this.m_OrgImgPB.Height) / 2));
                                 // LuData and the image point are handed over before Show.
                                 this.m_FormV2_OrgImg.m_LuData = (LuData)this.m_OrgImgPB.Tag;
                                 this.m_FormV2_OrgImg.m_ImgPt = imgPt;
@@ -557,8 +555,7 @@ namespace PaperAirX.V2
                     {
                         try
                         {
-                            LuData luData = (LuData)dataGridView.Tag;
-                            MyPublic.ExploreFile(luData.FilePath);
+                            MyPublic.ExploreFile(((LuData)dataGridView.Tag).FilePath);
                         }
                         catch (Exception)
                         {
@@ -741,11 +738,9 @@ namespace PaperAirX.V2
             // 當拖曳物件位在目標時
             this.treeView1.DragDrop += delegate (object s, DragEventArgs e)
             {
-                bool b = e.Data.GetDataPresent(typeof(ListView.SelectedListViewItemCollection).ToString(), false);
-                if (b)
+                if (e.Data.GetDataPresent(typeof(ListView.SelectedListViewItemCollection).ToString(), false))
                 {
-                    Point point = (s as TreeView).PointToClient(new Point(e.X, e.Y));
-                    TreeNode treeNode = (s as TreeView).GetNodeAt(point);
+                    TreeNode treeNode = (s as TreeView).GetNodeAt((s as TreeView).PointToClient(new Point(e.X, e.Y)));
                     // Node tags hold a JSON path into userDocumentJsonObject. A node with an empty
                     // tag is not a folder and takes no drop.
                     if(treeNode == null || string.IsNullOrEmpty(treeNode.Tag.ToString())) { return; }
@@ -767,10 +762,7 @@ namespace PaperAirX.V2
                     this.Cursor = Cursors.WaitCursor;
                     this.Enabled = false;
 
-                    ListView.SelectedListViewItemCollection SelectedItems;
-                    SelectedItems = (ListView.SelectedListViewItemCollection)e.Data.GetData(typeof(ListView.SelectedListViewItemCollection));
-
-                    foreach (ListViewItem item in SelectedItems)
+                    foreach (ListViewItem item in (ListView.SelectedListViewItemCollection)e.Data.GetData(typeof(ListView.SelectedListViewItemCollection)))
                     {
                         try
                         {
@@ -791,7 +783,7 @@ namespace PaperAirX.V2
                             List<string> queryStrings = new List<string>();
                             queryStrings.Clear();
                             queryStrings.Add(string.Format("FilePath[{0}]", luData.FilePath));
-                            queryStrings.Add(string.Format("BindFile[0]"));
+                            queryStrings.Add("BindFile[0]");
                             // Looks up the stored records of this file by FilePath with
                             // BindFile[0], one per page, and every one gets the new path below.
                             List<LuData> records = MyKernel.SearchData(queryStrings, JsonData.Config.dbPath, true);
@@ -854,8 +846,7 @@ namespace PaperAirX.V2
                     }
                     else
                     {
-                        string str3 = ((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString();
-                        this.UpdateTreeViewData(str3);
+                        this.UpdateTreeViewData(((userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive))["Path"]).ToString());
                     }
                     this.UpdateFolderCounts();
 
@@ -958,8 +949,7 @@ namespace PaperAirX.V2
                 {
                     // A double-click on empty space has no item. The resulting exception is
                     // swallowed, and the cursor is still reset.
-                    LuData luData = ((ListView)s).HitTest(e.X, e.Y).Item.Tag as LuData;
-                    this.ApOpenFile(luData.FilePath);
+                    this.ApOpenFile((((ListView)s).HitTest(e.X, e.Y).Item.Tag as LuData).FilePath);
                 }
                 catch (Exception)
                 {
@@ -1170,7 +1160,7 @@ namespace PaperAirX.V2
                     else
                     {
                         JToken jToken = userDocumentJsonObject.SelectToken(JsonData.UserDocument.TreeActive);
-                        this.SetStatusBarText(string.Format("{0}", (jToken["Path"]).ToString()));
+                        this.SetStatusBarText((jToken["Path"]).ToString());
 
                         this.UpdateTreeViewData((jToken["Path"]).ToString());
                     }

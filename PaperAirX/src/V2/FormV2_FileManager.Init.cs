@@ -257,13 +257,12 @@ namespace PaperAirX.V2
 				// scales it down to the small ImageSize.
 				m_MySmallFormatImageList.Images.Add(LibFileFormat.MyFileFormat.FileExt, OSIcon.IconReader.GetFileIcon(string.Format( @"*{0}",LibFileFormat.MyFileFormat.FileExt), OSIcon.IconSize.Large, false).Bitmap); //添加图片
 				
-				var encoders = ImageCodecInfo.GetImageEncoders();
-				foreach (var encoder in encoders)
+				foreach (var encoder in ImageCodecInfo.GetImageEncoders())
 				{
 					// GDI+ reports extensions as a semicolon list in the form "*.BMP;*.DIB". Each
 					// entry becomes a lower-case key without the star: "*.JPG" is stored as
 					// ".jpg".
-					foreach (string itemExt in encoder.FilenameExtension.Split(new string[1] { string.Format(";") }, StringSplitOptions.RemoveEmptyEntries))
+					foreach (string itemExt in encoder.FilenameExtension.Split(new string[1] { ";" }, StringSplitOptions.RemoveEmptyEntries))
 					{
 						m_MySmallFormatImageList.Images.Add(itemExt.TrimStart('*').ToLower(), OSIcon.IconReader.GetFileIcon(itemExt.ToLower(), OSIcon.IconSize.Small, false).Bitmap); //添加图片
 						

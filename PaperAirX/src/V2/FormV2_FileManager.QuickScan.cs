@@ -24,8 +24,7 @@ namespace PaperAirX.V2
         /// </summary>
         private void QuickScan(MouseEventArgs e)
         {
-            List<string> m_DeviceKeys = null;
-            m_DeviceKeys = QuickSearchDevice();
+            List<string> m_DeviceKeys = QuickSearchDevice();
             if (m_DeviceKeys.Count >= 1)
             {
                 // With only one device, Ctrl-click falls through to scan or setup.
@@ -34,13 +33,11 @@ namespace PaperAirX.V2
                     FormV2_SelectDevice m_SelectDeviceForm = new FormV2_SelectDevice();
                     // The JSON round trip gives the dialog its own copy of the scanner list, so
                     // changes in the dialog never touch m_Scanner.m_ScannerList.
-                    string m_Json = JsonConvert.SerializeObject(m_Scanner.m_ScannerList);
-                    m_SelectDeviceForm.m_Scanner.m_ScannerList = JsonConvert.DeserializeObject<Dictionary<string, ScannerInfo>>(m_Json);
+                    m_SelectDeviceForm.m_Scanner.m_ScannerList = JsonConvert.DeserializeObject<Dictionary<string, ScannerInfo>>(JsonConvert.SerializeObject(m_Scanner.m_ScannerList));
                     m_SelectDeviceForm.SelKeyString = JsonData.UIData.SelectModelName;
-                    DialogResult m_m_VFormDialogResult = m_SelectDeviceForm.ShowDialog();
                     // The chosen key is checked against the live list, which may differ from the
                     // dialog's copy.
-                    if ((m_m_VFormDialogResult == DialogResult.OK) && (m_Scanner.m_ScannerList.ContainsKey(m_SelectDeviceForm.SelKeyString)))
+                    if ((m_SelectDeviceForm.ShowDialog() == DialogResult.OK) && (m_Scanner.m_ScannerList.ContainsKey(m_SelectDeviceForm.SelKeyString)))
                     {
                         // The UI data file is rewritten in UTF-16 only when the choice changed.
                         if (JsonData.UIData.SelectModelName != m_SelectDeviceForm.SelKeyString)
