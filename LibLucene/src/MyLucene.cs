@@ -33,7 +33,7 @@ namespace LibLucene
         public const string SearchingCommand_PastPeriod = "pastperiod:";
         public const string SearchingCommand_PastPeriod2 = "pp:";
         public const string SearchingCommand_FileFormat = "fileformat:";
-        public const string SearchingCommand_FileFormate2 = "ff:";
+        public const string SearchingCommand_FileFormat2 = "ff:";
         public const string SearchingCommand_Keyword = "keyword:";
         public const string SearchingCommand_Keyword2 = "kw:";
         public const string SearchingCommand_PaperSize = "papersize:";
@@ -46,7 +46,7 @@ namespace LibLucene
         public const string PaperSize_Photo = "photo";
         public const string PaperSize_Photo2 = "p";
 
-        private static readonly List<string> SearchingCommands = new List<string> { SearchingCommand_After, SearchingCommand_After2, SearchingCommand_Before, SearchingCommand_Before2, SearchingCommand_PastPeriod, SearchingCommand_PastPeriod2, SearchingCommand_FileFormat, SearchingCommand_FileFormate2, SearchingCommand_Keyword, SearchingCommand_Keyword2, SearchingCommand_PaperSize, SearchingCommand_PaperSize2 };
+        private static readonly List<string> SearchingCommands = new List<string> { SearchingCommand_After, SearchingCommand_After2, SearchingCommand_Before, SearchingCommand_Before2, SearchingCommand_PastPeriod, SearchingCommand_PastPeriod2, SearchingCommand_FileFormat, SearchingCommand_FileFormat2, SearchingCommand_Keyword, SearchingCommand_Keyword2, SearchingCommand_PaperSize, SearchingCommand_PaperSize2 };
 
         private static readonly string[] DateOptionFormats = new string[] { "yyyy-MM-dd", "yyyy-MM", "yyyy", "yy-MM-dd", "yy-MM", "yy" };
         private static readonly List<Tuple<int, int>> BusinessCardSizeList = new List<Tuple<int, int>> { new Tuple<int, int>(1083, 633) };
@@ -736,7 +736,7 @@ namespace LibLucene
             {
                 return SearchingCommand_PastPeriod;
             }
-            if (command.IndexOf(SearchingCommand_FileFormat, 0) == 0 || command.IndexOf(SearchingCommand_FileFormate2, 0) == 0)
+            if (command.IndexOf(SearchingCommand_FileFormat, 0) == 0 || command.IndexOf(SearchingCommand_FileFormat2, 0) == 0)
             {
                 return SearchingCommand_FileFormat;
             }
@@ -932,7 +932,7 @@ namespace LibLucene
         }
 
         //Solution de-1
-        private void TryAddDateReangeQuery(string field, DateTime startDate, DateTime endDate, ref BooleanQuery booleanQuery)
+        private void TryAddDateRangeQuery(string field, DateTime startDate, DateTime endDate, ref BooleanQuery booleanQuery)
         {
             if (string.IsNullOrEmpty(field))
                 return;
@@ -1199,7 +1199,7 @@ namespace LibLucene
                                 end = endDate.AddSeconds(-1);
                             }
 
-                            TryAddDateReangeQuery("LastWrite", start, end, ref query);
+                            TryAddDateRangeQuery("LastWrite", start, end, ref query);
                         }
 
                         if (cmdOption.ContainsKey(SearchingCommand_PastPeriod))
@@ -1209,7 +1209,7 @@ namespace LibLucene
                             // The end is "now", so the range is bounded on both sides whenever the
                             // option is valid.
                             ParsePastPeriodOption(cmdOption[SearchingCommand_PastPeriod], out startDate, out endDate);
-                            TryAddDateReangeQuery("LastWrite", startDate, endDate, ref query);
+                            TryAddDateRangeQuery("LastWrite", startDate, endDate, ref query);
                         }
 
 
