@@ -272,7 +272,7 @@ namespace LibLucene
                 if (!DirectoryReader.IndexExists(indexDirectory)) return returnLuDataList;
                 IndexSearcher searcher = null;
                 BooleanQuery query = null;
-                TopDocs topDocCollector = null;
+                TopDocs topDocs = null;
                 try
                 {
                     try
@@ -310,13 +310,13 @@ namespace LibLucene
                     SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
                     sort.SetSort(sortField);
 
-                    topDocCollector = searcher.Search(query, null, topHits, sort);
-                    totalHits = topDocCollector.TotalHits;
-                    ScoreDoc[] docs = topDocCollector.ScoreDocs;
+                    topDocs = searcher.Search(query, null, topHits, sort);
+                    totalHits = topDocs.TotalHits;
+                    ScoreDoc[] docs = topDocs.ScoreDocs;
 
-                    foreach (ScoreDoc docc in docs)
+                    foreach (ScoreDoc scoreDoc in docs)
                     {
-                        path = Extensions.RealPath(searcher.Doc(docc.Doc).Get("FilePath"));
+                        path = Extensions.RealPath(searcher.Doc(scoreDoc.Doc).Get("FilePath"));
                         // Hits whose files no longer exist are left out of the result. They are
                         // removed from the index in the finally block, after the searcher is
                         // released.
@@ -330,51 +330,51 @@ namespace LibLucene
 
                         if (keepRaw)
                         {
-                            fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                            fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                            fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                            fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                            fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                            fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                             fdt.FilePath = path;
-                            fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                            fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                            fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                            fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                            fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                            fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                            fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                            fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                            fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                            fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                            fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                            fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                            fdt.Status = searcher.Doc(docc.Doc).Get("Status");
-                            fdt.MetaData = searcher.Doc(docc.Doc).Get("MetaData");
-                            fdt.MetaData2 = searcher.Doc(docc.Doc).Get("MetaData2");
+                            fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                            fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                            fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                            fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                            fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                            fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                            fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                            fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                            fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                            fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                            fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                            fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                            fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
+                            fdt.MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
+                            fdt.MetaData2 = searcher.Doc(scoreDoc.Doc).Get("MetaData2");
                         }
                         else
                         {
                             try
                             {
                                 string MetaData = "";
-                                fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                                fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                                fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                                fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                                fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                                fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                                 fdt.FilePath = path;
-                                fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                                fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                                fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                                fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                                fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                                fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                                fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                                fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                                fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                                fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                                fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                                fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                                fdt.Status = searcher.Doc(docc.Doc).Get("Status");
+                                fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                                fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                                fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                                fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                                fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                                fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                                fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                                fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                                fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                                fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                                fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                                fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                                fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
 
-                                fdt.MetaData = Extensions.Decompress(searcher.Doc(docc.Doc).Get("MetaData2"));
-                                MetaData = searcher.Doc(docc.Doc).Get("MetaData");
+                                fdt.MetaData = Extensions.Decompress(searcher.Doc(scoreDoc.Doc).Get("MetaData2"));
+                                MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
 
                                 // The text is split on a blank line into at most 4 parts. Part 0
                                 // is skipped, part 1 is the document type and part 2 is the tag.
@@ -408,14 +408,14 @@ namespace LibLucene
                                         }
                                         else
                                         {
-                                            string pattern2 = "";
+                                            string plainKeyword = "";
                                             foreach (var item in KeywordList)
                                             {
                                                 // Leading and trailing '*' are stripped so the
                                                 // keyword can be found as plain text. If no keyword
                                                 // is found that way, the regex pass below is tried.
-                                                pattern2 = item.Trim('*');
-                                                index = stringsMetaData[3].IndexOf(pattern2);
+                                                plainKeyword = item.Trim('*');
+                                                index = stringsMetaData[3].IndexOf(plainKeyword);
                                                 if (index != -1)
                                                 {
                                                     keyword = item;
@@ -424,17 +424,17 @@ namespace LibLucene
                                             }
                                             if (index == -1)
                                             {
-                                                string pattern = "";
-                                                foreach (var item2 in KeywordList)
+                                                string matchedText = "";
+                                                foreach (var item in KeywordList)
                                                 {
                                                     
                                                     //從來頭找到後尾
-                                                    pattern = matches(MetaData, item2);
-                                                    index = stringsMetaData[3].IndexOf(pattern);
+                                                    matchedText = matches(MetaData, item);
+                                                    index = stringsMetaData[3].IndexOf(matchedText);
 
                                                     if (index != -1)
                                                     {
-                                                        keyword = pattern;
+                                                        keyword = matchedText;
                                                         break;
                                                     }
                                                 }
@@ -760,12 +760,12 @@ namespace LibLucene
                 var option = final;
                 // The option is split only at the first colon, so the value may itself contain
                 // colons.
-                var strArray = option.Split(SearchingCommandDelimiter.ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
-                if (strArray.Length != 2)
+                var parts = option.Split(SearchingCommandDelimiter.ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length != 2)
                     continue;
-                strArray[0] = strArray[0].Trim().ToLower() + SearchingCommandDelimiter;
-                strArray[1] = strArray[1].Trim();
-                var key = strArray[0];
+                parts[0] = parts[0].Trim().ToLower() + SearchingCommandDelimiter;
+                parts[1] = parts[1].Trim();
+                var key = parts[0];
                 if (!SearchingCommands.Contains(key))
                     continue;
 
@@ -775,14 +775,14 @@ namespace LibLucene
                 // distinct
                 if (!result.ContainsKey(key))
                 {
-                    result.Add(GetFormalCommand(key), strArray[1]);
+                    result.Add(GetFormalCommand(key), parts[1]);
                 }
                 else
                 {
                     // A repeated command is joined with a comma. Date and period options then use
                     // only the last value, through GetLastOption. File format, keyword and paper
                     // size use every value.
-                    string newOptionValue = result[key] + "," + strArray[1];
+                    string newOptionValue = result[key] + "," + parts[1];
                     result.Remove(key);
                     result.Add(key, newOptionValue);
                 }
@@ -809,17 +809,17 @@ namespace LibLucene
             if (string.IsNullOrEmpty(option))
                 return option;
 
-            var strArray = option.Split("-/\\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            var result = strArray[0];
-            if (strArray.Length >= 2)
+            var dateParts = option.Split("-/\\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            var result = dateParts[0];
+            if (dateParts.Length >= 2)
             {
                 // Single-digit parts get a leading zero so the exact formats match. Example:
                 // "2021/3/5" becomes "2021-03-05".
-                result += "-" + (strArray[1].Length == 1 ? "0" : "") + strArray[1];
+                result += "-" + (dateParts[1].Length == 1 ? "0" : "") + dateParts[1];
             }
-            if (strArray.Length >= 3)
+            if (dateParts.Length >= 3)
             {
-                result += "-" + (strArray[2].Length == 1 ? "0" : "") + strArray[2];
+                result += "-" + (dateParts[2].Length == 1 ? "0" : "") + dateParts[2];
             }
 
             return result;
@@ -887,7 +887,7 @@ namespace LibLucene
             startDate = DateTime.MinValue;
             option = GetLastOption(option).ToLower();
 
-            var days = 0;
+            var count = 0;
 
             // A unit letter, then an optional count. Example: "d" is one day, "w2" is 14 days,
             // "m3" is three months and "h12" is twelve hours. Anything else adds no filter.
@@ -897,30 +897,30 @@ namespace LibLucene
             }
 
             var unit = option.Substring(0, 1);
-            days = option.Length > 1 ? int.Parse(option.Substring(1)) : 1;
+            count = option.Length > 1 ? int.Parse(option.Substring(1)) : 1;
 
             // The period ends at the current local time, so the upper bound moves with each call.
             endDate = DateTime.Now;
 
             if (unit == "h")
             {
-                startDate = endDate.AddHours(-days);
+                startDate = endDate.AddHours(-count);
             }
             else if (unit == "d")
             {
-                startDate = endDate.AddDays(-days);
+                startDate = endDate.AddDays(-count);
             }
             else if (unit == "w")
             {
-                startDate = endDate.AddDays(-days * 7);
+                startDate = endDate.AddDays(-count * 7);
             }
             else if (unit == "m")
             {
-                startDate = endDate.AddMonths(-days);
+                startDate = endDate.AddMonths(-count);
             }
             else if (unit == "y")
             {
-                startDate = endDate.AddYears(-days);
+                startDate = endDate.AddYears(-count);
             }
             else
             {
@@ -1112,13 +1112,13 @@ namespace LibLucene
         /// 在指定的字段中搜索特定關鍵詞，返回與key有關的實體對象集合
         /// </summary>
         /// <param name="searchData">舉例: 搜尋clientName欄位內容是否有x的關鍵字，userName.keyWords[i]=="x"---> "0::userName::x",</param>
-        public List<LuData> Search(out int totalHits, out List<LuData> m_LostLuDataList, List<string> searchData, List<string> commandList, int bindFile = 1, int fullData = 0, bool keepRaw = false, int topHits = int.MaxValue)
+        public List<LuData> Search(out int totalHits, out List<LuData> lostLuDataList, List<string> searchData, List<string> commandList, int bindFile = 1, int fullData = 0, bool keepRaw = false, int topHits = int.MaxValue)
         {
             lock (_SearchLock2)
             {
                 totalHits = 0;
 
-                m_LostLuDataList = new List<LuData>();
+                lostLuDataList = new List<LuData>();
 
                 string path;
                 List<LuData> returnLuDataList = new List<LuData>();
@@ -1127,7 +1127,7 @@ namespace LibLucene
                 if (!DirectoryReader.IndexExists(indexDirectory)) return returnLuDataList;
                 IndexSearcher searcher = null;
                 BooleanQuery query = null;
-                TopDocs topDocCollector = null;
+                TopDocs topDocs = null;
                 try
                 {
                     try
@@ -1137,7 +1137,7 @@ namespace LibLucene
                     }
                     catch
                     {
-                        return Search(out totalHits, out m_LostLuDataList, searchData, commandList, bindFile, fullData, keepRaw, topHits);
+                        return Search(out totalHits, out lostLuDataList, searchData, commandList, bindFile, fullData, keepRaw, topHits);
                     }
 
                     query = new BooleanQuery(true);
@@ -1250,23 +1250,23 @@ namespace LibLucene
                     {
                         TryAddKeywordQuery(new List<string> { "MetaData", "Tag", "FilePath", "ModelName" }, "*", ref query);
                     }
-                    topDocCollector = searcher.Search(query, null, topHits, sort);
-                    totalHits = topDocCollector.TotalHits;
-                    ScoreDoc[] docs = topDocCollector.ScoreDocs;
+                    topDocs = searcher.Search(query, null, topHits, sort);
+                    totalHits = topDocs.TotalHits;
+                    ScoreDoc[] docs = topDocs.ScoreDocs;
 
 
 
-                    foreach (ScoreDoc docc in docs)
+                    foreach (ScoreDoc scoreDoc in docs)
                     {
-                        path = Extensions.RealPath(searcher.Doc(docc.Doc).Get("FilePath"));
+                        path = Extensions.RealPath(searcher.Doc(scoreDoc.Doc).Get("FilePath"));
                         if (!System.IO.File.Exists(path))
                         {
                             // Missing entries are also handed back to the caller, with their
                             // RandomCode, before they are removed from the index.
-                            m_LostLuDataList.Add(new LuData()
+                            lostLuDataList.Add(new LuData()
                             {
                                 FilePath = path,
-                                RandomCode = searcher.Doc(docc.Doc).Get("RandomCode")
+                                RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode")
                             });
                             continue;
                         }
@@ -1275,29 +1275,29 @@ namespace LibLucene
 
                         if (keepRaw)
                         {
-                            fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                            fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                            fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                            fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                            fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                            fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                             fdt.FilePath = path;
-                            fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                            fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                            fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                            fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                            fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                            fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                            fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                            fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                            fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                            fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                            fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                            fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                            fdt.Status = searcher.Doc(docc.Doc).Get("Status");
+                            fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                            fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                            fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                            fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                            fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                            fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                            fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                            fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                            fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                            fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                            fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                            fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                            fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
                             // A failure reading the metadata fields leaves them null, but the
                             // entry is still returned.
                             try
                             {
-                                fdt.MetaData = searcher.Doc(docc.Doc).Get("MetaData");
-                                fdt.MetaData2 = searcher.Doc(docc.Doc).Get("MetaData2");
+                                fdt.MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
+                                fdt.MetaData2 = searcher.Doc(scoreDoc.Doc).Get("MetaData2");
                             }
                             catch (Exception ew)
                             {
@@ -1308,31 +1308,31 @@ namespace LibLucene
                             try
                             {
                                 string MetaData = "";
-                                fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                                fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                                fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                                fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                                fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                                fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                                 fdt.FilePath = path;
-                                fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                                fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                                fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                                fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                                fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                                fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                                fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                                fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                                fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                                fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                                fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                                fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                                fdt.Status = searcher.Doc(docc.Doc).Get("Status");
+                                fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                                fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                                fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                                fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                                fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                                fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                                fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                                fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                                fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                                fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                                fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                                fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                                fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
 
                                 // If decompression fails, fdt.MetaData stays null. The split below
                                 // then throws and is caught, and the snippet code ends in the
                                 // outer catch.
                                 try
                                 {
-                                    fdt.MetaData = Extensions.Decompress(searcher.Doc(docc.Doc).Get("MetaData2"));
-                                    MetaData = searcher.Doc(docc.Doc).Get("MetaData");
+                                    fdt.MetaData = Extensions.Decompress(searcher.Doc(scoreDoc.Doc).Get("MetaData2"));
+                                    MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
                                 }
                                 catch (Exception ew)
                                 {
@@ -1379,16 +1379,16 @@ namespace LibLucene
                                             }
                                             if (index == -1)
                                             {
-                                                string pattern = "";
-                                                foreach (var item2 in KeywordList)
+                                                string matchedText = "";
+                                                foreach (var item in KeywordList)
                                                 {
                                                     //從來頭找到後尾
-                                                    pattern = matches(MetaData, item2);
-                                                    index = stringsMetaData[3].IndexOf(pattern);
+                                                    matchedText = matches(MetaData, item);
+                                                    index = stringsMetaData[3].IndexOf(matchedText);
 
                                                     if (index != -1)
                                                     {
-                                                        keyword = pattern;
+                                                        keyword = matchedText;
                                                         break;
                                                     }
                                                 }
@@ -1518,12 +1518,12 @@ namespace LibLucene
 
                     // This runs after the searcher is disposed, so the reader no longer holds the
                     // files the deleting writer changes.
-                    if (m_LostLuDataList.Count > 0)
+                    if (lostLuDataList.Count > 0)
                     {
                         List<string> deleteTempFileNames = new List<string>();
-                        for (int i = 0; i < m_LostLuDataList.Count; i++)
+                        for (int i = 0; i < lostLuDataList.Count; i++)
                         {
-                            deleteTempFileNames.Add(string.Format("1::FilePath::{0}", m_LostLuDataList[i].FilePath));
+                            deleteTempFileNames.Add(string.Format("1::FilePath::{0}", lostLuDataList[i].FilePath));
                             // Deletes go out in batches of 1000 paths. Each path is its own SHOULD
                             // clause (1), so a batch stays under BooleanQuery's default limit of
                             // 1024 clauses. A larger batch would throw inside Delete and remove
