@@ -186,8 +186,7 @@ namespace LibLucene
                         // field out. Such pages can never match a papersize filter.
                         try
                         {
-                            Int32Field page_Width = new Int32Field("PageWidth", int.Parse(luData.PageWidth), Field.Store.YES);
-                            doc.Add(page_Width);
+                            doc.Add(new Int32Field("PageWidth", int.Parse(luData.PageWidth), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -195,8 +194,7 @@ namespace LibLucene
 
                         try
                         {
-                            Int32Field page_Height = new Int32Field("PageHeight", int.Parse(luData.PageHeight), Field.Store.YES);
-                            doc.Add(page_Height);
+                            doc.Add(new Int32Field("PageHeight", int.Parse(luData.PageHeight), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -204,8 +202,7 @@ namespace LibLucene
 
                         try
                         {
-                            Int32Field page_Resolution = new Int32Field("PageResolution", int.Parse(luData.PageResolution), Field.Store.YES);
-                            doc.Add(page_Resolution);
+                            doc.Add(new Int32Field("PageResolution", int.Parse(luData.PageResolution), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -213,8 +210,7 @@ namespace LibLucene
 
                         try
                         {
-                            Int32Field page_Size = new Int32Field("PageSize", int.Parse(luData.PageSize), Field.Store.YES);
-                            doc.Add(page_Size);
+                            doc.Add(new Int32Field("PageSize", int.Parse(luData.PageSize), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -307,14 +303,12 @@ namespace LibLucene
                     Sort sort = new Sort();
                     // Results are sorted by the LastWrite string in descending order, so the
                     // newest comes first when the stored format sorts as text.
-                    SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
-                    sort.SetSort(sortField);
+                    sort.SetSort(new SortField("LastWrite", SortFieldType.STRING, true));
 
                     topDocs = searcher.Search(query, null, topHits, sort);
                     totalHits = topDocs.TotalHits;
-                    ScoreDoc[] docs = topDocs.ScoreDocs;
 
-                    foreach (ScoreDoc scoreDoc in docs)
+                    foreach (ScoreDoc scoreDoc in topDocs.ScoreDocs)
                     {
                         path = Extensions.RealPath(searcher.Doc(scoreDoc.Doc).Get("FilePath"));
                         // Hits whose files no longer exist are left out of the result. They are
@@ -695,9 +689,7 @@ namespace LibLucene
                 // Wildcards are turned into a regex: "?" becomes any character and "*" becomes a
                 // run of non-space characters. Other regex characters are used as they stand. A
                 // pattern that fails to compile yields "".
-                string replaceString1 = string.Format("{0}", pattern.Replace("?", ".").Replace("*", @"\S*"));
-
-                Match m = Regex.Match(text, replaceString1);
+                Match m = Regex.Match(text, string.Format("{0}", pattern.Replace("?", ".").Replace("*", @"\S*")));
 
                 if (m.Length > 0)
                     result = m.Value.ToString();
@@ -755,9 +747,8 @@ namespace LibLucene
         private static Dictionary<string, string> ParseCommands(List<string> commandList)
         {
             var result = new Dictionary<string, string>();
-            foreach (var final in commandList)
+            foreach (var option in commandList)
             {
-                var option = final;
                 // The option is split only at the first colon, so the value may itself contain
                 // colons.
                 var parts = option.Split(SearchingCommandDelimiter.ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
@@ -1239,24 +1230,21 @@ namespace LibLucene
 
                     //Search with sorting
                     Sort sort = new Sort();
-                    SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
-                    sort.SetSort(sortField);
+                    sort.SetSort(new SortField("LastWrite", SortFieldType.STRING, true));
 
                     // A BooleanQuery with no clauses finds nothing. When neither searchData nor
                     // the commands added a clause, a "*" keyword is added over four fields so
                     // every document can match.
-                    var queryString = query.ToString();
-                    if (string.IsNullOrEmpty(queryString))
+                    if (string.IsNullOrEmpty(query.ToString()))
                     {
                         TryAddKeywordQuery(new List<string> { "MetaData", "Tag", "FilePath", "ModelName" }, "*", ref query);
                     }
                     topDocs = searcher.Search(query, null, topHits, sort);
                     totalHits = topDocs.TotalHits;
-                    ScoreDoc[] docs = topDocs.ScoreDocs;
 
 
 
-                    foreach (ScoreDoc scoreDoc in docs)
+                    foreach (ScoreDoc scoreDoc in topDocs.ScoreDocs)
                     {
                         path = Extensions.RealPath(searcher.Doc(scoreDoc.Doc).Get("FilePath"));
                         if (!System.IO.File.Exists(path))
