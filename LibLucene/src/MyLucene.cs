@@ -316,7 +316,7 @@ namespace LibLucene
                         // released.
                         if (!System.IO.File.Exists(path))
                         {
-                            deleteTempFileNames.Add(string.Format("{0}", path));
+                            deleteTempFileNames.Add(path);
                             continue;
                         }
 
@@ -689,10 +689,10 @@ namespace LibLucene
                 // Wildcards are turned into a regex: "?" becomes any character and "*" becomes a
                 // run of non-space characters. Other regex characters are used as they stand. A
                 // pattern that fails to compile yields "".
-                Match m = Regex.Match(text, string.Format("{0}", pattern.Replace("?", ".").Replace("*", @"\S*")));
+                Match m = Regex.Match(text, pattern.Replace("?", ".").Replace("*", @"\S*"));
 
                 if (m.Length > 0)
-                    result = m.Value.ToString();
+                    result = m.Value;
             }
             catch (Exception)
             {
@@ -711,7 +711,7 @@ namespace LibLucene
             // The option counts as a command only when text follows the colon. "kw:" on its own is
             // rejected, and so is any name that is not listed, such as "foo:x".
             String[] commandArray = option.ToLower().Split(SearchingCommandDelimiter.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            return  commandArray.Length >= 2 && SearchingCommands.Contains(commandArray[0] + SearchingCommandDelimiter) ? true : false;
+            return  commandArray.Length >= 2 && SearchingCommands.Contains(commandArray[0] + SearchingCommandDelimiter);
         }
 
         private static string GetFormalCommand(string command)
