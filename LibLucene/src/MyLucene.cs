@@ -517,7 +517,6 @@ namespace LibLucene
                         }
 
 
-                        //enhance part-2
                         if (bindFile == 1)
                         {
                             // List.Contains relies on LuData's Equals. For duplicates, the entry
@@ -705,7 +704,7 @@ namespace LibLucene
         }
 
 
-        #region Enhance part-1
+        #region Searching commands
         public static bool IsSearchingCommand(String option)
         {
             // The option counts as a command only when text follows the colon. "kw:" on its own is
@@ -922,7 +921,6 @@ namespace LibLucene
             return true;
         }
 
-        //Solution de-1
         private void TryAddDateRangeQuery(string field, DateTime startDate, DateTime endDate, ref BooleanQuery booleanQuery)
         {
             if (string.IsNullOrEmpty(field))
@@ -956,7 +954,6 @@ namespace LibLucene
             }
         }
 
-        //Solution de-2
         private void TryAddFileTypeQuery(string field, string filetypes, ref BooleanQuery booleanQuery)
         {
             if (string.IsNullOrEmpty(field))
@@ -981,7 +978,6 @@ namespace LibLucene
             booleanQuery.Add(typeQuery, Occur.MUST);
         }
 
-        //Solution de-3
         private void TryAddKeywordQuery(List<string> fieldList, string keywords, ref BooleanQuery booleanQuery)
         {
             if (fieldList != null && fieldList.Count > 0)
@@ -1021,7 +1017,6 @@ namespace LibLucene
             }
         }
 
-        //Solution de-4
         private void TryAddWidthHeightPixelsQuery(string widthField, string heightField, int widthPixels, int heightPixels, ref BooleanQuery booleanQuery)
         {
             // set wiggle 75 pixels * wiggle 75 pixels
@@ -1048,7 +1043,6 @@ namespace LibLucene
             booleanQuery.Add(sizeQuery, Occur.MUST);
         }
 
-        //Solution de-5
         private void TryAddPaperSizeQuery(string widthField, string heightField, string sizetypes, ref BooleanQuery booleanQuery)
         {
             var sizetypeArray = sizetypes.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
@@ -1147,7 +1141,6 @@ namespace LibLucene
                             KeywordList.Add(info[2].Trim('"'));
                     }
 
-                    // enhance part 2
                     var cmdOption = ParseCommands(commandList);
                     if (cmdOption != null && cmdOption.Count > 0)
                     {
@@ -1459,7 +1452,6 @@ namespace LibLucene
                         }
 
 
-                        //enhance part-2
                         if (bindFile == 1)
                         {
                             if (!returnLuDataList.Contains(fdt))
