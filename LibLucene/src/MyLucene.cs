@@ -164,7 +164,7 @@ namespace LibLucene
                                 info.SetValue(luData, "", null);
                             string v = info.GetValue(luData, null).ToString();
                             if (v.Length > m_FieldMaxStringLength) v = v.Substring(0, m_FieldMaxStringLength);
-                            for (int over, n; (over = System.Text.Encoding.UTF8.GetByteCount(v) - 32766) > 0; v = v.Substring(0, char.IsLowSurrogate(v[n]) ? n - 1 : n))
+                            for (int over, n; (over = System.Text.Encoding.UTF8.GetByteCount(v) - IndexWriter.MAX_TERM_LENGTH) > 0; v = v.Substring(0, char.IsLowSurrogate(v[n]) ? n - 1 : n))
                                 n = v.Length - (over + 2) / 3; // a char is at most 3 bytes, so this never cuts too much
                             info.SetValue(luData, v, null);
 
