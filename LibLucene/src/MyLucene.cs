@@ -33,7 +33,7 @@ namespace LibLucene
         public const string SearchingCommand_PastPeriod = "pastperiod:";
         public const string SearchingCommand_PastPeriod2 = "pp:";
         public const string SearchingCommand_FileFormat = "fileformat:";
-        public const string SearchingCommand_FileFormate2 = "ff:";
+        public const string SearchingCommand_FileFormat2 = "ff:";
         public const string SearchingCommand_Keyword = "keyword:";
         public const string SearchingCommand_Keyword2 = "kw:";
         public const string SearchingCommand_PaperSize = "papersize:";
@@ -46,7 +46,7 @@ namespace LibLucene
         public const string PaperSize_Photo = "photo";
         public const string PaperSize_Photo2 = "p";
 
-        private static readonly List<string> SearchingCommands = new List<string> { SearchingCommand_After, SearchingCommand_After2, SearchingCommand_Before, SearchingCommand_Before2, SearchingCommand_PastPeriod, SearchingCommand_PastPeriod2, SearchingCommand_FileFormat, SearchingCommand_FileFormate2, SearchingCommand_Keyword, SearchingCommand_Keyword2, SearchingCommand_PaperSize, SearchingCommand_PaperSize2 };
+        private static readonly List<string> SearchingCommands = new List<string> { SearchingCommand_After, SearchingCommand_After2, SearchingCommand_Before, SearchingCommand_Before2, SearchingCommand_PastPeriod, SearchingCommand_PastPeriod2, SearchingCommand_FileFormat, SearchingCommand_FileFormat2, SearchingCommand_Keyword, SearchingCommand_Keyword2, SearchingCommand_PaperSize, SearchingCommand_PaperSize2 };
 
         private static readonly string[] DateOptionFormats = new string[] { "yyyy-MM-dd", "yyyy-MM", "yyyy", "yy-MM-dd", "yy-MM", "yy" };
         private static readonly List<Tuple<int, int>> BusinessCardSizeList = new List<Tuple<int, int>> { new Tuple<int, int>(1083, 633) };
@@ -164,7 +164,7 @@ namespace LibLucene
                                 info.SetValue(luData, "", null);
                             string v = info.GetValue(luData, null).ToString();
                             if (v.Length > m_FieldMaxStringLength) v = v.Substring(0, m_FieldMaxStringLength);
-                            for (int over, n; (over = System.Text.Encoding.UTF8.GetByteCount(v) - 32766) > 0; v = v.Substring(0, char.IsLowSurrogate(v[n]) ? n - 1 : n))
+                            for (int over, n; (over = System.Text.Encoding.UTF8.GetByteCount(v) - IndexWriter.MAX_TERM_LENGTH) > 0; v = v.Substring(0, char.IsLowSurrogate(v[n]) ? n - 1 : n))
                                 n = v.Length - (over + 2) / 3; // a char is at most 3 bytes, so this never cuts too much
                             info.SetValue(luData, v, null);
 
@@ -186,8 +186,7 @@ namespace LibLucene
                         // field out. Such pages can never match a papersize filter.
                         try
                         {
-                            Int32Field page_Width = new Int32Field("PageWidth", int.Parse(luData.PageWidth), Field.Store.YES);
-                            doc.Add(page_Width);
+                            doc.Add(new Int32Field("PageWidth", int.Parse(luData.PageWidth), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -195,8 +194,7 @@ namespace LibLucene
 
                         try
                         {
-                            Int32Field page_Height = new Int32Field("PageHeight", int.Parse(luData.PageHeight), Field.Store.YES);
-                            doc.Add(page_Height);
+                            doc.Add(new Int32Field("PageHeight", int.Parse(luData.PageHeight), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -204,8 +202,7 @@ namespace LibLucene
 
                         try
                         {
-                            Int32Field page_Resolution = new Int32Field("PageResolution", int.Parse(luData.PageResolution), Field.Store.YES);
-                            doc.Add(page_Resolution);
+                            doc.Add(new Int32Field("PageResolution", int.Parse(luData.PageResolution), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -213,8 +210,7 @@ namespace LibLucene
 
                         try
                         {
-                            Int32Field page_Size = new Int32Field("PageSize", int.Parse(luData.PageSize), Field.Store.YES);
-                            doc.Add(page_Size);
+                            doc.Add(new Int32Field("PageSize", int.Parse(luData.PageSize), Field.Store.YES));
                         }
                         catch (System.Exception)
                         {
@@ -272,7 +268,7 @@ namespace LibLucene
                 if (!DirectoryReader.IndexExists(indexDirectory)) return returnLuDataList;
                 IndexSearcher searcher = null;
                 BooleanQuery query = null;
-                TopDocs topDocCollector = null;
+                TopDocs topDocs = null;
                 try
                 {
                     try
@@ -307,22 +303,20 @@ namespace LibLucene
                     Sort sort = new Sort();
                     // Results are sorted by the LastWrite string in descending order, so the
                     // newest comes first when the stored format sorts as text.
-                    SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
-                    sort.SetSort(sortField);
+                    sort.SetSort(new SortField("LastWrite", SortFieldType.STRING, true));
 
-                    topDocCollector = searcher.Search(query, null, topHits, sort);
-                    totalHits = topDocCollector.TotalHits;
-                    ScoreDoc[] docs = topDocCollector.ScoreDocs;
+                    topDocs = searcher.Search(query, null, topHits, sort);
+                    totalHits = topDocs.TotalHits;
 
-                    foreach (ScoreDoc docc in docs)
+                    foreach (ScoreDoc scoreDoc in topDocs.ScoreDocs)
                     {
-                        path = Extensions.RealPath(searcher.Doc(docc.Doc).Get("FilePath"));
+                        path = Extensions.RealPath(searcher.Doc(scoreDoc.Doc).Get("FilePath"));
                         // Hits whose files no longer exist are left out of the result. They are
                         // removed from the index in the finally block, after the searcher is
                         // released.
                         if (!System.IO.File.Exists(path))
                         {
-                            deleteTempFileNames.Add(string.Format("{0}", path));
+                            deleteTempFileNames.Add(path);
                             continue;
                         }
 
@@ -330,51 +324,51 @@ namespace LibLucene
 
                         if (keepRaw)
                         {
-                            fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                            fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                            fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                            fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                            fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                            fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                             fdt.FilePath = path;
-                            fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                            fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                            fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                            fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                            fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                            fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                            fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                            fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                            fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                            fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                            fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                            fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                            fdt.Status = searcher.Doc(docc.Doc).Get("Status");
-                            fdt.MetaData = searcher.Doc(docc.Doc).Get("MetaData");
-                            fdt.MetaData2 = searcher.Doc(docc.Doc).Get("MetaData2");
+                            fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                            fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                            fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                            fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                            fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                            fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                            fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                            fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                            fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                            fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                            fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                            fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                            fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
+                            fdt.MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
+                            fdt.MetaData2 = searcher.Doc(scoreDoc.Doc).Get("MetaData2");
                         }
                         else
                         {
                             try
                             {
                                 string MetaData = "";
-                                fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                                fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                                fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                                fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                                fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                                fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                                 fdt.FilePath = path;
-                                fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                                fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                                fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                                fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                                fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                                fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                                fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                                fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                                fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                                fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                                fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                                fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                                fdt.Status = searcher.Doc(docc.Doc).Get("Status");
+                                fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                                fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                                fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                                fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                                fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                                fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                                fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                                fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                                fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                                fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                                fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                                fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                                fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
 
-                                fdt.MetaData = Extensions.Decompress(searcher.Doc(docc.Doc).Get("MetaData2"));
-                                MetaData = searcher.Doc(docc.Doc).Get("MetaData");
+                                fdt.MetaData = Extensions.Decompress(searcher.Doc(scoreDoc.Doc).Get("MetaData2"));
+                                MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
 
                                 // The text is split on a blank line into at most 4 parts. Part 0
                                 // is skipped, part 1 is the document type and part 2 is the tag.
@@ -408,14 +402,14 @@ namespace LibLucene
                                         }
                                         else
                                         {
-                                            string pattern2 = "";
+                                            string plainKeyword = "";
                                             foreach (var item in KeywordList)
                                             {
                                                 // Leading and trailing '*' are stripped so the
                                                 // keyword can be found as plain text. If no keyword
                                                 // is found that way, the regex pass below is tried.
-                                                pattern2 = item.Trim('*');
-                                                index = stringsMetaData[3].IndexOf(pattern2);
+                                                plainKeyword = item.Trim('*');
+                                                index = stringsMetaData[3].IndexOf(plainKeyword);
                                                 if (index != -1)
                                                 {
                                                     keyword = item;
@@ -424,17 +418,17 @@ namespace LibLucene
                                             }
                                             if (index == -1)
                                             {
-                                                string pattern = "";
-                                                foreach (var item2 in KeywordList)
+                                                string matchedText = "";
+                                                foreach (var item in KeywordList)
                                                 {
                                                     
                                                     //從來頭找到後尾
-                                                    pattern = matches(MetaData, item2);
-                                                    index = stringsMetaData[3].IndexOf(pattern);
+                                                    matchedText = matches(MetaData, item);
+                                                    index = stringsMetaData[3].IndexOf(matchedText);
 
                                                     if (index != -1)
                                                     {
-                                                        keyword = pattern;
+                                                        keyword = matchedText;
                                                         break;
                                                     }
                                                 }
@@ -523,7 +517,6 @@ namespace LibLucene
                         }
 
 
-                        //enhance part-2
                         if (bindFile == 1)
                         {
                             // List.Contains relies on LuData's Equals. For duplicates, the entry
@@ -695,12 +688,10 @@ namespace LibLucene
                 // Wildcards are turned into a regex: "?" becomes any character and "*" becomes a
                 // run of non-space characters. Other regex characters are used as they stand. A
                 // pattern that fails to compile yields "".
-                string replaceString1 = string.Format("{0}", pattern.Replace("?", ".").Replace("*", @"\S*"));
-
-                Match m = Regex.Match(text, replaceString1);
+                Match m = Regex.Match(text, pattern.Replace("?", ".").Replace("*", @"\S*"));
 
                 if (m.Length > 0)
-                    result = m.Value.ToString();
+                    result = m.Value;
             }
             catch (Exception)
             {
@@ -713,13 +704,13 @@ namespace LibLucene
         }
 
 
-        #region Enhance part-1
+        #region Searching commands
         public static bool IsSearchingCommand(String option)
         {
             // The option counts as a command only when text follows the colon. "kw:" on its own is
             // rejected, and so is any name that is not listed, such as "foo:x".
             String[] commandArray = option.ToLower().Split(SearchingCommandDelimiter.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            return  commandArray.Length >= 2 && SearchingCommands.Contains(commandArray[0] + SearchingCommandDelimiter) ? true : false;
+            return  commandArray.Length >= 2 && SearchingCommands.Contains(commandArray[0] + SearchingCommandDelimiter);
         }
 
         private static string GetFormalCommand(string command)
@@ -736,7 +727,7 @@ namespace LibLucene
             {
                 return SearchingCommand_PastPeriod;
             }
-            if (command.IndexOf(SearchingCommand_FileFormat, 0) == 0 || command.IndexOf(SearchingCommand_FileFormate2, 0) == 0)
+            if (command.IndexOf(SearchingCommand_FileFormat, 0) == 0 || command.IndexOf(SearchingCommand_FileFormat2, 0) == 0)
             {
                 return SearchingCommand_FileFormat;
             }
@@ -755,17 +746,16 @@ namespace LibLucene
         private static Dictionary<string, string> ParseCommands(List<string> commandList)
         {
             var result = new Dictionary<string, string>();
-            foreach (var final in commandList)
+            foreach (var option in commandList)
             {
-                var option = final;
                 // The option is split only at the first colon, so the value may itself contain
                 // colons.
-                var strArray = option.Split(SearchingCommandDelimiter.ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
-                if (strArray.Length != 2)
+                var parts = option.Split(SearchingCommandDelimiter.ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length != 2)
                     continue;
-                strArray[0] = strArray[0].Trim().ToLower() + SearchingCommandDelimiter;
-                strArray[1] = strArray[1].Trim();
-                var key = strArray[0];
+                parts[0] = parts[0].Trim().ToLower() + SearchingCommandDelimiter;
+                parts[1] = parts[1].Trim();
+                var key = parts[0];
                 if (!SearchingCommands.Contains(key))
                     continue;
 
@@ -775,14 +765,14 @@ namespace LibLucene
                 // distinct
                 if (!result.ContainsKey(key))
                 {
-                    result.Add(GetFormalCommand(key), strArray[1]);
+                    result.Add(GetFormalCommand(key), parts[1]);
                 }
                 else
                 {
                     // A repeated command is joined with a comma. Date and period options then use
                     // only the last value, through GetLastOption. File format, keyword and paper
                     // size use every value.
-                    string newOptionValue = result[key] + "," + strArray[1];
+                    string newOptionValue = result[key] + "," + parts[1];
                     result.Remove(key);
                     result.Add(key, newOptionValue);
                 }
@@ -809,17 +799,17 @@ namespace LibLucene
             if (string.IsNullOrEmpty(option))
                 return option;
 
-            var strArray = option.Split("-/\\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            var result = strArray[0];
-            if (strArray.Length >= 2)
+            var dateParts = option.Split("-/\\".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            var result = dateParts[0];
+            if (dateParts.Length >= 2)
             {
                 // Single-digit parts get a leading zero so the exact formats match. Example:
                 // "2021/3/5" becomes "2021-03-05".
-                result += "-" + (strArray[1].Length == 1 ? "0" : "") + strArray[1];
+                result += "-" + (dateParts[1].Length == 1 ? "0" : "") + dateParts[1];
             }
-            if (strArray.Length >= 3)
+            if (dateParts.Length >= 3)
             {
-                result += "-" + (strArray[2].Length == 1 ? "0" : "") + strArray[2];
+                result += "-" + (dateParts[2].Length == 1 ? "0" : "") + dateParts[2];
             }
 
             return result;
@@ -887,7 +877,7 @@ namespace LibLucene
             startDate = DateTime.MinValue;
             option = GetLastOption(option).ToLower();
 
-            var days = 0;
+            var count = 0;
 
             // A unit letter, then an optional count. Example: "d" is one day, "w2" is 14 days,
             // "m3" is three months and "h12" is twelve hours. Anything else adds no filter.
@@ -897,30 +887,30 @@ namespace LibLucene
             }
 
             var unit = option.Substring(0, 1);
-            days = option.Length > 1 ? int.Parse(option.Substring(1)) : 1;
+            count = option.Length > 1 ? int.Parse(option.Substring(1)) : 1;
 
             // The period ends at the current local time, so the upper bound moves with each call.
             endDate = DateTime.Now;
 
             if (unit == "h")
             {
-                startDate = endDate.AddHours(-days);
+                startDate = endDate.AddHours(-count);
             }
             else if (unit == "d")
             {
-                startDate = endDate.AddDays(-days);
+                startDate = endDate.AddDays(-count);
             }
             else if (unit == "w")
             {
-                startDate = endDate.AddDays(-days * 7);
+                startDate = endDate.AddDays(-count * 7);
             }
             else if (unit == "m")
             {
-                startDate = endDate.AddMonths(-days);
+                startDate = endDate.AddMonths(-count);
             }
             else if (unit == "y")
             {
-                startDate = endDate.AddYears(-days);
+                startDate = endDate.AddYears(-count);
             }
             else
             {
@@ -931,8 +921,7 @@ namespace LibLucene
             return true;
         }
 
-        //Solution de-1
-        private void TryAddDateReangeQuery(string field, DateTime startDate, DateTime endDate, ref BooleanQuery booleanQuery)
+        private void TryAddDateRangeQuery(string field, DateTime startDate, DateTime endDate, ref BooleanQuery booleanQuery)
         {
             if (string.IsNullOrEmpty(field))
                 return;
@@ -965,7 +954,6 @@ namespace LibLucene
             }
         }
 
-        //Solution de-2
         private void TryAddFileTypeQuery(string field, string filetypes, ref BooleanQuery booleanQuery)
         {
             if (string.IsNullOrEmpty(field))
@@ -990,7 +978,6 @@ namespace LibLucene
             booleanQuery.Add(typeQuery, Occur.MUST);
         }
 
-        //Solution de-3
         private void TryAddKeywordQuery(List<string> fieldList, string keywords, ref BooleanQuery booleanQuery)
         {
             if (fieldList != null && fieldList.Count > 0)
@@ -1030,7 +1017,6 @@ namespace LibLucene
             }
         }
 
-        //Solution de-4
         private void TryAddWidthHeightPixelsQuery(string widthField, string heightField, int widthPixels, int heightPixels, ref BooleanQuery booleanQuery)
         {
             // set wiggle 75 pixels * wiggle 75 pixels
@@ -1057,7 +1043,6 @@ namespace LibLucene
             booleanQuery.Add(sizeQuery, Occur.MUST);
         }
 
-        //Solution de-5
         private void TryAddPaperSizeQuery(string widthField, string heightField, string sizetypes, ref BooleanQuery booleanQuery)
         {
             var sizetypeArray = sizetypes.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
@@ -1112,13 +1097,13 @@ namespace LibLucene
         /// 在指定的字段中搜索特定關鍵詞，返回與key有關的實體對象集合
         /// </summary>
         /// <param name="searchData">舉例: 搜尋clientName欄位內容是否有x的關鍵字，userName.keyWords[i]=="x"---> "0::userName::x",</param>
-        public List<LuData> Search(out int totalHits, out List<LuData> m_LostLuDataList, List<string> searchData, List<string> commandList, int bindFile = 1, int fullData = 0, bool keepRaw = false, int topHits = int.MaxValue)
+        public List<LuData> Search(out int totalHits, out List<LuData> lostLuDataList, List<string> searchData, List<string> commandList, int bindFile = 1, int fullData = 0, bool keepRaw = false, int topHits = int.MaxValue)
         {
             lock (_SearchLock2)
             {
                 totalHits = 0;
 
-                m_LostLuDataList = new List<LuData>();
+                lostLuDataList = new List<LuData>();
 
                 string path;
                 List<LuData> returnLuDataList = new List<LuData>();
@@ -1127,7 +1112,7 @@ namespace LibLucene
                 if (!DirectoryReader.IndexExists(indexDirectory)) return returnLuDataList;
                 IndexSearcher searcher = null;
                 BooleanQuery query = null;
-                TopDocs topDocCollector = null;
+                TopDocs topDocs = null;
                 try
                 {
                     try
@@ -1137,7 +1122,7 @@ namespace LibLucene
                     }
                     catch
                     {
-                        return Search(out totalHits, out m_LostLuDataList, searchData, commandList, bindFile, fullData, keepRaw, topHits);
+                        return Search(out totalHits, out lostLuDataList, searchData, commandList, bindFile, fullData, keepRaw, topHits);
                     }
 
                     query = new BooleanQuery(true);
@@ -1156,7 +1141,6 @@ namespace LibLucene
                             KeywordList.Add(info[2].Trim('"'));
                     }
 
-                    // enhance part 2
                     var cmdOption = ParseCommands(commandList);
                     if (cmdOption != null && cmdOption.Count > 0)
                     {
@@ -1199,7 +1183,7 @@ namespace LibLucene
                                 end = endDate.AddSeconds(-1);
                             }
 
-                            TryAddDateReangeQuery("LastWrite", start, end, ref query);
+                            TryAddDateRangeQuery("LastWrite", start, end, ref query);
                         }
 
                         if (cmdOption.ContainsKey(SearchingCommand_PastPeriod))
@@ -1209,7 +1193,7 @@ namespace LibLucene
                             // The end is "now", so the range is bounded on both sides whenever the
                             // option is valid.
                             ParsePastPeriodOption(cmdOption[SearchingCommand_PastPeriod], out startDate, out endDate);
-                            TryAddDateReangeQuery("LastWrite", startDate, endDate, ref query);
+                            TryAddDateRangeQuery("LastWrite", startDate, endDate, ref query);
                         }
 
 
@@ -1239,34 +1223,31 @@ namespace LibLucene
 
                     //Search with sorting
                     Sort sort = new Sort();
-                    SortField sortField = new SortField("LastWrite", SortFieldType.STRING, true);
-                    sort.SetSort(sortField);
+                    sort.SetSort(new SortField("LastWrite", SortFieldType.STRING, true));
 
                     // A BooleanQuery with no clauses finds nothing. When neither searchData nor
                     // the commands added a clause, a "*" keyword is added over four fields so
                     // every document can match.
-                    var queryString = query.ToString();
-                    if (string.IsNullOrEmpty(queryString))
+                    if (string.IsNullOrEmpty(query.ToString()))
                     {
                         TryAddKeywordQuery(new List<string> { "MetaData", "Tag", "FilePath", "ModelName" }, "*", ref query);
                     }
-                    topDocCollector = searcher.Search(query, null, topHits, sort);
-                    totalHits = topDocCollector.TotalHits;
-                    ScoreDoc[] docs = topDocCollector.ScoreDocs;
+                    topDocs = searcher.Search(query, null, topHits, sort);
+                    totalHits = topDocs.TotalHits;
 
 
 
-                    foreach (ScoreDoc docc in docs)
+                    foreach (ScoreDoc scoreDoc in topDocs.ScoreDocs)
                     {
-                        path = Extensions.RealPath(searcher.Doc(docc.Doc).Get("FilePath"));
+                        path = Extensions.RealPath(searcher.Doc(scoreDoc.Doc).Get("FilePath"));
                         if (!System.IO.File.Exists(path))
                         {
                             // Missing entries are also handed back to the caller, with their
                             // RandomCode, before they are removed from the index.
-                            m_LostLuDataList.Add(new LuData()
+                            lostLuDataList.Add(new LuData()
                             {
                                 FilePath = path,
-                                RandomCode = searcher.Doc(docc.Doc).Get("RandomCode")
+                                RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode")
                             });
                             continue;
                         }
@@ -1275,29 +1256,29 @@ namespace LibLucene
 
                         if (keepRaw)
                         {
-                            fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                            fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                            fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                            fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                            fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                            fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                             fdt.FilePath = path;
-                            fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                            fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                            fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                            fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                            fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                            fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                            fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                            fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                            fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                            fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                            fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                            fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                            fdt.Status = searcher.Doc(docc.Doc).Get("Status");
+                            fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                            fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                            fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                            fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                            fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                            fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                            fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                            fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                            fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                            fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                            fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                            fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                            fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
                             // A failure reading the metadata fields leaves them null, but the
                             // entry is still returned.
                             try
                             {
-                                fdt.MetaData = searcher.Doc(docc.Doc).Get("MetaData");
-                                fdt.MetaData2 = searcher.Doc(docc.Doc).Get("MetaData2");
+                                fdt.MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
+                                fdt.MetaData2 = searcher.Doc(scoreDoc.Doc).Get("MetaData2");
                             }
                             catch (Exception ew)
                             {
@@ -1308,31 +1289,31 @@ namespace LibLucene
                             try
                             {
                                 string MetaData = "";
-                                fdt.Index = searcher.Doc(docc.Doc).Get("Index");
-                                fdt.Type = searcher.Doc(docc.Doc).Get("Type");
-                                fdt.ID = searcher.Doc(docc.Doc).Get("ID");
+                                fdt.Index = searcher.Doc(scoreDoc.Doc).Get("Index");
+                                fdt.Type = searcher.Doc(scoreDoc.Doc).Get("Type");
+                                fdt.ID = searcher.Doc(scoreDoc.Doc).Get("ID");
                                 fdt.FilePath = path;
-                                fdt.FileName = searcher.Doc(docc.Doc).Get("FileName");
-                                fdt.MD5 = searcher.Doc(docc.Doc).Get("MD5");
-                                fdt.LastWrite = searcher.Doc(docc.Doc).Get("LastWrite");
-                                fdt.Page = searcher.Doc(docc.Doc).Get("Page");
-                                fdt.PageWidth = searcher.Doc(docc.Doc).Get("PageWidth");
-                                fdt.PageHeight = searcher.Doc(docc.Doc).Get("PageHeight");
-                                fdt.PageResolution = searcher.Doc(docc.Doc).Get("PageResolution");
-                                fdt.PageSize = searcher.Doc(docc.Doc).Get("PageSize");
-                                fdt.ModelName = searcher.Doc(docc.Doc).Get("ModelName");
-                                fdt.ProfileRandomCode = searcher.Doc(docc.Doc).Get("ProfileRandomCode");
-                                fdt.OcrLang = searcher.Doc(docc.Doc).Get("OcrLang");
-                                fdt.RandomCode = searcher.Doc(docc.Doc).Get("RandomCode");
-                                fdt.Status = searcher.Doc(docc.Doc).Get("Status");
+                                fdt.FileName = searcher.Doc(scoreDoc.Doc).Get("FileName");
+                                fdt.MD5 = searcher.Doc(scoreDoc.Doc).Get("MD5");
+                                fdt.LastWrite = searcher.Doc(scoreDoc.Doc).Get("LastWrite");
+                                fdt.Page = searcher.Doc(scoreDoc.Doc).Get("Page");
+                                fdt.PageWidth = searcher.Doc(scoreDoc.Doc).Get("PageWidth");
+                                fdt.PageHeight = searcher.Doc(scoreDoc.Doc).Get("PageHeight");
+                                fdt.PageResolution = searcher.Doc(scoreDoc.Doc).Get("PageResolution");
+                                fdt.PageSize = searcher.Doc(scoreDoc.Doc).Get("PageSize");
+                                fdt.ModelName = searcher.Doc(scoreDoc.Doc).Get("ModelName");
+                                fdt.ProfileRandomCode = searcher.Doc(scoreDoc.Doc).Get("ProfileRandomCode");
+                                fdt.OcrLang = searcher.Doc(scoreDoc.Doc).Get("OcrLang");
+                                fdt.RandomCode = searcher.Doc(scoreDoc.Doc).Get("RandomCode");
+                                fdt.Status = searcher.Doc(scoreDoc.Doc).Get("Status");
 
                                 // If decompression fails, fdt.MetaData stays null. The split below
                                 // then throws and is caught, and the snippet code ends in the
                                 // outer catch.
                                 try
                                 {
-                                    fdt.MetaData = Extensions.Decompress(searcher.Doc(docc.Doc).Get("MetaData2"));
-                                    MetaData = searcher.Doc(docc.Doc).Get("MetaData");
+                                    fdt.MetaData = Extensions.Decompress(searcher.Doc(scoreDoc.Doc).Get("MetaData2"));
+                                    MetaData = searcher.Doc(scoreDoc.Doc).Get("MetaData");
                                 }
                                 catch (Exception ew)
                                 {
@@ -1379,16 +1360,16 @@ namespace LibLucene
                                             }
                                             if (index == -1)
                                             {
-                                                string pattern = "";
-                                                foreach (var item2 in KeywordList)
+                                                string matchedText = "";
+                                                foreach (var item in KeywordList)
                                                 {
                                                     //從來頭找到後尾
-                                                    pattern = matches(MetaData, item2);
-                                                    index = stringsMetaData[3].IndexOf(pattern);
+                                                    matchedText = matches(MetaData, item);
+                                                    index = stringsMetaData[3].IndexOf(matchedText);
 
                                                     if (index != -1)
                                                     {
-                                                        keyword = pattern;
+                                                        keyword = matchedText;
                                                         break;
                                                     }
                                                 }
@@ -1471,7 +1452,6 @@ namespace LibLucene
                         }
 
 
-                        //enhance part-2
                         if (bindFile == 1)
                         {
                             if (!returnLuDataList.Contains(fdt))
@@ -1518,12 +1498,12 @@ namespace LibLucene
 
                     // This runs after the searcher is disposed, so the reader no longer holds the
                     // files the deleting writer changes.
-                    if (m_LostLuDataList.Count > 0)
+                    if (lostLuDataList.Count > 0)
                     {
                         List<string> deleteTempFileNames = new List<string>();
-                        for (int i = 0; i < m_LostLuDataList.Count; i++)
+                        for (int i = 0; i < lostLuDataList.Count; i++)
                         {
-                            deleteTempFileNames.Add(string.Format("1::FilePath::{0}", m_LostLuDataList[i].FilePath));
+                            deleteTempFileNames.Add(string.Format("1::FilePath::{0}", lostLuDataList[i].FilePath));
                             // Deletes go out in batches of 1000 paths. Each path is its own SHOULD
                             // clause (1), so a batch stays under BooleanQuery's default limit of
                             // 1024 clauses. A larger batch would throw inside Delete and remove
