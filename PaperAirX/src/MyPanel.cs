@@ -30,7 +30,7 @@ namespace PaperAirX
         /// <summary>
         /// The second argument is 1 from the delete button and 2 from the edit button.
         /// </summary>
-        public delegate bool BtMenuEvent(JsonProfileItem m_JsonProfileItemt, int m_Type);
+        public delegate bool BtMenuEvent(JsonProfileItem m_JsonProfileItem, int m_Type);
         #region member variable
         private Label numLabel;
         private PictureBox pbBox;
@@ -489,12 +489,12 @@ namespace PaperAirX
         /// finally block sets the panel's Tag even if a step throws. Children get it only when
         /// everything before the loop succeeds.
         /// </summary>
-        public void SetExternData(JsonProfileItem m_JsonProfileItemt)
+        public void SetExternData(JsonProfileItem m_JsonProfileItem)
         {
             int m_iStartIndex = -1;
             try
             {
-                if (m_JsonProfileItemt.Type.ToLower() == "add")
+                if (m_JsonProfileItem.Type.ToLower() == "add")
                 {
                     // The "add" tile is just a grey thumbnail filling the whole tile.
                     pbBox.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -505,14 +505,14 @@ namespace PaperAirX
                     string m_strName = "";
                     try
                     {
-                        m_strName = m_JsonProfileItemt.Name;
+                        m_strName = m_JsonProfileItem.Name;
                         // The limit allows about two lines. For a 170-wide box whose first
                         // character measures 10, the limit is (170 - 10) * 2 = 320, and characters
                         // are dropped from the end until the name measures at most 320. An empty
                         // name throws on Substring, so the full name is used.
-                        SizeF m_sF1 = MyPublic.CalcFontSize(richTextBox, m_strName.Substring(0, 1));
-                        int iMaximumLength = (richTextBox.Width - (int)m_sF1.Width) * 2;
-                        SizeF m_sF = MyPublic.CalcFontSize(richTextBox, m_strName);
+                        SizeF m_FirstCharSize = MyPublic.CalcFontSize(richTextBox, m_strName.Substring(0, 1));
+                        int iMaximumLength = (richTextBox.Width - (int)m_FirstCharSize.Width) * 2;
+                        SizeF m_NameSize = MyPublic.CalcFontSize(richTextBox, m_strName);
                         while (MyPublic.CalcFontSize(richTextBox, m_strName).Width > iMaximumLength)
                         {//remove last one
                             m_strName = m_strName.Substring(0, m_strName.Length - 1);
@@ -520,20 +520,20 @@ namespace PaperAirX
                     }
                     catch (Exception)
                     {
-                        m_strName = m_JsonProfileItemt.Name;
+                        m_strName = m_JsonProfileItem.Name;
                     }
 
                     richTextBox.AppendText(m_strName);
                     richTextBox.SelectionStart = 0;
                     // At this point the box holds only the name, so this bolds and centres all of
                     // it.
-                    richTextBox.SelectionLength = m_JsonProfileItemt.Name.Length;
+                    richTextBox.SelectionLength = m_JsonProfileItem.Name.Length;
                     richTextBox.SelectionFont = new System.Drawing.Font(Font.Name, Font.Size + 1, System.Drawing.FontStyle.Bold);
                     richTextBox.SelectionAlignment = HorizontalAlignment.Center;
 
                     //PaperSize
-                    SizeF m_sF2 = MyPublic.CalcFontSize(richTextBox, MyPublic.ConvertLanguage("PaperSize", m_JsonProfileItemt.BaseSetting.PaperSize));
-                    if ((int)m_sF2.Width <= richTextBox.Width)
+                    SizeF m_PaperTextSize = MyPublic.CalcFontSize(richTextBox, MyPublic.ConvertLanguage("PaperSize", m_JsonProfileItem.BaseSetting.PaperSize));
+                    if ((int)m_PaperTextSize.Width <= richTextBox.Width)
                     {//可坐2行
                         richTextBox.AppendText(System.Environment.NewLine);
                     }
@@ -541,7 +541,7 @@ namespace PaperAirX
 
                     //ImageMode
                     m_iStartIndex = richTextBox.TextLength;
-                    richTextBox.AppendText(MyPublic.ConvertLanguage("ImageMode", m_JsonProfileItemt.BaseSetting.OutputImageMode));
+                    richTextBox.AppendText(MyPublic.ConvertLanguage("ImageMode", m_JsonProfileItem.BaseSetting.OutputImageMode));
                     richTextBox.SelectionStart = m_iStartIndex;
                     richTextBox.SelectionLength = richTextBox.TextLength - m_iStartIndex;
                     richTextBox.SelectionFont = new System.Drawing.Font(Font.Name, Font.Size, System.Drawing.FontStyle.Regular);
@@ -552,7 +552,7 @@ namespace PaperAirX
 
                     //ImageResulotion
                     m_iStartIndex = richTextBox.TextLength;
-                    richTextBox.AppendText(m_JsonProfileItemt.BaseSetting.ImageResulotion);
+                    richTextBox.AppendText(m_JsonProfileItem.BaseSetting.ImageResulotion);
                     richTextBox.SelectionStart = m_iStartIndex;
                     richTextBox.SelectionLength = richTextBox.TextLength - m_iStartIndex;
                     richTextBox.SelectionFont = new System.Drawing.Font(Font.Name, Font.Size, System.Drawing.FontStyle.Regular);
@@ -563,7 +563,7 @@ namespace PaperAirX
 
                     //PaperSize
                     m_iStartIndex = richTextBox.TextLength;
-                    richTextBox.AppendText(MyPublic.ConvertLanguage("PaperSize", m_JsonProfileItemt.BaseSetting.PaperSize));
+                    richTextBox.AppendText(MyPublic.ConvertLanguage("PaperSize", m_JsonProfileItem.BaseSetting.PaperSize));
                     richTextBox.SelectionStart = m_iStartIndex;
                     richTextBox.SelectionLength = richTextBox.TextLength - m_iStartIndex;
                     richTextBox.SelectionFont = new System.Drawing.Font(Font.Name, Font.Size, System.Drawing.FontStyle.Regular);
@@ -574,7 +574,7 @@ namespace PaperAirX
 
                     //ScanSide
                     m_iStartIndex = richTextBox.TextLength;
-                    richTextBox.AppendText(MyPublic.ConvertLanguage("ScanSide", m_JsonProfileItemt.BaseSetting.ScanSide));
+                    richTextBox.AppendText(MyPublic.ConvertLanguage("ScanSide", m_JsonProfileItem.BaseSetting.ScanSide));
                     richTextBox.SelectionStart = m_iStartIndex;
                     richTextBox.SelectionLength = richTextBox.TextLength - m_iStartIndex;
                     richTextBox.SelectionFont = new System.Drawing.Font(Font.Name, Font.Size, System.Drawing.FontStyle.Regular);
@@ -598,23 +598,22 @@ namespace PaperAirX
                     StringBuilder m_sb = new StringBuilder();
                     m_sb.Append(richTextBox.Text.TrimEnd());
                     m_sb.Append(Environment.NewLine);
-                    m_sb.Append(m_JsonProfileItemt.BaseSetting.OutputPath);
+                    m_sb.Append(m_JsonProfileItem.BaseSetting.OutputPath);
                     toolTip.SetToolTip(richTextBox, m_sb.ToString());
                 }
                 try
                 {
-                    string m_strImage = "";
-                    m_strImage = m_JsonProfileItemt.Thumbnail;
+                    string m_strImage = m_JsonProfileItem.Thumbnail;
                     // An existing Thumbnail is loaded at once. Otherwise BaseSetting.ImageFile is
                     // loaded in the background.
                     if (!File.Exists(m_strImage))
                     {
-                        m_strImage = m_JsonProfileItemt.BaseSetting.ImageFile;
+                        m_strImage = m_JsonProfileItem.BaseSetting.ImageFile;
                     }
 
-                    if (File.Exists(m_JsonProfileItemt.Thumbnail))
+                    if (File.Exists(m_JsonProfileItem.Thumbnail))
                     {
-                        using (var bmpTemp = new System.Drawing.Bitmap(m_JsonProfileItemt.Thumbnail))
+                        using (var bmpTemp = new System.Drawing.Bitmap(m_JsonProfileItem.Thumbnail))
                         {
                             // Copying and then disposing the file-backed bitmap releases the file,
                             // which GDI+ keeps locked while a bitmap loaded from it lives.
@@ -628,16 +627,16 @@ namespace PaperAirX
                     Invalidate();
                 }
                 catch (Exception) { }
-                Tag = m_JsonProfileItemt;
-                foreach (Control c1 in this.Controls)
+                Tag = m_JsonProfileItem;
+                foreach (Control c in this.Controls)
                 {
-                    c1.Tag = m_JsonProfileItemt;
+                    c.Tag = m_JsonProfileItem;
                 }
             }
             catch (Exception) { }
             finally
             {
-                Tag = m_JsonProfileItemt;
+                Tag = m_JsonProfileItem;
             }
         }
 
