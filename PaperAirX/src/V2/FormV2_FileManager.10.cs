@@ -53,7 +53,7 @@ namespace PaperAirX.V2
             m_FormV2_ProfileManager.ShowDialog(this);
             if (m_FormV2_ProfileManager.m_UpdateSearchData > 0)
             {
-                ShowScannedFolder(m_FormV2_ProfileManager.m_ScanJsonProfileItemt);
+                ShowScannedFolder(m_FormV2_ProfileManager.m_ScanJsonProfileItem);
             }
             else if (m_FormV2_ProfileManager.m_UpdateFileManagerUI)
             {

@@ -29,7 +29,7 @@ namespace PaperAirX.V2
         #region 狀態參數
         private bool m_LoadFormFinish = false;
         public string m_SelectKeyString = "";
-        public JsonProfileItem m_DefaultJsonProfileItemt = null;
+        public JsonProfileItem m_DefaultJsonProfileItem = null;
         /// <summary>
         /// Higher values take priority over lower ones: left button is 1, right button is 2.
         /// </summary>
@@ -41,7 +41,7 @@ namespace PaperAirX.V2
         #endregion
 
         #region 回傳數值
-        public JsonProfileItem m_ScanJsonProfileItemt = null;
+        public JsonProfileItem m_ScanJsonProfileItem = null;
         #endregion
 
         #region 掃描器物件
@@ -90,9 +90,8 @@ namespace PaperAirX.V2
             }
             else if (NumericKeys.ContainsKey(keyData))      //按鈕快速鍵
             {
-                string m_Name = "";
                 // The digit selects a button by name, for example key 3 selects "BT3".
-                m_Name = string.Format("BT{0}", NumericKeys[keyData].ToString());
+                string m_Name = string.Format("BT{0}", NumericKeys[keyData].ToString());
                 foreach (Control item in flowLayoutPanel2.Controls)
                 {
                     if ((item.GetType() == typeof(Button)) && (item.Name == m_Name))
@@ -104,9 +103,9 @@ namespace PaperAirX.V2
                             bool m_Key = false;
                             try
                             {
-                                JsonProfileItem m_JsonProfileItemt = ((JsonProfileItem)item.Tag);
+                                JsonProfileItem m_JsonProfileItem = ((JsonProfileItem)item.Tag);
                                 // StartScan closes the form itself after a confirmed scan.
-                                StartScan(JsonData.Setting, JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select], m_JsonProfileItemt.RandomCode, JsonData.Config.APID, JsonData.UserPlugin);
+                                StartScan(JsonData.Setting, JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select], m_JsonProfileItem.RandomCode, JsonData.Config.APID, JsonData.UserPlugin);
                             }
                             catch (Exception) { }
                             finally { if (m_Key) Close(); }
@@ -132,8 +131,8 @@ namespace PaperAirX.V2
                 {
                     if (e.Data.GetDataPresent(typeof(Button)))      //判斷拖曳類型
                     {
-                        JsonProfileItem m_JsonProfileItemt = (JsonProfileItem)(((Button)e.Data.GetData(typeof(Button))).Tag);
-                        SetProfilrBtNum(m_JsonProfileItemt.RandomCode, -1, false, true);
+                        JsonProfileItem m_JsonProfileItem = (JsonProfileItem)(((Button)e.Data.GetData(typeof(Button))).Tag);
+                        SetProfileBtNum(m_JsonProfileItem.RandomCode, -1, false, true);
                     }
                 }
                 catch (Exception) { }
@@ -160,18 +159,18 @@ namespace PaperAirX.V2
             // UpdateflowLayoutPanel is marshalled back to the UI thread through Invoke.
             Shown += (s, e) =>
             {
-                Thread m_Thread1 = new Thread(new ThreadStart(() =>
+                Thread m_DelayThread = new Thread(new ThreadStart(() =>
                 {
                     System.Threading.Thread.Sleep(10);
                 }));
-                m_Thread1.Start();
-                m_Thread1.Join();
+                m_DelayThread.Start();
+                m_DelayThread.Join();
 
-                Thread m_Thread2 = new Thread(new ThreadStart(() =>
+                Thread m_UpdateThread = new Thread(new ThreadStart(() =>
                 {
                     UpdateflowLayoutPanel();
                 }));
-                m_Thread2.Start();
+                m_UpdateThread.Start();
             };
         }
         private void Init()     //初始化
@@ -197,14 +196,14 @@ namespace PaperAirX.V2
             Icon = Resources.PaperAirXc;       //設置圖示
 
             // The default profile is looked up only when Select is above 0. Otherwise
-            // m_DefaultJsonProfileItemt stays null.
+            // m_DefaultJsonProfileItem stays null.
             if (JsonData.UserProfile.Select > 0)
             {
                 foreach (JsonProfileItem item in JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items)
                 {
                     if (item.Type.ToLower() == "default")
                     {
-                        m_DefaultJsonProfileItemt = item;
+                        m_DefaultJsonProfileItem = item;
                         break;
                     }
                 }
@@ -276,22 +275,22 @@ namespace PaperAirX.V2
         {
             if (m_Object.GetType() == typeof(Button))    //解除按鈕
             {
-                JsonProfileItem m_JsonProfileItemt = (JsonProfileItem)(((Button)m_Object).Tag);
-                SetProfilrBtNum(m_JsonProfileItemt.RandomCode, -1, false, true);
+                JsonProfileItem m_JsonProfileItem = (JsonProfileItem)(((Button)m_Object).Tag);
+                SetProfileBtNum(m_JsonProfileItem.RandomCode, -1, false, true);
             }
             else if (m_Object.GetType() == typeof(JsonProfileItem))     //Profile面板
             {
-                JsonProfileItem m_JsonProfileItemt = (JsonProfileItem)m_Object;
+                JsonProfileItem m_JsonProfileItem = (JsonProfileItem)m_Object;
                 // Clicking the "add" tile is forced onto the right-button path, so it opens the
                 // editor and never starts a scan.
-                if (m_JsonProfileItemt.Type.ToLower() == "add") m_MouseButtons = MouseButtons.Right;
+                if (m_JsonProfileItem.Type.ToLower() == "add") m_MouseButtons = MouseButtons.Right;
 
                 if (m_MouseButtons == MouseButtons.Left)
                 {
                     bool m_Key = false;
                     try
                     {
-                        m_Key = StartScan(JsonData.Setting, JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select], m_JsonProfileItemt.RandomCode, JsonData.Config.APID, JsonData.UserPlugin);
+                        m_Key = StartScan(JsonData.Setting, JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select], m_JsonProfileItem.RandomCode, JsonData.Config.APID, JsonData.UserPlugin);
                     }
                     catch (Exception) { }
                     finally { if (m_Key) Close(); }
@@ -303,7 +302,7 @@ namespace PaperAirX.V2
                     // profile.
                     if (ModifierKeys.HasFlag(Keys.Control))     //ctlr+右鍵=>set
                     {
-                        ProcessProfile(m_JsonProfileItemt);
+                        ProcessProfile(m_JsonProfileItem);
                     }
                     else if (ModifierKeys.HasFlag(Keys.Shift))
                     {
@@ -312,17 +311,17 @@ namespace PaperAirX.V2
                         m_SetButtonNum.m_ScannerList = m_Scanner.m_ScannerList;
                         if (m_SetButtonNum.ShowDialog() == DialogResult.OK)
                         {
-                            SetProfilrBtNum(m_JsonProfileItemt.RandomCode, m_SetButtonNum.m_SelButtonNum, false);
+                            SetProfileBtNum(m_JsonProfileItem.RandomCode, m_SetButtonNum.m_SelButtonNum, false);
                             LoadButtonData();
                         }
                     }
-                    else if (m_JsonProfileItemt.Type.ToLower() == "add")     //add=>set
+                    else if (m_JsonProfileItem.Type.ToLower() == "add")     //add=>set
                     {
-                        ProcessProfile(m_JsonProfileItemt);
+                        ProcessProfile(m_JsonProfileItem);
                     }
                     else      //處理其它右鍵事件
                     {
-                        contextMenuStrip1.Tag = m_JsonProfileItemt;
+                        contextMenuStrip1.Tag = m_JsonProfileItem;
                         contextMenuStrip1.Show(Cursor.Position.X, Cursor.Position.Y);
                     }
                     return true;
@@ -333,27 +332,27 @@ namespace PaperAirX.V2
         /// <summary>
         /// m_Type 0 opens the menu, 1 deletes and 2 edits. The method always returns false.
         /// </summary>
-        private bool BtMenuEvent(JsonProfileItem m_JsonProfileItemt, int m_Type = 0)        //Profile右鍵
+        private bool BtMenuEvent(JsonProfileItem m_JsonProfileItem, int m_Type = 0)        //Profile右鍵
         {
             if (m_Type == 0)    //捷徑選單
             {
-                contextMenuStrip1.Tag = m_JsonProfileItemt;
+                contextMenuStrip1.Tag = m_JsonProfileItem;
                 contextMenuStrip1.Show(Cursor.Position.X, Cursor.Position.Y);
             }
             else if (m_Type == 1)   //刪除
             {
-                DeleteProfile(m_JsonProfileItemt);
+                DeleteProfile(m_JsonProfileItem);
             }
             if (m_Type == 2)    //編輯
             {
-                ProcessProfile(m_JsonProfileItemt);
+                ProcessProfile(m_JsonProfileItem);
             }
 
             return false;
         }
         /// <summary>
         /// With a null item, clears the first profile holding m_ButtonNumber. Otherwise it sets the
-        /// number on the profile with the same RandomCode. Unlike SetProfilrBtNum, it does not
+        /// number on the profile with the same RandomCode. Unlike SetProfileBtNum, it does not
         /// clear other holders of the number. It always writes the profile file, and any exception
         /// is swallowed.
         /// </summary>
@@ -396,7 +395,7 @@ namespace PaperAirX.V2
         /// matched item's number is cleared instead. If no item has m_RandomCode, the clearing
         /// stays in memory only and nothing is saved or refreshed.
         /// </summary>
-        private void SetProfilrBtNum(string m_RandomCode, int m_ButtonNum, bool m_UpdateflowLayoutPanel1 = false, bool m_UpdateflowLayoutPanel2 = false)
+        private void SetProfileBtNum(string m_RandomCode, int m_ButtonNum, bool m_UpdateflowLayoutPanel1 = false, bool m_UpdateflowLayoutPanel2 = false)
         {
             #region 刪除相同的
             for (int i = 0; i < JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items.Count; i++)
@@ -426,9 +425,9 @@ namespace PaperAirX.V2
         /// Finds the item by reference, so the object passed in must come from the current model's
         /// Items list. A copy gives -1, and nothing happens. The method always returns true.
         /// </summary>
-        private bool DeleteProfile(JsonProfileItem m_JsonProfileItemt)
+        private bool DeleteProfile(JsonProfileItem m_JsonProfileItem)
         {
-            int m_Index = JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items.IndexOf(m_JsonProfileItemt);
+            int m_Index = JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items.IndexOf(m_JsonProfileItem);
             if (m_Index != -1)
             {
                 if (MessageBox.Show(string.Format("{0} {1}?", MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete"), JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items[m_Index].Name), JsonData.Config.ApName, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Yes)
@@ -476,18 +475,18 @@ namespace PaperAirX.V2
         /// true only after an OK that was saved. A null item or any exception returns false; an
         /// exception is shown.
         /// </summary>
-        private bool ProcessProfile(JsonProfileItem m_JsonProfileItemt)
+        private bool ProcessProfile(JsonProfileItem m_OrgJsonProfileItem)
         {
             try
             {
-                if (m_JsonProfileItemt == null) return false;
+                if (m_OrgJsonProfileItem == null) return false;
 
-                JsonProfileItem m_JsonProfileItem = MyPublic.CloneJson(m_JsonProfileItemt);
+                JsonProfileItem m_JsonProfileItem = MyPublic.CloneJson(m_OrgJsonProfileItem);
 
-                FormV2_Profile m_FormCProfileDesign = new FormV2_Profile(m_JsonProfileItem);
-                m_FormCProfileDesign.m_SelectKeyString = m_SelectKeyString;
-                m_FormCProfileDesign.m_Scanner.m_ScannerList = m_Scanner.m_ScannerList;
-                if (m_FormCProfileDesign.ShowDialog(this) == DialogResult.OK)
+                FormV2_Profile m_FormV2_Profile = new FormV2_Profile(m_JsonProfileItem);
+                m_FormV2_Profile.m_SelectKeyString = m_SelectKeyString;
+                m_FormV2_Profile.m_Scanner.m_ScannerList = m_Scanner.m_ScannerList;
+                if (m_FormV2_Profile.ShowDialog(this) == DialogResult.OK)
                 {
                     #region 修改(對物件不能懶惰，會有同步問題)
                     // The "add" entry is a template. The clone becomes a new profile, and the
@@ -510,7 +509,7 @@ namespace PaperAirX.V2
                         // An existing profile is copied back onto the original object rather than
                         // replaced. Button Tags, the context menu Tag and DeleteProfile's IndexOf
                         // all rely on that same instance.
-                        MyPublic.DuckCopyShallow(m_JsonProfileItemt, m_FormCProfileDesign.m_JsonProfileItem);
+                        MyPublic.DuckCopyShallow(m_OrgJsonProfileItem, m_FormV2_Profile.m_JsonProfileItem);
                     }
 
                     if (m_JsonProfileItem.Type.ToLower() == "default") setRichTextBox1Data(JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items[0]);     //刷新主表單
@@ -530,7 +529,7 @@ namespace PaperAirX.V2
             catch (Exception ex) { MessageBox.Show(ex.Message, JsonData.Config.ApName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
             return false;
         }    //編輯Profile
-        private void setRichTextBox1Data(JsonProfileItem m_JsonProfileItemt)
+        private void setRichTextBox1Data(JsonProfileItem m_JsonProfileItem)
         {
         }
         /// <summary>
@@ -610,8 +609,8 @@ namespace PaperAirX.V2
                                 if (e.Data.GetDataPresent(typeof(JsonProfileItem)))
                                 {
                                     int m_DropButtonNumber = int.Parse((item as Button).Name.Replace("BT", ""));
-                                    JsonProfileItem m_JsonProfileItemt = (JsonProfileItem)e.Data.GetData(typeof(JsonProfileItem));
-                                    SetProfilrBtNum(m_JsonProfileItemt.RandomCode, m_DropButtonNumber, false);
+                                    JsonProfileItem m_JsonProfileItem = (JsonProfileItem)e.Data.GetData(typeof(JsonProfileItem));
+                                    SetProfileBtNum(m_JsonProfileItem.RandomCode, m_DropButtonNumber, false);
                                     LoadButtonData();
 
                                     // Moves focus off the button onto its panel again, after the
@@ -626,13 +625,13 @@ namespace PaperAirX.V2
                                     // whichever item still holds "2". By then A already holds "5",
                                     // so A keeps its new number. The calls must run in this order
                                     // for that to hold.
-                                    JsonProfileItem m_JsonProfileItem1 = (JsonProfileItem)(((Button)e.Data.GetData(typeof(Button))).Tag);
-                                    JsonProfileItem m_JsonProfileItem2 = (JsonProfileItem)(item as Button).Tag;
-                                    string m_ButtonNumber1 = (item as Button).Name.Replace("BT", "");
-                                    string m_ButtonNumber2 = ((Button)e.Data.GetData(typeof(Button))).Name.Replace("BT", "");
+                                    JsonProfileItem m_DraggedJsonProfileItem = (JsonProfileItem)(((Button)e.Data.GetData(typeof(Button))).Tag);
+                                    JsonProfileItem m_TargetJsonProfileItem = (JsonProfileItem)(item as Button).Tag;
+                                    string m_TargetButtonNumber = (item as Button).Name.Replace("BT", "");
+                                    string m_DraggedButtonNumber = ((Button)e.Data.GetData(typeof(Button))).Name.Replace("BT", "");
 
-                                    SetButtonNum(m_JsonProfileItem1, m_ButtonNumber1);
-                                    SetButtonNum(m_JsonProfileItem2, m_ButtonNumber2);
+                                    SetButtonNum(m_DraggedJsonProfileItem, m_TargetButtonNumber);
+                                    SetButtonNum(m_TargetJsonProfileItem, m_DraggedButtonNumber);
                                     LoadButtonData();
                                     ActiveControl = (item as Button).Parent;
                                 }
@@ -769,24 +768,24 @@ namespace PaperAirX.V2
         /// </summary>
         private void AddPopMenu()   //新增右鍵選單
         {
-            EventHandler m_Menus1 = (s1, e1) =>
+            EventHandler m_EditProfileClick = (s, e) =>
             {
                 ProcessProfile((JsonProfileItem)contextMenuStrip1.Tag);
             };
-            contextMenuStrip1.Items.Add(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Edit Profile"), null, m_Menus1);
-            EventHandler m_Menus3 = (s3, e3) =>
+            contextMenuStrip1.Items.Add(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Edit Profile"), null, m_EditProfileClick);
+            EventHandler m_DeleteProfileClick = (s, e) =>
             {
                 DeleteProfile((JsonProfileItem)contextMenuStrip1.Tag);
             };
-            contextMenuStrip1.Items.Add(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete Profile"), null, m_Menus3);
+            contextMenuStrip1.Items.Add(MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Delete Profile"), null, m_DeleteProfileClick);
 
             uint m_MaxButton = ScannerMaxButton();
             if (m_MaxButton > 0)
             {
-                EventHandler m_ButtonNumberClick = (sx2, ex2) =>
+                EventHandler m_ButtonNumberClick = (s, e) =>
                 {
-                    ToolStripMenuItem m_Item = sx2 as ToolStripMenuItem;
-                    SetProfilrBtNum(((JsonProfileItem)contextMenuStrip1.Tag).RandomCode, (int)m_Item.Tag);
+                    ToolStripMenuItem m_Item = s as ToolStripMenuItem;
+                    SetProfileBtNum(((JsonProfileItem)contextMenuStrip1.Tag).RandomCode, (int)m_Item.Tag);
                     LoadButtonData();
                 };
                 ToolStripMenuItem m_ButtonNumber = new ToolStripMenuItem();
@@ -833,19 +832,19 @@ namespace PaperAirX.V2
             if (m_Scanner.m_ScannerList[m_SelectKeyString].m_STATUS.m_Scanning) return false;
 
             #region 找尋setting
-            JsonProfileItem m_JsonProfileItemt = null;
+            JsonProfileItem m_JsonProfileItem = null;
             foreach (JsonProfileItem item in m_JsonModelProfile.Items)
             {
                 if (item.RandomCode == m_RandomCode)
                 {
-                    m_JsonProfileItemt = item;
+                    m_JsonProfileItem = item;
                     break;
                 }
             }
-            if (m_JsonProfileItemt == null) return false;
+            if (m_JsonProfileItem == null) return false;
             #endregion
 
-            string m_Msg = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Start scan #0?").Replace("#0", string.Format("\"{0}\"", m_JsonProfileItemt.Name));
+            string m_Msg = MyPublic.GetLangString(JsonData.OrgLangStrings, JsonData.LangStrings, "Start scan #0?").Replace("#0", string.Format("\"{0}\"", m_JsonProfileItem.Name));
             if (MessageBox.Show(m_Msg, JsonData.Config.ApName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 string m_Error = "";
@@ -857,7 +856,7 @@ namespace PaperAirX.V2
                     m_JsonMyScanProfile.m_JsonSetting = JsonData.Setting;
                     m_JsonMyScanProfile.m_JsonModelProfile = JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select];
                     m_JsonMyScanProfile.m_JsonUserDocument = JsonData.UserDocument;
-                    m_JsonMyScanProfile.m_RandomCode = m_JsonProfileItemt.RandomCode;
+                    m_JsonMyScanProfile.m_RandomCode = m_JsonProfileItem.RandomCode;
                     m_JsonMyScanProfile.m_APID = JsonData.Config.APID;
                     m_JsonMyScanProfile.m_JsonUserPlugin = JsonData.UserPlugin;
                     m_JsonMyScanProfile.m_ImageList = m_MySmallFormatImageList;
@@ -887,7 +886,7 @@ namespace PaperAirX.V2
                 m_ScanThread.Start();
 
                 FormV2_ScanInfo m_FormV2_ScanInfo = new FormV2_ScanInfo();
-                m_FormV2_ScanInfo.m_JsonProfileItem = MyPublic.GetProfile(JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select], m_JsonProfileItemt.RandomCode);
+                m_FormV2_ScanInfo.m_JsonProfileItem = MyPublic.GetProfile(JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select], m_JsonProfileItem.RandomCode);
                 m_FormV2_ScanInfo.ShowDialog();
                 // Join comes after the modal progress dialog. If the dialog closes before the scan
                 // ends, the UI thread waits here.
@@ -903,12 +902,12 @@ namespace PaperAirX.V2
                 }
 
                 // m_Error is not assigned above, so a confirmed scan ends here. The form closes
-                // with OK, and the caller receives m_ScanJsonProfileItemt and m_UpdateSearchData =
+                // with OK, and the caller receives m_ScanJsonProfileItem and m_UpdateSearchData =
                 // 1.
                 if (string.IsNullOrEmpty(m_Error))
                 {
                     m_UpdateSearchData = 1;
-                    m_ScanJsonProfileItemt = m_JsonProfileItemt;
+                    m_ScanJsonProfileItem = m_JsonProfileItem;
 
                     DialogResult = DialogResult.OK;
                     Close();
@@ -968,32 +967,32 @@ namespace PaperAirX.V2
                         bool m_Key = false;
                         if (!string.IsNullOrEmpty(m_ButtonNumber))
                         {
-                            foreach (JsonProfileItem ite in JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items)
+                            foreach (JsonProfileItem profile in JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items)
                             {
-                                if (ite.ButtonNumber == m_ButtonNumber)
+                                if (profile.ButtonNumber == m_ButtonNumber)
                                 {
-                                    (item as Button).Text = string.Format("{0}. {1}", ite.ButtonNumber, ite.Name);
+                                    (item as Button).Text = string.Format("{0}. {1}", profile.ButtonNumber, profile.Name);
                                     MyImgDescript m_ImgDescript = new MyImgDescript();
                                     // The image is replaced only when the file exists, so a
                                     // missing file keeps the previous image. Example: with BT1 at
                                     // 98 x 61 the image is 73 x 36.
-                                    if (System.IO.File.Exists(ite.BaseSetting.ImageFile)) (item as Button).Image = MyPublic.GetFileImage(ite.BaseSetting.ImageFile, "", ref m_ImgDescript, null, BT1.Width - 25, BT1.Height - 25);
-                                    (item as Button).Tag = ite;
+                                    if (System.IO.File.Exists(profile.BaseSetting.ImageFile)) (item as Button).Image = MyPublic.GetFileImage(profile.BaseSetting.ImageFile, "", ref m_ImgDescript, null, BT1.Width - 25, BT1.Height - 25);
+                                    (item as Button).Tag = profile;
                                     m_Key = true;
 
                                     StringBuilder m_StringBuilder = new StringBuilder();
-                                    m_StringBuilder.Append(ite.Name);
+                                    m_StringBuilder.Append(profile.Name);
                                     m_StringBuilder.Append(Environment.NewLine);
                                     m_StringBuilder.Append(Environment.NewLine);
-                                    m_StringBuilder.Append(MyPublic.ConvertLanguage("ImageMode", ite.BaseSetting.OutputImageMode));
+                                    m_StringBuilder.Append(MyPublic.ConvertLanguage("ImageMode", profile.BaseSetting.OutputImageMode));
                                     m_StringBuilder.Append(Environment.NewLine);
-                                    m_StringBuilder.Append(ite.BaseSetting.ImageResulotion);
+                                    m_StringBuilder.Append(profile.BaseSetting.ImageResulotion);
                                     m_StringBuilder.Append(Environment.NewLine);
-                                    m_StringBuilder.Append(MyPublic.ConvertLanguage("PaperSize", ite.BaseSetting.PaperSize));
+                                    m_StringBuilder.Append(MyPublic.ConvertLanguage("PaperSize", profile.BaseSetting.PaperSize));
                                     m_StringBuilder.Append(Environment.NewLine);
-                                    m_StringBuilder.Append(MyPublic.ConvertLanguage("ScanSide", ite.BaseSetting.ScanSide));
+                                    m_StringBuilder.Append(MyPublic.ConvertLanguage("ScanSide", profile.BaseSetting.ScanSide));
                                     m_StringBuilder.Append(Environment.NewLine);
-                                    m_StringBuilder.Append(ite.BaseSetting.OutputPath);
+                                    m_StringBuilder.Append(profile.BaseSetting.OutputPath);
 
                                     toolTip.SetToolTip(item, m_StringBuilder.ToString());
                                     break;
@@ -1023,10 +1022,10 @@ namespace PaperAirX.V2
         /// template is missing nothing is saved and no message is shown; if drawing or saving
         /// fails, the error is shown.
         /// </summary>
-        private void CreateA4PatchCode_Click(object sx1, EventArgs ex1)
+        private void CreateA4PatchCode_Click(object sender, EventArgs e)
         {
 
-            if ((sx1 as ToolStripMenuItem).Tag.ToString() == "A4")
+            if ((sender as ToolStripMenuItem).Tag.ToString() == "A4")
             {
                 try
                 {
@@ -1039,7 +1038,7 @@ namespace PaperAirX.V2
                     if (m_SaveDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         LibImageProcess.MyImageProcess myimageprocess = new LibImageProcess.MyImageProcess();
-                        using (System.Drawing.Bitmap Patch1 = myimageprocess.QRcodeCreate(m_PatchCodeSize.Width, m_PatchCodeSize.Height, ((JsonProfileItem)contextMenuStrip1.Tag).RandomCode))
+                        using (System.Drawing.Bitmap m_PatchCode = myimageprocess.QRcodeCreate(m_PatchCodeSize.Width, m_PatchCodeSize.Height, ((JsonProfileItem)contextMenuStrip1.Tag).RandomCode))
                         {
                             string m_A4 = System.IO.Path.Combine(JsonData.Config.DefaultPatchCodePath, "A4.tif");
                             if (System.IO.File.Exists(m_A4))
@@ -1053,27 +1052,27 @@ namespace PaperAirX.V2
                                         // therefore drawn onto a 32-bit copy first.
                                         if ((m_PaperImage.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0)
                                         {
-                                            using (System.Drawing.Bitmap dst1 = new System.Drawing.Bitmap(m_PaperImage.Width, m_PaperImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
-                                            using (System.Drawing.Graphics graohics = System.Drawing.Graphics.FromImage(dst1))
+                                            using (System.Drawing.Bitmap m_PaperCopy = new System.Drawing.Bitmap(m_PaperImage.Width, m_PaperImage.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
+                                            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(m_PaperCopy))
                                             {
-                                                graohics.DrawImage(m_PaperImage, new Rectangle(0, 0, m_PaperImage.Width, m_PaperImage.Height), 0, 0, m_PaperImage.Width, m_PaperImage.Height, GraphicsUnit.Pixel);
-                                                graohics.DrawImage(Patch1, new System.Drawing.RectangleF(m_PatchCodePosition.X, m_PatchCodePosition.Y, m_PatchCodeSize.Width, m_PatchCodeSize.Height));
+                                                graphics.DrawImage(m_PaperImage, new Rectangle(0, 0, m_PaperImage.Width, m_PaperImage.Height), 0, 0, m_PaperImage.Width, m_PaperImage.Height, GraphicsUnit.Pixel);
+                                                graphics.DrawImage(m_PatchCode, new System.Drawing.RectangleF(m_PatchCodePosition.X, m_PatchCodePosition.Y, m_PatchCodeSize.Width, m_PatchCodeSize.Height));
 
                                                 System.Drawing.Font m_TextFont = new System.Drawing.Font(SystemFonts.DefaultFont.Name, 14, System.Drawing.FontStyle.Regular);
-                                                SizeF m_MessageStringSize = graohics.MeasureString(((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont);
-                                                TextRenderer.DrawText(graohics, ((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont, new System.Drawing.Rectangle(m_PatchCodePosition.X, m_PatchCodePosition.Y + m_PatchCodeSize.Height, m_PatchCodeSize.Width, m_PatchCodeSize.Height * 2), Color.Black, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                                                SizeF m_MessageStringSize = graphics.MeasureString(((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont);
+                                                TextRenderer.DrawText(graphics, ((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont, new System.Drawing.Rectangle(m_PatchCodePosition.X, m_PatchCodePosition.Y + m_PatchCodeSize.Height, m_PatchCodeSize.Width, m_PatchCodeSize.Height * 2), Color.Black, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                                                 m_TextFont.Dispose();
-                                                dst1.Save(m_SaveDlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                                                m_PaperCopy.Save(m_SaveDlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                                             }
                                         }
                                         else
                                         {
-                                            using (System.Drawing.Graphics graohics = System.Drawing.Graphics.FromImage(m_PaperImage))
+                                            using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(m_PaperImage))
                                             {
-                                                graohics.DrawImage(Patch1, new System.Drawing.RectangleF(m_PatchCodePosition.X, m_PatchCodePosition.Y, m_PatchCodeSize.Width, m_PatchCodeSize.Height));
+                                                graphics.DrawImage(m_PatchCode, new System.Drawing.RectangleF(m_PatchCodePosition.X, m_PatchCodePosition.Y, m_PatchCodeSize.Width, m_PatchCodeSize.Height));
                                                 System.Drawing.Font m_TextFont = new System.Drawing.Font(SystemFonts.DefaultFont.Name, 14, System.Drawing.FontStyle.Regular);
-                                                SizeF m_MessageStringSize = graohics.MeasureString(((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont);
-                                                TextRenderer.DrawText(graohics, ((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont, new System.Drawing.Rectangle(m_PatchCodePosition.X, m_PatchCodePosition.Y + m_PatchCodeSize.Height, m_PatchCodeSize.Width, m_PatchCodeSize.Height * 2), Color.Black, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
+                                                SizeF m_MessageStringSize = graphics.MeasureString(((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont);
+                                                TextRenderer.DrawText(graphics, ((JsonProfileItem)contextMenuStrip1.Tag).Name, m_TextFont, new System.Drawing.Rectangle(m_PatchCodePosition.X, m_PatchCodePosition.Y + m_PatchCodeSize.Height, m_PatchCodeSize.Width, m_PatchCodeSize.Height * 2), Color.Black, TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter | TextFormatFlags.TextBoxControl | TextFormatFlags.WordBreak);
                                                 m_TextFont.Dispose();
                                             }
                                             m_PaperImage.Save(m_SaveDlg.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
