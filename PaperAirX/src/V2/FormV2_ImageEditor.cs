@@ -67,10 +67,10 @@ namespace PaperAirX.V2 {
 					// entry is just the loaded copy.
 					if (m_ImageHistory.Count > 1) {
 						if (System.Windows.Forms.MessageBox.Show (MyPublic.GetLangString (LibMyType.JsonData.OrgLangStrings, LibMyType.JsonData.LangStrings, "Save Image?"), LibMyType.JsonData.Config.ApName, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes) {
-							PoocessFile ();
+							ProcessFile ();
 						}
 					}
-					// The temp folder is cleared only after PoocessFile, because saving reads
+					// The temp folder is cleared only after ProcessFile, because saving reads
 					// m_ImageHistory[0] and writes its scratch files into this folder.
 					MyPublic.ClearupDirectory (LibMyType.JsonData.Config.TempImageEditor);
 				} catch (System.Exception ex) {
@@ -401,7 +401,7 @@ namespace PaperAirX.V2 {
 			}
 			return base.ProcessDialogKey (keyData);
 		}
-		private void FormV2_ImageEdit_Load (object sender, System.EventArgs e) {
+		private void FormV2_ImageEditor_Load (object sender, System.EventArgs e) {
 			this.label1.Text = System.IO.Path.GetFileNameWithoutExtension (m_LuData.FilePath);
 			// GetRandomFileName gives a unique name inside the temp folder; the file's content
 			// format does not depend on it.
@@ -616,10 +616,10 @@ namespace PaperAirX.V2 {
 			string m_File = m_ImageHistory [1];
 			if (System.IO.File.Exists (m_File) == true) {
 				try {
-					using (System.Drawing.Bitmap bm1 = new System.Drawing.Bitmap (m_File)) {
-						bm = new System.Drawing.Bitmap (bm1);
+					using (System.Drawing.Bitmap fileBitmap = new System.Drawing.Bitmap (m_File)) {
+						bm = new System.Drawing.Bitmap (fileBitmap);
 						// The untouched copy of a JPEG with no density reads as 0 dpi; 96 as in LoadImage.
-						bm.SetResolution (bm1.HorizontalResolution > 0 ? bm1.HorizontalResolution : 96, bm1.VerticalResolution > 0 ? bm1.VerticalResolution : 96);
+						bm.SetResolution (fileBitmap.HorizontalResolution > 0 ? fileBitmap.HorizontalResolution : 96, fileBitmap.VerticalResolution > 0 ? fileBitmap.VerticalResolution : 96);
 					}
 					if (System.IO.File.Exists (m_ImageHistory [0]) == true) {
 						System.IO.File.Delete (m_ImageHistory [0]);
@@ -693,7 +693,7 @@ namespace PaperAirX.V2 {
 				this.Cursor = System.Windows.Forms.Cursors.Default;
 			}
 		}
-		private void PoocessFile () {
+		private void ProcessFile () {
 			string m_OCRText = "";
 			string m_TempImageFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
 			string m_TempPDFFile = System.IO.Path.Combine (LibMyType.JsonData.Config.TempImageEditor, System.IO.Path.GetRandomFileName ());
@@ -958,7 +958,7 @@ namespace PaperAirX.V2 {
 			this.Name = "FormV2_ImageEditor";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "FormV2_ImageEdit";
-			this.Load += new System.EventHandler (this.FormV2_ImageEdit_Load);
+			this.Load += new System.EventHandler (this.FormV2_ImageEditor_Load);
 			this.panel4.ResumeLayout (false);
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit ();
 			this.panel1.ResumeLayout (false);
