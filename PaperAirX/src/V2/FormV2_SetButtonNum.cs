@@ -90,7 +90,7 @@ namespace PaperAirX.V2
                 myButton.Tag = Index + 1;
 
                 string ButtonNumber = "";
-                string cButtonSetting = "";
+                string ButtonText = "";
                 bool HasSetting = false;
 
                 // The first item whose ButtonNumber string equals the 1-based number wins. Later
@@ -98,13 +98,13 @@ namespace PaperAirX.V2
                 foreach (JsonProfileItem Item in JsonData.UserProfile.ModelProfile[JsonData.UserProfile.Select].Items)
                 {
                     ButtonNumber = (Index + 1).ToString();
-                    cButtonSetting = "";
+                    ButtonText = "";
 
                     if (Item.ButtonNumber == ButtonNumber)
                     {
                         myButton.Image = GetThumbnailImage(imageSize, imageSize, Item.BaseSetting.ImageFile);
-                        cButtonSetting = string.Format("{0}. {1}", ButtonNumber, Item.Name);
-                        myButton.Text = cButtonSetting;
+                        ButtonText = string.Format("{0}. {1}", ButtonNumber, Item.Name);
+                        myButton.Text = ButtonText;
                         HasSetting = true;
                         break;
                     }
@@ -114,8 +114,8 @@ namespace PaperAirX.V2
                 {
                     ButtonNumber = (Index + 1).ToString();
                     myButton.Image = GetThumbnailImage(imageSize, imageSize, System.IO.Path.Combine(JsonData.Config.ImagePath, "null.png"));
-                    cButtonSetting = string.Format("{0}.", ButtonNumber);
-                    myButton.Text = cButtonSetting;
+                    ButtonText = string.Format("{0}.", ButtonNumber);
+                    myButton.Text = ButtonText;
                 }
 
                 // myButton is declared inside the loop, so each handler reads its own tag.
@@ -152,24 +152,24 @@ namespace PaperAirX.V2
                     {
                         g.Clear(Color.Transparent);
 
-                        int y_offset = 0;
+                        int offset = 0;
 
                         if (ratio_x >= ratio_y)
                         {
-                            y_offset = Math.Abs(BoxHeight - rSize.Height) / 2;
+                            offset = Math.Abs(BoxHeight - rSize.Height) / 2;
                             using (Image m_Thumbnail = inBitmap.GetThumbnailImage(rSize.Width, rSize.Height, null, IntPtr.Zero))
                             {
-                                g.DrawImage(m_Thumbnail, 0, y_offset);
+                                g.DrawImage(m_Thumbnail, 0, offset);
                             }
                         }
                         else
                         {
                             // In this branch the offset centres the image horizontally, not
                             // vertically.
-                            y_offset = Math.Abs(m_BoxWidth - rSize.Width) / 2;
+                            offset = Math.Abs(m_BoxWidth - rSize.Width) / 2;
                             using (Image m_Thumbnail = inBitmap.GetThumbnailImage(rSize.Width, rSize.Height, null, IntPtr.Zero))
                             {
-                                g.DrawImage(m_Thumbnail, y_offset, 0);
+                                g.DrawImage(m_Thumbnail, offset, 0);
                             }
                         }
                     }
