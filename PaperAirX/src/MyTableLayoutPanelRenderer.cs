@@ -39,8 +39,8 @@ namespace PaperAirX
         Color typeColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.Type);
         Color selColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.SelectBackground);
         Color datePanelColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.DatePanel);
-        Color keyworkBackgroundColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.KeywordBackground);
-        Color keyworkColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.Keyword);
+        Color keywordBackgroundColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.KeywordBackground);
+        Color keywordColor = MyPublic.HexToColor(LibMyType.JsonData.ActiveColorTemplate.Keyword);
         Color pageCountColor = Color.FromArgb(220, 220, 220);
 
         /// <summary>
@@ -283,25 +283,25 @@ namespace PaperAirX
                         int infoH = 30;
                         tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, infoH));
 
-                        Panel DateInfoPanel = new Panel();
-                        SetDoubleBuffered(DateInfoPanel);
-                        DateInfoPanel.Margin = new Padding(0);
-                        DateInfoPanel.BorderStyle = BorderStyle.None;
-                        DateInfoPanel.BackColor = bgColor;
-                        DateInfoPanel.Size = new Size(400, infoH);
-                        DateInfoPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-                        DateInfoPanel.BorderStyle = borderStyle;
+                        Panel FolderInfoPanel = new Panel();
+                        SetDoubleBuffered(FolderInfoPanel);
+                        FolderInfoPanel.Margin = new Padding(0);
+                        FolderInfoPanel.BorderStyle = BorderStyle.None;
+                        FolderInfoPanel.BackColor = bgColor;
+                        FolderInfoPanel.Size = new Size(400, infoH);
+                        FolderInfoPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+                        FolderInfoPanel.BorderStyle = borderStyle;
 
                         PictureBox _Icon = new PictureBox();
                         _Icon.SizeMode = PictureBoxSizeMode.Zoom;
                         _Icon.Size = new Size(infoH, infoH);
                         _Icon.Location = new Point(10, 0);
                         _Icon.Image = ((Icon)DefaultIcons.FolderLarge.Clone()).ToBitmap();
-                        DateInfoPanel.Controls.Add(_Icon);
+                        FolderInfoPanel.Controls.Add(_Icon);
 
                         Label m_Label = new Label();
                         m_Label.AutoSize = false;
-                        m_Label.Size = new Size(DateInfoPanel.Width, DateInfoPanel.Height);
+                        m_Label.Size = new Size(FolderInfoPanel.Width, FolderInfoPanel.Height);
                         m_Label.Location = new Point(_Icon.Right + 2, 0);
                         m_Label.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                         m_Label.BackColor = tableLayoutPanel.BackColor;
@@ -309,15 +309,15 @@ namespace PaperAirX
                         m_Label.Text = m_LuData[i].FileName;
                         m_Label.TextAlign = ContentAlignment.MiddleLeft;
                         m_Label.Font = new Font(SystemFonts.DefaultFont.Name, 14F, FontStyle.Bold, GraphicsUnit.Point);
-                        DateInfoPanel.Controls.Add(m_Label);
+                        FolderInfoPanel.Controls.Add(m_Label);
 
-                        DateInfoPanel.MouseEnter += (s, e) =>
+                        FolderInfoPanel.MouseEnter += (s, e) =>
                         {
-                            DateInfoPanel.Focus();
+                            FolderInfoPanel.Focus();
                         };
 
-                        DateInfoPanel.Size = new Size(10, DateInfoPanel.Height);
-                        tableLayoutPanel.Controls.Add(DateInfoPanel, 0, i);
+                        FolderInfoPanel.Size = new Size(10, FolderInfoPanel.Height);
+                        tableLayoutPanel.Controls.Add(FolderInfoPanel, 0, i);
                     }
                     else
                     {
@@ -356,7 +356,7 @@ namespace PaperAirX
                                 // so building the list does not wait on each file. The thread hands
                                 // Image and AccessibleDescription to the table's thread to set, and
                                 // any failure leaves the box empty with no description.
-                                Thread t1 = new Thread(new ThreadStart(() =>
+                                Thread thumbnailThread = new Thread(new ThreadStart(() =>
                                 {
                                     try
                                     {
@@ -392,7 +392,7 @@ namespace PaperAirX
                                     }
                                 }));
 
-                                t1.Start();
+                                thumbnailThread.Start();
                             }
                             else
                             {
@@ -403,7 +403,7 @@ namespace PaperAirX
                                 myPictureBox.Image = m_FileFormatImageList.Images[strFileExt];
                             }
                         }
-                        catch (Exception m_Exception1)
+                        catch (Exception m_Exception)
                         {
                         }
 
@@ -493,7 +493,7 @@ namespace PaperAirX
                             {
                                 if (m_FormV2_OrgImg.Visible)
                                 {
-                                    if (((System.Windows.Forms.Control)myPictureBox).ClientRectangle.Contains(((System.Windows.Forms.Control)myPictureBox).PointToClient(System.Windows.Forms.Cursor.Position)))
+                                    if (myPictureBox.ClientRectangle.Contains(myPictureBox.PointToClient(System.Windows.Forms.Cursor.Position)))
                                     {
                                         myPictureBox.Cursor = Cursors.Cross;
                                     }
@@ -613,12 +613,12 @@ namespace PaperAirX
                         // matched RandomCode.
                         if (viewDataMode == 0)
                         {
-                            MyFileFormat FT = new MyFileFormat();
+                            MyFileFormat m_FileFormat = new MyFileFormat();
 
-                            FileListInfo L = FT.GetHeadInfo(m_LuData[i].FilePath);
-                            if ((L != null) && (L.Items.Count > 0))
+                            FileListInfo m_HeadInfo = m_FileFormat.GetHeadInfo(m_LuData[i].FilePath);
+                            if ((m_HeadInfo != null) && (m_HeadInfo.Items.Count > 0))
                             {
-                                m_LinkLabel.Text = string.Format("{0}  ({1})", Path.GetFileNameWithoutExtension(m_LuData[i].FileName), L.Items.Count);
+                                m_LinkLabel.Text = string.Format("{0}  ({1})", Path.GetFileNameWithoutExtension(m_LuData[i].FileName), m_HeadInfo.Items.Count);
                             }
                             else
                             {
@@ -644,11 +644,11 @@ namespace PaperAirX
                         }
                         else if (viewDataMode == 2)
                         {
-                            MyFileFormat FT = new MyFileFormat();
+                            MyFileFormat m_FileFormat = new MyFileFormat();
 
                             if (Path.GetExtension(m_LuData[i].FilePath).ToLower() == MyFileFormat.FileExt)
                             {
-                                m_LinkLabel.Text = string.Format("{0} - P.{1}", m_LuData[i].FileName, FT.GetPageNumber(m_LuData[i].FilePath, m_LuData[i].RandomCode));
+                                m_LinkLabel.Text = string.Format("{0} - P.{1}", m_LuData[i].FileName, m_FileFormat.GetPageNumber(m_LuData[i].FilePath, m_LuData[i].RandomCode));
                             }
                             else
                             {
@@ -696,13 +696,13 @@ namespace PaperAirX
                                     qrPB.Cursor = Cursors.WaitCursor;
 
                                     string m_TempFilePath = Path.GetTempFileName();
-                                    string m_TempFilePath1 = string.Format("\"{0}\"", m_TempFilePath);
+                                    string m_QuotedTempFilePath = string.Format("\"{0}\"", m_TempFilePath);
 
                                     try
                                     {
                                         qrPB.Cursor = Cursors.Default;
                                     }
-                                    catch (Exception m_Exception1)
+                                    catch (Exception m_Exception)
                                     {
                                     }
                                 }
@@ -718,22 +718,22 @@ namespace PaperAirX
                         #region #Create FilePath Label#
 
                         // Create Label
-                        Label m_LinkLabe2 = new Label();
-                        SetDoubleBuffered(m_LinkLabe2);
-                        m_LinkLabe2.BorderStyle = borderStyle;
-                        m_LinkLabe2.Text = Path.GetDirectoryName(m_LuData[i].FilePath);
-                        m_LinkLabe2.TextAlign = ContentAlignment.TopLeft;
-                        m_LinkLabe2.Font = new Font(tableLayoutPanel.Font.Name, m_LinkLabel.Font.Size - 2, FontStyle.Regular);
-                        m_LinkLabe2.Location = new Point(rowHeight, m_LinkLabel.Bottom);
+                        Label m_FilePathLabel = new Label();
+                        SetDoubleBuffered(m_FilePathLabel);
+                        m_FilePathLabel.BorderStyle = borderStyle;
+                        m_FilePathLabel.Text = Path.GetDirectoryName(m_LuData[i].FilePath);
+                        m_FilePathLabel.TextAlign = ContentAlignment.TopLeft;
+                        m_FilePathLabel.Font = new Font(tableLayoutPanel.Font.Name, m_LinkLabel.Font.Size - 2, FontStyle.Regular);
+                        m_FilePathLabel.Location = new Point(rowHeight, m_LinkLabel.Bottom);
                         // The path label spans from the text column to the right block, minus the
                         // scrollbar width, so the date label placed at its Right lines up under
                         // the tag and type labels.
-                        m_LinkLabe2.Size = new Size(blockPanel.Width - m_LinkLabe2.Left - rightBlockSize - SystemInformation.VerticalScrollBarWidth, 20);
-                        m_LinkLabe2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-                        m_LinkLabe2.ForeColor = filePathColor;
-                        m_LinkLabe2.MouseEnter += new EventHandler((s, e) => MyMouseInEventHandler(blockPanel, e));
-                        m_LinkLabe2.MouseLeave += new EventHandler((s, e) => MyMouseOutEventHandler(blockPanel, e));
-                        blockPanel.Controls.Add(m_LinkLabe2);
+                        m_FilePathLabel.Size = new Size(blockPanel.Width - m_FilePathLabel.Left - rightBlockSize - SystemInformation.VerticalScrollBarWidth, 20);
+                        m_FilePathLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+                        m_FilePathLabel.ForeColor = filePathColor;
+                        m_FilePathLabel.MouseEnter += new EventHandler((s, e) => MyMouseInEventHandler(blockPanel, e));
+                        m_FilePathLabel.MouseLeave += new EventHandler((s, e) => MyMouseOutEventHandler(blockPanel, e));
+                        blockPanel.Controls.Add(m_FilePathLabel);
 
                         #endregion
 
@@ -834,7 +834,7 @@ namespace PaperAirX
                         myRichTextBox.ForeColor = contentColor;
                         myRichTextBox.BorderStyle = borderStyle;
                         myRichTextBox.Font = new Font(myRichTextBox.Font.Name, myRichTextBox.Font.Size + 2, myRichTextBox.Font.Style);
-                        myRichTextBox.Location = new Point(rowHeight, m_LinkLabe2.Bottom);
+                        myRichTextBox.Location = new Point(rowHeight, m_FilePathLabel.Bottom);
                         myRichTextBox.Size = new Size(blockPanel.Width - myRichTextBox.Left - SystemInformation.VerticalScrollBarWidth, m_Size.Height * 3);
                         myRichTextBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                         myRichTextBox.AppendText(m_LuData[i].MetaData.Replace(Environment.NewLine, " "));
@@ -912,8 +912,8 @@ namespace PaperAirX
                         dateLabel.BorderStyle = borderStyle;
                         dateLabel.Text = m_LuData[i].LastWrite;
                         dateLabel.TextAlign = ContentAlignment.MiddleRight;
-                        dateLabel.Location = new Point(m_LinkLabe2.Right, m_LinkLabe2.Top);
-                        dateLabel.Size = new Size(rightBlockSize, m_LinkLabe2.Height);
+                        dateLabel.Location = new Point(m_FilePathLabel.Right, m_FilePathLabel.Top);
+                        dateLabel.Size = new Size(rightBlockSize, m_FilePathLabel.Height);
                         dateLabel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
                         dateLabel.ForeColor = timeStampColor;
                         dateLabel.MouseEnter += new EventHandler((s, e) => MyMouseInEventHandler(blockPanel, e));
@@ -1056,14 +1056,12 @@ namespace PaperAirX
 
         public void MyGotFocus(object sender, EventArgs e)
         {
-            Panel m_Panel = (Panel)(((Control)sender).Parent);
-            m_Panel.Focus();
+            ((Panel)(((Control)sender).Parent)).Focus();
         }
 
         public void MyMouseEnter(object sender, EventArgs e)
         {
-            Panel m_Panel = (Panel)(((Control)sender).Parent);
-            m_Panel.Focus();
+            ((Panel)(((Control)sender).Parent)).Focus();
         }
 
         public void MyMouseLeave(object sender, EventArgs e)
@@ -1130,8 +1128,7 @@ namespace PaperAirX
         /// </summary>
         public void DetectKeyDown(KeyEventArgs m_KeyEventArgs)
         {
-            Keys m_Keys = m_KeyEventArgs.KeyCode;
-            switch (m_Keys)
+            switch (m_KeyEventArgs.KeyCode)
             {
                 case Keys.Up:
                     for (int i = 0; i < tableLayoutPanel.Controls.Count; i++)
@@ -1290,7 +1287,7 @@ namespace PaperAirX
 
         internal static Point ConvertToImgPT(PictureBox pBox, Point m_Point)
         {
-            Point m_PosittonPoint = new Point();
+            Point m_PositionPoint = new Point();
             // The scale comes from the image description serialized into AccessibleDescription by
             // the loading thread, not from the displayed bitmap, so the result is in the
             // coordinates of the full-size source. If that JSON has not been written yet this
@@ -1300,7 +1297,7 @@ namespace PaperAirX
             // Any zero size or resolution returns (0,0) instead of producing a degenerate scale.
             if ((pBox.Image.Width == 0) || (pBox.Image.Height == 0) || (pBox.Image.HorizontalResolution == 0) || (pBox.Image.VerticalResolution == 0))
             {
-                return m_PosittonPoint;
+                return m_PositionPoint;
             }
 
             // Example: a described width of 2000 in an 80 px box gives a rate of 25, so box point
@@ -1309,10 +1306,10 @@ namespace PaperAirX
             double h_rate = System.Convert.ToDouble(m_ImgDescript.Height) / System.Convert.ToDouble(pBox.ClientSize.Height);
             double get_rate = System.Math.Max(w_rate, h_rate);
 
-            m_PosittonPoint.X = (int)(m_Point.X * get_rate);
-            m_PosittonPoint.Y = (int)(m_Point.Y * get_rate);
+            m_PositionPoint.X = (int)(m_Point.X * get_rate);
+            m_PositionPoint.Y = (int)(m_Point.Y * get_rate);
 
-            return m_PosittonPoint;
+            return m_PositionPoint;
         }
 
         /// <summary>
@@ -1369,8 +1366,8 @@ namespace PaperAirX
                     // Find matches the term itself, starting at the IndexOf hit, to select the
                     // span for colouring; the selection is cleared afterward.
                     richTextBox.Find(StrWord, sIndex, richTextBox.Text.Length, RichTextBoxFinds.None);
-                    richTextBox.SelectionColor = keyworkColor;
-                    richTextBox.SelectionBackColor = keyworkBackgroundColor;
+                    richTextBox.SelectionColor = keywordColor;
+                    richTextBox.SelectionBackColor = keywordBackgroundColor;
 
                     sIndex = richTextBox.Text.IndexOf(StrWord, sIndex + 1, StringComparison.InvariantCultureIgnoreCase);
                 }
