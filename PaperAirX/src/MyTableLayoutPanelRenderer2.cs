@@ -16,13 +16,13 @@ namespace PaperAirX
     {
         Panel parentPanel;
 
-        TableLayoutPanel tableLayoutPanel2 {get;set;}
+        TableLayoutPanel tableLayoutPanel {get;set;}
         /// <summary>
         /// Disposes whatever the table already holds so the renderer starts from an empty table.
         /// </summary>
         public MyTableLayoutPanelRenderer2(Panel parentPanel, TableLayoutPanel tableLayoutPanel)
         {
-            tableLayoutPanel2 = tableLayoutPanel;
+            this.tableLayoutPanel = tableLayoutPanel;
             this.parentPanel = parentPanel;
             SetDoubleBuffered(tableLayoutPanel);
 
@@ -31,28 +31,28 @@ namespace PaperAirX
             {
                 if (ctls[i] is Panel)
                 {
-                    foreach (var page in ctls[i].Controls)
+                    foreach (var control in ctls[i].Controls)
                     {
-                        if (page is PictureBox)
+                        if (control is PictureBox)
                         {
-                            (page as PictureBox).Image = null;
-                            (page as PictureBox).Dispose();
+                            (control as PictureBox).Image = null;
+                            (control as PictureBox).Dispose();
                         }
-                        else if (page is LinkLabel)
+                        else if (control is LinkLabel)
                         {
-                            (page as LinkLabel).Dispose();
+                            (control as LinkLabel).Dispose();
                         }
-                        else if (page is Label)
+                        else if (control is Label)
                         {
-                            (page as Label).Dispose();
+                            (control as Label).Dispose();
                         }
-                        else if (page is RichTextBox)
+                        else if (control is RichTextBox)
                         {
-                            (page as RichTextBox).Dispose();
+                            (control as RichTextBox).Dispose();
                         }
-                        else if (page is ComboBox)
+                        else if (control is ComboBox)
                         {
-                            (page as ComboBox).Dispose();
+                            (control as ComboBox).Dispose();
                         }
                     }
                 }
@@ -71,30 +71,30 @@ namespace PaperAirX
         }
         public void DisplayTableLayout(List<JsonUserPluginItem> Items)
         {
-            tableLayoutPanel2.SuspendLayout();
-            tableLayoutPanel2.Invalidate(true);
+            tableLayoutPanel.SuspendLayout();
+            tableLayoutPanel.Invalidate(true);
 
             // Dispose detaches a control from Controls, so the loop runs backward to keep the
             // remaining indices valid.
-            for (int i = tableLayoutPanel2.Controls.Count - 1; i >= 0; i--)
+            for (int i = tableLayoutPanel.Controls.Count - 1; i >= 0; i--)
             {
-                tableLayoutPanel2.Controls[i].Dispose();
+                tableLayoutPanel.Controls[i].Dispose();
             }
 
-            tableLayoutPanel2.Controls.Clear();
-            tableLayoutPanel2.RowCount = 0;
+            tableLayoutPanel.Controls.Clear();
+            tableLayoutPanel.RowCount = 0;
 
             //这3行必须的
-            tableLayoutPanel2.AutoScroll = false;
+            tableLayoutPanel.AutoScroll = false;
             // These scroll settings only hold while AutoScroll is off; switching it back on after
             // the rows are added then shows just the vertical bar.
-            tableLayoutPanel2.HorizontalScroll.Enabled = false;
-            tableLayoutPanel2.HorizontalScroll.Visible = false;
-            tableLayoutPanel2.HorizontalScroll.Maximum = 0;
+            tableLayoutPanel.HorizontalScroll.Enabled = false;
+            tableLayoutPanel.HorizontalScroll.Visible = false;
+            tableLayoutPanel.HorizontalScroll.Maximum = 0;
 
             // Right padding is the vertical scroll bar width minus the horizontal scroll bar
             // height; with both at 17 pixels it is 0.
-            tableLayoutPanel2.Padding = new Padding(0, 0, SystemInformation.VerticalScrollBarWidth - SystemInformation.HorizontalScrollBarHeight, 0);
+            tableLayoutPanel.Padding = new Padding(0, 0, SystemInformation.VerticalScrollBarWidth - SystemInformation.HorizontalScrollBarHeight, 0);
 
             for (int i = 0; i < Items.Count; i++)
             {
@@ -102,11 +102,11 @@ namespace PaperAirX
             }
 
             //根据内容显示滚动条
-            tableLayoutPanel2.AutoScroll = true;
+            tableLayoutPanel.AutoScroll = true;
 
-            tableLayoutPanel2.Invalidate(false);
-            tableLayoutPanel2.ResumeLayout(false);
-            tableLayoutPanel2.PerformLayout();
+            tableLayoutPanel.Invalidate(false);
+            tableLayoutPanel.ResumeLayout(false);
+            tableLayoutPanel.PerformLayout();
         }
 
         public void AddItem(JsonUserPluginItem m_JsonUserPluginItem)
@@ -116,30 +116,30 @@ namespace PaperAirX
 
         public void DeleteItem(JsonUserPluginItem m_JsonUserPluginItem)
         {
-            tableLayoutPanel2.SuspendLayout();
-            tableLayoutPanel2.Invalidate(false);
+            tableLayoutPanel.SuspendLayout();
+            tableLayoutPanel.Invalidate(false);
 
-            for (int i = 0; i < tableLayoutPanel2.Controls.Count; i++)
+            for (int i = 0; i < tableLayoutPanel.Controls.Count; i++)
             {
                 // Every Panel child is expected to carry a JsonUserPluginItem in Tag; only the
                 // first match is removed.
-                if (tableLayoutPanel2.Controls[i] is Panel && ((JsonUserPluginItem)(((Panel)tableLayoutPanel2.Controls[i]).Tag)).ID == m_JsonUserPluginItem.ID)
+                if (tableLayoutPanel.Controls[i] is Panel && ((JsonUserPluginItem)(((Panel)tableLayoutPanel.Controls[i]).Tag)).ID == m_JsonUserPluginItem.ID)
                 {
-                    Panel m_Panel = (Panel)tableLayoutPanel2.Controls[i];
-                    tableLayoutPanel2.Controls.Remove(m_Panel);
+                    Panel m_Panel = (Panel)tableLayoutPanel.Controls[i];
+                    tableLayoutPanel.Controls.Remove(m_Panel);
                     // The panel's index in Controls is taken as its row index.
-                    tableLayoutPanel2.RowStyles.RemoveAt(i);
+                    tableLayoutPanel.RowStyles.RemoveAt(i);
                     // The panels below move up a row, so no row stays empty and AddData's next
                     // row is free.
-                    for (int k = i; k < tableLayoutPanel2.Controls.Count; k++)
+                    for (int k = i; k < tableLayoutPanel.Controls.Count; k++)
                     {
-                        tableLayoutPanel2.SetRow(tableLayoutPanel2.Controls[k], k);
+                        tableLayoutPanel.SetRow(tableLayoutPanel.Controls[k], k);
                     }
-                    foreach (var page in m_Panel.Controls)
+                    foreach (var control in m_Panel.Controls)
                     {
-                        if (page is PictureBox)
+                        if (control is PictureBox)
                         {
-                            (page as PictureBox).Image.Dispose();
+                            (control as PictureBox).Image.Dispose();
                         }
                     }
                     m_Panel.Dispose();
@@ -147,27 +147,27 @@ namespace PaperAirX
                 }
             }
 
-            for (int j = 0; j < tableLayoutPanel2.RowStyles.Count; j++)
+            for (int j = 0; j < tableLayoutPanel.RowStyles.Count; j++)
             {
-                bool isEmpty = false;
-                for (int i = 0; i < tableLayoutPanel2.ColumnCount; ++i)
+                bool hasControl = false;
+                for (int i = 0; i < tableLayoutPanel.ColumnCount; ++i)
                 {
-                    if (tableLayoutPanel2.GetControlFromPosition(i, j) != null)
+                    if (tableLayoutPanel.GetControlFromPosition(i, j) != null)
                     {
-                        isEmpty = true;
+                        hasControl = true;
                         break;
                     }
                 }
 
-                if (isEmpty == false)
+                if (hasControl == false)
                 {
-                    tableLayoutPanel2.RowStyles.RemoveAt(j);
+                    tableLayoutPanel.RowStyles.RemoveAt(j);
                 }
             }
 
-            tableLayoutPanel2.Invalidate(true);
-            tableLayoutPanel2.ResumeLayout(false);
-            tableLayoutPanel2.PerformLayout();
+            tableLayoutPanel.Invalidate(true);
+            tableLayoutPanel.ResumeLayout(false);
+            tableLayoutPanel.PerformLayout();
         }
 
         private void AddData(JsonUserPluginItem m_JsonUserPluginItem)
@@ -175,13 +175,13 @@ namespace PaperAirX
             int itemHeight = 55;
             // Each row gets one 55-pixel Absolute style; DeleteItem removes the style at the
             // panel's index, so panels and styles must stay paired in order.
-            tableLayoutPanel2.RowStyles.Add(new RowStyle(SizeType.Absolute, itemHeight));
+            tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, itemHeight));
 
 
             Panel p = new Panel();
             p.Margin = new Padding(0);
             p.BorderStyle = BorderStyle.FixedSingle;
-            p.Size = new Size(tableLayoutPanel2.Width, itemHeight);
+            p.Size = new Size(tableLayoutPanel.Width, itemHeight);
             p.BackColor = Color.FromArgb(30, 30, 30);
             p.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             p.Dock = DockStyle.None;
@@ -190,13 +190,13 @@ namespace PaperAirX
 
             //cb
             int cbSize = 12;
-            CheckBox m_CheckBox1 = new CheckBox();
-            SetDoubleBuffered(m_CheckBox1);
-            m_CheckBox1.Anchor = AnchorStyles.Left | AnchorStyles.Top;
-            m_CheckBox1.Size = new Size(cbSize, cbSize);
-            m_CheckBox1.Location = new Point(10, (p.Height - m_CheckBox1.Height) / 2);
-            m_CheckBox1.BackColor = Color.Transparent;
-            p.Controls.Add(m_CheckBox1);
+            CheckBox m_CheckBox = new CheckBox();
+            SetDoubleBuffered(m_CheckBox);
+            m_CheckBox.Anchor = AnchorStyles.Left | AnchorStyles.Top;
+            m_CheckBox.Size = new Size(cbSize, cbSize);
+            m_CheckBox.Location = new Point(10, (p.Height - m_CheckBox.Height) / 2);
+            m_CheckBox.BackColor = Color.Transparent;
+            p.Controls.Add(m_CheckBox);
 
             //图片
             PictureBox m_PicIcon = new PictureBox();
@@ -205,7 +205,7 @@ namespace PaperAirX
             m_PicIcon.SizeMode = PictureBoxSizeMode.Zoom;
             m_PicIcon.Size = new Size(32, 32);
             // Centred vertically: (55 - 32) / 2 = 11.
-            m_PicIcon.Location = new Point(m_CheckBox1.Right + 10, (itemHeight - m_PicIcon.Height) / 2);
+            m_PicIcon.Location = new Point(m_CheckBox.Right + 10, (itemHeight - m_PicIcon.Height) / 2);
             m_PicIcon.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             MyImgDescript m_MyImgDescript = new MyImgDescript();
             // Read into memory, so the icon file is not held; a missing file throws here.
@@ -214,18 +214,18 @@ namespace PaperAirX
 
 
             //label name
-            Label m_Label1 = new Label();
-            m_Label1.AutoSize = false;
-            m_Label1.Location = new Point(m_PicIcon.Right + 15, 0);
-            m_Label1.Size = new Size(520, p.Height);
-            m_Label1.Anchor = AnchorStyles.Left | AnchorStyles.Top;
-            m_Label1.BorderStyle = BorderStyle.None;
-            m_Label1.ForeColor = Color.White;
+            Label m_Label = new Label();
+            m_Label.AutoSize = false;
+            m_Label.Location = new Point(m_PicIcon.Right + 15, 0);
+            m_Label.Size = new Size(520, p.Height);
+            m_Label.Anchor = AnchorStyles.Left | AnchorStyles.Top;
+            m_Label.BorderStyle = BorderStyle.None;
+            m_Label.ForeColor = Color.White;
             // Shown as "item name  (plug-in name)".
-            m_Label1.Text = String.Format("{0}  ({1})", m_JsonUserPluginItem.Name, m_JsonUserPluginItem.PluginInfo.Name);
-            m_Label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            m_Label1.Font = new System.Drawing.Font(SystemFonts.DefaultFont.Name, 9f, FontStyle.Regular, GraphicsUnit.Point);
-            p.Controls.Add(m_Label1);
+            m_Label.Text = String.Format("{0}  ({1})", m_JsonUserPluginItem.Name, m_JsonUserPluginItem.PluginInfo.Name);
+            m_Label.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            m_Label.Font = new System.Drawing.Font(SystemFonts.DefaultFont.Name, 9f, FontStyle.Regular, GraphicsUnit.Point);
+            p.Controls.Add(m_Label);
 
 
             //fileformat comboBox
@@ -234,7 +234,7 @@ namespace PaperAirX
             m_ComboBox.Size = new Size(65, m_ComboBox.Height);
             // The combo box starts at the label's right edge: 10+12 for the check box, +10+32 for
             // the icon, +15+520 for the label gives x = 599.
-            m_ComboBox.Location = new Point(m_Label1.Right, (p.Height - m_ComboBox.Height) / 2);
+            m_ComboBox.Location = new Point(m_Label.Right, (p.Height - m_ComboBox.Height) / 2);
             m_ComboBox.TabIndex = 0;
             m_ComboBox.Text = m_JsonUserPluginItem.Name;
             m_ComboBox.Name = m_JsonUserPluginItem.Name;
@@ -326,7 +326,7 @@ namespace PaperAirX
             }
 
             // Each row holds exactly one panel, so the control count is the next free row index.
-            tableLayoutPanel2.Controls.Add(p, 0, tableLayoutPanel2.Controls.Count);
+            tableLayoutPanel.Controls.Add(p, 0, tableLayoutPanel.Controls.Count);
 
         }
 
@@ -369,28 +369,28 @@ namespace PaperAirX
         /// </summary>
         public void MyMouseDown(object sender, MouseEventArgs e)
         {
-            object oo = null;
+            object m_RowPanel = null;
             if (sender.GetType() == typeof(Panel))
             {
-                oo = sender;
+                m_RowPanel = sender;
             }
             else
             {
-                oo = ((Control)sender).Parent;
+                m_RowPanel = ((Control)sender).Parent;
             }
-            foreach (var page in ((Panel)oo).Controls)
+            foreach (var control in ((Panel)m_RowPanel).Controls)
             {
-                if (page is CheckBox)
+                if (control is CheckBox)
                 {
-                    if (((CheckBox)page).Checked == false)
+                    if (((CheckBox)control).Checked == false)
                     {
-                        ((CheckBox)page).Checked = true;
-                        ((Panel)oo).AccessibleDescription = "1";
+                        ((CheckBox)control).Checked = true;
+                        ((Panel)m_RowPanel).AccessibleDescription = "1";
                     }
                     else
                     {
-                        ((CheckBox)page).Checked = false;
-                        ((Panel)oo).AccessibleDescription = "0";
+                        ((CheckBox)control).Checked = false;
+                        ((Panel)m_RowPanel).AccessibleDescription = "0";
                     }
                     break;
                 }
