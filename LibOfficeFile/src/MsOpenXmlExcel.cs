@@ -62,9 +62,9 @@ namespace LibOfficeFile
                         #region
                         // Sheets are visited in workbook order, and each one that produces text
                         // becomes one page named after the sheet.
-                        foreach (OpenXmlElement sheet_elment in document.WorkbookPart.Workbook.Sheets)
+                        foreach (OpenXmlElement sheet_element in document.WorkbookPart.Workbook.Sheets)
                         {
-                            Sheet sheet_item = (Sheet)sheet_elment;
+                            Sheet sheet_item = (Sheet)sheet_element;
                             newText.Clear();
 
                             // The cast throws if the relationship targets a non-worksheet part
