@@ -188,10 +188,10 @@ namespace LibOfficeFile
 
                 // Text inside drawing shapes is also reached by the paragraph pass above, so it
                 // can appear twice in the output.
-                foreach (drawing.Shape p in slidePart.Slide.Descendants<drawing.Shape>())
+                foreach (drawing.Shape shape in slidePart.Slide.Descendants<drawing.Shape>())
                 {
                     paraText = new StringBuilder();
-                    foreach (drawing.Text t in p.Descendants<drawing.Text>())
+                    foreach (drawing.Text t in shape.Descendants<drawing.Text>())
                     {
                         paraText.Append(t.Text);
                     }

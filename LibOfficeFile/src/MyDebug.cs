@@ -57,10 +57,10 @@ namespace LibOfficeFile
             lock (x)
             {
                 string date = string.Format("{0:yyyy/MM/dd HH:mm:ss}", DateTime.Now);
-                String s1 = ">> ";
-                string s2 = new string(' ', date.Length + s1.Length);
+                String prefix = ">> ";
+                string indent = new string(' ', date.Length + prefix.Length);
 
-                message = date + s1 + message.TrimEnd(Environment.NewLine.ToCharArray()).Replace(Environment.NewLine, Environment.NewLine + s2) + Environment.NewLine;
+                message = date + prefix + message.TrimEnd(Environment.NewLine.ToCharArray()).Replace(Environment.NewLine, Environment.NewLine + indent) + Environment.NewLine;
 
                 try
                 {
