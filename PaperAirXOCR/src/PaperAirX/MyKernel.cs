@@ -42,22 +42,13 @@ namespace PaperAirX
             if (fileListInfo == null) { return false; }
             for (int index = 0; index < fileListInfo.Items.Count; ++index)
             {
-                List<string> source = new List<string>();
-                // Both names point to the same list, so both tokens end up in one query:
-                // RandomCode[code] and BindFile[0].
-                List<string> tokenQueryString1 = source;
-                string format1 = "RandomCode[{0}]";
-                string str1 = fileListInfo.Items[index].RandomCode;
-                string str2 = string.Format(format1, (object)str1);
-                tokenQueryString1.Add(str2);
-                List<string> tokenQueryString2 = source;
-                string format2 = "BindFile[0]";
-                object[] objArray1 = new object[0];
-                string str3 = string.Format(format2, objArray1);
-                tokenQueryString2.Add(str3);
+                List<string> tokenQueryString = new List<string>();
+                // Both tokens end up in one query: RandomCode[code] and BindFile[0].
+                tokenQueryString.Add(string.Format("RandomCode[{0}]", fileListInfo.Items[index].RandomCode));
+                tokenQueryString.Add("BindFile[0]");
                 // A page is indexed only when no unbound row with its RandomCode exists yet.
                 // Running this again on the same file skips pages that are already indexed.
-                if (SearchData(source, dbPath, true).Count <= 0)
+                if (SearchData(tokenQueryString, dbPath, true).Count <= 0)
                 {
                     Bitmap img = (Bitmap)null;
                     MemoryStream pageRawData = (MemoryStream)null;
@@ -116,7 +107,7 @@ namespace PaperAirX
                     luData.Status = "ocr";
                     data.Add(luData);
                 }
-                source.Clear();
+                tokenQueryString.Clear();
             }
             // All new pages are added in one call after the loop. An exception on any page means
             // none of this file's pages are added.
@@ -137,18 +128,10 @@ namespace PaperAirX
             if (fileListInfo == null) { return false; }
             for (int index = 0; index < fileListInfo.Items.Count; ++index)
             {
-                List<string> source = new List<string>();
-                List<string> tokenQueryString1 = source;
-                string format1 = "RandomCode[{0}]";
-                string str1 = fileListInfo.Items[index].RandomCode;
-                string str2 = string.Format(format1, (object)str1);
-                tokenQueryString1.Add(str2);
-                List<string> tokenQueryString2 = source;
-                string format2 = "BindFile[0]";
-                object[] objArray1 = new object[0];
-                string str3 = string.Format(format2, objArray1);
-                tokenQueryString2.Add(str3);
-                if (SearchData(source, dbPath, true).Count <= 0)
+                List<string> tokenQueryString = new List<string>();
+                tokenQueryString.Add(string.Format("RandomCode[{0}]", fileListInfo.Items[index].RandomCode));
+                tokenQueryString.Add("BindFile[0]");
+                if (SearchData(tokenQueryString, dbPath, true).Count <= 0)
                 {
                     // Unlike the list-of-languages overload, a page that fails to decode throws
                     // here and stops the whole file.
@@ -181,7 +164,7 @@ namespace PaperAirX
                     luData.Status = "ocr";
                     data.Add(luData);
                 }
-                source.Clear();
+                tokenQueryString.Clear();
             }
             myLucene.Add(data);
             return true;
@@ -309,16 +292,12 @@ namespace PaperAirX
             m_LuData.OcrLang = stringBuilder.ToString();
             m_LuData.Status = "";
             data.Add(m_LuData);
-            List<string> stringList = new List<string>();
-            List<string> tokenQueryString = stringList;
-            string format = "0::FilePath::{0}";
-            object[] objArray1 = new object[1] { (object) m_LuData.FilePath };
-            string str = string.Format(format, objArray1);
-            tokenQueryString.Add(str);
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
             tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page));
             // The old row is matched by exact FilePath and Page and then replaced. A row whose
             // path or page differs in form is not removed, and a second row is added.
-            myLucene.Delete(stringList);
+            myLucene.Delete(tokenQueryString);
             myLucene.Add(data);
             if (callbackFunc != null)
             {
@@ -382,15 +361,11 @@ namespace PaperAirX
                 luData.LastWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 data.Add(luData);
             }
-            List<string> stringList = new List<string>();
-            List<string> tokenQueryString = stringList;
-            string format = "0::FilePath::{0}";
-            object[] objArray1 = new object[1] { (object) m_LuData.FilePath };
-            string str = string.Format(format, objArray1);
-            tokenQueryString.Add(str);
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
             // Every row for the file is deleted, not one page. The page rows are then rebuilt from
             // the conversion result.
-            myLucene.Delete(stringList);
+            myLucene.Delete(tokenQueryString);
             myLucene.Add(data);
             if (callbackFunc != null)
             {
@@ -440,18 +415,10 @@ namespace PaperAirX
                 luData.OcrLang = stringBuilder.ToString();
                 luData.Status = "";
                 data.Add(luData);
-                List<string> stringList = new List<string>();
-                List<string> tokenQueryString1 = stringList;
-                string format1 = "0::FilePath::{0}";
-                string filePath = luData.FilePath;
-                string str1 = string.Format(format1, (object)filePath);
-                tokenQueryString1.Add(str1);
-                List<string> tokenQueryString2 = stringList;
-                string format2 = "0::Page::{0}";
-                string page = luData.Page;
-                string str2 = string.Format(format2, (object)page);
-                tokenQueryString2.Add(str2);
-                myLucene.Delete(stringList);
+                List<string> tokenQueryString = new List<string>();
+                tokenQueryString.Add(string.Format("0::FilePath::{0}", luData.FilePath));
+                tokenQueryString.Add(string.Format("0::Page::{0}", luData.Page));
+                myLucene.Delete(tokenQueryString);
                 myLucene.Add(data);
                 if (callbackFunc != null)
                 {
@@ -478,18 +445,10 @@ namespace PaperAirX
                 luData.MetaData = strInput.ToLower();
                 luData.OcrLang = LANGUAGES.ToString();
                 data.Add(luData);
-                List<string> stringList = new List<string>();
-                List<string> tokenQueryString1 = stringList;
-                string format1 = "0::FilePath::{0}";
-                string filePath = luData.FilePath;
-                string str1 = string.Format(format1, (object)filePath);
-                tokenQueryString1.Add(str1);
-                List<string> tokenQueryString2 = stringList;
-                string format2 = "0::Page::{0}";
-                string page = luData.Page;
-                string str2 = string.Format(format2, (object)page);
-                tokenQueryString2.Add(str2);
-                myLucene.Delete(stringList);
+                List<string> tokenQueryString = new List<string>();
+                tokenQueryString.Add(string.Format("0::FilePath::{0}", luData.FilePath));
+                tokenQueryString.Add(string.Format("0::Page::{0}", luData.Page));
+                myLucene.Delete(tokenQueryString);
                 myLucene.Add(data);
             }
             return true;
@@ -628,16 +587,8 @@ namespace PaperAirX
         {
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Clear();
-            List<string> stringList1 = tokenQueryString;
-            string format1 = "FilePath[{0}]";
-            string filePath1 = m_LuData.FilePath;
-            string str1 = string.Format(format1, (object)filePath1);
-            stringList1.Add(str1);
-            List<string> stringList2 = tokenQueryString;
-            string format2 = "BindFile[0]";
-            object[] objArray1 = new object[0];
-            string str2 = string.Format(format2, objArray1);
-            stringList2.Add(str2);
+            tokenQueryString.Add(string.Format("FilePath[{0}]", m_LuData.FilePath));
+            tokenQueryString.Add("BindFile[0]");
             // Searches the configured database, while the rewrite below goes to dbPath. The two
             // may differ.
             List<LuData> source = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
@@ -819,31 +770,13 @@ namespace PaperAirX
             tokenQueryString.Clear();
             if (dataType == 0)
             {
-                List<string> stringList1 = tokenQueryString;
-                string format1 = "FilePath[{0}]";
-                string str1 = inData;
-                object[] objArray1 = new object[1] { (object)str1 };
-                string str2 = string.Format(format1, objArray1);
-                stringList1.Add(str2);
-                List<string> stringList2 = tokenQueryString;
-                string format2 = "BindFile[0]";
-                object[] objArray2 = new object[0];
-                string str3 = string.Format(format2, objArray2);
-                stringList2.Add(str3);
+                tokenQueryString.Add(string.Format("FilePath[{0}]", inData));
+                tokenQueryString.Add("BindFile[0]");
             }
             else
             {
-                List<string> stringList1 = tokenQueryString;
-                string format1 = "RandomCode[{0}]";
-                string str1 = inData;
-                object[] objArray1 = new object[1] { (object)str1 };
-                string str2 = string.Format(format1, objArray1);
-                stringList1.Add(str2);
-                List<string> stringList2 = tokenQueryString;
-                string format2 = "BindFile[0]";
-                object[] objArray2 = new object[0];
-                string str3 = string.Format(format2, objArray2);
-                stringList2.Add(str3);
+                tokenQueryString.Add(string.Format("RandomCode[{0}]", inData));
+                tokenQueryString.Add("BindFile[0]");
             }
             List<LuData> data = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             for (int index = 0; index < data.Count; ++index)
