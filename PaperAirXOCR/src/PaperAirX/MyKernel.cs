@@ -523,21 +523,7 @@ namespace PaperAirX
             {
                 // An empty m_NewTypeStr or m_NewTagStr keeps the stored type or tag; the text is
                 // replaced with m_NewOcrStr, which defaults to an empty string.
-                string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
-                object[] objArray = new object[10]
-                {
-                  (object) search[0].FileName, (object) Environment.NewLine, (object) Environment.NewLine, null, null, null, null, null, null, null
-                };
-                objArray[3] = (object)(string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr);
-                objArray[4] = (object)Environment.NewLine;
-                objArray[5] = (object)Environment.NewLine;
-                objArray[6] = (object)(string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr);
-                objArray[7] = (object)Environment.NewLine;
-                objArray[8] = (object)Environment.NewLine;
-                int index = 9;
-                string str = m_NewOcrStr;
-                objArray[index] = (object)str;
-                string strInput = string.Format(format, objArray);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr, Environment.NewLine, Environment.NewLine, m_NewOcrStr);
                 myLucene.Delete(tokenQueryString);
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 search[0].MetaData = strInput.ToLower();
@@ -556,21 +542,7 @@ namespace PaperAirX
             List<LuData> search = myLucene.Search(out totalDocs, m_QueryString, 1, 0);
             if (search.Count == 1)
             {
-                string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
-                object[] objArray = new object[10]
-                {
-                  (object) search[0].FileName, (object) Environment.NewLine, (object) Environment.NewLine, null, null, null, null, null, null, null
-                };
-                objArray[3] = (object)(string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr);
-                objArray[4] = (object)Environment.NewLine;
-                objArray[5] = (object)Environment.NewLine;
-                objArray[6] = (object)(string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr);
-                objArray[7] = (object)Environment.NewLine;
-                objArray[8] = (object)Environment.NewLine;
-                int index = 9;
-                string str = m_NewOcrStr;
-                objArray[index] = (object)str;
-                string strInput = string.Format(format, objArray);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr, Environment.NewLine, Environment.NewLine, m_NewOcrStr);
                 myLucene.Delete(m_QueryString);
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 search[0].MetaData = strInput.ToLower();
