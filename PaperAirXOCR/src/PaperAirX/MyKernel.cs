@@ -568,9 +568,8 @@ namespace PaperAirX
                 return false;
             MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
             Bitmap byteArray = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
-            string ocrLang = m_LuData.OcrLang;
             // OcrLang is one LANGUAGES name or the list form "[LANG_X][LANG_Y]".
-            List<string> items = myCSDK.mOCR(byteArray, ocrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
+            List<string> items = myCSDK.mOCR(byteArray, m_LuData.OcrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
             // The delete term lower-cases the path here, while other callers pass the path as
             // stored.
             Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
@@ -634,8 +633,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("RandomCode[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("0::RandomCode::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("0::RandomCode::\"*{0}*\"", singleQueryToken.Replace("RandomCode[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -645,8 +643,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("FilePath[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("0::FilePath::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("0::FilePath::\"*{0}*\"", singleQueryToken.Replace("FilePath[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -656,8 +653,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("FileFormat[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("1::FilePath::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("1::FilePath::\"*{0}*\"", singleQueryToken.Replace("FileFormat[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -667,8 +663,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("FileType[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("1::MetaData::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("1::MetaData::\"*{0}*\"", singleQueryToken.Replace("FileType[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -678,8 +673,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("Page[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("0::Page::\"{0}\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("0::Page::\"{0}\"", singleQueryToken.Replace("Page[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -691,7 +685,7 @@ namespace PaperAirX
                     {
                         // Defaults to 1 when BindFile is missing or does not parse. Callers pass
                         // BindFile[0] to get single-page rows.
-                        bind = int.Parse(singleQueryToken.Replace("BindFile[", "").TrimEnd(new char[1] { ']' }));
+                        bind = int.Parse(singleQueryToken.Replace("BindFile[", "").TrimEnd(']'));
                     }
                     catch (Exception ex)
                     {
