@@ -36,7 +36,7 @@ namespace PaperAirX
             MyLucene myLucene = new MyLucene();
             List<LuData> data = new List<LuData>();
             myLucene.Init(dbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             MyFileFormat fileFormat = new MyFileFormat();
             FileListInfo fileListInfo = fileFormat.GetHeadInfo(melrovikFilePath);
             if (fileListInfo == null) { return false; }
@@ -50,14 +50,14 @@ namespace PaperAirX
                 // Running this again on the same file skips pages that are already indexed.
                 if (SearchData(tokenQueryString, dbPath, true).Count <= 0)
                 {
-                    Bitmap img = (Bitmap)null;
-                    MemoryStream pageRawData = (MemoryStream)null;
+                    Bitmap img = null;
+                    MemoryStream pageRawData = null;
                     // If the page cannot be decoded, img stays null. The page is then still
                     // indexed, with an empty text field instead of recognised text.
                     try
                     {
                         pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
-                        img = new Bitmap((Stream)pageRawData);
+                        img = new Bitmap(pageRawData);
                     }
                     catch (Exception ex)
                     {
@@ -75,7 +75,7 @@ namespace PaperAirX
                     LuData luData = new LuData();
                     // The ID comes from the clock in milliseconds. Pages indexed within the same
                     // millisecond get the same ID, and MovePage orders by ID.
-                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                     luData.FilePath = fileListInfo.RealFilePath;
                     luData.FileName = Path.GetFileName(fileListInfo.RealFilePath);
                     luData.Page = (index + 1).ToString();
@@ -93,7 +93,7 @@ namespace PaperAirX
                     // blank lines, so keep the separator as two NewLines. For example, a.gv with
                     // type Invoice, tag Q1 and text "abc" gives
                     // "\"a.gv\"\r\n\r\n\"Invoice\"\r\n\r\n\"Q1\"\r\n\r\nabc".
-                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Type, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Tag, Environment.NewLine, Environment.NewLine, items[0]);
                     // MetaData2 keeps the compressed original case for display. MetaData keeps a
                     // lower-cased copy, and the search side lower-cases its query terms to match
                     // it.
@@ -101,7 +101,7 @@ namespace PaperAirX
                     luData.MetaData = strInput.ToLower();
                     StringBuilder stringBuilder = new StringBuilder();
                     foreach (string str4 in ocrLangs)
-                      stringBuilder.Append(string.Format("[{0}]", (object)str4));
+                      stringBuilder.Append(string.Format("[{0}]", str4));
                     luData.OcrLang = stringBuilder.ToString();
                     luData.RandomCode = fileListInfo.Items[index].RandomCode;
                     luData.Status = "ocr";
@@ -122,7 +122,7 @@ namespace PaperAirX
             MyLucene myLucene = new MyLucene();
             List<LuData> data = new List<LuData>();
             myLucene.Init(dbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             MyFileFormat fileFormat = new MyFileFormat();
             FileListInfo fileListInfo = fileFormat.GetHeadInfo(melrovikFilePath);
             if (fileListInfo == null) { return false; }
@@ -136,7 +136,7 @@ namespace PaperAirX
                     // Unlike the list-of-languages overload, a page that fails to decode throws
                     // here and stops the whole file.
                     MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
-                    Bitmap img = new Bitmap((Stream)pageRawData);
+                    Bitmap img = new Bitmap(pageRawData);
                     List<string> items = new List<string>();
                     if (ocrFlag)
                         items = myCSDK.mOCR(img, ocrLang);
@@ -146,7 +146,7 @@ namespace PaperAirX
                     img.Dispose();
                     pageRawData.Dispose();
                     LuData luData = new LuData();
-                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                     luData.FilePath = fileListInfo.RealFilePath;
                     luData.FileName = Path.GetFileName(fileListInfo.RealFilePath);
                     luData.Page = (index + 1).ToString();
@@ -156,7 +156,7 @@ namespace PaperAirX
                     luData.PageSize = fileListInfo.Items[index].Size;
                     luData.ModelName = fileListInfo.Items[index].ModelName;
                     luData.LastWrite = File.GetLastWriteTime(melrovikFilePath).ToString("yyyy-MM-dd HH:mm:ss");
-                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Type, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Tag, Environment.NewLine, Environment.NewLine, items[0]);
                     luData.MetaData2 = Extensions.Compress(strInput);
                     luData.MetaData = strInput.ToLower();
                     luData.OcrLang = ocrLang.ToString();
@@ -178,9 +178,9 @@ namespace PaperAirX
             myLucene.Init(dbPath);
             // For a plain image file, the entire file is indexed as page 1. Recognition runs
             // before the bitmap is read for its size.
-            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).OCR(FilePath, ocrLang);
+            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName).OCR(FilePath, ocrLang);
             LuData luData = new LuData();
-            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
             luData.FilePath = FilePath;
             luData.FileName = Path.GetFileName(FilePath);
             luData.Tag = "";
@@ -203,7 +203,7 @@ namespace PaperAirX
             {
             }
             luData.LastWrite = File.GetLastWriteTime(FilePath).ToString("yyyy-MM-dd HH:mm:ss");
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)docTypeStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, docTypeStr, Environment.NewLine, Environment.NewLine, tagStr, Environment.NewLine, Environment.NewLine, items[0]);
             luData.MetaData2 = Extensions.Compress(strInput);
             luData.MetaData = strInput.ToLower();
             luData.OcrLang = ocrLang.ToString();
@@ -221,9 +221,9 @@ namespace PaperAirX
             List<LuData> data = new List<LuData>();
             myLucene.Init(dbPath);
             int code = 0;
-            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).OCR(ref code, FilePath, m_OcrLangs, "");
+            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName).OCR(ref code, FilePath, m_OcrLangs, "");
             LuData luData = new LuData();
-            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
             luData.FilePath = FilePath;
             luData.FileName = Path.GetFileName(FilePath);
             luData.Tag = "";
@@ -243,12 +243,12 @@ namespace PaperAirX
             {
             }
             luData.LastWrite = File.GetLastWriteTime(FilePath).ToString("yyyy-MM-dd HH:mm:ss");
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)docTypeStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, docTypeStr, Environment.NewLine, Environment.NewLine, tagStr, Environment.NewLine, Environment.NewLine, items[0]);
             luData.MetaData2 = Extensions.Compress(strInput);
             luData.MetaData = strInput.ToLower();
             StringBuilder stringBuilder = new StringBuilder();
             foreach (string ocrLang in m_OcrLangs)
-              stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+              stringBuilder.Append(string.Format("[{0}]", ocrLang));
             luData.OcrLang = stringBuilder.ToString();
             luData.RandomCode = !string.IsNullOrEmpty(randomCode) ? randomCode : Path.GetRandomFileName();
             data.Add(luData);
@@ -261,7 +261,7 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             // LANG_NO falls back to English. The caller's list is changed in place.
             if (m_OcrLangs.Contains("LANG_NO"))
             {
@@ -283,18 +283,18 @@ namespace PaperAirX
             if (code < 0)
                 return code;
             List<LuData> data = new List<LuData>();
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", m_LuData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : m_LuData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : m_LuData.Tag, Environment.NewLine, Environment.NewLine, items[0]);
             m_LuData.MetaData2 = Extensions.Compress(strInput);
             m_LuData.MetaData = strInput.ToLower();
             StringBuilder stringBuilder = new StringBuilder();
             foreach (string ocrLang in m_OcrLangs)
-              stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+              stringBuilder.Append(string.Format("[{0}]", ocrLang));
             m_LuData.OcrLang = stringBuilder.ToString();
             m_LuData.Status = "";
             data.Add(m_LuData);
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
-            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page));
+            tokenQueryString.Add(string.Format("0::Page::{0}", m_LuData.Page));
             // The old row is matched by exact FilePath and Page and then replaced. A row whose
             // path or page differs in form is not removed, and a second row is added.
             myLucene.Delete(tokenQueryString);
@@ -314,7 +314,7 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             if (m_OcrLangs.Contains("LANG_NO"))
             {
                 m_OcrLangs.Clear();
@@ -348,16 +348,16 @@ namespace PaperAirX
                 // One row per page returned by PDF2sPDF, each a deep copy of the passed row with
                 // its own page number.
                 LuData luData = m_LuData.DeepCopy();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)sPdF[index1]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", m_LuData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : m_LuData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : m_LuData.Tag, Environment.NewLine, Environment.NewLine, sPdF[index1]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
                 foreach (string ocrLang in m_OcrLangs)
-                  stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+                  stringBuilder.Append(string.Format("[{0}]", ocrLang));
                 luData.OcrLang = stringBuilder.ToString();
                 luData.Status = "";
                 luData.Page = (index1 + 1).ToString();
-                luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                 luData.LastWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 data.Add(luData);
             }
@@ -381,7 +381,7 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             if (m_OcrLangs.Contains("LANG_NO"))
             {
                 m_OcrLangs.Clear();
@@ -406,12 +406,12 @@ namespace PaperAirX
                 if (code < 0 || items.Count == 0)
                     continue;
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : luData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : luData.Tag, Environment.NewLine, Environment.NewLine, items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
                 foreach (string ocrLang in m_OcrLangs)
-                  stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+                  stringBuilder.Append(string.Format("[{0}]", ocrLang));
                 luData.OcrLang = stringBuilder.ToString();
                 luData.Status = "";
                 data.Add(luData);
@@ -435,12 +435,12 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             foreach (LuData luData in m_LuData)
             {
                 List<string> items = myCSDK.OCR(luData.FilePath, LANGUAGES);
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : luData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : luData.Tag, Environment.NewLine, Environment.NewLine, items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 luData.OcrLang = LANGUAGES.ToString();
@@ -465,33 +465,33 @@ namespace PaperAirX
                 return flag;
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Clear();
-            tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
-            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page.ToString()));
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", m_LuData.Page.ToString()));
             // Asks for one hit. A Count other than 1 returns false and leaves the index unchanged.
             List<LuData> search = myLucene.Search(out totalDocs, tokenQueryString, 1, 1);
             if (search.Count == 1)
             {
                 object type;
                 if (!string.IsNullOrEmpty(m_NewTypeStr))
-                    type = (object)m_NewTypeStr;
+                    type = m_NewTypeStr;
                 else
-                    type = (object)search[0].DocumentType;
+                    type = search[0].DocumentType;
                 object tag;
                 if (!string.IsNullOrEmpty(m_NewTagStr))
-                    tag = (object)m_NewTagStr;
+                    tag = m_NewTagStr;
                 else
-                    tag = (object)search[0].Tag;
+                    tag = search[0].Tag;
                 object obj;
                 if (!string.IsNullOrEmpty(m_NewOcrStr))
                 {
-                    obj = (object)m_NewOcrStr;
+                    obj = m_NewOcrStr;
                 }
                 else
                 {
                     // Without a new text the page keeps its own (the search asked for the full text).
-                    obj = (object)search[0].MetaData;
+                    obj = search[0].MetaData;
                 }
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)search[0].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)type, (object)Environment.NewLine, (object)Environment.NewLine, (object)tag, (object)Environment.NewLine, (object)Environment.NewLine, obj);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, type, Environment.NewLine, Environment.NewLine, tag, Environment.NewLine, Environment.NewLine, obj);
                 // A compressed text longer than 16383 returns false and leaves the row as it was.
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 if (search[0].MetaData2.Length > 16383)
@@ -516,8 +516,8 @@ namespace PaperAirX
             myLucene.Init(m_DbPath);
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Clear();
-            tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
-            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_PageNum.ToString()));
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", m_PageNum.ToString()));
             List<LuData> search = myLucene.Search(out totalDocs, tokenQueryString, 1, 0);
             if (search.Count == 1)
             {
@@ -566,13 +566,13 @@ namespace PaperAirX
             List<LuData> source = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             if (source.Count < 1)
                 return false;
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             Bitmap byteArray = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
             // OcrLang is one LANGUAGES name or the list form "[LANG_X][LANG_Y]".
             List<string> items = myCSDK.mOCR(byteArray, m_LuData.OcrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
             // The delete term lower-cases the path here, while other callers pass the path as
             // stored.
-            Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::FilePath::{0}", m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
             MyLucene myLucene = new MyLucene();
             myLucene.Init(dbPath);
             // Pairs source[index] with items[index]; a row without a result keeps its text. The
@@ -581,8 +581,8 @@ namespace PaperAirX
             {
                 // The type and the tag are read from the stored original-case text (name, type,
                 // tag, text), as the raw rows carry neither.
-                string[] strArray = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[1].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[2].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)items[index]);
+                string[] strArray = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", source[index].FileName, Environment.NewLine, Environment.NewLine, strArray[1].Trim('"'), Environment.NewLine, Environment.NewLine, strArray[2].Trim('"'), Environment.NewLine, Environment.NewLine, items[index]);
                 source[index].MetaData2 = Extensions.Compress(strInput);
                 source[index].MetaData = strInput.ToLower();
             }
@@ -592,13 +592,13 @@ namespace PaperAirX
 
         private static Bitmap GetImageFromByteArray(byte[] byteArray)
         {
-            Bitmap bitmap = (Bitmap)new ImageConverter().ConvertFrom((object)byteArray);
+            Bitmap bitmap = (Bitmap)new ImageConverter().ConvertFrom(byteArray);
             // The resolution is rounded only when it is not a whole number. For example, 299.7 dpi
             // becomes 300.
-            if (bitmap != null && ((double)bitmap.HorizontalResolution != (double)(int)bitmap.HorizontalResolution || (double)bitmap.VerticalResolution != (double)(int)bitmap.VerticalResolution))
+            if (bitmap != null && (bitmap.HorizontalResolution != (int)bitmap.HorizontalResolution || bitmap.VerticalResolution != (int)bitmap.VerticalResolution))
             {
-                float x = (float)(int)((double)bitmap.HorizontalResolution + 0.5);
-                float y = (float)(int)((double)bitmap.VerticalResolution + 0.5);
+                float x = (int)(bitmap.HorizontalResolution + 0.5);
+                float y = (int)(bitmap.VerticalResolution + 0.5);
                 bitmap.SetResolution(x, y);
             }
             return bitmap;
@@ -614,7 +614,7 @@ namespace PaperAirX
 
         public static List<LuData> SearchData(List<string> tokenQueryString, string dbPath, bool keepRaw = false)
         {
-            List<LuData> tokenData = (List<LuData>)null;
+            List<LuData> tokenData = null;
             int bind = 1;
             int sizeLimit = 0;
             List<string> inputMetaData = new List<string>();
@@ -628,7 +628,7 @@ namespace PaperAirX
                 if (MyLucene.IsSearchingCommand(singleQueryToken))
                     inputKeyWord.Add(singleQueryToken);
                 else if (singleQueryToken[0] == '-')
-                    inputMetaData.Add(string.Format("2::MetaData::*{0}*", (object)singleQueryToken.TrimStart(new char[1] { '-' }).ToLower()));
+                    inputMetaData.Add(string.Format("2::MetaData::*{0}*", singleQueryToken.TrimStart('-').ToLower()));
                 else if (singleQueryToken.IndexOf("RandomCode[", 0) == 0)
                 {
                     try
@@ -698,7 +698,7 @@ namespace PaperAirX
 
             MyLucene myLucene = new MyLucene();
             int num = 0;
-            List<LuData> idList = (List<LuData>)null;
+            List<LuData> idList = null;
             myLucene.Init(dbPath);
             tokenData = myLucene.Search(out num, out idList, inputMetaData, inputKeyWord, bind, sizeLimit, keepRaw);
             // For each ID the search reports, the cached thumbnail named after that row's
@@ -709,7 +709,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string path = string.Format("{0}\\{1}", (object)JsonData.Config.ScanDataThumbnail, (object)idList[index].RandomCode);
+                        string path = string.Format("{0}\\{1}", JsonData.Config.ScanDataThumbnail, idList[index].RandomCode);
                         if (File.Exists(path))
                             File.Delete(path);
                     }
@@ -749,10 +749,10 @@ namespace PaperAirX
             {
                 // Splits the original-case text (MetaData2) into name, type, tag and the rest, which
                 // keeps any further blank lines.
-                string[] strArray = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
+                string[] strArray = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
                 // The third field, the tag, is replaced by tagStr. A text with fewer than three
                 // blank lines gives a shorter array and throws here.
-                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", (object)strArray[0], (object)strArray[1], (object)tagStr, (object)strArray[3], (object)Environment.NewLine);
+                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", strArray[0], strArray[1], tagStr, strArray[3], Environment.NewLine);
                 data[index].MetaData2 = Extensions.Compress(strInput);
                 data[index].MetaData = strInput.ToLower();
             }
@@ -761,9 +761,9 @@ namespace PaperAirX
             {
                 string str = "";
                 if (dataType == 0)
-                    str = string.Format("0::FilePath::{0}", (object)luData.FilePath);
+                    str = string.Format("0::FilePath::{0}", luData.FilePath);
                 else
-                    str = string.Format("0::RandomCode::{0}", (object)luData.RandomCode);
+                    str = string.Format("0::RandomCode::{0}", luData.RandomCode);
                 if (!tokenQueryString.Contains(str))
                     tokenQueryString.Add(str);
             }
@@ -786,16 +786,16 @@ namespace PaperAirX
             List<string> stringList1 = new List<string>();
             List<string> stringList2 = new List<string>();
             stringList1.Clear();
-            stringList1.Add(string.Format("RandomCode[{0}]", (object)pageInfo1.RandomCode));
+            stringList1.Add(string.Format("RandomCode[{0}]", pageInfo1.RandomCode));
             List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
             stringList2.Clear();
-            stringList2.Add(string.Format("RandomCode[{0}]", (object)pageInfo2.RandomCode));
+            stringList2.Add(string.Format("RandomCode[{0}]", pageInfo2.RandomCode));
             List<LuData> data2 = SearchData(stringList2, JsonData.Config.dbPath, true);
             // Both rows are deleted before being re-added with their ID and Page exchanged. The
             // search results are indexed with [0] without a check, so each RandomCode must already
             // have a row.
-            Delete(new List<string>() { string.Format("0::RandomCode::{0}", (object)pageInfo1.RandomCode) }, JsonData.Config.dbPath);
-            Delete(new List<string>() { string.Format("0::RandomCode::{0}", (object)pageInfo2.RandomCode) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfo1.RandomCode) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfo2.RandomCode) }, JsonData.Config.dbPath);
             string id = data1[0].ID;
             data1[0].ID = data2[0].ID;
             data2[0].ID = id;
@@ -823,13 +823,13 @@ namespace PaperAirX
             FileListInfo headInfo2 = myFileFormat.GetHeadInfo(filePath);
             List<string> stringList1 = new List<string>();
             stringList1.Clear();
-            stringList1.Add(string.Format("FilePath[{0}]", (object)filePath));
+            stringList1.Add(string.Format("FilePath[{0}]", filePath));
             stringList1.Add("BindFile[0]");
             List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
             // Sorts by ID, then by ID again with the semi-numeric comparer. Because the first key
             // is the same string, the second ordering only decides among equal IDs. The sorted IDs
             // are then handed out by new page position, so page 1 gets the smallest ID.
-            List<LuData> list = System.Linq.Enumerable.ThenBy<LuData, string>(System.Linq.Enumerable.OrderBy<LuData, string>((IEnumerable<LuData>)data1, (Func<LuData, string>)(c => c.ID)), (Func<LuData, string>)(c => c.ID), (IComparer<string>)new SemiNumericComparer()).ToList<LuData>();
+            List<LuData> list = data1.OrderBy(c => c.ID).ThenBy(c => c.ID, new SemiNumericComparer()).ToList();
             List<LuData> data2 = new List<LuData>();
             // Walks the header read after the move, so each new page index matches a stored row by
             // RandomCode. Pages with no row in the index are dropped from the rewrite.
@@ -853,7 +853,7 @@ namespace PaperAirX
             }
             // Every row for the file is deleted and only the rebuilt rows are added back. Rows
             // whose RandomCode is missing from the new header are lost.
-            Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)filePath) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::FilePath::{0}", filePath) }, JsonData.Config.dbPath);
             AddData(data2, JsonData.Config.dbPath);
             return true;
         }
@@ -865,7 +865,7 @@ namespace PaperAirX
             // Only output written back as a melrovik file is indexed again, using the configured
             // recognition language.
             if (m_FileOutputJson.OutFileFormat.ToLower() == "melrovik")
-                AddData(string.Format("{0}.{1}", (object)Path.Combine(m_FileOutputJson.OutFilePath, m_FileOutputJson.OutFileName), (object)m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
+                AddData(string.Format("{0}.{1}", Path.Combine(m_FileOutputJson.OutFilePath, m_FileOutputJson.OutFileName), m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
             return true;
         }
 
@@ -932,9 +932,9 @@ namespace PaperAirX
             m_PluginName = myPlugin.PluginInfo.Name;
             // ProcessFiles runs whenever the PROCESSFILE flag is set, with or without PROPERTYUI.
             // A failure message from the plug-in turns the result false.
-            if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_PROPERTYUI) > 0L)
+            if ((myPlugin.PluginInfo.CapabilityFlag & MyPluginBase.PCF_PROPERTYUI) > 0)
             {
-                if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_FILE_PROCESSFILE) > 0L)
+                if ((myPlugin.PluginInfo.CapabilityFlag & MyPluginBase.PCF_FILE_PROCESSFILE) > 0)
                 {
                     myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
                     if (!string.IsNullOrEmpty(failMsg))
@@ -944,7 +944,7 @@ namespace PaperAirX
                     }
                 }
             }
-            else if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_FILE_PROCESSFILE) > 0L)
+            else if ((myPlugin.PluginInfo.CapabilityFlag & MyPluginBase.PCF_FILE_PROCESSFILE) > 0)
             {
                 myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
                 if (!string.IsNullOrEmpty(failMsg))
@@ -976,7 +976,7 @@ namespace PaperAirX
 
         public static Nuance.OmniPage.CSDK.ArgTypes.ENCRYPT_LEVEL CheckHasPassword(string m_File)
         {
-            return new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).GetPDFHasPassword(m_File);
+            return new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName).GetPDFHasPassword(m_File);
         }
     }
 }
