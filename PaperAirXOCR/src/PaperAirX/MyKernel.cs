@@ -889,25 +889,25 @@ namespace PaperAirX
             fileOutputJson.CSDKProperty.ProductName = JsonData.Config.ApName;
             fileOutputJson.OutFilePath = m_OutFolderPath;
             fileOutputJson.OutFileName = m_FileName;
-            // The numbers are the FileFormat flag values. Any format not listed falls back to jpg.
-            switch ((long)m_FileFormat)
+            // Any format not listed falls back to jpg.
+            switch (m_FileFormat)
             {
-                case 1L:
+                case FileFormat.FILE_FORMAT_BMP:
                     fileOutputJson.OutFileFormat = "bmp";
                     break;
-                case 4L:
+                case FileFormat.FILE_FORMAT_JPG:
                     fileOutputJson.OutFileFormat = "jpg";
                     break;
-                case 536870912L:
+                case FileFormat.FILE_FORMAT_MPDF:
                     fileOutputJson.OutFileFormat = "pdf";
                     break;
-                case 67108864L:
+                case FileFormat.FILE_FORMAT_MDOCX:
                     fileOutputJson.OutFileFormat = "docx";
                     break;
-                case 134217728L:
+                case FileFormat.FILE_FORMAT_MXLSX:
                     fileOutputJson.OutFileFormat = "xlsx";
                     break;
-                case 1048576L:
+                case FileFormat.FILE_FORMAT_MPPTX:
                     fileOutputJson.OutFileFormat = "pptx";
                     break;
                 default:
