@@ -100,8 +100,8 @@ namespace PaperAirX
                     luData.MetaData2 = Extensions.Compress(strInput);
                     luData.MetaData = strInput.ToLower();
                     StringBuilder stringBuilder = new StringBuilder();
-                    foreach (string str4 in ocrLangs)
-                      stringBuilder.Append(string.Format("[{0}]", str4));
+                    foreach (string ocrLang in ocrLangs)
+                      stringBuilder.Append(string.Format("[{0}]", ocrLang));
                     luData.OcrLang = stringBuilder.ToString();
                     luData.RandomCode = fileListInfo.Items[index].RandomCode;
                     luData.Status = "ocr";
@@ -275,7 +275,7 @@ namespace PaperAirX
                 if (m_CancelEvent)
                     return 0;
             }
-            int index1 = index + 1;
+            int count = index + 1;
             int code = 0;
             List<string> items = myCSDK.OCR(ref code, m_LuData.FilePath, m_OcrLangs, m_PasswordStr);
             // A negative code from recognition is passed back to the caller unchanged, and the
@@ -301,12 +301,12 @@ namespace PaperAirX
             myLucene.Add(data);
             if (callbackFunc != null)
             {
-                callbackFunc(index1, m_LuData.FileName);
+                callbackFunc(count, m_LuData.FileName);
                 if (m_CancelEvent)
                     return 0;
             }
             // Returns 1 for one processed file, 0 when cancelled, or a negative recognition code.
-            return index1;
+            return count;
         }
 
         /// <summary>重新KEYWORD2SPDF(原始檔案)新Language</summary>
@@ -327,12 +327,12 @@ namespace PaperAirX
                 if (m_CancelEvent)
                     return 0;
             }
-            int num1 = index + 1;
+            int count = index + 1;
             int code = 0;
             string strOutputFilePath = "";
             if (m_ConvertSPDF)
                 strOutputFilePath = Path.GetTempFileName();
-            List<string> sPdF = myCSDK.PDF2sPDF(ref code, m_LuData.FilePath, strOutputFilePath, m_OcrLangs, m_PasswordStr);
+            List<string> pageTexts = myCSDK.PDF2sPDF(ref code, m_LuData.FilePath, strOutputFilePath, m_OcrLangs, m_PasswordStr);
             if (code < 0)
                 return code;
             if (File.Exists(m_LuData.FilePath) && File.Exists(strOutputFilePath))
@@ -343,12 +343,12 @@ namespace PaperAirX
                 File.Move(strOutputFilePath, m_LuData.FilePath);
             }
             List<LuData> data = new List<LuData>();
-            for (int index1 = 0; index1 < sPdF.Count; ++index1)
+            for (int pageIndex = 0; pageIndex < pageTexts.Count; ++pageIndex)
             {
                 // One row per page returned by PDF2sPDF, each a deep copy of the passed row with
                 // its own page number.
                 LuData luData = m_LuData.DeepCopy();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", m_LuData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : m_LuData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : m_LuData.Tag, Environment.NewLine, Environment.NewLine, sPdF[index1]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", m_LuData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : m_LuData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : m_LuData.Tag, Environment.NewLine, Environment.NewLine, pageTexts[pageIndex]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
@@ -356,7 +356,7 @@ namespace PaperAirX
                   stringBuilder.Append(string.Format("[{0}]", ocrLang));
                 luData.OcrLang = stringBuilder.ToString();
                 luData.Status = "";
-                luData.Page = (index1 + 1).ToString();
+                luData.Page = (pageIndex + 1).ToString();
                 luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                 luData.LastWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 data.Add(luData);
@@ -369,11 +369,11 @@ namespace PaperAirX
             myLucene.Add(data);
             if (callbackFunc != null)
             {
-                callbackFunc(num1, m_LuData.FileName);
+                callbackFunc(count, m_LuData.FileName);
                 if (m_CancelEvent)
                     return 0;
             }
-            return num1;
+            return count;
         }
 
         /// <summary>重新KEYWORD(原始檔案)新Language</summary>
@@ -387,18 +387,18 @@ namespace PaperAirX
                 m_OcrLangs.Clear();
                 m_OcrLangs.Add("LANG_ENG");
             }
-            int index1 = 0;
+            int count = 0;
             foreach (LuData luData in m_LuData)
             {
                 if (callbackFunc != null)
                 {
-                    callbackFunc(index1, luData.FileName);
+                    callbackFunc(count, luData.FileName);
                     // On cancel, the loop stops before this item. Items already handled stay
                     // updated in the index.
                     if (m_CancelEvent)
                         break;
                 }
-                ++index1;
+                ++count;
                 int code = 0;
                 List<string> items = myCSDK.OCR(ref code, luData.FilePath, m_OcrLangs, "");
                 // A file that recognition fails on (a negative code, or no result at all) keeps
@@ -422,7 +422,7 @@ namespace PaperAirX
                 myLucene.Add(data);
                 if (callbackFunc != null)
                 {
-                    callbackFunc(index1, luData.FileName);
+                    callbackFunc(count, luData.FileName);
                     if (m_CancelEvent)
                         break;
                 }
@@ -481,17 +481,17 @@ namespace PaperAirX
                     tag = m_NewTagStr;
                 else
                     tag = search[0].Tag;
-                object obj;
+                object text;
                 if (!string.IsNullOrEmpty(m_NewOcrStr))
                 {
-                    obj = m_NewOcrStr;
+                    text = m_NewOcrStr;
                 }
                 else
                 {
                     // Without a new text the page keeps its own (the search asked for the full text).
-                    obj = search[0].MetaData;
+                    text = search[0].MetaData;
                 }
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, type, Environment.NewLine, Environment.NewLine, tag, Environment.NewLine, Environment.NewLine, obj);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, type, Environment.NewLine, Environment.NewLine, tag, Environment.NewLine, Environment.NewLine, text);
                 // A compressed text longer than 16383 returns false and leaves the row as it was.
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 if (search[0].MetaData2.Length > 16383)
@@ -567,9 +567,9 @@ namespace PaperAirX
             if (source.Count < 1)
                 return false;
             MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
-            Bitmap byteArray = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
+            Bitmap bitmap = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
             // OcrLang is one LANGUAGES name or the list form "[LANG_X][LANG_Y]".
-            List<string> items = myCSDK.mOCR(byteArray, m_LuData.OcrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
+            List<string> items = myCSDK.mOCR(bitmap, m_LuData.OcrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
             // The delete term lower-cases the path here, while other callers pass the path as
             // stored.
             Delete(new List<string>() { string.Format("0::FilePath::{0}", m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
@@ -581,8 +581,8 @@ namespace PaperAirX
             {
                 // The type and the tag are read from the stored original-case text (name, type,
                 // tag, text), as the raw rows carry neither.
-                string[] strArray = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", source[index].FileName, Environment.NewLine, Environment.NewLine, strArray[1].Trim('"'), Environment.NewLine, Environment.NewLine, strArray[2].Trim('"'), Environment.NewLine, Environment.NewLine, items[index]);
+                string[] fields = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", source[index].FileName, Environment.NewLine, Environment.NewLine, fields[1].Trim('"'), Environment.NewLine, Environment.NewLine, fields[2].Trim('"'), Environment.NewLine, Environment.NewLine, items[index]);
                 source[index].MetaData2 = Extensions.Compress(strInput);
                 source[index].MetaData = strInput.ToLower();
             }
@@ -616,7 +616,7 @@ namespace PaperAirX
         {
             List<LuData> tokenData = null;
             int bind = 1;
-            int sizeLimit = 0;
+            int fullData = 0;
             List<string> inputMetaData = new List<string>();
             List<string> inputKeyWord = new List<string>();
 
@@ -697,19 +697,19 @@ namespace PaperAirX
             #endregion
 
             MyLucene myLucene = new MyLucene();
-            int num = 0;
-            List<LuData> idList = null;
+            int totalDocs = 0;
+            List<LuData> lostLuDataList = null;
             myLucene.Init(dbPath);
-            tokenData = myLucene.Search(out num, out idList, inputMetaData, inputKeyWord, bind, sizeLimit, keepRaw);
+            tokenData = myLucene.Search(out totalDocs, out lostLuDataList, inputMetaData, inputKeyWord, bind, fullData, keepRaw);
             // For each ID the search reports, the cached thumbnail named after that row's
             // RandomCode is removed.
-            if (idList != null && idList.Count > 0)
+            if (lostLuDataList != null && lostLuDataList.Count > 0)
             {
-                for (int index = 0; index < idList.Count; ++index)
+                for (int index = 0; index < lostLuDataList.Count; ++index)
                 {
                     try
                     {
-                        string path = string.Format("{0}\\{1}", JsonData.Config.ScanDataThumbnail, idList[index].RandomCode);
+                        string path = string.Format("{0}\\{1}", JsonData.Config.ScanDataThumbnail, lostLuDataList[index].RandomCode);
                         if (File.Exists(path))
                             File.Delete(path);
                     }
@@ -749,23 +749,23 @@ namespace PaperAirX
             {
                 // Splits the original-case text (MetaData2) into name, type, tag and the rest, which
                 // keeps any further blank lines.
-                string[] strArray = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
+                string[] fields = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
                 // The third field, the tag, is replaced by tagStr. A text with fewer than three
                 // blank lines gives a shorter array and throws here.
-                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", strArray[0], strArray[1], tagStr, strArray[3], Environment.NewLine);
+                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", fields[0], fields[1], tagStr, fields[3], Environment.NewLine);
                 data[index].MetaData2 = Extensions.Compress(strInput);
                 data[index].MetaData = strInput.ToLower();
             }
             tokenQueryString.Clear();
             foreach (LuData luData in data)
             {
-                string str = "";
+                string deleteToken = "";
                 if (dataType == 0)
-                    str = string.Format("0::FilePath::{0}", luData.FilePath);
+                    deleteToken = string.Format("0::FilePath::{0}", luData.FilePath);
                 else
-                    str = string.Format("0::RandomCode::{0}", luData.RandomCode);
-                if (!tokenQueryString.Contains(str))
-                    tokenQueryString.Add(str);
+                    deleteToken = string.Format("0::RandomCode::{0}", luData.RandomCode);
+                if (!tokenQueryString.Contains(deleteToken))
+                    tokenQueryString.Add(deleteToken);
             }
             // Delete runs before add, so a failure between the two leaves these rows out of the
             // index.
@@ -781,32 +781,32 @@ namespace PaperAirX
             if (aRC.Equals(bRC, StringComparison.OrdinalIgnoreCase))
                 return true;
             MyFileFormat myFileFormat = new MyFileFormat();
-            MyFileInfo pageInfo1 = myFileFormat.GetPageInfo(filePath, aRC);
-            MyFileInfo pageInfo2 = myFileFormat.GetPageInfo(filePath, bRC);
-            List<string> stringList1 = new List<string>();
-            List<string> stringList2 = new List<string>();
-            stringList1.Clear();
-            stringList1.Add(string.Format("RandomCode[{0}]", pageInfo1.RandomCode));
-            List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
-            stringList2.Clear();
-            stringList2.Add(string.Format("RandomCode[{0}]", pageInfo2.RandomCode));
-            List<LuData> data2 = SearchData(stringList2, JsonData.Config.dbPath, true);
+            MyFileInfo pageInfoA = myFileFormat.GetPageInfo(filePath, aRC);
+            MyFileInfo pageInfoB = myFileFormat.GetPageInfo(filePath, bRC);
+            List<string> tokenQueryStringA = new List<string>();
+            List<string> tokenQueryStringB = new List<string>();
+            tokenQueryStringA.Clear();
+            tokenQueryStringA.Add(string.Format("RandomCode[{0}]", pageInfoA.RandomCode));
+            List<LuData> dataA = SearchData(tokenQueryStringA, JsonData.Config.dbPath, true);
+            tokenQueryStringB.Clear();
+            tokenQueryStringB.Add(string.Format("RandomCode[{0}]", pageInfoB.RandomCode));
+            List<LuData> dataB = SearchData(tokenQueryStringB, JsonData.Config.dbPath, true);
             // Both rows are deleted before being re-added with their ID and Page exchanged. The
             // search results are indexed with [0] without a check, so each RandomCode must already
             // have a row.
-            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfo1.RandomCode) }, JsonData.Config.dbPath);
-            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfo2.RandomCode) }, JsonData.Config.dbPath);
-            string id = data1[0].ID;
-            data1[0].ID = data2[0].ID;
-            data2[0].ID = id;
-            string page = data1[0].Page;
-            data1[0].Page = data2[0].Page;
-            data2[0].Page = page;
-            AddData(data1, JsonData.Config.dbPath);
-            AddData(data2, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfoA.RandomCode) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfoB.RandomCode) }, JsonData.Config.dbPath);
+            string id = dataA[0].ID;
+            dataA[0].ID = dataB[0].ID;
+            dataB[0].ID = id;
+            string page = dataA[0].Page;
+            dataA[0].Page = dataB[0].Page;
+            dataB[0].Page = page;
+            AddData(dataA, JsonData.Config.dbPath);
+            AddData(dataB, JsonData.Config.dbPath);
             // The file's page order is switched only after the index is rewritten. If the switch
             // throws, the index already shows the exchanged pages.
-            myFileFormat.SwitchPage(filePath, pageInfo1.RandomCode, pageInfo2.RandomCode);
+            myFileFormat.SwitchPage(filePath, pageInfoA.RandomCode, pageInfoB.RandomCode);
             return true;
         }
 
@@ -816,37 +816,37 @@ namespace PaperAirX
             if (aRC.Equals(bRC, StringComparison.OrdinalIgnoreCase))
                 return true;
             MyFileFormat myFileFormat = new MyFileFormat();
-            FileListInfo headInfo1 = myFileFormat.GetHeadInfo(filePath);
+            FileListInfo oldHeadInfo = myFileFormat.GetHeadInfo(filePath);
             // The header is read again after the move because the new page order comes from the
             // file itself.
             myFileFormat.MovePage(filePath, aRC, bRC);
-            FileListInfo headInfo2 = myFileFormat.GetHeadInfo(filePath);
-            List<string> stringList1 = new List<string>();
-            stringList1.Clear();
-            stringList1.Add(string.Format("FilePath[{0}]", filePath));
-            stringList1.Add("BindFile[0]");
-            List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
+            FileListInfo newHeadInfo = myFileFormat.GetHeadInfo(filePath);
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Clear();
+            tokenQueryString.Add(string.Format("FilePath[{0}]", filePath));
+            tokenQueryString.Add("BindFile[0]");
+            List<LuData> data = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             // Sorts by ID, then by ID again with the semi-numeric comparer. Because the first key
             // is the same string, the second ordering only decides among equal IDs. The sorted IDs
             // are then handed out by new page position, so page 1 gets the smallest ID.
-            List<LuData> list = data1.OrderBy(c => c.ID).ThenBy(c => c.ID, new SemiNumericComparer()).ToList();
-            List<LuData> data2 = new List<LuData>();
+            List<LuData> sortedData = data.OrderBy(c => c.ID).ThenBy(c => c.ID, new SemiNumericComparer()).ToList();
+            List<LuData> newData = new List<LuData>();
             // Walks the header read after the move, so each new page index matches a stored row by
             // RandomCode. Pages with no row in the index are dropped from the rewrite.
-            for (int i = 0; i < headInfo2.Items.Count; i++)
+            for (int i = 0; i < newHeadInfo.Items.Count; i++)
             {
-                foreach (LuData luData in list)
+                foreach (LuData luData in sortedData)
                 {
-                    if (headInfo2.Items[i].RandomCode == luData.RandomCode)
+                    if (newHeadInfo.Items[i].RandomCode == luData.RandomCode)
                     {
-                        LuData luData2 = luData.ShallowCopy();
-                        luData2.Page = (i + 1).ToString();
+                        LuData newLuData = luData.ShallowCopy();
+                        newLuData.Page = (i + 1).ToString();
                         // The ID is taken from the sorted list by new position i, not from the
                         // page being moved. After a move, the ID order still follows page order.
                         // This assumes the index holds at least as many rows for the file as the
                         // header has pages.
-                        luData2.ID = list[i].ID;
-                        data2.Add(luData2);
+                        newLuData.ID = sortedData[i].ID;
+                        newData.Add(newLuData);
                         break;
                     }
                 }
@@ -854,7 +854,7 @@ namespace PaperAirX
             // Every row for the file is deleted and only the rebuilt rows are added back. Rows
             // whose RandomCode is missing from the new header are lost.
             Delete(new List<string>() { string.Format("0::FilePath::{0}", filePath) }, JsonData.Config.dbPath);
-            AddData(data2, JsonData.Config.dbPath);
+            AddData(newData, JsonData.Config.dbPath);
             return true;
         }
 
@@ -920,7 +920,7 @@ namespace PaperAirX
         /// <summary> 輸出檔案及相關功能(PlugIn) </summary>
         public static bool DoPlugin(List<string> m_FileList, JsonUserPluginItem m_JsonUserPluginItem, string m_LanguageID, out string m_PluginName, out string m_OutMsg)
         {
-            bool flag1 = true;
+            bool result = true;
             m_PluginName = "";
             m_OutMsg = "";
             string mySettingFilePath = m_JsonUserPluginItem.SettingFilePath;
@@ -939,7 +939,7 @@ namespace PaperAirX
                     myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
                     if (!string.IsNullOrEmpty(failMsg))
                     {
-                        flag1 = false;
+                        result = false;
                         m_OutMsg = failMsg;
                     }
                 }
@@ -949,12 +949,12 @@ namespace PaperAirX
                 myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
                 if (!string.IsNullOrEmpty(failMsg))
                 {
-                    flag1 = false;
+                    result = false;
                     m_OutMsg = failMsg;
                 }
             }
             myPlugin.Free();
-            return flag1;
+            return result;
         }
 
         /// <summary> 過濾不同目錄下的相同檔名</summary>
