@@ -36,37 +36,28 @@ namespace PaperAirX
             MyLucene myLucene = new MyLucene();
             List<LuData> data = new List<LuData>();
             myLucene.Init(dbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             MyFileFormat fileFormat = new MyFileFormat();
             FileListInfo fileListInfo = fileFormat.GetHeadInfo(melrovikFilePath);
             if (fileListInfo == null) { return false; }
             for (int index = 0; index < fileListInfo.Items.Count; ++index)
             {
-                List<string> source = new List<string>();
-                // Both names point to the same list, so both tokens end up in one query:
-                // RandomCode[code] and BindFile[0].
-                List<string> tokenQueryString1 = source;
-                string format1 = "RandomCode[{0}]";
-                string str1 = fileListInfo.Items[index].RandomCode;
-                string str2 = string.Format(format1, (object)str1);
-                tokenQueryString1.Add(str2);
-                List<string> tokenQueryString2 = source;
-                string format2 = "BindFile[0]";
-                object[] objArray1 = new object[0];
-                string str3 = string.Format(format2, objArray1);
-                tokenQueryString2.Add(str3);
+                List<string> tokenQueryString = new List<string>();
+                // Both tokens end up in one query: RandomCode[code] and BindFile[0].
+                tokenQueryString.Add(string.Format("RandomCode[{0}]", fileListInfo.Items[index].RandomCode));
+                tokenQueryString.Add("BindFile[0]");
                 // A page is indexed only when no unbound row with its RandomCode exists yet.
                 // Running this again on the same file skips pages that are already indexed.
-                if (SearchData(source, dbPath, true).Count <= 0)
+                if (SearchData(tokenQueryString, dbPath, true).Count <= 0)
                 {
-                    Bitmap img = (Bitmap)null;
-                    MemoryStream pageRawData = (MemoryStream)null;
+                    Bitmap img = null;
+                    MemoryStream pageRawData = null;
                     // If the page cannot be decoded, img stays null. The page is then still
                     // indexed, with an empty text field instead of recognised text.
                     try
                     {
                         pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
-                        img = new Bitmap((Stream)pageRawData);
+                        img = new Bitmap(pageRawData);
                     }
                     catch (Exception ex)
                     {
@@ -84,7 +75,7 @@ namespace PaperAirX
                     LuData luData = new LuData();
                     // The ID comes from the clock in milliseconds. Pages indexed within the same
                     // millisecond get the same ID, and MovePage orders by ID.
-                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                     luData.FilePath = fileListInfo.RealFilePath;
                     luData.FileName = Path.GetFileName(fileListInfo.RealFilePath);
                     luData.Page = (index + 1).ToString();
@@ -102,21 +93,21 @@ namespace PaperAirX
                     // blank lines, so keep the separator as two NewLines. For example, a.gv with
                     // type Invoice, tag Q1 and text "abc" gives
                     // "\"a.gv\"\r\n\r\n\"Invoice\"\r\n\r\n\"Q1\"\r\n\r\nabc".
-                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Type, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Tag, Environment.NewLine, Environment.NewLine, items[0]);
                     // MetaData2 keeps the compressed original case for display. MetaData keeps a
                     // lower-cased copy, and the search side lower-cases its query terms to match
                     // it.
                     luData.MetaData2 = Extensions.Compress(strInput);
                     luData.MetaData = strInput.ToLower();
                     StringBuilder stringBuilder = new StringBuilder();
-                    foreach (string str4 in ocrLangs)
-                      stringBuilder.Append(string.Format("[{0}]", (object)str4));
+                    foreach (string ocrLang in ocrLangs)
+                      stringBuilder.Append(string.Format("[{0}]", ocrLang));
                     luData.OcrLang = stringBuilder.ToString();
                     luData.RandomCode = fileListInfo.Items[index].RandomCode;
                     luData.Status = "ocr";
                     data.Add(luData);
                 }
-                source.Clear();
+                tokenQueryString.Clear();
             }
             // All new pages are added in one call after the loop. An exception on any page means
             // none of this file's pages are added.
@@ -131,29 +122,21 @@ namespace PaperAirX
             MyLucene myLucene = new MyLucene();
             List<LuData> data = new List<LuData>();
             myLucene.Init(dbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             MyFileFormat fileFormat = new MyFileFormat();
             FileListInfo fileListInfo = fileFormat.GetHeadInfo(melrovikFilePath);
             if (fileListInfo == null) { return false; }
             for (int index = 0; index < fileListInfo.Items.Count; ++index)
             {
-                List<string> source = new List<string>();
-                List<string> tokenQueryString1 = source;
-                string format1 = "RandomCode[{0}]";
-                string str1 = fileListInfo.Items[index].RandomCode;
-                string str2 = string.Format(format1, (object)str1);
-                tokenQueryString1.Add(str2);
-                List<string> tokenQueryString2 = source;
-                string format2 = "BindFile[0]";
-                object[] objArray1 = new object[0];
-                string str3 = string.Format(format2, objArray1);
-                tokenQueryString2.Add(str3);
-                if (SearchData(source, dbPath, true).Count <= 0)
+                List<string> tokenQueryString = new List<string>();
+                tokenQueryString.Add(string.Format("RandomCode[{0}]", fileListInfo.Items[index].RandomCode));
+                tokenQueryString.Add("BindFile[0]");
+                if (SearchData(tokenQueryString, dbPath, true).Count <= 0)
                 {
                     // Unlike the list-of-languages overload, a page that fails to decode throws
                     // here and stops the whole file.
                     MemoryStream pageRawData = fileFormat.GetPageRawData(melrovikFilePath, index);
-                    Bitmap img = new Bitmap((Stream)pageRawData);
+                    Bitmap img = new Bitmap(pageRawData);
                     List<string> items = new List<string>();
                     if (ocrFlag)
                         items = myCSDK.mOCR(img, ocrLang);
@@ -163,7 +146,7 @@ namespace PaperAirX
                     img.Dispose();
                     pageRawData.Dispose();
                     LuData luData = new LuData();
-                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                    luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                     luData.FilePath = fileListInfo.RealFilePath;
                     luData.FileName = Path.GetFileName(fileListInfo.RealFilePath);
                     luData.Page = (index + 1).ToString();
@@ -173,7 +156,7 @@ namespace PaperAirX
                     luData.PageSize = fileListInfo.Items[index].Size;
                     luData.ModelName = fileListInfo.Items[index].ModelName;
                     luData.LastWrite = File.GetLastWriteTime(melrovikFilePath).ToString("yyyy-MM-dd HH:mm:ss");
-                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Type, (object)Environment.NewLine, (object)Environment.NewLine, (object)fileListInfo.Items[index].Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                    string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Type, Environment.NewLine, Environment.NewLine, fileListInfo.Items[index].Tag, Environment.NewLine, Environment.NewLine, items[0]);
                     luData.MetaData2 = Extensions.Compress(strInput);
                     luData.MetaData = strInput.ToLower();
                     luData.OcrLang = ocrLang.ToString();
@@ -181,7 +164,7 @@ namespace PaperAirX
                     luData.Status = "ocr";
                     data.Add(luData);
                 }
-                source.Clear();
+                tokenQueryString.Clear();
             }
             myLucene.Add(data);
             return true;
@@ -195,9 +178,9 @@ namespace PaperAirX
             myLucene.Init(dbPath);
             // For a plain image file, the entire file is indexed as page 1. Recognition runs
             // before the bitmap is read for its size.
-            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).OCR(FilePath, ocrLang);
+            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName).OCR(FilePath, ocrLang);
             LuData luData = new LuData();
-            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
             luData.FilePath = FilePath;
             luData.FileName = Path.GetFileName(FilePath);
             luData.Tag = "";
@@ -220,7 +203,7 @@ namespace PaperAirX
             {
             }
             luData.LastWrite = File.GetLastWriteTime(FilePath).ToString("yyyy-MM-dd HH:mm:ss");
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)docTypeStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, docTypeStr, Environment.NewLine, Environment.NewLine, tagStr, Environment.NewLine, Environment.NewLine, items[0]);
             luData.MetaData2 = Extensions.Compress(strInput);
             luData.MetaData = strInput.ToLower();
             luData.OcrLang = ocrLang.ToString();
@@ -238,9 +221,9 @@ namespace PaperAirX
             List<LuData> data = new List<LuData>();
             myLucene.Init(dbPath);
             int code = 0;
-            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).OCR(ref code, FilePath, m_OcrLangs, "");
+            List<string> items = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName).OCR(ref code, FilePath, m_OcrLangs, "");
             LuData luData = new LuData();
-            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+            luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
             luData.FilePath = FilePath;
             luData.FileName = Path.GetFileName(FilePath);
             luData.Tag = "";
@@ -260,12 +243,12 @@ namespace PaperAirX
             {
             }
             luData.LastWrite = File.GetLastWriteTime(FilePath).ToString("yyyy-MM-dd HH:mm:ss");
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)docTypeStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)tagStr, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, docTypeStr, Environment.NewLine, Environment.NewLine, tagStr, Environment.NewLine, Environment.NewLine, items[0]);
             luData.MetaData2 = Extensions.Compress(strInput);
             luData.MetaData = strInput.ToLower();
             StringBuilder stringBuilder = new StringBuilder();
             foreach (string ocrLang in m_OcrLangs)
-              stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+              stringBuilder.Append(string.Format("[{0}]", ocrLang));
             luData.OcrLang = stringBuilder.ToString();
             luData.RandomCode = !string.IsNullOrEmpty(randomCode) ? randomCode : Path.GetRandomFileName();
             data.Add(luData);
@@ -278,7 +261,7 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             // LANG_NO falls back to English. The caller's list is changed in place.
             if (m_OcrLangs.Contains("LANG_NO"))
             {
@@ -292,7 +275,7 @@ namespace PaperAirX
                 if (m_CancelEvent)
                     return 0;
             }
-            int index1 = index + 1;
+            int count = index + 1;
             int code = 0;
             List<string> items = myCSDK.OCR(ref code, m_LuData.FilePath, m_OcrLangs, m_PasswordStr);
             // A negative code from recognition is passed back to the caller unchanged, and the
@@ -300,34 +283,30 @@ namespace PaperAirX
             if (code < 0)
                 return code;
             List<LuData> data = new List<LuData>();
-            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+            string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", m_LuData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : m_LuData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : m_LuData.Tag, Environment.NewLine, Environment.NewLine, items[0]);
             m_LuData.MetaData2 = Extensions.Compress(strInput);
             m_LuData.MetaData = strInput.ToLower();
             StringBuilder stringBuilder = new StringBuilder();
             foreach (string ocrLang in m_OcrLangs)
-              stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+              stringBuilder.Append(string.Format("[{0}]", ocrLang));
             m_LuData.OcrLang = stringBuilder.ToString();
             m_LuData.Status = "";
             data.Add(m_LuData);
-            List<string> stringList = new List<string>();
-            List<string> tokenQueryString = stringList;
-            string format = "0::FilePath::{0}";
-            object[] objArray1 = new object[1] { (object) m_LuData.FilePath };
-            string str = string.Format(format, objArray1);
-            tokenQueryString.Add(str);
-            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page));
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", m_LuData.Page));
             // The old row is matched by exact FilePath and Page and then replaced. A row whose
             // path or page differs in form is not removed, and a second row is added.
-            myLucene.Delete(stringList);
+            myLucene.Delete(tokenQueryString);
             myLucene.Add(data);
             if (callbackFunc != null)
             {
-                callbackFunc(index1, m_LuData.FileName);
+                callbackFunc(count, m_LuData.FileName);
                 if (m_CancelEvent)
                     return 0;
             }
             // Returns 1 for one processed file, 0 when cancelled, or a negative recognition code.
-            return index1;
+            return count;
         }
 
         /// <summary>重新KEYWORD2SPDF(原始檔案)新Language</summary>
@@ -335,7 +314,7 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             if (m_OcrLangs.Contains("LANG_NO"))
             {
                 m_OcrLangs.Clear();
@@ -348,12 +327,12 @@ namespace PaperAirX
                 if (m_CancelEvent)
                     return 0;
             }
-            int num1 = index + 1;
+            int count = index + 1;
             int code = 0;
             string strOutputFilePath = "";
             if (m_ConvertSPDF)
                 strOutputFilePath = Path.GetTempFileName();
-            List<string> sPdF = myCSDK.PDF2sPDF(ref code, m_LuData.FilePath, strOutputFilePath, m_OcrLangs, m_PasswordStr);
+            List<string> pageTexts = myCSDK.PDF2sPDF(ref code, m_LuData.FilePath, strOutputFilePath, m_OcrLangs, m_PasswordStr);
             if (code < 0)
                 return code;
             if (File.Exists(m_LuData.FilePath) && File.Exists(strOutputFilePath))
@@ -364,41 +343,37 @@ namespace PaperAirX
                 File.Move(strOutputFilePath, m_LuData.FilePath);
             }
             List<LuData> data = new List<LuData>();
-            for (int index1 = 0; index1 < sPdF.Count; ++index1)
+            for (int pageIndex = 0; pageIndex < pageTexts.Count; ++pageIndex)
             {
                 // One row per page returned by PDF2sPDF, each a deep copy of the passed row with
                 // its own page number.
                 LuData luData = m_LuData.DeepCopy();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)m_LuData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)m_LuData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)m_LuData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)sPdF[index1]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", m_LuData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : m_LuData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : m_LuData.Tag, Environment.NewLine, Environment.NewLine, pageTexts[pageIndex]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
                 foreach (string ocrLang in m_OcrLangs)
-                  stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+                  stringBuilder.Append(string.Format("[{0}]", ocrLang));
                 luData.OcrLang = stringBuilder.ToString();
                 luData.Status = "";
-                luData.Page = (index1 + 1).ToString();
-                luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", (object)DateTime.Now);
+                luData.Page = (pageIndex + 1).ToString();
+                luData.ID = string.Format("{0:yyyyMMddHHmmssfff}", DateTime.Now);
                 luData.LastWrite = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 data.Add(luData);
             }
-            List<string> stringList = new List<string>();
-            List<string> tokenQueryString = stringList;
-            string format = "0::FilePath::{0}";
-            object[] objArray1 = new object[1] { (object) m_LuData.FilePath };
-            string str = string.Format(format, objArray1);
-            tokenQueryString.Add(str);
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
             // Every row for the file is deleted, not one page. The page rows are then rebuilt from
             // the conversion result.
-            myLucene.Delete(stringList);
+            myLucene.Delete(tokenQueryString);
             myLucene.Add(data);
             if (callbackFunc != null)
             {
-                callbackFunc(num1, m_LuData.FileName);
+                callbackFunc(count, m_LuData.FileName);
                 if (m_CancelEvent)
                     return 0;
             }
-            return num1;
+            return count;
         }
 
         /// <summary>重新KEYWORD(原始檔案)新Language</summary>
@@ -406,24 +381,24 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             if (m_OcrLangs.Contains("LANG_NO"))
             {
                 m_OcrLangs.Clear();
                 m_OcrLangs.Add("LANG_ENG");
             }
-            int index1 = 0;
+            int count = 0;
             foreach (LuData luData in m_LuData)
             {
                 if (callbackFunc != null)
                 {
-                    callbackFunc(index1, luData.FileName);
+                    callbackFunc(count, luData.FileName);
                     // On cancel, the loop stops before this item. Items already handled stay
                     // updated in the index.
                     if (m_CancelEvent)
                         break;
                 }
-                ++index1;
+                ++count;
                 int code = 0;
                 List<string> items = myCSDK.OCR(ref code, luData.FilePath, m_OcrLangs, "");
                 // A file that recognition fails on (a negative code, or no result at all) keeps
@@ -431,31 +406,23 @@ namespace PaperAirX
                 if (code < 0 || items.Count == 0)
                     continue;
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : luData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : luData.Tag, Environment.NewLine, Environment.NewLine, items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 StringBuilder stringBuilder = new StringBuilder();
                 foreach (string ocrLang in m_OcrLangs)
-                  stringBuilder.Append(string.Format("[{0}]", (object)ocrLang));
+                  stringBuilder.Append(string.Format("[{0}]", ocrLang));
                 luData.OcrLang = stringBuilder.ToString();
                 luData.Status = "";
                 data.Add(luData);
-                List<string> stringList = new List<string>();
-                List<string> tokenQueryString1 = stringList;
-                string format1 = "0::FilePath::{0}";
-                string filePath = luData.FilePath;
-                string str1 = string.Format(format1, (object)filePath);
-                tokenQueryString1.Add(str1);
-                List<string> tokenQueryString2 = stringList;
-                string format2 = "0::Page::{0}";
-                string page = luData.Page;
-                string str2 = string.Format(format2, (object)page);
-                tokenQueryString2.Add(str2);
-                myLucene.Delete(stringList);
+                List<string> tokenQueryString = new List<string>();
+                tokenQueryString.Add(string.Format("0::FilePath::{0}", luData.FilePath));
+                tokenQueryString.Add(string.Format("0::Page::{0}", luData.Page));
+                myLucene.Delete(tokenQueryString);
                 myLucene.Add(data);
                 if (callbackFunc != null)
                 {
-                    callbackFunc(index1, luData.FileName);
+                    callbackFunc(count, luData.FileName);
                     if (m_CancelEvent)
                         break;
                 }
@@ -468,28 +435,20 @@ namespace PaperAirX
         {
             MyLucene myLucene = new MyLucene();
             myLucene.Init(m_DbPath);
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
             foreach (LuData luData in m_LuData)
             {
                 List<string> items = myCSDK.OCR(luData.FilePath, LANGUAGES);
                 List<LuData> data = new List<LuData>();
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)luData.FileName, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTypeStr != null ? (object)m_NewTypeStr : (object)luData.DocumentType, (object)Environment.NewLine, (object)Environment.NewLine, m_NewTagStr != null ? (object)m_NewTagStr : (object)luData.Tag, (object)Environment.NewLine, (object)Environment.NewLine, (object)items[0]);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", luData.FileName, Environment.NewLine, Environment.NewLine, m_NewTypeStr != null ? m_NewTypeStr : luData.DocumentType, Environment.NewLine, Environment.NewLine, m_NewTagStr != null ? m_NewTagStr : luData.Tag, Environment.NewLine, Environment.NewLine, items[0]);
                 luData.MetaData2 = Extensions.Compress(strInput);
                 luData.MetaData = strInput.ToLower();
                 luData.OcrLang = LANGUAGES.ToString();
                 data.Add(luData);
-                List<string> stringList = new List<string>();
-                List<string> tokenQueryString1 = stringList;
-                string format1 = "0::FilePath::{0}";
-                string filePath = luData.FilePath;
-                string str1 = string.Format(format1, (object)filePath);
-                tokenQueryString1.Add(str1);
-                List<string> tokenQueryString2 = stringList;
-                string format2 = "0::Page::{0}";
-                string page = luData.Page;
-                string str2 = string.Format(format2, (object)page);
-                tokenQueryString2.Add(str2);
-                myLucene.Delete(stringList);
+                List<string> tokenQueryString = new List<string>();
+                tokenQueryString.Add(string.Format("0::FilePath::{0}", luData.FilePath));
+                tokenQueryString.Add(string.Format("0::Page::{0}", luData.Page));
+                myLucene.Delete(tokenQueryString);
                 myLucene.Add(data);
             }
             return true;
@@ -506,33 +465,33 @@ namespace PaperAirX
                 return flag;
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Clear();
-            tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
-            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_LuData.Page.ToString()));
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", m_LuData.Page.ToString()));
             // Asks for one hit. A Count other than 1 returns false and leaves the index unchanged.
             List<LuData> search = myLucene.Search(out totalDocs, tokenQueryString, 1, 1);
             if (search.Count == 1)
             {
                 object type;
                 if (!string.IsNullOrEmpty(m_NewTypeStr))
-                    type = (object)m_NewTypeStr;
+                    type = m_NewTypeStr;
                 else
-                    type = (object)search[0].DocumentType;
+                    type = search[0].DocumentType;
                 object tag;
                 if (!string.IsNullOrEmpty(m_NewTagStr))
-                    tag = (object)m_NewTagStr;
+                    tag = m_NewTagStr;
                 else
-                    tag = (object)search[0].Tag;
-                object obj;
+                    tag = search[0].Tag;
+                object text;
                 if (!string.IsNullOrEmpty(m_NewOcrStr))
                 {
-                    obj = (object)m_NewOcrStr;
+                    text = m_NewOcrStr;
                 }
                 else
                 {
                     // Without a new text the page keeps its own (the search asked for the full text).
-                    obj = (object)search[0].MetaData;
+                    text = search[0].MetaData;
                 }
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)search[0].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)type, (object)Environment.NewLine, (object)Environment.NewLine, (object)tag, (object)Environment.NewLine, (object)Environment.NewLine, obj);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, type, Environment.NewLine, Environment.NewLine, tag, Environment.NewLine, Environment.NewLine, text);
                 // A compressed text longer than 16383 returns false and leaves the row as it was.
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 if (search[0].MetaData2.Length > 16383)
@@ -557,28 +516,14 @@ namespace PaperAirX
             myLucene.Init(m_DbPath);
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Clear();
-            tokenQueryString.Add(string.Format("0::FilePath::{0}", (object)m_LuData.FilePath));
-            tokenQueryString.Add(string.Format("0::Page::{0}", (object)m_PageNum.ToString()));
+            tokenQueryString.Add(string.Format("0::FilePath::{0}", m_LuData.FilePath));
+            tokenQueryString.Add(string.Format("0::Page::{0}", m_PageNum.ToString()));
             List<LuData> search = myLucene.Search(out totalDocs, tokenQueryString, 1, 0);
             if (search.Count == 1)
             {
                 // An empty m_NewTypeStr or m_NewTagStr keeps the stored type or tag; the text is
                 // replaced with m_NewOcrStr, which defaults to an empty string.
-                string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
-                object[] objArray = new object[10]
-                {
-                  (object) search[0].FileName, (object) Environment.NewLine, (object) Environment.NewLine, null, null, null, null, null, null, null
-                };
-                objArray[3] = (object)(string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr);
-                objArray[4] = (object)Environment.NewLine;
-                objArray[5] = (object)Environment.NewLine;
-                objArray[6] = (object)(string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr);
-                objArray[7] = (object)Environment.NewLine;
-                objArray[8] = (object)Environment.NewLine;
-                int index = 9;
-                string str = m_NewOcrStr;
-                objArray[index] = (object)str;
-                string strInput = string.Format(format, objArray);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr, Environment.NewLine, Environment.NewLine, m_NewOcrStr);
                 myLucene.Delete(tokenQueryString);
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 search[0].MetaData = strInput.ToLower();
@@ -597,21 +542,7 @@ namespace PaperAirX
             List<LuData> search = myLucene.Search(out totalDocs, m_QueryString, 1, 0);
             if (search.Count == 1)
             {
-                string format = "\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}";
-                object[] objArray = new object[10]
-                {
-                  (object) search[0].FileName, (object) Environment.NewLine, (object) Environment.NewLine, null, null, null, null, null, null, null
-                };
-                objArray[3] = (object)(string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr);
-                objArray[4] = (object)Environment.NewLine;
-                objArray[5] = (object)Environment.NewLine;
-                objArray[6] = (object)(string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr);
-                objArray[7] = (object)Environment.NewLine;
-                objArray[8] = (object)Environment.NewLine;
-                int index = 9;
-                string str = m_NewOcrStr;
-                objArray[index] = (object)str;
-                string strInput = string.Format(format, objArray);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", search[0].FileName, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTypeStr) ? search[0].DocumentType : m_NewTypeStr, Environment.NewLine, Environment.NewLine, string.IsNullOrEmpty(m_NewTagStr) ? search[0].Tag : m_NewTagStr, Environment.NewLine, Environment.NewLine, m_NewOcrStr);
                 myLucene.Delete(m_QueryString);
                 search[0].MetaData2 = Extensions.Compress(strInput);
                 search[0].MetaData = strInput.ToLower();
@@ -628,29 +559,20 @@ namespace PaperAirX
         {
             List<string> tokenQueryString = new List<string>();
             tokenQueryString.Clear();
-            List<string> stringList1 = tokenQueryString;
-            string format1 = "FilePath[{0}]";
-            string filePath1 = m_LuData.FilePath;
-            string str1 = string.Format(format1, (object)filePath1);
-            stringList1.Add(str1);
-            List<string> stringList2 = tokenQueryString;
-            string format2 = "BindFile[0]";
-            object[] objArray1 = new object[0];
-            string str2 = string.Format(format2, objArray1);
-            stringList2.Add(str2);
+            tokenQueryString.Add(string.Format("FilePath[{0}]", m_LuData.FilePath));
+            tokenQueryString.Add("BindFile[0]");
             // Searches the configured database, while the rewrite below goes to dbPath. The two
             // may differ.
             List<LuData> source = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             if (source.Count < 1)
                 return false;
-            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName);
-            Bitmap byteArray = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
-            string ocrLang = m_LuData.OcrLang;
+            MyCSDK myCSDK = new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName);
+            Bitmap bitmap = GetImageFromByteArray(File.ReadAllBytes(m_LuData.FilePath));
             // OcrLang is one LANGUAGES name or the list form "[LANG_X][LANG_Y]".
-            List<string> items = myCSDK.mOCR(byteArray, ocrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
+            List<string> items = myCSDK.mOCR(bitmap, m_LuData.OcrLang.Trim('[', ']').Split(new string[] { "][" }, StringSplitOptions.RemoveEmptyEntries).ToList());
             // The delete term lower-cases the path here, while other callers pass the path as
             // stored.
-            Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::FilePath::{0}", m_LuData.FilePath.ToLower()) }, JsonData.Config.dbPath);
             MyLucene myLucene = new MyLucene();
             myLucene.Init(dbPath);
             // Pairs source[index] with items[index]; a row without a result keeps its text. The
@@ -659,8 +581,8 @@ namespace PaperAirX
             {
                 // The type and the tag are read from the stored original-case text (name, type,
                 // tag, text), as the raw rows carry neither.
-                string[] strArray = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
-                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", (object)source[index].FileName, (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[1].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)strArray[2].Trim('"'), (object)Environment.NewLine, (object)Environment.NewLine, (object)items[index]);
+                string[] fields = Extensions.Decompress(source[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
+                string strInput = string.Format("\"{0}\"{1}{2}\"{3}\"{4}{5}\"{6}\"{7}{8}{9}", source[index].FileName, Environment.NewLine, Environment.NewLine, fields[1].Trim('"'), Environment.NewLine, Environment.NewLine, fields[2].Trim('"'), Environment.NewLine, Environment.NewLine, items[index]);
                 source[index].MetaData2 = Extensions.Compress(strInput);
                 source[index].MetaData = strInput.ToLower();
             }
@@ -670,13 +592,13 @@ namespace PaperAirX
 
         private static Bitmap GetImageFromByteArray(byte[] byteArray)
         {
-            Bitmap bitmap = (Bitmap)new ImageConverter().ConvertFrom((object)byteArray);
+            Bitmap bitmap = (Bitmap)new ImageConverter().ConvertFrom(byteArray);
             // The resolution is rounded only when it is not a whole number. For example, 299.7 dpi
             // becomes 300.
-            if (bitmap != null && ((double)bitmap.HorizontalResolution != (double)(int)bitmap.HorizontalResolution || (double)bitmap.VerticalResolution != (double)(int)bitmap.VerticalResolution))
+            if (bitmap != null && (bitmap.HorizontalResolution != (int)bitmap.HorizontalResolution || bitmap.VerticalResolution != (int)bitmap.VerticalResolution))
             {
-                float x = (float)(int)((double)bitmap.HorizontalResolution + 0.5);
-                float y = (float)(int)((double)bitmap.VerticalResolution + 0.5);
+                float x = (int)(bitmap.HorizontalResolution + 0.5);
+                float y = (int)(bitmap.VerticalResolution + 0.5);
                 bitmap.SetResolution(x, y);
             }
             return bitmap;
@@ -692,9 +614,9 @@ namespace PaperAirX
 
         public static List<LuData> SearchData(List<string> tokenQueryString, string dbPath, bool keepRaw = false)
         {
-            List<LuData> tokenData = (List<LuData>)null;
+            List<LuData> tokenData = null;
             int bind = 1;
-            int sizeLimit = 0;
+            int fullData = 0;
             List<string> inputMetaData = new List<string>();
             List<string> inputKeyWord = new List<string>();
 
@@ -706,13 +628,12 @@ namespace PaperAirX
                 if (MyLucene.IsSearchingCommand(singleQueryToken))
                     inputKeyWord.Add(singleQueryToken);
                 else if (singleQueryToken[0] == '-')
-                    inputMetaData.Add(string.Format("2::MetaData::*{0}*", (object)singleQueryToken.TrimStart(new char[1] { '-' }).ToLower()));
+                    inputMetaData.Add(string.Format("2::MetaData::*{0}*", singleQueryToken.TrimStart('-').ToLower()));
                 else if (singleQueryToken.IndexOf("RandomCode[", 0) == 0)
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("RandomCode[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("0::RandomCode::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("0::RandomCode::\"*{0}*\"", singleQueryToken.Replace("RandomCode[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -722,8 +643,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("FilePath[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("0::FilePath::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("0::FilePath::\"*{0}*\"", singleQueryToken.Replace("FilePath[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -733,8 +653,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("FileFormat[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("1::FilePath::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("1::FilePath::\"*{0}*\"", singleQueryToken.Replace("FileFormat[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -744,8 +663,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("FileType[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("1::MetaData::\"*{0}*\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("1::MetaData::\"*{0}*\"", singleQueryToken.Replace("FileType[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -755,8 +673,7 @@ namespace PaperAirX
                 {
                     try
                     {
-                        string str = singleQueryToken.Replace("Page[", "").TrimEnd(new char[1] { ']' });
-                        inputMetaData.Add(string.Format("0::Page::\"{0}\"", (object)str.ToLower()));
+                        inputMetaData.Add(string.Format("0::Page::\"{0}\"", singleQueryToken.Replace("Page[", "").TrimEnd(']').ToLower()));
                     }
                     catch (Exception ex)
                     {
@@ -768,7 +685,7 @@ namespace PaperAirX
                     {
                         // Defaults to 1 when BindFile is missing or does not parse. Callers pass
                         // BindFile[0] to get single-page rows.
-                        bind = int.Parse(singleQueryToken.Replace("BindFile[", "").TrimEnd(new char[1] { ']' }));
+                        bind = int.Parse(singleQueryToken.Replace("BindFile[", "").TrimEnd(']'));
                     }
                     catch (Exception ex)
                     {
@@ -780,19 +697,19 @@ namespace PaperAirX
             #endregion
 
             MyLucene myLucene = new MyLucene();
-            int num = 0;
-            List<LuData> idList = (List<LuData>)null;
+            int totalDocs = 0;
+            List<LuData> lostLuDataList = null;
             myLucene.Init(dbPath);
-            tokenData = myLucene.Search(out num, out idList, inputMetaData, inputKeyWord, bind, sizeLimit, keepRaw);
+            tokenData = myLucene.Search(out totalDocs, out lostLuDataList, inputMetaData, inputKeyWord, bind, fullData, keepRaw);
             // For each ID the search reports, the cached thumbnail named after that row's
             // RandomCode is removed.
-            if (idList != null && idList.Count > 0)
+            if (lostLuDataList != null && lostLuDataList.Count > 0)
             {
-                for (int index = 0; index < idList.Count; ++index)
+                for (int index = 0; index < lostLuDataList.Count; ++index)
                 {
                     try
                     {
-                        string path = string.Format("{0}\\{1}", (object)JsonData.Config.ScanDataThumbnail, (object)idList[index].RandomCode);
+                        string path = string.Format("{0}\\{1}", JsonData.Config.ScanDataThumbnail, lostLuDataList[index].RandomCode);
                         if (File.Exists(path))
                             File.Delete(path);
                     }
@@ -819,54 +736,36 @@ namespace PaperAirX
             tokenQueryString.Clear();
             if (dataType == 0)
             {
-                List<string> stringList1 = tokenQueryString;
-                string format1 = "FilePath[{0}]";
-                string str1 = inData;
-                object[] objArray1 = new object[1] { (object)str1 };
-                string str2 = string.Format(format1, objArray1);
-                stringList1.Add(str2);
-                List<string> stringList2 = tokenQueryString;
-                string format2 = "BindFile[0]";
-                object[] objArray2 = new object[0];
-                string str3 = string.Format(format2, objArray2);
-                stringList2.Add(str3);
+                tokenQueryString.Add(string.Format("FilePath[{0}]", inData));
+                tokenQueryString.Add("BindFile[0]");
             }
             else
             {
-                List<string> stringList1 = tokenQueryString;
-                string format1 = "RandomCode[{0}]";
-                string str1 = inData;
-                object[] objArray1 = new object[1] { (object)str1 };
-                string str2 = string.Format(format1, objArray1);
-                stringList1.Add(str2);
-                List<string> stringList2 = tokenQueryString;
-                string format2 = "BindFile[0]";
-                object[] objArray2 = new object[0];
-                string str3 = string.Format(format2, objArray2);
-                stringList2.Add(str3);
+                tokenQueryString.Add(string.Format("RandomCode[{0}]", inData));
+                tokenQueryString.Add("BindFile[0]");
             }
             List<LuData> data = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             for (int index = 0; index < data.Count; ++index)
             {
                 // Splits the original-case text (MetaData2) into name, type, tag and the rest, which
                 // keeps any further blank lines.
-                string[] strArray = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", (object)Environment.NewLine, (object)Environment.NewLine) }, 4, StringSplitOptions.None);
+                string[] fields = Extensions.Decompress(data[index].MetaData2).Split(new string[1] { string.Format("{0}{1}", Environment.NewLine, Environment.NewLine) }, 4, StringSplitOptions.None);
                 // The third field, the tag, is replaced by tagStr. A text with fewer than three
                 // blank lines gives a shorter array and throws here.
-                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", (object)strArray[0], (object)strArray[1], (object)tagStr, (object)strArray[3], (object)Environment.NewLine);
+                string strInput = string.Format("{0}{4}{4}{1}{4}{4}\"{2}\"{4}{4}{3}", fields[0], fields[1], tagStr, fields[3], Environment.NewLine);
                 data[index].MetaData2 = Extensions.Compress(strInput);
                 data[index].MetaData = strInput.ToLower();
             }
             tokenQueryString.Clear();
             foreach (LuData luData in data)
             {
-                string str = "";
+                string deleteToken = "";
                 if (dataType == 0)
-                    str = string.Format("0::FilePath::{0}", (object)luData.FilePath);
+                    deleteToken = string.Format("0::FilePath::{0}", luData.FilePath);
                 else
-                    str = string.Format("0::RandomCode::{0}", (object)luData.RandomCode);
-                if (!tokenQueryString.Contains(str))
-                    tokenQueryString.Add(str);
+                    deleteToken = string.Format("0::RandomCode::{0}", luData.RandomCode);
+                if (!tokenQueryString.Contains(deleteToken))
+                    tokenQueryString.Add(deleteToken);
             }
             // Delete runs before add, so a failure between the two leaves these rows out of the
             // index.
@@ -882,32 +781,32 @@ namespace PaperAirX
             if (aRC.Equals(bRC, StringComparison.OrdinalIgnoreCase))
                 return true;
             MyFileFormat myFileFormat = new MyFileFormat();
-            MyFileInfo pageInfo1 = myFileFormat.GetPageInfo(filePath, aRC);
-            MyFileInfo pageInfo2 = myFileFormat.GetPageInfo(filePath, bRC);
-            List<string> stringList1 = new List<string>();
-            List<string> stringList2 = new List<string>();
-            stringList1.Clear();
-            stringList1.Add(string.Format("RandomCode[{0}]", (object)pageInfo1.RandomCode));
-            List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
-            stringList2.Clear();
-            stringList2.Add(string.Format("RandomCode[{0}]", (object)pageInfo2.RandomCode));
-            List<LuData> data2 = SearchData(stringList2, JsonData.Config.dbPath, true);
+            MyFileInfo pageInfoA = myFileFormat.GetPageInfo(filePath, aRC);
+            MyFileInfo pageInfoB = myFileFormat.GetPageInfo(filePath, bRC);
+            List<string> tokenQueryStringA = new List<string>();
+            List<string> tokenQueryStringB = new List<string>();
+            tokenQueryStringA.Clear();
+            tokenQueryStringA.Add(string.Format("RandomCode[{0}]", pageInfoA.RandomCode));
+            List<LuData> dataA = SearchData(tokenQueryStringA, JsonData.Config.dbPath, true);
+            tokenQueryStringB.Clear();
+            tokenQueryStringB.Add(string.Format("RandomCode[{0}]", pageInfoB.RandomCode));
+            List<LuData> dataB = SearchData(tokenQueryStringB, JsonData.Config.dbPath, true);
             // Both rows are deleted before being re-added with their ID and Page exchanged. The
             // search results are indexed with [0] without a check, so each RandomCode must already
             // have a row.
-            Delete(new List<string>() { string.Format("0::RandomCode::{0}", (object)pageInfo1.RandomCode) }, JsonData.Config.dbPath);
-            Delete(new List<string>() { string.Format("0::RandomCode::{0}", (object)pageInfo2.RandomCode) }, JsonData.Config.dbPath);
-            string id = data1[0].ID;
-            data1[0].ID = data2[0].ID;
-            data2[0].ID = id;
-            string page = data1[0].Page;
-            data1[0].Page = data2[0].Page;
-            data2[0].Page = page;
-            AddData(data1, JsonData.Config.dbPath);
-            AddData(data2, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfoA.RandomCode) }, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::RandomCode::{0}", pageInfoB.RandomCode) }, JsonData.Config.dbPath);
+            string id = dataA[0].ID;
+            dataA[0].ID = dataB[0].ID;
+            dataB[0].ID = id;
+            string page = dataA[0].Page;
+            dataA[0].Page = dataB[0].Page;
+            dataB[0].Page = page;
+            AddData(dataA, JsonData.Config.dbPath);
+            AddData(dataB, JsonData.Config.dbPath);
             // The file's page order is switched only after the index is rewritten. If the switch
             // throws, the index already shows the exchanged pages.
-            myFileFormat.SwitchPage(filePath, pageInfo1.RandomCode, pageInfo2.RandomCode);
+            myFileFormat.SwitchPage(filePath, pageInfoA.RandomCode, pageInfoB.RandomCode);
             return true;
         }
 
@@ -917,45 +816,45 @@ namespace PaperAirX
             if (aRC.Equals(bRC, StringComparison.OrdinalIgnoreCase))
                 return true;
             MyFileFormat myFileFormat = new MyFileFormat();
-            FileListInfo headInfo1 = myFileFormat.GetHeadInfo(filePath);
+            FileListInfo oldHeadInfo = myFileFormat.GetHeadInfo(filePath);
             // The header is read again after the move because the new page order comes from the
             // file itself.
             myFileFormat.MovePage(filePath, aRC, bRC);
-            FileListInfo headInfo2 = myFileFormat.GetHeadInfo(filePath);
-            List<string> stringList1 = new List<string>();
-            stringList1.Clear();
-            stringList1.Add(string.Format("FilePath[{0}]", (object)filePath));
-            stringList1.Add("BindFile[0]");
-            List<LuData> data1 = SearchData(stringList1, JsonData.Config.dbPath, true);
+            FileListInfo newHeadInfo = myFileFormat.GetHeadInfo(filePath);
+            List<string> tokenQueryString = new List<string>();
+            tokenQueryString.Clear();
+            tokenQueryString.Add(string.Format("FilePath[{0}]", filePath));
+            tokenQueryString.Add("BindFile[0]");
+            List<LuData> data = SearchData(tokenQueryString, JsonData.Config.dbPath, true);
             // Sorts by ID, then by ID again with the semi-numeric comparer. Because the first key
             // is the same string, the second ordering only decides among equal IDs. The sorted IDs
             // are then handed out by new page position, so page 1 gets the smallest ID.
-            List<LuData> list = System.Linq.Enumerable.ThenBy<LuData, string>(System.Linq.Enumerable.OrderBy<LuData, string>((IEnumerable<LuData>)data1, (Func<LuData, string>)(c => c.ID)), (Func<LuData, string>)(c => c.ID), (IComparer<string>)new SemiNumericComparer()).ToList<LuData>();
-            List<LuData> data2 = new List<LuData>();
+            List<LuData> sortedData = data.OrderBy(c => c.ID).ThenBy(c => c.ID, new SemiNumericComparer()).ToList();
+            List<LuData> newData = new List<LuData>();
             // Walks the header read after the move, so each new page index matches a stored row by
             // RandomCode. Pages with no row in the index are dropped from the rewrite.
-            for (int i = 0; i < headInfo2.Items.Count; i++)
+            for (int i = 0; i < newHeadInfo.Items.Count; i++)
             {
-                foreach (LuData luData in list)
+                foreach (LuData luData in sortedData)
                 {
-                    if (headInfo2.Items[i].RandomCode == luData.RandomCode)
+                    if (newHeadInfo.Items[i].RandomCode == luData.RandomCode)
                     {
-                        LuData luData2 = luData.ShallowCopy();
-                        luData2.Page = (i + 1).ToString();
+                        LuData newLuData = luData.ShallowCopy();
+                        newLuData.Page = (i + 1).ToString();
                         // The ID is taken from the sorted list by new position i, not from the
                         // page being moved. After a move, the ID order still follows page order.
                         // This assumes the index holds at least as many rows for the file as the
                         // header has pages.
-                        luData2.ID = list[i].ID;
-                        data2.Add(luData2);
+                        newLuData.ID = sortedData[i].ID;
+                        newData.Add(newLuData);
                         break;
                     }
                 }
             }
             // Every row for the file is deleted and only the rebuilt rows are added back. Rows
             // whose RandomCode is missing from the new header are lost.
-            Delete(new List<string>() { string.Format("0::FilePath::{0}", (object)filePath) }, JsonData.Config.dbPath);
-            AddData(data2, JsonData.Config.dbPath);
+            Delete(new List<string>() { string.Format("0::FilePath::{0}", filePath) }, JsonData.Config.dbPath);
+            AddData(newData, JsonData.Config.dbPath);
             return true;
         }
 
@@ -966,7 +865,7 @@ namespace PaperAirX
             // Only output written back as a melrovik file is indexed again, using the configured
             // recognition language.
             if (m_FileOutputJson.OutFileFormat.ToLower() == "melrovik")
-                AddData(string.Format("{0}.{1}", (object)Path.Combine(m_FileOutputJson.OutFilePath, m_FileOutputJson.OutFileName), (object)m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
+                AddData(string.Format("{0}.{1}", Path.Combine(m_FileOutputJson.OutFilePath, m_FileOutputJson.OutFileName), m_FileOutputJson.OutFileFormat.ToLower()), JsonData.Setting.OcrLanguage, "", "", JsonData.Config.dbPath);
             return true;
         }
 
@@ -990,25 +889,25 @@ namespace PaperAirX
             fileOutputJson.CSDKProperty.ProductName = JsonData.Config.ApName;
             fileOutputJson.OutFilePath = m_OutFolderPath;
             fileOutputJson.OutFileName = m_FileName;
-            // The numbers are the FileFormat flag values. Any format not listed falls back to jpg.
-            switch ((long)m_FileFormat)
+            // Any format not listed falls back to jpg.
+            switch (m_FileFormat)
             {
-                case 1L:
+                case FileFormat.FILE_FORMAT_BMP:
                     fileOutputJson.OutFileFormat = "bmp";
                     break;
-                case 4L:
+                case FileFormat.FILE_FORMAT_JPG:
                     fileOutputJson.OutFileFormat = "jpg";
                     break;
-                case 536870912L:
+                case FileFormat.FILE_FORMAT_MPDF:
                     fileOutputJson.OutFileFormat = "pdf";
                     break;
-                case 67108864L:
+                case FileFormat.FILE_FORMAT_MDOCX:
                     fileOutputJson.OutFileFormat = "docx";
                     break;
-                case 134217728L:
+                case FileFormat.FILE_FORMAT_MXLSX:
                     fileOutputJson.OutFileFormat = "xlsx";
                     break;
-                case 1048576L:
+                case FileFormat.FILE_FORMAT_MPPTX:
                     fileOutputJson.OutFileFormat = "pptx";
                     break;
                 default:
@@ -1021,7 +920,7 @@ namespace PaperAirX
         /// <summary> 輸出檔案及相關功能(PlugIn) </summary>
         public static bool DoPlugin(List<string> m_FileList, JsonUserPluginItem m_JsonUserPluginItem, string m_LanguageID, out string m_PluginName, out string m_OutMsg)
         {
-            bool flag1 = true;
+            bool result = true;
             m_PluginName = "";
             m_OutMsg = "";
             string mySettingFilePath = m_JsonUserPluginItem.SettingFilePath;
@@ -1033,29 +932,29 @@ namespace PaperAirX
             m_PluginName = myPlugin.PluginInfo.Name;
             // ProcessFiles runs whenever the PROCESSFILE flag is set, with or without PROPERTYUI.
             // A failure message from the plug-in turns the result false.
-            if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_PROPERTYUI) > 0L)
+            if ((myPlugin.PluginInfo.CapabilityFlag & MyPluginBase.PCF_PROPERTYUI) > 0)
             {
-                if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_FILE_PROCESSFILE) > 0L)
+                if ((myPlugin.PluginInfo.CapabilityFlag & MyPluginBase.PCF_FILE_PROCESSFILE) > 0)
                 {
                     myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
                     if (!string.IsNullOrEmpty(failMsg))
                     {
-                        flag1 = false;
+                        result = false;
                         m_OutMsg = failMsg;
                     }
                 }
             }
-            else if (((long)myPlugin.PluginInfo.CapabilityFlag & (long)MyPluginBase.PCF_FILE_PROCESSFILE) > 0L)
+            else if ((myPlugin.PluginInfo.CapabilityFlag & MyPluginBase.PCF_FILE_PROCESSFILE) > 0)
             {
                 myPlugin.ProcessFiles(mySettingFilePath, m_FileList, out failMsg);
                 if (!string.IsNullOrEmpty(failMsg))
                 {
-                    flag1 = false;
+                    result = false;
                     m_OutMsg = failMsg;
                 }
             }
             myPlugin.Free();
-            return flag1;
+            return result;
         }
 
         /// <summary> 過濾不同目錄下的相同檔名</summary>
@@ -1077,7 +976,7 @@ namespace PaperAirX
 
         public static Nuance.OmniPage.CSDK.ArgTypes.ENCRYPT_LEVEL CheckHasPassword(string m_File)
         {
-            return new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, (string)JsonData.Config.CompanyName, (string)JsonData.Config.ApName).GetPDFHasPassword(m_File);
+            return new MyCSDK(JsonData.Setting.CSDKPath, JsonData.Setting.CSDKKeyPath, JsonData.Config.CompanyName, JsonData.Config.ApName).GetPDFHasPassword(m_File);
         }
     }
 }
